@@ -1,0 +1,8 @@
+/// <summary>
+/// Standard is 0, so an unset field means Standard.
+/// </summary>
+public enum TwistMethod
+{
+    Standard,
+    Pivot
+}

@@ -1,0 +1,146 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace AppSettings
+{
+	/// <summary>
+	/// Table of chip bets, loaded once from "GameConfig/xiao_chip.k" on first access and looked up
+	/// by ID.
+	/// </summary>
+	public class GameConfigXiaoChipSettings : KEngine.Modules.IReloadableSettings
+	{
+		public static int ReloadCount { get; private set; }
+
+		public static Action OnReload;
+
+		internal static GameConfigXiaoChipSettings _instance = new GameConfigXiaoChipSettings();
+		
+		public static GameConfigXiaoChipSettings GetInstance()
+		{
+			// The first call loads the table and treats a repeated ID as an error; later reloads
+			// only overwrite.
+			if (ReloadCount == 0)
+				_instance._ReloadAll(true);
+			return _instance;
+		}
+
+		public readonly static string[] TabFilePaths = { "GameConfig/xiao_chip.k" };
+
+		// ----------------------------------------------------------------------
+
+		Dictionary<int, GameConfigXiaoChipSetting> _dict = new Dictionary<int, GameConfigXiaoChipSetting>();
+
+		private GameConfigXiaoChipSettings()
+		{ }
+
+
+		/// <summary>
+		/// the count of settings
+		/// </summary>
+		public int Count { get { return _dict.Count; } }
+		
+		// ----------------------------------------------------------------------
+
+		public void ReloadAll() { _ReloadAll(false); }
+			
+		/// <summary>
+		/// Parses the given text in place of the file and merges it into the current rows.
+		/// </summary>
+		public void ReloadAllWithString(string context) { _ReloadAll(false, context); }
+
+		void _ReloadAll(bool throwWhenDuplicatePrimaryKey, string customContent = null)
+		{
+			for (int iTabFile = 0; iTabFile < TabFilePaths.Length; ++iTabFile)
+			{
+				var tabfilePath = TabFilePaths[iTabFile];
+				using (TableML.TableFile file = customContent == null ? 
+					KEngine.Modules.SettingModule.Get(tabfilePath) : 
+					TableML.TableFile.LoadFromString(customContent))
+				{
+					foreach (TableML.TableFileRow row in file)
+					{
+						var key = GameConfigXiaoChipSetting.ParsePrimaryKey(row);
+						GameConfigXiaoChipSetting setting;
+						// Rows are never removed, so an ID dropped from the file keeps its old
+						// values after a reload.
+						if (!_dict.TryGetValue(key, out setting))
+						{
+							// insert
+							setting = new GameConfigXiaoChipSetting(row);
+							_dict[setting.ID] = setting;
+						}
+						else
+						{                        
+							// update
+							if (throwWhenDuplicatePrimaryKey)
+								throw new Exception(string.Format("DuplicateKey, Class: {0}, File: {1}, Key: {2}",
+									GetType().Name, tabfilePath, key));
+							// A repeated ID updates the same object in place, so existing
+							// references see the new values.
+							setting.Reload(row);
+						}
+					}
+				}
+			}
+			
+			// Listeners run before ReloadCount rises, so during OnReload the count still shows the
+			// previous value.
+			if (OnReload != null)
+				OnReload();
+
+            ReloadCount++;
+
+            KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
+		}
+
+        public static IEnumerable GetAll()
+        {
+            foreach (var row in GetInstance()._dict.Values)
+                yield return row;
+        }
+
+        public static IEnumerator GetEnumerator()
+        {
+            return GetInstance()._dict.Values.GetEnumerator();
+        }
+
+		public static GameConfigXiaoChipSetting Get(int primaryKey)
+		{
+			GameConfigXiaoChipSetting ret;
+			if (GetInstance()._dict.TryGetValue(primaryKey, out ret))
+				return ret;
+
+			// An unknown ID gives null rather than throwing.
+			return null;
+		}
+	}
+
+
+	/// <summary>
+	/// One chip row: ID in column 0, gold_bet in column 1.
+	/// </summary>
+	public class GameConfigXiaoChipSetting : TableML.TableRowFieldParser
+	{
+		internal GameConfigXiaoChipSetting(TableML.TableFileRow row)
+		{
+			Reload(row);
+		}
+		
+		public int ID { get; private set; }
+		public int gold_bet { get; private set; }
+	
+		internal void Reload(TableML.TableFileRow row)
+		{
+			ID = row.Get_int(row.Values[0]);
+			gold_bet = row.Get_int(row.Values[1]);
+		}
+
+		public static int ParsePrimaryKey(TableML.TableFileRow row)
+		{
+			var ret = row.Get_int(row.Values[0]);
+			return ret;
+		}
+
+	}
+}

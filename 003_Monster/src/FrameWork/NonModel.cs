@@ -1,0 +1,14 @@
+using FrameWork.Core;
+
+namespace FrameWork
+{
+    /// <summary>
+    /// Empty placeholder type with no members.
+    /// </summary>
+    public class NonModel
+    {
+        public NonModel()
+        {
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+namespace Monster
+{
+    /// <summary>
+    /// Reward config row; weight is kept as a string.
+    /// </summary>
+    public class ConfigLuckyFruitRewardVo : FrameWork.BaseVo
+    {
+        public int id;
+        public string weight;
+        public long gold_cost;
+        public string des1;
+        public string des2;
+
+        public ConfigLuckyFruitRewardVo() : base()
+        {
+
+        }
+
+        /// <summary>
+        /// Missing keys keep the current values.
+        /// </summary>
+        public override void read(Dictionary<string, string> data)
+        {
+            base.read(data);
+            id = getInt("id", id); 
+            weight = getStr("weight", weight);
+            gold_cost =  getLong("gold_cost", gold_cost);
+            des1 =  getStr("des1", des1);
+            des2 =  getStr("des2", des2);
+        }
+    }
+}

@@ -1,0 +1,103 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections.Generic;
+using FrameWork;
+using DG.Tweening;
+
+namespace Monster
+{
+	public class RedPacketTurntableView: View
+	{
+		public Transform point;
+		public List<GameObject> rewardList;
+		public List<GameObject> tapList;
+		public GameObject actionBtn;
+		public Image processBar;
+		public Text processText;
+		public Text currentCost;
+
+		private int angle;
+		private int lastAngle;
+		public int rotate = 6;
+		public float speed = 600;
+		public float  delay = 0.5f;
+		public iTween.EaseType runType = iTween.EaseType.easeInOutCubic;
+
+		protected override void Awake ()
+		{
+			base.Awake ();
+			RedPacketTurntableCtrl.Self.addView (this);
+			onEvent (E_Cmd.WAR_RED_RUN_TABLE, runTable);
+			initTable ();
+			RedPacketTurntableCtrl.Self.CanRun = true;
+		}
+
+		void OnDisable ()
+		{
+			// This stops any running rotation so moveCallback does not fire on a hidden view.
+			iTween.Stop (gameObject);
+		}
+
+		void initView ()
+		{
+			initTable ();
+			initTap ();
+			initProcess ();
+		}
+
+		public void initTap ()
+		{
+			for (int i = 0; i < tapList.Count; i++) {
+				// Tabs 1 to 3 label the buttons as levels 1 and up. Higher tabs shift the labels
+				// by 3, for example i = 0 shows level 4.
+				var num = RedPacketTurntableCtrl.Self.CurrentTap <= 3 ? i + 1 : i + 3 + 1;
+				tapList [i].transform.Find ("Text").Get<Text> ().text = "档位" + num;
+				tapList [i].Get<ClickEvent> ().intParam = num;
+			}
+		}
+
+		public void initTable ()
+		{
+		}
+
+		public void initProcess ()
+		{
+		}
+
+		public void runTable ()
+		{
+			if (RedPacketTurntableCtrl.Self.CanRun) {
+				RedPacketTurntableModel.Self.runTabel ();
+			}
+          
+		}
+
+		public void showResult ()
+		{
+		}
+
+		void runPlane ()
+		{
+			BagModel.Self.Type = E_RecordRes.allItem;
+			// The z value is in full turns for RotateBy. For example, with rotate 6 and angles of
+			// 0, it turns -6.
+			float a = -rotate -angle / 360f - lastAngle / 360f;
+
+			iTween.RotateBy (point.gameObject, iTween.Hash (
+				"z", a,
+				"speed", speed,
+				"delay", delay,
+				"easeType", runType,
+				"oncomplete", "moveCallback", "onCompleteTarget", gameObject));
+		}
+
+		/// <summary>
+		/// The reward pops only when the rotation ends, and spinning is re-enabled afterwards.
+		/// </summary>
+		void moveCallback ()
+		{
+			BagModel.Self.popReward ();
+			RedPacketTurntableCtrl.Self.CanRun = true;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using FrameWork;
+namespace Monster
+{
+	public class StageCommonModel: NonModel
+	{
+		public StageCommonModel():base()
+		{
+		}
+
+	}
+}

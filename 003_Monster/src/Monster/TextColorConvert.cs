@@ -1,0 +1,6 @@
+using UnityEngine;
+using UnityEngine.UI;
+namespace Monster{
+	public class TextColorConvert {
+	}
+}

@@ -1,0 +1,34 @@
+namespace Monster
+{
+    using FrameWork;
+    
+    public class UserHonorGodNextRewardModel : Model<UserHonorGodNextRewardModel>
+    {
+        public UserHonorGodNextRewardModel()
+        {
+        }
+        /// <summary>
+        /// Returns null until nextreward has returned data.
+        /// </summary>
+        public UserGodNextRewardVo Vo
+        {
+            get
+            {
+                return _firstVo as UserGodNextRewardVo;
+            }
+        }
+
+        /// <summary>
+        /// 获取下一次奖励
+        /// </summary>
+        public void sendToGetNextReward(System.Action cb = null) {
+            sendMsg("Index/Honorgod/nextreward", () =>
+            {
+                if (cb != null)
+                {
+                    cb();
+                }
+            });
+        }
+    }
+}
