@@ -1,0 +1,39 @@
+using UnityEngine;
+namespace Origami
+{
+    //透明动画: the alpha of every UI.Graphic under the object goes from _from to _to
+    public class TweenAlpha : Tween
+    {
+        public float _from = 1f;
+        public float _to = 1f;
+
+        public AnimationCurve _animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
+
+        public void Awake()
+        {
+            switch (_playStyle)
+            {
+                case PlayStyle.Once:
+                    break;
+                case PlayStyle.Loop:
+                    Play(true);
+                    break;
+                case PlayStyle.PingPong:
+                    Play(true);
+                    break;
+            }
+        }
+
+        public override void UpdateState()
+        {
+            base.UpdateState();
+            float _alpha = _from + (_to - _from) * _animationCurve.Evaluate(_process / _duration);
+            foreach (var _g in transform.GetComponentsInChildren<UnityEngine.UI.Graphic>())
+            {
+                Color _color = _g.color;
+                _color.a = _alpha;
+                _g.color = _color;
+            }
+        }
+    }
+}
