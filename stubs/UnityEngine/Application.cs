@@ -1,9 +1,12 @@
-// Stand-in for the Unity engine: Application, with the persistent data path in a folder of the run.
+// Stand-in for the Unity engine: Application (the persistent data path in a folder of the run, the
+// network always reachable), Screen, SystemInfo, Input (no touches, no mouse), Cursor and GUILayout.
 using System;
 using System.IO;
 
 namespace UnityEngine
 {
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
     public static class Application
     {
         static string persistent;
@@ -20,5 +23,57 @@ namespace UnityEngine
                 return persistent;
             }
         }
+
+        /// <summary>The folder of the run (files the code writes beside its data stay out of the sources).</summary>
+        public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
+        public static bool isPlaying { get { return true; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
+        /// <summary>As in the editor, quitting is only noted: the host ends the run.</summary>
+        public static void Quit() { Debug.Log("Application.Quit"); }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 720;
+        public static int height { get; set; } = 1280;
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+    }
+
+    public static class SystemInfo
+    {
+        /// <summary>Stable across runs on one machine: a hash of the machine's name.</summary>
+        public static string deviceUniqueIdentifier
+        {
+            get
+            {
+                byte[] hash = System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName));
+                return Convert.ToHexString(hash).ToLowerInvariant();
+            }
+        }
+    }
+
+    public static class Input
+    {
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static bool multiTouchEnabled { get; set; } = true;
+    }
+
+    public enum CursorMode { Auto, ForceSoftware }
+
+    public static class Cursor
+    {
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { }
+    }
+
+    public static class GUILayout
+    {
+        public static void Label(string text) { }
     }
 }

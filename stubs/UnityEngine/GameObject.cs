@@ -97,6 +97,7 @@ namespace UnityEngine
                 return _transform;
             }
             var c = (Component)CreateInstance(type);
+            FillSerialized(c);
             Attach(c);
             if (c is MonoBehaviour mb) mb.SyncState(activeInHierarchy);
             return c;

@@ -176,6 +176,7 @@ namespace UnityEngine
         public static Color red { get { return new Color(1, 0, 0, 1); } }
         public static Color green { get { return new Color(0, 1, 0, 1); } }
         public static Color yellow { get { return new Color(1, 0.92156863f, 0.015686275f, 1); } }
+        public static Color blue { get { return new Color(0, 0, 1, 1); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
         public static Color grey { get { return gray; } }
         public static Color Lerp(Color a, Color b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
@@ -190,6 +191,40 @@ namespace UnityEngine
         public override bool Equals(object o) { return o is Color c && this == c; }
         public override int GetHashCode() { return r.GetHashCode() ^ g.GetHashCode() ^ b.GetHashCode() ^ a.GetHashCode(); }
         public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+    }
+
+    [Serializable]
+    public struct Vector4
+    {
+        public float x, y, z, w;
+        public Vector4(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+    }
+
+    public static class ColorUtility
+    {
+        /// <summary>"#RGB", "#RGBA", "#RRGGBB" or "#RRGGBBAA"; the colour is left as it was when the text does not parse.</summary>
+        public static bool TryParseHtmlString(string htmlString, out Color color)
+        {
+            color = Color.white;
+            if (string.IsNullOrEmpty(htmlString) || htmlString[0] != '#') return false;
+            string h = htmlString.Substring(1);
+            if (h.Length == 3 || h.Length == 4) { var sb = new System.Text.StringBuilder(); foreach (char c in h) sb.Append(c, 2); h = sb.ToString(); }
+            if (h.Length == 6) h += "FF";
+            if (h.Length != 8 || !uint.TryParse(h, System.Globalization.NumberStyles.HexNumber, null, out uint v)) return false;
+            color = new Color32((byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v);
+            return true;
+        }
+    }
+
+    /// <summary>Real random numbers from System.Random.</summary>
+    public static class Random
+    {
+        static readonly System.Random rng = new System.Random();
+        /// <summary>max is excluded.</summary>
+        public static int Range(int min, int max) { lock (rng) return max <= min ? min : rng.Next(min, max); }
+        /// <summary>max is included.</summary>
+        public static float Range(float min, float max) { lock (rng) return min + (float)rng.NextDouble() * (max - min); }
     }
 
     [Serializable]

@@ -150,6 +150,27 @@ namespace UnityEngine
                         f.SetValue(dst, CopyValue(f.GetValue(src), map));
         }
 
+        /// <summary>As the engine's serializer does for a new component: serialized strings, arrays, lists
+        /// and [Serializable] objects left null become empty ones.</summary>
+        internal static void FillSerialized(object o, int depth = 0)
+        {
+            if (depth > 5) return;
+            for (Type t = o.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Object) && t != typeof(object); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if (!Serialized(f) || !SerializableType(ft) || ft.IsValueType || typeof(Object).IsAssignableFrom(ft) || f.GetValue(o) != null) continue;
+                    if (ft == typeof(string)) f.SetValue(o, "");
+                    else if (ft.IsArray) f.SetValue(o, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (!ft.IsAbstract && !ft.IsInterface)
+                    {
+                        object v = CreateInstance(ft);
+                        if (!(v is IList)) FillSerialized(v, depth + 1);
+                        f.SetValue(o, v);
+                    }
+                }
+        }
+
         static bool SerializableType(Type t)
         {
             if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;

@@ -36,6 +36,9 @@ namespace UnityEngine
             posted.Enqueue(action);
         }
 
+        /// <summary>Runs an action at the start of the next frame.</summary>
+        internal static void NextFrame(Action action) { posted.Enqueue(action); }
+
         /// <summary>Ends the run: every object is destroyed and the loop's state and clock start anew.</summary>
         public static void Reset()
         {
@@ -45,6 +48,8 @@ namespace UnityEngine
             while (posted.TryDequeue(out _)) { }
             Time.Reset();
             PlayerPrefs.Forget();
+            Resources.Forget();
+            SceneManagement.SceneManager.Forget();
             lastTick = clock.Elapsed.TotalSeconds;
         }
 
@@ -285,7 +290,13 @@ namespace UnityEngine
         public bool isDone { get; internal set; }
         public float progress { get { return isDone ? 1f : 0f; } }
         public bool allowSceneActivation { get; set; } = true;
-        public event Action<AsyncOperation> completed;
-        internal void Complete() { isDone = true; completed?.Invoke(this); }
+        Action<AsyncOperation> onCompleted;
+        /// <summary>A handler added once the operation is done runs at once.</summary>
+        public event Action<AsyncOperation> completed
+        {
+            add { if (isDone) value(this); else onCompleted += value; }
+            remove { onCompleted -= value; }
+        }
+        internal void Complete() { isDone = true; onCompleted?.Invoke(this); onCompleted = null; }
     }
 }

@@ -1,0 +1,135 @@
+// Small replacement of KEngine's resource module and loaders: every loader reads its resource through
+// UnityEngine.Resources (the path the game passes, its extension dropped, e.g. "Prefab/Boot.prefab" ->
+// "Prefab/Boot") and calls back on a later frame of the player loop. No asset bundles ship.
+using System;
+using System.Collections;
+using UnityEngine;
+using Object = UnityEngine.Object;
+
+namespace KEngine
+{
+    public class KResourceModule : MonoBehaviour
+    {
+        static KResourceModule instance;
+
+        /// <summary>The object that runs the loads' coroutines; it is made on first use and kept across scenes.</summary>
+        public static KResourceModule Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    var go = new GameObject("KResourceModule");
+                    DontDestroyOnLoad(go);
+                    instance = go.AddComponent<KResourceModule>();
+                }
+                return instance;
+            }
+        }
+
+        /// <summary>Nothing is cached here, so there is nothing to free.</summary>
+        public static void Collect() { }
+
+        public static AbstractResourceLoader LoadBundle(string path) { return AssetBundleLoader.Load(path, null); }
+
+        internal static string ResourcePath(string path)
+        {
+            path = path.Replace('\\', '/');
+            int dot = path.LastIndexOf('.');
+            return dot > path.LastIndexOf('/') ? path.Substring(0, dot) : path;
+        }
+    }
+
+    public abstract class AbstractResourceLoader
+    {
+        public bool IsCompleted { get; private set; }
+        public bool IsSuccess { get; private set; }
+
+        /// <summary>The loaded asset is not held by the loader.</summary>
+        public void Release() { }
+
+        /// <summary>Loads on the next frame and calls back with (found, asset); Resources logs a missing one.</summary>
+        protected void Start<T>(string path, Action<bool, T> callback, Func<T, T> onLoaded = null) where T : Object
+        {
+            KResourceModule.Instance.StartCoroutine(Run(path, callback, onLoaded));
+        }
+
+        IEnumerator Run<T>(string path, Action<bool, T> callback, Func<T, T> onLoaded) where T : Object
+        {
+            yield return null;
+            T asset = Resources.Load<T>(KResourceModule.ResourcePath(path));
+            if (asset != null && onLoaded != null) asset = onLoaded(asset);
+            IsSuccess = asset != null;
+            IsCompleted = true;
+            if (callback != null) callback(IsSuccess, asset);
+        }
+    }
+
+    /// <summary>Loads a prefab and hands out a new instance of it.</summary>
+    public class InstanceAssetLoader : AbstractResourceLoader
+    {
+        public static InstanceAssetLoader Load(string path, Action<bool, Object> callback)
+        {
+            var loader = new InstanceAssetLoader();
+            loader.Start<GameObject>(path, (ok, go) => callback?.Invoke(ok, go), go => Object.Instantiate(go));
+            return loader;
+        }
+    }
+
+    public class AssetFileLoader : AbstractResourceLoader
+    {
+        /// <summary>Loads go through the resources, never through the editor's asset database.</summary>
+        public static bool IsEditorLoadAsset { get { return false; } }
+    }
+
+    /// <summary>No bundles ship: the bundle path is read as a resource path.</summary>
+    public class AssetBundleLoader : AbstractResourceLoader
+    {
+        public static AssetBundleLoader Load(string path, Action<bool, Object> callback)
+        {
+            var loader = new AssetBundleLoader();
+            loader.Start(path, callback);
+            return loader;
+        }
+    }
+
+    public class SpriteLoader : AbstractResourceLoader
+    {
+        public static SpriteLoader Load(string path, Action<bool, Texture2D> callback)
+        {
+            var loader = new SpriteLoader();
+            loader.Start(path, callback);
+            return loader;
+        }
+    }
+
+    public class AtlasLoader : AbstractResourceLoader
+    {
+        public static AtlasLoader Load(string path, Action<bool, UnityEngine.U2D.SpriteAtlas> callback)
+        {
+            var loader = new AtlasLoader();
+            loader.Start(path, callback);
+            return loader;
+        }
+    }
+
+    public class AudioLoader : AbstractResourceLoader
+    {
+        public static AudioLoader Load(string path, Action<bool, AudioClip> callback)
+        {
+            var loader = new AudioLoader();
+            loader.Start(path, callback);
+            return loader;
+        }
+    }
+
+    public class MaterialLoader : AbstractResourceLoader
+    {
+        public static MaterialLoader Load(string path, Action<bool, Material> callback)
+        {
+            var loader = new MaterialLoader();
+            loader.Start(path, callback);
+            return loader;
+        }
+    }
+}

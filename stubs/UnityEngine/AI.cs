@@ -1,0 +1,37 @@
+// Stand-in for the Unity engine's navigation (UnityEngine.AI): a NavMeshAgent holds what is set.
+// There is no baked mesh: the agent stands on an open plane and its path runs straight from where it
+// is to its destination; it does not move the object by itself.
+namespace UnityEngine.AI
+{
+    public enum ObstacleAvoidanceType { NoObstacleAvoidance, LowQualityObstacleAvoidance, MedQualityObstacleAvoidance, GoodQualityObstacleAvoidance, HighQualityObstacleAvoidance }
+    public enum NavMeshPathStatus { PathComplete, PathPartial, PathInvalid }
+
+    public sealed class NavMeshPath
+    {
+        public Vector3[] corners { get; internal set; } = new Vector3[0];
+    }
+
+    public sealed class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f;
+        public float angularSpeed = 120f;
+        public float stoppingDistance;
+        public bool autoRepath = true;
+        public bool updatePosition = true;
+        public bool updateRotation = true;
+        public ObstacleAvoidanceType obstacleAvoidanceType = ObstacleAvoidanceType.HighQualityObstacleAvoidance;
+
+        public bool isStopped { get; set; }
+        public bool isOnNavMesh { get { return isActiveAndEnabled; } }
+        public NavMeshPath path { get; private set; } = new NavMeshPath();
+        public NavMeshPathStatus pathStatus { get { return NavMeshPathStatus.PathComplete; } }
+
+        public bool SetDestination(Vector3 target)
+        {
+            path = new NavMeshPath { corners = new[] { transform.position, target } };
+            return true;
+        }
+        public void ResetPath() { path = new NavMeshPath(); }
+        public bool Warp(Vector3 newPosition) { transform.position = newPosition; ResetPath(); return true; }
+    }
+}

@@ -1,0 +1,24 @@
+// Stand-in for the Unity engine's Android bridge: there is no Android here. Every call returns the
+// default value; a Java object asked for is a blank one, so that calls on it go on returning defaults.
+namespace UnityEngine
+{
+    public class AndroidJavaObject
+    {
+        public AndroidJavaObject(string className, params object[] args) { }
+
+        public void Call(string methodName, params object[] args) { }
+        public T Call<T>(string methodName, params object[] args) { return Default<T>(); }
+        public T GetStatic<T>(string fieldName) { return Default<T>(); }
+        public T CallStatic<T>(string methodName, params object[] args) { return Default<T>(); }
+
+        static T Default<T>()
+        {
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default(T);
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className) { }
+    }
+}
