@@ -1,7 +1,6 @@
 // Stand-in for the FingerGestures input library (global namespace): the gesture and finger-event classes
 // the game's handlers take. There is no touch device, so nothing raises them by itself; a test or the
 // host builds one and hands it to a handler. The library's enums are the project's own (002_Origami).
-// Compiles with the game (C# 7.3).
 using UnityEngine;
 
 public class FingerGestures : MonoBehaviour
