@@ -1,0 +1,4 @@
+ID	goldchip	egg_id	eggicon	egg_num	vip_lvl	egg_name
+1	100	1	egg_1	1	0	
+2	200	2	egg_2	1	0	
+3	300	3	egg_3	1	3	

@@ -1,0 +1,21 @@
+ID	name	path	anim	delay	repeatNum	skipPosX	skipPosY	isModal	tip
+1			guide		1				
+2			guide		1				
+3			guide		1				
+4			guide		1				
+5			guide		1				
+6			guide		1				
+7			guide		1				
+8			guide		1				
+9			guide		1				
+10			guide		1				
+11			guide		1				
+12			guide		1				
+13			guide		1				
+14			guide		1				
+101			guide		1				
+102			guide		1				
+103			guide		1				
+104			guide		1				
+105			guide		1				
+106			guide		1				

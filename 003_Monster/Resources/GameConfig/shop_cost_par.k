@@ -1,0 +1,2 @@
+ID	chance	times
+1	1	1

@@ -1,0 +1,2 @@
+ID	name	icon	monster_id	des
+1		boss_1	1	
