@@ -6,7 +6,7 @@ using FrameWork;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using Core;
+using FrameWork.Core;
 using System.Linq;
 using FrameWork.Core;
 
@@ -212,7 +212,7 @@ public class BattleUIModule : View
     private void SHOW_FIGHT_BET_REWARD(object rewarGold)
     {
         // Pauses the battle first so the fight does not go on behind the reward pop-up.
-        NewGameEventManager.DispatchEvent(Battle.PAUSE_BATTLE, null);
+        NewGameEventManager.DispatchEvent(GameEvent.PAUSE_BATTLE, null);
 
 
         // The payload must be a boxed long, or the unboxing cast throws.
@@ -272,30 +272,30 @@ public class BattleUIModule : View
 
         // Every listener added in initEvent must be removed here. The event managers would
         // otherwise keep calling into this destroyed view.
-        NewGameEventManager.RemoveEventListner(Battle.BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT, BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT);
-        NewGameEventManager.RemoveEventListner(Battle.BATTLE_NORMAL_BOSS_COMMING, BATTLE_NORMAL_BOSS_COMMING);
+        NewGameEventManager.RemoveEventListner(GameEvent.BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT, BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT);
+        NewGameEventManager.RemoveEventListner(GameEvent.BATTLE_NORMAL_BOSS_COMMING, BATTLE_NORMAL_BOSS_COMMING);
         EventManager.removeFuckEvent("show_current_common_tip", show_current_common_tip);
 
-        NewGameEventManager.RemoveEventListner(Battle.SHOW_FIGHT_BET_REWARD, SHOW_FIGHT_BET_REWARD);
+        NewGameEventManager.RemoveEventListner(GameEvent.SHOW_FIGHT_BET_REWARD, SHOW_FIGHT_BET_REWARD);
 
-        EventManager.removeAction(EvtType.WARFIELD_PASS, WARFIELD_PASS);
+        EventManager.removeAction(GameEvent.WARFIELD_PASS, WARFIELD_PASS);
 
-        EventManager.removeAction(MPEventType.GAME_BATTLE_SKILL_BTN_1, skillBtm1);
-        EventManager.removeAction(MPEventType.GAME_BATTLE_SKILL_BTN_2, skillBtm2);
-        EventManager.removeAction(MPEventType.GAME_BATTLE_SKILL_BTN_3, skillBtm3);
-        EventManager.removeAction(MPEventType.GAME_BATTLE_SKILL_BTN_4, skillBtm4);
+        EventManager.removeAction(GameEvent.GAME_BATTLE_SKILL_BTN_1, skillBtm1);
+        EventManager.removeAction(GameEvent.GAME_BATTLE_SKILL_BTN_2, skillBtm2);
+        EventManager.removeAction(GameEvent.GAME_BATTLE_SKILL_BTN_3, skillBtm3);
+        EventManager.removeAction(GameEvent.GAME_BATTLE_SKILL_BTN_4, skillBtm4);
 
-        EventManager.removeAction(MPEventType.WAR_WEAPON_Level_UPDATE, WAR_WEAPON_Level_UPDATE);
-        EventManager.removeAction(EvtType.WAR_KILL_MONSTER, warKillMonster);
-        EventManager.removeAction(EvtType.RESPONSE_UPDATE_USER_INFO, updateUserInfo);
+        EventManager.removeAction(EventID.WAR_WEAPON_Level_UPDATE, WAR_WEAPON_Level_UPDATE);
+        EventManager.removeAction(EventID.WAR_KILL_MONSTER, warKillMonster);
+        EventManager.removeAction(EventID.USER_INFO_UPDATE, updateUserInfo);
 	
-        EventManager.removeAction(EvtType.WAR_FLY_SOUL_NUM, WarFlySoulNum);
-        EventManager.removeAction(EvtType.WAR_FLY_GOLD_NUM, WarFlyGoldNUM);
-        EventManager.removeAction(EvtType.GAME_BATTLE_DROP_BET_TEIM, GAME_BATTLE_DROP_BET_TEIM);
+        EventManager.removeAction(EventID.WAR_FLY_SOUL_NUM, WarFlySoulNum);
+        EventManager.removeAction(EventID.WAR_FLY_GOLD_NUM, WarFlyGoldNUM);
+        EventManager.removeAction(EventID.GAME_BATTLE_DROP_BET_TEIM, GAME_BATTLE_DROP_BET_TEIM);
 
-        EventManager.removeAction(EvtType.WAR_FLY_HURT_HPNUM, WAR_FLY_HURT_HPNUM);
+        EventManager.removeAction(EventID.WAR_FLY_HURT_HPNUM, WAR_FLY_HURT_HPNUM);
 
-        EventManager.removeAction(MPEventType.GAME_BATTLE_UPDATE_BAR, updateHpBar);
+        EventManager.removeAction(EventID.WAR_UPDATE_HP_BAR, updateHpBar);
 
         EventManager.removeAction("destory_object_bar", removeBar);
 
@@ -619,7 +619,7 @@ public class BattleUIModule : View
                 {
                     // The user-info refresh is sent only when the coin reaches the counter, so the
                     // displayed total changes as it lands.
-                    EventManager.dispatchEvent(EvtType.RESPONSE_UPDATE_USER_INFO);
+                    EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
                     FrameWork.Singleton<GameResManager>.Self.loadBattleGoldLight((obx) =>
                     {
@@ -669,7 +669,7 @@ public class BattleUIModule : View
                 sequence.Append(ob.transform.DOMove(soulHeadSeat.transform.position, 1f));
                 sequence.AppendCallback(() =>
                 {
-                    EventManager.dispatchEvent(EvtType.RESPONSE_UPDATE_USER_INFO);
+                    EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
                     FrameWork.Singleton<GameResManager>.Self.loadBattleSOulLight((obx) =>
                     {
@@ -845,7 +845,7 @@ public class BattleUIModule : View
     void skillBtm1()
     {
         // Only the first skill button reports the use-skill guide step.
-        EventManager.dispatchEvent(EvtType.GUIDE , E_Guide.UseSkill);
+        EventManager.dispatchEvent(GameEvent.GUIDE_CLOSE, E_Guide.UseSkill);
         startSkill(1);
     }
 
@@ -870,36 +870,36 @@ public class BattleUIModule : View
         EventManager.addAction("RESET_BATTLE_UI", RESET_BATTLE_UI);
 
 
-        EventManager.addAction(MPEventType.GAME_BATTLE_SKILL_BTN_1, skillBtm1);
-        EventManager.addAction(MPEventType.GAME_BATTLE_SKILL_BTN_2, skillBtm2);
-        EventManager.addAction(MPEventType.GAME_BATTLE_SKILL_BTN_3, skillBtm3);
-        EventManager.addAction(MPEventType.GAME_BATTLE_SKILL_BTN_4, skillBtm4);
+        EventManager.addAction(GameEvent.GAME_BATTLE_SKILL_BTN_1, skillBtm1);
+        EventManager.addAction(GameEvent.GAME_BATTLE_SKILL_BTN_2, skillBtm2);
+        EventManager.addAction(GameEvent.GAME_BATTLE_SKILL_BTN_3, skillBtm3);
+        EventManager.addAction(GameEvent.GAME_BATTLE_SKILL_BTN_4, skillBtm4);
 
-        EventManager.addAction(MPEventType.WAR_WEAPON_Level_UPDATE, WAR_WEAPON_Level_UPDATE);
+        EventManager.addAction(EventID.WAR_WEAPON_Level_UPDATE, WAR_WEAPON_Level_UPDATE);
 
-        Monster.NewGameEventManager.AddEventListener(Battle.BATTLE_NORMAL_BOSS_COMMING, BATTLE_NORMAL_BOSS_COMMING);
+        Monster.NewGameEventManager.AddEventListener(GameEvent.BATTLE_NORMAL_BOSS_COMMING, BATTLE_NORMAL_BOSS_COMMING);
 
         onEvent(E_Cmd.refreshPetShop, updatePetQuickBtn);
         onEvent(E_Cmd.refreshHeroSeatFinish, updateSkillVIew);
         onEvent(E_Cmd.UPDATE_BET_NUM, setBetValue);
-		EventManager.addAction(EvtType.WAR_KILL_MONSTER, warKillMonster);
+		EventManager.addAction(EventID.WAR_KILL_MONSTER, warKillMonster);
         EventManager.addAction("OPEN_COMMON_BET_UI", OPEN_COMMON_BET_UI);
 
 
         #region render
-        Monster.NewGameEventManager.AddEventListener(Battle.SHOW_FIGHT_BET_REWARD, SHOW_FIGHT_BET_REWARD);
-        Monster.NewGameEventManager.AddEventListener(Battle.BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT,
+        Monster.NewGameEventManager.AddEventListener(GameEvent.SHOW_FIGHT_BET_REWARD, SHOW_FIGHT_BET_REWARD);
+        Monster.NewGameEventManager.AddEventListener(GameEvent.BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT,
             BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT);
-        EventManager.addAction(EvtType.RESPONSE_UPDATE_USER_INFO, updateUserInfo);
-        EventManager.addAction(EvtType.WAR_FLY_SOUL_NUM, WarFlySoulNum);
-        EventManager.addFuckEvent(EvtType.WARFIELD_PASS, WARFIELD_PASS);
+        EventManager.addAction(EventID.USER_INFO_UPDATE, updateUserInfo);
+        EventManager.addAction(EventID.WAR_FLY_SOUL_NUM, WarFlySoulNum);
+        EventManager.addFuckEvent(GameEvent.WARFIELD_PASS, WARFIELD_PASS);
         
         EventManager.addFuckEvent("show_current_common_tip", show_current_common_tip);
-        EventManager.addAction(EvtType.GAME_BATTLE_DROP_BET_TEIM, GAME_BATTLE_DROP_BET_TEIM);
-        EventManager.addAction(EvtType.WAR_FLY_GOLD_NUM, WarFlyGoldNUM);
-        EventManager.addAction(EvtType.WAR_FLY_HURT_HPNUM, WAR_FLY_HURT_HPNUM);
+        EventManager.addAction(EventID.GAME_BATTLE_DROP_BET_TEIM, GAME_BATTLE_DROP_BET_TEIM);
+        EventManager.addAction(EventID.WAR_FLY_GOLD_NUM, WarFlyGoldNUM);
+        EventManager.addAction(EventID.WAR_FLY_HURT_HPNUM, WAR_FLY_HURT_HPNUM);
 
-        EventManager.addAction(MPEventType.GAME_BATTLE_UPDATE_BAR, updateHpBar);
+        EventManager.addAction(EventID.WAR_UPDATE_HP_BAR, updateHpBar);
         EventManager.addAction("destory_object_bar", removeBar);
         onEvent(E_Cmd.refreshSpendCount, refreshSpendNum);
         onMsg("destory_all_battle_ui", destroyAll);
@@ -1007,7 +1007,7 @@ public class BattleUIModule : View
         if (th && !FrameWork.Singleton<GuideMgr>.Self.IsFinishGuide)
         {
             FrameWork.Singleton<GuideMgr>.Self.satisfyRed = true;
-            FrameWork.Singleton<GuideMgr>.Self.playGuide();
+            FrameWork.Singleton<GuideMgr>.Self.playGuide(false);
         }
     }
 

@@ -269,7 +269,7 @@ public class FruitGameCommonView : View
     /// Stops the highlight cycle and shows lines 1 to count, e.g. count 3 activates indexes 0, 1
     /// and 2.
     /// </summary>
-    public void showLine(int count)
+    public void showLine(int count = 0)
     {
         IsLoopLineEffect = false;
         ActLineIndex = 0;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using FrameWork;
+using Core = FrameWork.Core;
 using System.Collections.Generic;
 using Monster;
 

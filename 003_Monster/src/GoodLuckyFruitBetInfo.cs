@@ -46,7 +46,7 @@ public class GoodLuckyFruitBetInfo : MonoBehaviour
     private void initTabelView()
     {
         var index = 0;
-        System.Collections.Generic.List<AppSettings.GameConfigGoodluckChickfriutBetSetting> al = AppSettings.GameConfigGoodluckChickfriutBetSettings.GetAll();
+        System.Collections.Generic.IEnumerable<AppSettings.GameConfigGoodluckChickfriutBetSetting> al = AppSettings.GameConfigGoodluckChickfriutBetSettings.GetAll();
         foreach (AppSettings.GameConfigGoodluckChickfriutBetSetting var in al)
         {
             // Rows with a zero first rate are skipped, and filling stops once the fixed row

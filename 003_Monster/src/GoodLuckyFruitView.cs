@@ -609,7 +609,7 @@ public class GoodLuckyFruitView : View
     private void initEvent()
     {
 
-        onEvent(E_Cmd.FRUIT_START_RUN, startGame);
+        onEvent(E_Cmd.sendKeep, startGame);
 
         EventManager.addAction(E_Cmd.FRUIT_CLOSE, FRUIT_CLOSE);
 

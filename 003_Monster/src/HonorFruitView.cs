@@ -6,6 +6,7 @@ using System;
 using DG.Tweening;
 using Monster;
 using FrameWork;
+using Core = FrameWork.Core;
 using LuaInterface;
 using System.Collections;
 

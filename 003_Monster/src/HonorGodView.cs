@@ -308,7 +308,7 @@ public class HonorGodView : View {
         }
         isJustFirstReward = true;
         var needCoin = needMoney ();
-        if (!Model<PlayerModel>.Self.isCoinEnough (needCoin, useVip : true)) {
+        if (!Model<PlayerModel>.Self.isCoinEnough (needCoin, needPopUp : true)) {
             if(isAuto)
             cancleAuto();
             maskObj.SetActive(false);
@@ -449,7 +449,7 @@ public class HonorGodView : View {
         EventManager.addAction ("HIDDEN_REWARD_EFFECT", HIDDEN_REWARD_EFFECT);
         EventManager.addAction ("UPDATE_HONOR_GOLD_LIMIT_RANK_DATA", UPDATE_GOLD_LIMIT_RANK_DATA);
         onMsg ("GAME_HONOR_GOD_SHOW_NEXT_REWARD_RESULT", GAME_GOD_SHOW_NEXT_REWARD_RESULT);
-        onEvent ((int) E_Cmd.GAME_GOD_START, startGame);
+        onEvent ((int) E_Cmd.sendKeep, startGame);
         EventManager.addAction ("GAME_HONOR_GOD_CANCLE_AUTO", GAME_GOD_CANCLE_AUTO);
         EventManager.addAction ("HONOR_GOD_FINISH_ALL_ANI", GOD_FINISH_ALL_ANI);
         EventManager.addAction ("GAME_HONOR_GOD_ADD_GOLD_LEVEL_BTN", GAME_GOD_ADD_GOLD_LEVEL_BTN);

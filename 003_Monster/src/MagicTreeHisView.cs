@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using Monster;
+using FrameWork;
 
 /// <summary>
 /// Lists opened chest history, newest first, cloned from the template child named "item".

@@ -3,7 +3,7 @@ using FrameWork;
 using AppSettings;
 using LitJson;
 using DG.Tweening;
-
+namespace Monster {
 /// <summary>
 /// Gold-producing machine. Level sets the output, durability scales how much of it is paid, and the
 /// reward is collected once per time window.
@@ -193,4 +193,5 @@ public class MonsterStoveModel:Model<MonsterStoveModel>
 			return _firstVo as MonsterStoveVo;
 		}
 	}
+}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using FrameWork;
 using AppSettings;
-
+namespace Monster {
 public class MonthCardModel:Model<MonthCardModel>
 {
 	public MonthCardModel()
@@ -65,4 +65,5 @@ public class MonthCardModel:Model<MonthCardModel>
             return _firstVo as MonthCardVo;
         }
     }
+}
 }

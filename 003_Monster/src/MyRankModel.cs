@@ -1,6 +1,6 @@
 using FrameWork;
 using System.Collections.Generic;
-
+namespace Monster {
 public class MyRankModel : Model<MyRankModel>
 {
 	private Dictionary<string, BaseGameRankSelfVo> _myRankMap;
@@ -53,4 +53,5 @@ public class MyRankModel : Model<MyRankModel>
 			return null;
 		}
 	}
+}
 }

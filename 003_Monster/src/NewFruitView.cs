@@ -524,7 +524,7 @@ public class NewFruitView : View
 
     private void OPEN_FRUIT_BET_VIEW()
     {
-        Singleton<UIManager>.Self.openModule(E_Module.FruitRewardInfo);
+        Singleton<UIManager>.Self.openModule(GameConst.UI_FRUIT_RANK);
     }
     private void HIDDEN_REWARD_EFFECT()
     {

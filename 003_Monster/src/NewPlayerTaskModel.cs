@@ -1,6 +1,6 @@
 using FrameWork;
 using AppSettings;
-
+namespace Monster {
 public class NewPlayerTaskModel : Model<NewPlayerTaskModel>
 {
 	public NewPlayerTaskModel ()
@@ -24,4 +24,5 @@ public class NewPlayerTaskModel : Model<NewPlayerTaskModel>
 			return _firstVo as NewPlayerTaskVo;
 		}
 	}
+}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using FrameWork;
 using AppSettings;
-
+namespace Monster {
 public class NoticeModel:Model<NoticeModel>
 {
 	public List<NoticeVo> allVos;
@@ -36,4 +36,5 @@ public class NoticeModel:Model<NoticeModel>
 			allVos.Add(vo);
 		}
 	}
+}
 }

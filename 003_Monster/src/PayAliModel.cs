@@ -1,7 +1,7 @@
 using UnityEngine;
 using FrameWork;
 using LitJson;
-
+namespace Monster {
 public class PayAliModel : Model<PayAliModel> {
 	public PayAliModel()
 	{
@@ -19,4 +19,5 @@ public class PayAliModel : Model<PayAliModel> {
 			return _firstVo as AliPayInfoVo;
 		}
 	}
+}
 }

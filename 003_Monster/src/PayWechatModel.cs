@@ -1,7 +1,7 @@
 using UnityEngine;
 using FrameWork;
 using LitJson;
-
+namespace Monster {
 public class PayWechatModel : Model<PayWechatModel> {
 	public PayWechatModel()
 	{
@@ -19,4 +19,5 @@ public class PayWechatModel : Model<PayWechatModel> {
 			return _firstVo as WechatPayInfoVo;
 		}
 	}
+}
 }

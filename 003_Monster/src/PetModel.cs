@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using FrameWork;
 using AppSettings;
 using System;
-
+namespace Monster {
 
 public class PetFightData {
     public float speed;
@@ -148,7 +148,7 @@ public class PetModel:Model<PetModel> {
 
         string pet = (pet_id + string.Empty);
         Model<MonsterCommonModel>.Self.buyPet(pet_id,buyType,()=> {
-            FrameWork.Core.EventManager.dispatchEvent(E_Cmd.refreshSeatTip, (int)Functions.ATTACH_ACTION.TYPE_BUY);
+            FrameWork.Core.EventManager.dispatchEvent((int)E_Cmd.refreshSeatTip, (int)Functions.ATTACH_ACTION.TYPE_BUY);
             if (act != null) {
                 act();
             }
@@ -580,4 +580,5 @@ public class PetsFormatModel : NonModel {
 	}
 
     public static PetsFormatModel Self = new PetsFormatModel();
+}
 }

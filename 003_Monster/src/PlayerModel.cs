@@ -3,7 +3,7 @@ using FrameWork;
 using AppSettings;
 using System;
 using UnityEngine.UI;
-
+namespace Monster {
 public class PlayerModel : Model<PlayerModel> {
 	public string playerParent = string.Empty;
     public PlayerModel() {}
@@ -174,4 +174,5 @@ public class PlayerModel : Model<PlayerModel> {
         if (Model<ShopCountModel>.Self.checkCanBuy(300001))
             sendEvent(E_Cmd.openModule, "FirstCharge");
     }
+}
 }

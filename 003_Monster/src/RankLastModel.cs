@@ -1,6 +1,6 @@
 using FrameWork;
 using System.Collections.Generic;
-
+namespace Monster {
 public class RankLastModel : Model<RankLastModel>
 {
 	private Dictionary<string, List<BaseGameRankVo>> _rankMap;
@@ -50,4 +50,5 @@ public class RankLastModel : Model<RankLastModel>
 			return null;
 		}
 	}
+}
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Monster;
+using FrameWork;
 
 public class ScrollList : MonoBehaviour
 {

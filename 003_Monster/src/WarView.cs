@@ -112,7 +112,7 @@ public class BattleTigerView : View {
         s.AppendCallback(delegate () {
             // Restores the gold held back in initEvent, then closes the module.
             MonsterCommonModel.Self.VirtualAddGold += realGold;
-            EventManager.dispatchEvent(EventEnum.EVENT_UPDATE_MAIN_GOLD);
+            EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
             rewardEffect.SetActive(false);
             isShowResult = false;
             Destroy(this.gameObject);

@@ -1087,7 +1087,7 @@ namespace AppSettings {
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
 
-        public static System.Collections.IEnumerable GetAll() {
+        public static System.Collections.Generic.IEnumerable<GameConfigVipLvlSetting> GetAll() {
             foreach (var row in GetInstance()._dict.Values) {
                 yield return row;
             }

@@ -103,7 +103,7 @@ namespace AppSettings
 			KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}
 
-		public static IEnumerable GetAll()
+		public static System.Collections.Generic.IEnumerable<GameConfigCallBetSetting> GetAll()
 		{
 			foreach (var row in GetInstance()._dict.Values)
 			{

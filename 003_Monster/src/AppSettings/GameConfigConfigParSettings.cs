@@ -150,9 +150,9 @@ namespace AppSettings
 
 	/*	config_par.k
 	*/
-	public class GameConfigConfigParSetting : TableRowFieldParser
+	public class GameConfigConfigParParaSetting : TableRowFieldParser
 	{
-		internal GameConfigConfigParSetting(TableML.TableFileRow row)
+		internal GameConfigConfigParParaSetting(TableML.TableFileRow row)
 		{
 			Reload(row);
 		}

@@ -111,7 +111,7 @@ namespace AppSettings
         /// 获取全部数据
         /// </summary>
         /// <returns></returns>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigGoodluckChickfriutBetSetting> GetAll()
         {
             // Lazy iterator: the instance, and a first load if needed, happens on the first
             // MoveNext, not when GetAll is called.

@@ -88,7 +88,7 @@ namespace AppSettings {
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 
-        public static IEnumerable GetAll() {
+        public static System.Collections.Generic.IEnumerable<GameConfigGoodluckDtreeChipSetting> GetAll() {
             foreach (GameConfigGoodluckDtreeChipSetting row in GetInstance()._dict.Values) {
                 yield return row;
             }

@@ -85,7 +85,7 @@ namespace AppSettings {
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 
-        public static IEnumerable GetAll() {
+        public static System.Collections.Generic.IEnumerable<GameConfigGoodluckDtreeRechargeSetting> GetAll() {
             foreach (GameConfigGoodluckDtreeRechargeSetting row in GetInstance()._dict.Values) {
                 yield return row;
             }

@@ -86,7 +86,7 @@ namespace AppSettings {
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 
-        public static IEnumerable GetAll() {
+        public static System.Collections.Generic.IEnumerable<GameConfigGoodluckDtreeWeightSetting> GetAll() {
             foreach (GameConfigGoodluckDtreeWeightSetting row in GetInstance()._dict.Values) {
                 yield return row;
             }

@@ -75,7 +75,7 @@ namespace AppSettings
         /// Lazy iterator: loading happens on the first MoveNext, not on the call. Adding new IDs by
         /// reloading mid-enumeration breaks the enumeration.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigGoodluckSuperfriutBetSetting> GetAll()
         {
             foreach (GameConfigGoodluckSuperfriutBetSetting iteratorVariable0 in GetInstance()._dict.Values)
             {

@@ -72,7 +72,7 @@ namespace AppSettings
         /// Lazy: the table loads at the first MoveNext. Adding IDs through a reload during
         /// iteration breaks the iteration.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigGoodluckSuperfriutLineSetting> GetAll()
         {
             foreach (GameConfigGoodluckSuperfriutLineSetting iteratorVariable0 in GetInstance()._dict.Values)
             {

@@ -72,7 +72,7 @@ namespace AppSettings
         /// Nothing loads until the first MoveNext. A reload that adds IDs mid-enumeration breaks
         /// the enumeration.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigGoodluckSuperfriutPowerSetting> GetAll()
         {
             foreach (GameConfigGoodluckSuperfriutPowerSetting iteratorVariable0 in GetInstance()._dict.Values)
             {

@@ -116,7 +116,7 @@ namespace AppSettings
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, GameConfigHeroSettings.ReloadCount);
         }
 
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigHeroSetting> GetAll()
         {
             foreach (var row in GameConfigHeroSettings.GetInstance()._dict.Values)
             {

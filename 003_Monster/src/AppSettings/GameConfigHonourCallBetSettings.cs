@@ -119,7 +119,7 @@ namespace AppSettings
         /// <summary>
         /// Enumerates the live values; no particular order of tiers is guaranteed.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigHonourCallBetSetting> GetAll()
         {
             foreach (var row in GameConfigHonourCallBetSettings.GetInstance()._dict.Values)
             {

@@ -113,7 +113,7 @@ namespace AppSettings
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}
 		
-		public static IEnumerable GetAll()
+		public static System.Collections.Generic.IEnumerable<GameConfigHonourFriutBetSetting> GetAll()
 		{
 		    var _this = GetInstance();
 			foreach (var _row in _this._dict.Values)

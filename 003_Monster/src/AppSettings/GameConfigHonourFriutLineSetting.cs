@@ -106,7 +106,7 @@ namespace AppSettings
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, ReloadCount);
         }
 
-        public static System.Collections.IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigHonourFriutLineSetting> GetAll()
         {
             foreach (GameConfigHonourFriutLineSetting row in GetInstance()._dict.Values)
             {

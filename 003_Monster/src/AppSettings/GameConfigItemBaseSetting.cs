@@ -107,7 +107,7 @@ namespace AppSettings
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, ReloadCount);
         }
 
-        public static System.Collections.IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigItemBaseSetting> GetAll()
         {
             foreach (GameConfigItemBaseSetting row in GetInstance()._dict.Values)
             {

@@ -104,7 +104,7 @@ namespace AppSettings
         /// Deferred until enumeration starts. A reload that adds a key mid-enumeration makes the
         /// next step throw InvalidOperationException.
         /// </summary>
-        public static System.Collections.IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigPetSetting> GetAll()
         {
             foreach (var row in GetInstance()._dict.Values)
             {

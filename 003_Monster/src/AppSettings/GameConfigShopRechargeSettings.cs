@@ -103,7 +103,7 @@ namespace AppSettings {
         /// <summary>
         /// Lazy iteration: nothing loads until enumeration begins.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigShopRechargeSetting> GetAll()
         {
             foreach (var row in GetInstance()._dict.Values)
             {

@@ -103,7 +103,7 @@ namespace AppSettings {
         /// <summary>
         /// Lazy iteration that triggers the first load when enumerated.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigShopStoreSetting> GetAll()
         {
             foreach (var row in GetInstance()._dict.Values)
             {

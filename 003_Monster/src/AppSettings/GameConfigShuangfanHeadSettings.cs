@@ -102,7 +102,7 @@ namespace AppSettings {
         /// <summary>
         /// Lazy iteration that triggers the first load when enumerated.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigShuangfanHeadSetting> GetAll()
         {
             foreach (var row in GetInstance()._dict.Values)
             {

@@ -151,7 +151,7 @@ namespace AppSettings
         ///    // coding here...
         /// }
         /// </example>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigSoundSetting> GetAll()
         {
             foreach (var row in GetInstance()._dict.Values)
                 yield return row;

@@ -102,7 +102,7 @@ namespace AppSettings
         /// Enumerates the live dictionary; a reload that adds keys during enumeration makes it
         /// throw.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigTaskChengjiuSetting> GetAll()
         {
             foreach (var row in GetInstance()._dict.Values)
             {

@@ -98,7 +98,7 @@ namespace AppSettings
         /// <summary>
         /// Adding keys while this enumeration is running throws.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigTaskDayRewardSetting> GetAll()
         {
             foreach (var row in GetInstance()._dict.Values)
             {

@@ -102,7 +102,7 @@ namespace AppSettings
         /// <summary>
         /// Lazy iteration over live values; modifying the dictionary mid-iteration throws.
         /// </summary>
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigTaskDaySetting> GetAll()
         {
             foreach (var row in GetInstance()._dict.Values)
             {

@@ -94,7 +94,7 @@ public class GameConfigTaskNewhappySettings : KEngine.Modules.IReloadableSetting
 		KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
 	}
 	
-	public static System.Collections.IEnumerable GetAll()
+	public static System.Collections.Generic.IEnumerable<GameConfigTaskNewhappySetting> GetAll()
 	{
 		foreach (GameConfigTaskNewhappySetting row in GetInstance()._dict.Values)
 			yield return row;

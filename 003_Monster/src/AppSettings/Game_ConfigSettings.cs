@@ -284,7 +284,7 @@ namespace AppSettings
             /// <summary>
             /// Deferred: the load happens on the first MoveNext, and order follows the dictionary.
             /// </summary>
-            public static System.Collections.IEnumerable GetAll()
+            public static System.Collections.Generic.IEnumerable<GameConfigLuckyFriutLineSetting> GetAll()
             {
                 foreach (var row in GetInstance()._dict.Values)
                 {
@@ -441,7 +441,7 @@ namespace AppSettings
             /// <summary>
             /// Deferred: the first MoveNext triggers the load.
             /// </summary>
-            public static System.Collections.IEnumerable GetAll()
+            public static System.Collections.Generic.IEnumerable<GameConfigLuckyFriutPowerSetting> GetAll()
             {
                 foreach (var row in GetInstance()._dict.Values)
                 {

@@ -114,7 +114,7 @@ namespace AppSettings
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 
-        public static IEnumerable GetAll()
+        public static System.Collections.Generic.IEnumerable<GameConfigRefDurableSetting> GetAll()
         {
             // Iterates the live dictionary lazily; a reload that adds keys during the loop
             // invalidates the enumeration.

@@ -8,12 +8,12 @@ namespace FrameWork
     /// 枚举定义属性扩展
     /// </summary>
     [AttributeUsage(AttributeTargets.Enum)]
-    public class ClassViewPath : Attribute
+    public class EnumDescription : Attribute
     {
         /// <summary>
         /// Marks an enum with display text that Description returns for its values.
         /// </summary>
-        public ClassViewPath(string displayStr)
+        public EnumDescription(string displayStr)
         {
             this.Description = displayStr;
         }
@@ -42,8 +42,8 @@ namespace FrameWork
             Type type = t.GetType();
             string ename = Enum.GetName(type, t);
             object[] iEnum = type.GetField(ename).GetCustomAttributes(false);
-            ClassViewPath customAttribute = iEnum.FirstOrDefault(p => p.GetType().Equals(typeof(ClassViewPath))) as ClassViewPath;
-            // With no ClassViewPath on the member the member name itself is returned.
+            EnumDescription customAttribute = iEnum.FirstOrDefault(p => p.GetType().Equals(typeof(EnumDescription))) as EnumDescription;
+            // With no EnumDescription on the member the member name itself is returned.
             return customAttribute == null ? ename : customAttribute.Description;
         }
 

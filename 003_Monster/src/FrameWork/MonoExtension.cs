@@ -112,9 +112,9 @@ namespace FrameWork
         {
             if (callBack != null)
             {
-                // The wait uses realTime: true, unlike play, which the summary above says uses
+                // The wait uses unScale: true, unlike play, which the summary above says uses
                 // scaledTime.
-                Timer.create(() => { callBack.Invoke(); callBack = null; }, anim.getAnimatorLen(), realTime: true);
+                Timer.create(() => { callBack.Invoke(); callBack = null; }, anim.getAnimatorLen(), unScale: true);
             }
         }
 
@@ -139,7 +139,7 @@ namespace FrameWork
             anim.Play(animName, 0, 0f);
             if (callBack != null)
             {
-                Timer.create(() => { callBack.Invoke(); callBack = null; }, anim.getAnimatorLen(animName), realTime: true);
+                Timer.create(() => { callBack.Invoke(); callBack = null; }, anim.getAnimatorLen(animName), unScale: true);
             }
         }
 

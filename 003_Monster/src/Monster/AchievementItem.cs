@@ -75,11 +75,11 @@ namespace Monster
             {
                 // Once finished, progress shows need/need, so a count past the target never reads
                 // as, say, 12/10.
-                processText.text = Functions.convertLongNum2ShortStr(taskInfo.needCount, 7) + "/" + Functions.convertLongNum2ShortStr(taskInfo.needCount, 7);
+                processText.text = Functions.convertLongNum2ShortStr((long)taskInfo.needCount, 7) + "/" + Functions.convertLongNum2ShortStr((long)taskInfo.needCount, 7);
             }
             else
             {
-                processText.text = Functions.convertLongNum2ShortStr(taskInfo.currCount, 7) + "/" + Functions.convertLongNum2ShortStr(taskInfo.needCount, 7);
+                processText.text = Functions.convertLongNum2ShortStr((long)taskInfo.currCount, 7) + "/" + Functions.convertLongNum2ShortStr((long)taskInfo.needCount, 7);
             }
             _isGet = taskInfo.isGetReward?1:0;
             btnGo.SetActive(!isFinish);

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Core;
+using FrameWork.Core;
 using FrameWork;
 
 namespace Monster

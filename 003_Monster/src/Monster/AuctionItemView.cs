@@ -134,7 +134,7 @@ namespace Monster
             if (isMyItem && remainTime != null)
             {
                 remainTime.text = Utils.formatHourMin(rTime);
-                onEvent(E_Time.everySecond, countDown);
+                onEvent(EventID.PASS_ONE_SECOND, countDown);
                 
                 // Own-slot views that have no list-item button store the order ID for onClick,
                 // which sets it as AuctionCtrl.buyItem.

@@ -1,4 +1,4 @@
-using Core;
+using FrameWork.Core;
 using FrameWork;
 
 namespace Monster{

@@ -505,7 +505,7 @@ namespace Monster
                 case E_Cmd.getTaskReward:
                     // The reward is only requested when no reward display is pending. This
                     // prevents double claims while one is shown.
-                    if (Model<BagModel>.Self.Type == E_RewardType.None)
+                    if (Model<BagModel>.Self.Type == E_RecordRes.none)
                     {
                         sendEvent((int)cmd, intParam, strParam);
                     }
@@ -676,7 +676,7 @@ namespace Monster
                     sendEvent((int)cmd);
                     break;
                 case E_Cmd.getWarRedpacket:
-                    if (Model<BagModel>.Self.Type == E_RewardType.None)
+                    if (Model<BagModel>.Self.Type == E_RecordRes.none)
                     {
                         sendEvent((int)cmd, intParam);
                     }

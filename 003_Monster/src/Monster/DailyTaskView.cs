@@ -54,9 +54,9 @@ namespace Monster
 			StopCoroutine("loadItem");
 			// The gesture handlers are global events and must be removed here, otherwise they keep
 			// firing after destroy.
-			FrameWork.Core.EventManager.removeAction(country.eventSvr.E_GestureEvent.FingerUp, OnFingerUp);
-			FrameWork.Core.EventManager.removeAction(country.eventSvr.E_GestureEvent.LongPress, OnLongPress);
-			FrameWork.Core.EventManager.removeAction(country.eventSvr.E_GestureEvent.FingerDown, OnTouch);
+			FrameWork.Core.EventManager.removeAction(EventID.FTOUCH_TOUCH_UP, OnFingerUp);
+			FrameWork.Core.EventManager.removeAction(EventID.FTOUCH_LONG_PRESS, OnLongPress);
+			FrameWork.Core.EventManager.removeAction(EventID.FTOUCH_TOUCH_DOWN, OnTouch);
 			if(GameConfig.sharesdk!=null){
 				GameConfig.sharesdk.shareHandler -= this.shareHanlder;
 			}
@@ -73,9 +73,9 @@ namespace Monster
 		private void initEvent(){
 			onEvent(E_Cmd.refreshTaskUI,refreshAllItem);
 			onEvent(E_Cmd.refreshDayTaskUI,initProcess);
-			FrameWork.Core.EventManager.addAction(country.eventSvr.E_GestureEvent.FingerUp, OnFingerUp);
-			FrameWork.Core.EventManager.addAction(country.eventSvr.E_GestureEvent.LongPress, OnLongPress);
-			FrameWork.Core.EventManager.addAction(country.eventSvr.E_GestureEvent.FingerDown, OnTouch);
+			FrameWork.Core.EventManager.addAction(EventID.FTOUCH_TOUCH_UP, OnFingerUp);
+			FrameWork.Core.EventManager.addAction(EventID.FTOUCH_LONG_PRESS, OnLongPress);
+			FrameWork.Core.EventManager.addAction(EventID.FTOUCH_TOUCH_DOWN, OnTouch);
 		}
 
 		IEnumerator loadItem(){

@@ -45,7 +45,7 @@ namespace Monster
         public int[] type;
     }
 
-    public class FruitItem
+    public class FruitPickItem
     {
 
         /// <summary>

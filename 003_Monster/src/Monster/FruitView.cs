@@ -29,7 +29,7 @@ namespace Monster
         private FruitModel mFruitModel;
         private int mCount;
         private Dictionary<int, Vectrosity.VectorLine> mLineDict = new Dictionary<int, Vectrosity.VectorLine>();
-        private List<FruitItem> mFruitItemList = new List<FruitItem>();
+        private List<FruitPickItem> mFruitItemList = new List<FruitPickItem>();
         private int[] defFruit = new int[] { 1, 2, 3, 4, 5, 6, 7 };
         // Use this for initialization
         void Start()
@@ -73,7 +73,7 @@ namespace Monster
                 for (int i = 0; i < 3; ++i)
                 {
                     MassivePickerItem pickerItem = itemgroup.GetPickerItem(i);
-                    FruitItem w = new FruitItem();
+                    FruitPickItem w = new FruitPickItem();
                     w.icon = pickerItem.GetComponent <Image>();
                     // Row-major index, so row 1 of reel 2 is 1*5+2 = 7.
                     w.index = i * 5 + itemCount;   // 在容器中的位置
@@ -302,7 +302,7 @@ namespace Monster
         /// <summary>
         /// Returns null when no item has the given index.
         /// </summary>
-        private FruitItem FindImgByIndex(int index)
+        private FruitPickItem FindImgByIndex(int index)
         {
             foreach (var item in mFruitItemList)
             {

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace Monster {
 	public class Functions  {
+		public enum ATTACH_ACTION { TYPE_BUY }
 
 		//时间字符串转换
 		//@parame datetimestr 时间数字字符串
@@ -331,7 +332,7 @@ namespace Monster {
 		}
 
 		//数值转亿数值
-		public static string convertResNum2Str(long numLong, int maxLength) {
+		public static string convertResNum2Str(long numLong, int maxLength = 7) {
 
 			string rs_num = string.Empty;
 
@@ -347,7 +348,7 @@ namespace Monster {
 		}
 
 		//数值简化为带单位的字符串，并且换行到指定最大长度
-		public static string convertLongNum2ShortStr(long numLong, int maxLength) {
+		public static string convertLongNum2ShortStr(long numLong, int maxLength = 5) {
 			// maxLength is at least 5. 123456 gives "12.34万"; values below 10000 stay plain.
 			if (maxLength < 5) {
 				maxLength = 5;

@@ -165,7 +165,7 @@ namespace Monster
                 onWindowClose();
                 onWindowClose = null;
             }
-            GuideMgr.Self.playCityGuide(false);
+            GuideMgr.Self.playCityGuide(false, null);
         }
     }
 }

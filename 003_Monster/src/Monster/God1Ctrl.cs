@@ -102,7 +102,7 @@ namespace Monster
         private void initEvent()
         {
             onEvent(E_Cmd.GOD_CHANGE_LINE_LV, changeLineLv);
-            onEvent((int) E_Cmd.GOD_START, startPlay);
+            onEvent((int) E_Cmd.sendKeep, startPlay);
             onEvent(E_Cmd.GOD_CANCEL_AUTO, cancelAuto);
         }
 

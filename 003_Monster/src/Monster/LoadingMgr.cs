@@ -60,7 +60,7 @@ namespace Monster
             {
                 _black.SetActive(false);
             }
-            onEvent((int)GlobalEvent.OPEN_WND_END, (string uiName) =>
+            onEvent((int)EventID.OPEN_UI_SUCCESS, (string uiName) =>
             {
                 if (uiName == "MainCity" || uiName == "WarField")
                 {
@@ -91,7 +91,7 @@ namespace Monster
             }
 
             Boot.I.StartCoroutine(simulateLoad(mode, openID, token));
-            WorldNoticeCtrl.Self.pauseNotice();
+            WorldNoticeCtrl.Self.pauseNotice(true);
             AudioManager.Self.stopMusic();
 
         }
@@ -207,7 +207,7 @@ namespace Monster
             yield return new WaitForSecondsRealtime(0.5f);
             if (GameContext.mode == E_GameMode.MainCity)
             {
-                LoginPopMgr.Self.checkNext();
+                LoginPopMgr.Self.checkNext(null);
             }
             Time.timeScale = 1;
             yield return new WaitForSecondsRealtime(0.2f);

@@ -219,7 +219,7 @@ namespace Monster
 
             
 
-            Singleton<AudioManager>.Self.playSound((int)E_Sound.MagictreeMove);
+            Singleton<AudioManager>.Self.playSound((int)E_SoundId.MagictreeMove);
             this.itemEffect.gameObject.SetActive(true);
             itemMoveAnim.enabled = true;
             itemMoveAnim.play(() => {});
@@ -331,7 +331,7 @@ namespace Monster
             }
             if (isNeedSound)
             {
-                Singleton<AudioManager>.Self.playSound((int)E_Sound.MagictreeResult);
+                Singleton<AudioManager>.Self.playSound((int)E_SoundId.MagictreeResult);
             }
 
             this.showFrame(results);

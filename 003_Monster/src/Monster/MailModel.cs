@@ -52,7 +52,7 @@ namespace Monster
             // Raises the mail red-dot flag while the mail is unclaimed or unread.
             if (!data.IsGetReadWard || data.isRead == 0)
             {
-                sendEvent(E_SpecialCmd.FlagCheck, E_NewFlag.mail, true);
+                sendEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.mail, true);
             }
         }
         public void readMail(int id)

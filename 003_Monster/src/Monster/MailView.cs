@@ -42,7 +42,7 @@ namespace Monster
         {
             onEvent(E_Cmd.reLoadMail, initView);
             onEvent(E_Cmd.refreshMail, refreshAllMail);
-            onEvent<int>(E_Cmd.readMail, readMail);
+            onEvent(E_Cmd.readMail, readMail);
 
             mailContent.SetActive(false);
             initView();

@@ -51,7 +51,7 @@ namespace Monster
         {
             onEvent(E_Cmd.refreshRes, refreshRes);
             onEvent(E_Cmd.updateItemBuyCount, initView);
-            onEvent<int>(E_Cmd.copyIdCode, copyIdCode);
+            onEvent(E_Cmd.copyIdCode, copyIdCode);
         }
 
         void initView()

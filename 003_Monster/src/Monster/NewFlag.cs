@@ -51,7 +51,7 @@ namespace Monster
             }
             else if (flag== E_NewFlag.freshJoy)
             {
-                var taskId0 = Controller<FreshJoyCtrl>.Self.getCurrentTaskId();
+                Controller<FreshJoyCtrl>.Self.getCurrentTaskId();
                 var taskInfo0 = Model<UserTaskModel>.Self.getTaskInfo(Controller<FreshJoyCtrl>.Self.currentTaskId,"new_happy");
                 // The dot shows only for a finished task whose reward has not been taken.
                 redPoint.SetActive(taskInfo0.isGetReward==false&&taskInfo0.isFinish);

@@ -54,7 +54,7 @@ namespace Monster
 				}
 
 				sendEvent (-110002, E_Cmd.showNoticeContent, 0);
-			});
+			}, 0.15f);
 		}
 
 		protected override void OnDestroy ()

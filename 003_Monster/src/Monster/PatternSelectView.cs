@@ -25,7 +25,7 @@ namespace Monster
         {
             base.open();
             onEvent(E_Cmd.refreshRes, refreshRes);
-            onEvent<int>(E_Cmd.WAR_PATTERN_SELECT, selectPattern);
+            onEvent(E_Cmd.WAR_PATTERN_SELECT, selectPattern);
 
             coins.text = Model<PlayerModel>.Self.Vo.Gold.ToString();
             redPackets.text = Functions.convertRedPacketNum2RmbNumStr(Model<PlayerModel>.Self.Vo.redGold);

@@ -83,9 +83,9 @@ namespace Monster {
         /// </summary>
         void OnDisable(){
             EventManager.removeAction ("BUY_PET_SUCC",BUY_PET_SUCC);
-            EventManager.removeAction (EventEnum.EVENT_FINGER_CLICK_DOWN,touchDown);
-            EventManager.removeAction (EventEnum.EVENT_FINGER_CLICK_DRAG,touchDrag);
-            EventManager.removeAction (EventEnum.EVENT_FINGER_CLICK_UP,touchUp);
+            EventManager.removeAction (EventID.FTOUCH_TOUCH_DOWN,touchDown);
+            EventManager.removeAction (EventID.FTOUCH_TOUCH_DRAG,touchDrag);
+            EventManager.removeAction (EventID.FTOUCH_TOUCH_UP,touchUp);
             EventManager.removeAction (E_Cmd.buyPet, buyPetCallFunc);
             EventManager.removeAction (E_Cmd.WAR_QUICK_BUY_PET_BTN, WAR_QUICK_BUY_PET_BTN);
             EventManager.removeAction ("UPDATE_PET_FIELD_VIEW", updatePetView);
@@ -115,9 +115,9 @@ namespace Monster {
 
         private void initEvent(){
             EventManager.addAction("BUY_PET_SUCC",BUY_PET_SUCC);
-            EventManager.addAction (EventEnum.EVENT_FINGER_CLICK_DOWN,touchDown);
-            EventManager.addAction (EventEnum.EVENT_FINGER_CLICK_DRAG,touchDrag);
-            EventManager.addAction (EventEnum.EVENT_FINGER_CLICK_UP,touchUp);
+            EventManager.addAction (EventID.FTOUCH_TOUCH_DOWN,touchDown);
+            EventManager.addAction (EventID.FTOUCH_TOUCH_DRAG,touchDrag);
+            EventManager.addAction (EventID.FTOUCH_TOUCH_UP,touchUp);
             EventManager.addAction (E_Cmd.buyPet, buyPetCallFunc);
             EventManager.addAction ("UPDATE_PET_FIELD_VIEW",updatePetView);
             EventManager.addAction (E_Cmd.WAR_QUICK_BUY_PET_BTN, WAR_QUICK_BUY_PET_BTN);
@@ -212,7 +212,7 @@ namespace Monster {
                     PetAI touchPetAI = touchPet.GetComponent<PetAI>();
 
                     PetModel.Self.salePet (touchPetAI.PetID, touchPetAI.Seat, delegate {
-                        EventManager.dispatchEvent(- EventEnum.EVENT_TO_NEW_GUIDE, E_Guide.RetrivePet);
+                        EventManager.dispatchEvent(GameEvent.GUIDE_CLOSE, E_Guide.RetrivePet);
                         updatePetView();
                     });
 
@@ -613,7 +613,7 @@ namespace Monster {
                     GameAudio.PetMerger();
                 }
                 PetModel.Self.mergerSeat (petAI.PetID, petAI.Seat, otherPetAI.Seat);
-                EventManager.dispatchEvent (-EventEnum.EVENT_TO_NEW_GUIDE, E_Guide.MergePet);
+                EventManager.dispatchEvent (GameEvent.GUIDE_CLOSE, E_Guide.MergePet);
                 EventManager.dispatchEvent ("removeTip");
             });
 

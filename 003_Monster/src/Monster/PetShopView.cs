@@ -28,7 +28,7 @@ namespace Monster
 			itemList = new List<PetShopItem> ();
 			loadTimeIndex = Timer.create (() => {
 				StartCoroutine (loadItem ());
-			});
+			}, 0.15f);
 		}
 
 		protected override void OnDestroy ()

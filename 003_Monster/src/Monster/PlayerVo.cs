@@ -85,7 +85,7 @@ namespace Monster
 				if (!isErr) {
 					sendEvent (E_Cmd.refreshWeapon);
 				} else {
-					Singleton<UIManager>.Self.popWin ("提示", "解锁VIP升级武器失败", UIMANAGER.Pop);
+					Singleton<UIManager>.Self.popWin ("提示", "解锁VIP升级武器失败");
 				}
 			}, "unlock_weapon_level",unlockWeaponLv);
 		}

@@ -3,6 +3,7 @@ using AppSettings;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using FrameWork;
 using CustomLog;
 
 namespace Monster

@@ -50,7 +50,7 @@ namespace Monster
         {
             allVos = new System.Collections.Generic.Dictionary<E_SuperRedType, SuperRedPacketVo>();
             onEvent(E_Cmd.responseSuccess, openRedWin);
-            onEvent(Cmd.openModuleSuccess, openInfoSuccess);
+            onEvent(EventID.OPEN_UI_SUCCESS, openInfoSuccess);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Monster
                 if (go != null)
                 {
                     Text info = go.F<Text>("bg/mid/info");
-                    if (currentType == E_SuperRedType.normalFruit)
+                    if (currentType == E_SuperRedType.chickFruit)
                     {
                         info.text = "1、在欢乐大爆炸中玩游戏可得奖券";
                     }
@@ -142,7 +142,7 @@ namespace Monster
 
                     string rewardStr = string.Empty;
                     
-                    if (currentType == E_SuperRedType.normalFruit)
+                    if (currentType == E_SuperRedType.chickFruit)
                     {
                         // _currentRewardLv must be 1 or more for the ID to land inside this
                         // table's range.

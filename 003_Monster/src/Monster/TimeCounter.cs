@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using FrameWork;
-using Core;
+using FrameWork.Core;
 
 namespace Monster
 {

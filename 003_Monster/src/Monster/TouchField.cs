@@ -15,14 +15,14 @@ namespace Monster {
         private float _deltaX = -1;
         void OnTap (TapGesture gesture)
         {
-            EventManager.dispatchEvent (EventEnum.EVENT_FINGER_CLICK_CLICK, gesture);
+            EventManager.dispatchEvent (EventID.FTOUCH_TOUCH_CLICK, gesture);
         }
 	
 		void OnDrag (DragGesture gesture){
             if (GuideMgr.Self.popWin) {
                 return;
             }
-			EventManager.dispatchEvent (EventEnum.EVENT_FINGER_CLICK_DRAG, gesture);
+			EventManager.dispatchEvent (EventID.FTOUCH_TOUCH_DRAG, gesture);
 		}
 
 		void OnFingerUp (FingerUpEvent gesture){
@@ -31,14 +31,14 @@ namespace Monster {
             }
             // Tracks finger state globally for code that polls whether a finger is held.
             isDown = false;
-			EventManager.dispatchEvent (EventEnum.EVENT_FINGER_CLICK_UP, gesture);
+			EventManager.dispatchEvent (EventID.FTOUCH_TOUCH_UP, gesture);
 		}
 		void OnFingerDown (FingerDownEvent gesture){
             if (GuideMgr.Self.popWin) {
                 return;
             }
             isDown = true;
-			EventManager.dispatchEvent (EventEnum.EVENT_FINGER_CLICK_DOWN, gesture);
+			EventManager.dispatchEvent (EventID.FTOUCH_TOUCH_DOWN, gesture);
 		}
 
         void OnLongPress (LongPressGesture gesture){

@@ -34,7 +34,7 @@ namespace Monster {
                 // picked up.
                 if (_items == null) {
                     _items = new List<GameConfigShopRechargeSetting>();
-                    List<GameConfigShopRechargeSetting> list = GameConfigShopRechargeSettings.GetAll();
+                    IEnumerable<GameConfigShopRechargeSetting> list = GameConfigShopRechargeSettings.GetAll();
                     foreach (GameConfigShopRechargeSetting vo in list) {
                         // Only recharge entries of type 6 belong to the wheel's bundle list.
                         if (vo.type == 6) {

@@ -37,7 +37,7 @@ namespace Monster {
         void Start() {
             light.SetActive(false);
             onEvent(E_Cmd.refreshBag, showItemNum);
-            onEvent<int>(E_Cmd.runTable, runTable);
+            onEvent(E_Cmd.runTable, runTable);
             itemList = new List<TurnTableItem>();
             initTable();
             // Unlocks the buttons on entry; a spin locks them and moveCallback unlocks them again.

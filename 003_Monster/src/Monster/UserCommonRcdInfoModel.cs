@@ -15,7 +15,7 @@ namespace Monster
 
         void getReward(int id)
         {
-            MonsterCommonModel.Self.getCommonRedReward(id);
+            MonsterCommonModel.Self.getCommonRedReward(id, null);
         }
 
         public UserCommonRcdInfoVo Vo

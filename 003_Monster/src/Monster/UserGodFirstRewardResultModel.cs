@@ -33,8 +33,8 @@ namespace Monster {
             if(Vo.all_reward_view_gold <= 0) {
                 return cards;
             }
-            long[] arr = Vo.view;
-            for (int i = 0; i < arr.Length; i++)
+            List<int> arr = Vo.view;
+            for (int i = 0; i < arr.Count; i++)
             {
                 // Values outside the 1 to 5 range are skipped, as are repeats. For example,
                 // [3,0,3,5] gives [3,5].

@@ -33,8 +33,8 @@ namespace Monster {
             if(Vo.all_reward_view_gold <= 0) {
                 return cards;
             }
-            long[] arr = Vo.view;
-            for (int i = 0; i < arr.Length; i++)
+            List<int> arr = Vo.view;
+            for (int i = 0; i < arr.Count; i++)
             {
                 int ret = (int)arr[i];
                 if(ret >= 1 && ret <= 5) {

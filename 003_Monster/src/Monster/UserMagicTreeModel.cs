@@ -37,7 +37,7 @@ namespace Monster
 				// limits on levels 1 to 3 only, this gives 3.
 				if (_currentBetLv < minLv) {
 					int vLv = minLv;
-					foreach (var item in AppSettings.GameConfigDtreeChipSettings.GetAll()) {
+					foreach (AppSettings.GameConfigDtreeChipSetting item in AppSettings.GameConfigDtreeChipSettings.GetAll()) {
 						if (item.vip_lvl <= Model<PlayerModel>.Self.Vo.VipLv) {
 							if (item.ID > vLv) {
 								vLv = item.ID;

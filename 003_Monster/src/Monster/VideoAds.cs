@@ -25,7 +25,7 @@ namespace Monster {
             // Event -113100 is sent by VideoCtrl.setNextTime and refreshes the count and cooldown.
             onEvent(-113100, refreshLimit);
             // Event -120000 carries the Tencent ad result code.
-            onEvent<int>(-120000, viewTxCb);
+            onEvent(-120000, viewTxCb);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace Monster {
             }
             TimeCounter counter = this.GetChild<TimeCounter>();
             if (counter != null) {
-                counter.setRemainTime(Controller<VideoCtrl>.Self.getRemainTime(type));
+                counter.setRemainTime(Controller<VideoCtrl>.Self.getRemainTime(type), null);
             }
         }
 

@@ -42,7 +42,7 @@ namespace Monster {
                 moneyNum.text = "x" + _rewardSoul;
                 _type = 14;
             }
-            onEvent<int>(-120000, viewTxCb);
+            onEvent(-120000, viewTxCb);
         }
 
         public void setPetId(int petId) {

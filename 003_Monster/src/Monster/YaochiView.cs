@@ -140,7 +140,7 @@ namespace Monster
                     }
                 }
             }
-            EventManager.removeAction(E_Notify_LocalCmd.GAME_PAYFINISH, payFinish);
+            EventManager.removeAction(GameEvent.GAME_PAYFINISH, payFinish);
         }
 
         private void initViewLayer()
@@ -156,7 +156,7 @@ namespace Monster
             onEvent(E_Cmd.YAOCHI_CANCEL_AUTO, cancelAuto);
             /*自动转动回调*/
             onEvent(-110000, startAutoPlay);
-            EventManager.addAction(E_Notify_LocalCmd.GAME_PAYFINISH, payFinish);
+            EventManager.addAction(GameEvent.GAME_PAYFINISH, payFinish);
             onEvent(E_Cmd.openModule, openThisModule);
             onEvent(E_Cmd.closeModule, closeThisModule);
             onEvent(-110001, delegate () { return; });
@@ -191,12 +191,12 @@ namespace Monster
 
         private void openThisModule(string uiName)
         {
-            if (uiName == E_UIName.HappyJoy || 
-                uiName == E_UIName.RedPacketTask || 
-                uiName == E_UIName.DailySale || 
-                uiName == E_UIName.Rank || 
-                uiName == E_UIName.YaochiInfo || 
-                uiName == E_UIName.YaochiRule)
+            if (uiName == GameConst.UI_HAPPY_JOY || 
+                uiName == GameConst.UI_RED_TASK || 
+                uiName == GameConst.UI_DAILY_SALE || 
+                uiName == GameConst.UI_RANK || 
+                uiName == GameConst.UI_YAOCHI_INFO || 
+                uiName == GameConst.UI_YAOCHI_RULE)
             {
                 // The spine mask is turned off while these overlay windows are open and turned
                 // back on when they close.
@@ -209,12 +209,12 @@ namespace Monster
 
         private void closeThisModule(string uiName)
         {
-            if (uiName == E_UIName.HappyJoy ||
-                uiName == E_UIName.RedPacketTask ||
-                uiName == E_UIName.DailySale ||
-                uiName == E_UIName.Rank ||
-                uiName == E_UIName.YaochiInfo ||
-                uiName == E_UIName.YaochiRule)
+            if (uiName == GameConst.UI_HAPPY_JOY ||
+                uiName == GameConst.UI_RED_TASK ||
+                uiName == GameConst.UI_DAILY_SALE ||
+                uiName == GameConst.UI_RANK ||
+                uiName == GameConst.UI_YAOCHI_INFO ||
+                uiName == GameConst.UI_YAOCHI_RULE)
             {
                 if (spineMask != null)
                 {
@@ -445,8 +445,8 @@ namespace Monster
             }
             else
             {
-                int index = Timer.create(delegate () { showRewardEffect(); }, showRewardEffectDelay);
-                timerIndexList.Add(index);
+                int index1 = Timer.create(delegate () { showRewardEffect(); }, showRewardEffectDelay);
+                timerIndexList.Add(index1);
             }
         }
 

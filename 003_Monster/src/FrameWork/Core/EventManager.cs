@@ -205,7 +205,7 @@ namespace FrameWork.Core
         /// Wraps oo in an array so that it reaches subscribers as the first parameter. This also
         /// reaches any parameterless ActionHash1 handlers on the same ID.
         /// </summary>
-        public static void dispatchFuckEvent(string eventID, object oo)
+        public static void dispatchFuckEvent(string eventID, object oo = null)
         {
             dispatchEvent(eventID, new object[] {oo});
         }

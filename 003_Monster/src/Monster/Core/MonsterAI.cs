@@ -54,7 +54,7 @@ namespace Monster.Core
             return (long)currSpendGold;
         }
 
-        public void addVirtualReward(int weaponLevel,float extRewardSoulRate,bool isNonAddGold=false)
+        public void addVirtualReward(int weaponLevel,float extRewardSoulRate=0f,bool isNonAddGold=false)
         {
             // The incoming rate is overwritten with zero, so VirtualAddSoulExt below always comes
             // out as drop_soul * 0 / 100.

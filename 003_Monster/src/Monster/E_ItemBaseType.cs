@@ -1,0 +1,10 @@
+namespace Monster
+{
+    /// <summary>
+    /// Item ids of the item_base table.
+    /// </summary>
+    public enum E_ItemBaseType
+    {
+        RedPacket = 112,
+    }
+}
