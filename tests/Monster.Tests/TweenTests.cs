@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using Monster;
 using Origami;
 using UnityEngine;
+using UnityEngine.UI;
 using Vectrosity;
 using Xunit;
 
@@ -11,25 +13,25 @@ namespace Monster.Tests
         public TweenTests() { PlayerLoop.FrameStep = 0.1f; }
 
         [Fact]
-        public void Once_tweens_animate_after_their_delay_and_call_their_end()
+        public void Once_tweens_animate_after_their_delay_and_end()
         {
+            var linear = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
             var box = new GameObject("box");
             var label = new GameObject("label");
             label.transform.SetParent(box.transform);
-            var graphic = label.AddComponent<UnityEngine.UI.Graphic>();
+            var labelImage = label.AddComponent<Image>();
+            var fade = new GameObject("fade");
+            var fadeImage = fade.AddComponent<Image>();
+            int ended = 0;
 
-            var move = box.AddComponent<TweenPosition>();
-            move._to = new Vector3(2f, 0f, 0f);
-            move._delay = 0.3f;
+            AnimMono.PlayPos(box, Vector3.zero, new Vector3(2f, 0f, 0f), 1f, linear, () => ended++, 0.3f);
+            AnimMono.PlayAlpha(fade, 1f, 0f, 1f, linear);
             var scale = box.AddComponent<TweenScale>();
             var turn = box.AddComponent<TweenRotation>();
             turn._to = new Vector3(0f, 0f, 90f);
             var colour = box.AddComponent<TweenColor>();
-            colour._from = Color.white;
             colour._to = new Color(0f, 0f, 1f, 1f);
-            int ended = 0;
-            move.AddOnTweenEnd(() => ended++);
-            foreach (Tween t in new Tween[] { move, scale, turn, colour })
+            foreach (Tween t in new Tween[] { scale, turn, colour })
             {
                 t.Reset(true);
                 t.Play(true);
@@ -37,25 +39,19 @@ namespace Monster.Tests
 
             PlayerLoop.RunFrames(3);
             Assert.Equal(0f, box.transform.localPosition.x, 3);
+            Assert.Equal(0.7f, fadeImage.color.a, 3);
             PlayerLoop.RunFrames(5);
             Assert.Equal(1f, box.transform.localPosition.x, 3);
             Assert.Equal(0.8f, box.transform.localScale.y, 3);
             Assert.Equal(72f, box.transform.localEulerAngles.z, 2);
-            Assert.Equal(0.2f, graphic.color.r, 3);
+            Assert.Equal(0.2f, labelImage.color.r, 3);
             Assert.Equal(0, ended);
 
             PlayerLoop.RunFrames(10);
             Assert.Equal(2f, box.transform.localPosition.x, 3);
             Assert.Equal(1, ended);
-
-            var fade = box.AddComponent<TweenAlpha>();
-            fade._from = 1f;
-            fade._to = 0f;
-            fade.Reset(true);
-            fade.UpdateState();
-            fade.Play(true);
-            PlayerLoop.RunFrames(4);
-            Assert.Equal(0.6f, graphic.color.a, 3);
+            Assert.Null(box.GetComponent<TweenPosition>());
+            Assert.Equal(0f, fadeImage.color.a, 3);
         }
 
         [Fact]
