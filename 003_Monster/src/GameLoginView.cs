@@ -41,6 +41,7 @@ public class GameLoginView : View
 
     private string _serverUrl = "http://game-server.example/";
 
+    [SerializeField]
     private string _developUrl = "http://203.0.113.10/";
 
     public Slider slider;

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's Android bridge: there is no Android here. Every call returns the
-// default value; a Java object asked for is a blank one, so that calls on it go on returning defaults.
+// default value; a Java string asked for is an empty one, a Java object a blank one, so that calls on it
+// go on returning defaults.
 namespace UnityEngine
 {
     public class AndroidJavaObject
@@ -13,6 +14,7 @@ namespace UnityEngine
 
         static T Default<T>()
         {
+            if (typeof(T) == typeof(string)) return (T)(object)string.Empty;
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject("") : default(T);
         }
     }

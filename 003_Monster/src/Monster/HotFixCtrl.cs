@@ -16,7 +16,7 @@ namespace Monster
 {
     public class HotFixCtrl : Controller<HotFixCtrl>
     {
-        private static string serverUrl = "https://res.gamehost.example/hotfix/";
+        public static string serverUrl = "https://res.gamehost.example/hotfix/";
         private static string apkUrl = "https://res.gamehost.example/apk/";
         private static string platform = "android";
 
