@@ -12,7 +12,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-static class Program
+public static class Program
 {
     const string Account = "player1";
 
@@ -49,7 +49,7 @@ static class Program
 
     /// <summary>The login scene's object, as the scene file would make it: built inactive, its Inspector
     /// fields set, then loaded (activated), which runs GameLoginView.Awake.</summary>
-    static GameLoginView LoginScene(string serverUrl, string account)
+    public static GameLoginView LoginScene(string serverUrl, string account)
     {
         var root = new GameObject("GameLoginView");
         root.SetActive(false);
@@ -100,7 +100,7 @@ static class Program
     }
 
     /// <summary>A click as the event system delivers it: to every click handler on the object hit.</summary>
-    static void Click(GameObject go)
+    public static void Click(GameObject go)
     {
         foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>())
             h.OnPointerClick(new PointerEventData(null));
