@@ -39,9 +39,11 @@ namespace UnityEngine
         /// <summary>Runs an action at the start of the next frame.</summary>
         internal static void NextFrame(Action action) { posted.Enqueue(action); }
 
-        /// <summary>Ends the run: every object is destroyed and the loop's state and clock start anew.</summary>
+        /// <summary>Ends the run: every object is destroyed and the loop's state, clock and frame step start anew.</summary>
         public static void Reset()
         {
+            FrameStep = 1f / 30f;
+            RealTime = false;
             foreach (var go in GameObject.AllLive()) if (go.transform.parent == null) go.DestroyNow();
             GameObject.ForgetAll();
             behaviours.Clear(); coroutines.Clear(); invocations.Clear(); destroys.Clear();
