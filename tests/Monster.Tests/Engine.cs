@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using FrameWork;
 using UnityEngine;
 using Xunit;
 
@@ -11,6 +13,27 @@ namespace Monster.Tests
     public abstract class EngineTest : IDisposable
     {
         protected EngineTest() { PlayerLoop.Reset(); }
-        public void Dispose() { PlayerLoop.Reset(); }
+        public virtual void Dispose() { PlayerLoop.Reset(); }
+    }
+
+    /// <summary>An engine test with the game server stand-in, HttpClient pointed at it, and standard error read.</summary>
+    public abstract class ServerTest : EngineTest
+    {
+        protected readonly GameServer.Server server = new GameServer.Server();
+        protected readonly StringWriter errors = new StringWriter();
+        readonly TextWriter stderr = Console.Error;
+
+        protected ServerTest()
+        {
+            HttpClient.httpUrl = server.Url;
+            Console.SetError(errors);
+        }
+
+        public override void Dispose()
+        {
+            Console.SetError(stderr);
+            server.Dispose();
+            base.Dispose();
+        }
     }
 }

@@ -10,24 +10,11 @@ using Xunit;
 namespace Monster.Tests
 {
     /// <summary>A long press on a slot's start button (ClickEvent sends E_Cmd.sendKeep) reaches Fruit2Ctrl (listens on -110000).</summary>
-    public class LongPressTests : EngineTest, IDisposable
+    public class LongPressTests : ServerTest
     {
-        readonly GameServer.Server server = new GameServer.Server();
-        readonly StringWriter errors = new StringWriter();
-        readonly TextWriter stderr = Console.Error;
-
         public LongPressTests()
         {
-            HttpClient.httpUrl = server.Url;
-            Console.SetError(errors);
             PlayerLoop.FrameStep = 0.1f;
-        }
-
-        public new void Dispose()
-        {
-            Console.SetError(stderr);
-            server.Dispose();
-            base.Dispose();
         }
 
         static GameObject Node(GameObject parent, string name)

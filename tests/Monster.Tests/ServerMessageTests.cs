@@ -9,25 +9,8 @@ using Xunit;
 namespace Monster.Tests
 {
     /// <summary>HttpClient against the game server stand-in: reply blocks reach the models, errors reach ErrorMsg.</summary>
-    public class ServerMessageTests : EngineTest, IDisposable
+    public class ServerMessageTests : ServerTest
     {
-        readonly GameServer.Server server = new GameServer.Server();
-        readonly StringWriter errors = new StringWriter();
-        readonly TextWriter stderr = Console.Error;
-
-        public ServerMessageTests()
-        {
-            HttpClient.httpUrl = server.Url;
-            Console.SetError(errors);
-        }
-
-        public new void Dispose()
-        {
-            Console.SetError(stderr);
-            server.Dispose();
-            base.Dispose();
-        }
-
         [Fact]
         public void A_login_reply_reaches_the_models_block_by_block_and_then_the_callback()
         {
