@@ -82,54 +82,26 @@ namespace KEngine
         public static bool IsEditorLoadAsset { get { return false; } }
     }
 
+    /// <summary>A loader of one kind of asset: Load starts it and calls back with the asset.</summary>
+    public class AssetLoader<TLoader, TAsset> : AbstractResourceLoader
+        where TLoader : AssetLoader<TLoader, TAsset>, new() where TAsset : Object
+    {
+        public static TLoader Load(string path, Action<bool, TAsset> callback)
+        {
+            var loader = new TLoader();
+            loader.Start(path, callback);
+            return loader;
+        }
+    }
+
     /// <summary>No bundles ship: the bundle path is read as a resource path.</summary>
-    public class AssetBundleLoader : AbstractResourceLoader
-    {
-        public static AssetBundleLoader Load(string path, Action<bool, Object> callback)
-        {
-            var loader = new AssetBundleLoader();
-            loader.Start(path, callback);
-            return loader;
-        }
-    }
+    public class AssetBundleLoader : AssetLoader<AssetBundleLoader, Object> { }
 
-    public class SpriteLoader : AbstractResourceLoader
-    {
-        public static SpriteLoader Load(string path, Action<bool, Texture2D> callback)
-        {
-            var loader = new SpriteLoader();
-            loader.Start(path, callback);
-            return loader;
-        }
-    }
+    public class SpriteLoader : AssetLoader<SpriteLoader, Texture2D> { }
 
-    public class AtlasLoader : AbstractResourceLoader
-    {
-        public static AtlasLoader Load(string path, Action<bool, UnityEngine.U2D.SpriteAtlas> callback)
-        {
-            var loader = new AtlasLoader();
-            loader.Start(path, callback);
-            return loader;
-        }
-    }
+    public class AtlasLoader : AssetLoader<AtlasLoader, UnityEngine.U2D.SpriteAtlas> { }
 
-    public class AudioLoader : AbstractResourceLoader
-    {
-        public static AudioLoader Load(string path, Action<bool, AudioClip> callback)
-        {
-            var loader = new AudioLoader();
-            loader.Start(path, callback);
-            return loader;
-        }
-    }
+    public class AudioLoader : AssetLoader<AudioLoader, AudioClip> { }
 
-    public class MaterialLoader : AbstractResourceLoader
-    {
-        public static MaterialLoader Load(string path, Action<bool, Material> callback)
-        {
-            var loader = new MaterialLoader();
-            loader.Start(path, callback);
-            return loader;
-        }
-    }
+    public class MaterialLoader : AssetLoader<MaterialLoader, Material> { }
 }

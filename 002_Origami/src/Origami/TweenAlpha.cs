@@ -9,21 +9,6 @@ namespace Origami
 
         public AnimationCurve _animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(1f, 1f, 1f, 0f));
 
-        public void Awake()
-        {
-            switch (_playStyle)
-            {
-                case PlayStyle.Once:
-                    break;
-                case PlayStyle.Loop:
-                    Play(true);
-                    break;
-                case PlayStyle.PingPong:
-                    Play(true);
-                    break;
-            }
-        }
-
         public override void UpdateState()
         {
             base.UpdateState();
