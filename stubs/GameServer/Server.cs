@@ -16,7 +16,7 @@ using System.Web;
 
 namespace GameServer
 {
-    public sealed class Account
+    public sealed partial class Account
     {
         /// <summary>The player's record as update_user sends it: strings, as the client's Vo reads them.</summary>
         public readonly Dictionary<string, string> User = new Dictionary<string, string>();
@@ -25,7 +25,7 @@ namespace GameServer
         public string Id { get { return User["id"]; } }
     }
 
-    public sealed class Server : IDisposable
+    public sealed partial class Server : IDisposable
     {
         readonly HttpListener listener = new HttpListener();
         readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>();
@@ -142,6 +142,10 @@ namespace GameServer
                 case "Index/Gsystem/info":
                     return Reply(0, "", Block("update_server_time", ServerTime()));
             }
+            // Each group of jobs answers its own commands in its own file, null for a command not its own.
+            var answer = City(cmd, player, f) ?? Social(cmd, player, f) ?? Economy(cmd, player, f) ?? Tasks(cmd, player, f)
+                ?? Battle(cmd, player, f) ?? BattleSide(cmd, player, f) ?? Slots(cmd, player, f) ?? MiniGames(cmd, player, f);
+            if (answer != null) return answer;
             return Reply(99999, "unknown command " + cmd);
         }
     }

@@ -1,0 +1,59 @@
+using System;
+using System.Text;
+using FrameWork;
+using UnityEngine;
+using Xunit;
+
+namespace Monster.Tests
+{
+    /// <summary>The program from its start, as a user runs it: the server stand-in, the login scene, login to
+    /// the main city; then clicks and waits on the player loop. For bodies run through FreshProgram.</summary>
+    public static class Game
+    {
+        public const string Account = "player1";
+
+        /// <summary>A fresh engine, no saved prefs, the server stand-in with its hot-update answer "no update".</summary>
+        public static GameServer.Server Start()
+        {
+            PlayerLoop.Reset();
+            PlayerPrefs.DeleteAll();
+            var server = new GameServer.Server();
+            server.Files["hotfix/android.txt"] = Encoding.UTF8.GetBytes("{\"version\":20301201,\"appVersion\":1}");
+            HotFixCtrl.serverUrl = server.Url + "hotfix/";
+            return server;
+        }
+
+        /// <summary>Shows the login view, clicks login and runs until the main city is open.</summary>
+        public static GameObject Login(GameServer.Server server)
+        {
+            GameObject loginBtn = Program.LoginScene(server.Url, Account).loginBtn;
+            Assert.True(PlayerLoop.RunUntil(() => loginBtn.activeInHierarchy, 30f), "the login button did not show");
+            Program.Click(loginBtn);
+            GameObject cover = Boot.I.transform.Find("Canvas/BgRoot").gameObject;
+            return Window("MainCity", () => !cover.activeSelf);
+        }
+
+        /// <summary>Runs until the window is open (and the extra condition holds), and returns it.</summary>
+        public static GameObject Window(string name, Func<bool> and = null)
+        {
+            GameObject win = null;
+            Assert.True(PlayerLoop.RunUntil(() => (win = UIManager.Self.getUIObj(name)) != null && win.activeInHierarchy
+                && (and == null || and()), 30f), "the window " + name + " did not open");
+            return win;
+        }
+
+        /// <summary>Clicks the node at a path under a window, as the event system would.</summary>
+        public static void Click(GameObject root, string path)
+        {
+            Transform node = path == "" ? root.transform : root.transform.Find(path);
+            Assert.True(node != null, "no node " + path + " under " + root.name);
+            Program.Click(node.gameObject);
+        }
+
+        /// <summary>Runs frames until the condition holds, failing the test if it never does.</summary>
+        public static void Until(Func<bool> condition, string what, float seconds = 30f)
+        {
+            Assert.True(PlayerLoop.RunUntil(condition, seconds), what);
+        }
+    }
+}
