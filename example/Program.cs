@@ -1,7 +1,8 @@
 // The host's part of a run, what the Unity player and the first scene would do: it points the resources at
 // 003_Monster/Resources, starts the game server stand-in, builds the login scene's one object (the
 // GameLoginView with the children and Inspector fields its Awake and login use), runs the player loop,
-// clicks the login button as a user would and runs until the main city is open.
+// clicks the login button as a user would and runs until the main city is open. The statistics address
+// points at the game server stand-in too.
 using System;
 using System.IO;
 using System.Reflection;
@@ -23,6 +24,7 @@ public static class Program
         // The resource server answers "no update": the version the client already has.
         server.Files["hotfix/android.txt"] = Encoding.UTF8.GetBytes("{\"version\":20301201,\"appVersion\":1}");
         HotFixCtrl.serverUrl = server.Url + "hotfix/";
+        AnalysisMgr.ANALYSIS_URL = server.Url + "xiyou/RecordGameData/";
         server.Player(Account).User["gold"] = "5000";
         Console.WriteLine("host: game server stand-in at " + server.Url);
 

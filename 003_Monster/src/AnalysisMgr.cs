@@ -10,9 +10,9 @@ using Monster;
 public class AnalysisMgr : Singleton<AnalysisMgr>
 {
     /// <summary>
-    ///  测试服及正式服都一样
+    ///  测试服及正式服都一样 (a setting: the host may point it elsewhere)
     /// </summary>
-    private const string ANALYSIS_URL = "http://localhost:8080/xiyou/RecordGameData/";
+    public static string ANALYSIS_URL = "http://localhost:8080/xiyou/RecordGameData/";
     /// <summary>
     /// 登陆统计
     /// </summary>

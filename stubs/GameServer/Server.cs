@@ -22,6 +22,8 @@ namespace GameServer
         public readonly Dictionary<string, string> User = new Dictionary<string, string>();
         /// <summary>A banned account is refused at login (error -5).</summary>
         public bool Banned;
+        /// <summary>What the statistics address got for this player (login, logout), in order.</summary>
+        public readonly List<string> Statistics = new List<string>();
         public string Id { get { return User["id"]; } }
     }
 
@@ -134,6 +136,14 @@ namespace GameServer
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_server_time", ServerTime()),
                         Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }));
+            }
+            if (cmd.StartsWith("xiyou/RecordGameData/"))
+            {
+                // The statistics address: it takes user_id and channel_id, no token.
+                Account who = accounts.Values.FirstOrDefault(x => x.Id == f["user_id"]);
+                if (who == null) return Reply(-1, "unknown user");
+                who.Statistics.Add(cmd.Substring("xiyou/RecordGameData/".Length));
+                return Reply(0, "");
             }
             Account player = accounts.Values.FirstOrDefault(x => x.Id == f["user_id"] && x.User["token_uuid"] == f["token"]);
             if (player == null) return Reply(-1, "login invalid");

@@ -20,6 +20,7 @@ namespace Monster.Tests
             var server = new GameServer.Server();
             server.Files["hotfix/android.txt"] = Encoding.UTF8.GetBytes("{\"version\":20301201,\"appVersion\":1}");
             HotFixCtrl.serverUrl = server.Url + "hotfix/";
+            AnalysisMgr.ANALYSIS_URL = server.Url + "xiyou/RecordGameData/";
             return server;
         }
 

@@ -13,7 +13,7 @@ namespace Monster.Tests
         const string Account = "player1";
 
         [Fact]
-        public void Login_reaches_the_main_city_showing_the_gold_the_server_sent()
+        public void Login_reaches_the_main_city_showing_the_gold_the_server_sent_and_tells_the_statistics()
         {
             FreshProgram.Run(LoginToMainCity);
         }
@@ -37,6 +37,7 @@ namespace Monster.Tests
             var server = new GameServer.Server();
             server.Files["hotfix/android.txt"] = Encoding.UTF8.GetBytes(manifest);
             HotFixCtrl.serverUrl = server.Url + "hotfix/";
+            AnalysisMgr.ANALYSIS_URL = server.Url + "xiyou/RecordGameData/";
             return server;
         }
 
@@ -58,6 +59,8 @@ namespace Monster.Tests
                 Assert.True(PlayerLoop.RunUntil(() => (city = UIManager.Self.getUIObj("MainCity")) != null && city.activeInHierarchy, 30f));
                 Assert.Equal("5000", city.GetComponent<MainCityView>().coins.text);
                 Assert.True(PlayerLoop.RunUntil(() => server.Commands.Contains("Index/Gsystem/info"), 30f));
+                Assert.True(PlayerLoop.RunUntil(() => server.Player(Account).Statistics.Count > 0, 30f));
+                Assert.Equal(new[] { "login" }, server.Player(Account).Statistics);
             }
         }
 

@@ -211,6 +211,7 @@ namespace Monster
             // player, pet and guide state before sending InitGame.
             Singleton<UIManager>.Self.popConfirm("注销游戏", "确认要注销该微信授权并退出游戏吗？", () =>
             {
+                Singleton<AnalysisMgr>.Self.recodeLogout();
                 // isReady is cleared first, before any state is torn down.
                 Boot.I.isReady = false;
                 Singleton<UIManager>.Self.closeAll();

@@ -47,6 +47,7 @@ namespace Monster
                             // plus 2, so it runs just after midnight.
                             _reLoginTime = timestamp.getDayLastSecond() + 2;
                             Boot.I.isReady = true;
+                            Singleton<AnalysisMgr>.Self.recodeLogin();
                         }
                     },"openid", openid,
                         "token", token,
@@ -68,6 +69,7 @@ namespace Monster
 						}
 					} else {
 						Boot.I.isReady = true;
+						Singleton<AnalysisMgr>.Self.recodeLogin();
 						Debug.LogError (platformId + " 登陆成功， 用户ID为: " + Vo.UserId);
 						long timestamp = GameContext.getServerTime ();
 						_reLoginTime = timestamp.getDayLastSecond () + 2;
