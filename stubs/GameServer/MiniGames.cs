@@ -16,6 +16,14 @@ namespace GameServer
         /// <summary>The eggs of each tree ("Tree", "Treelucky") by bet level, and the eggs opened.</summary>
         public readonly Dictionary<string, int[]> Eggs = new Dictionary<string, int[]>();
         public readonly List<Dictionary<string, string>> EggRecords = new List<Dictionary<string, string>>();
+        /// <summary>The gold won in each mini-game (its win less its bets).</summary>
+        public readonly Dictionary<string, long> GameWin = new Dictionary<string, long>();
+        /// <summary>The lucky tree's recharge bonus: today's recharge (paid only by a test's own call), the rewards claimed.</summary>
+        public int DayRecharge;
+        public readonly List<string> RechargeClaimed = new List<string>();
+        /// <summary>The super red packet of each game (E_SuperRedType: 1 chick fruit, 2 super fruit, 3 lucky tree):
+        /// the gold spent toward its next box.</summary>
+        public readonly long[] SuperRedSpend = new long[4];
     }
 
     public sealed partial class Server
@@ -84,11 +92,72 @@ namespace GameServer
                 case "Tree/info":
                     return Reply(0, "", TreeInfo(player, game, "dtree_redpack_reward", "CONFIG_TREE_REWARD", "UPDATE_USER_TREE_INFO", "UPDATE_User_TREE_DATARED", "USER_EGG_REWARD_RECORD"));
                 case "Tree/reward_result":
-                    return TreeSpin(player, game, f["level_id"], "dtree_chip", "dtree_weight", "UPDATE_USER_TREE_INFO", "USER_EGG_REWARD_RECORD", "USER_TREE_REWARD_RESULT", "UPDATE_User_TREE_DATARED");
+                    return TreeSpin(player, game, f["level_id"], "dtree_chip", "dtree_weight", "UPDATE_USER_TREE_INFO", "USER_EGG_REWARD_RECORD", "USER_TREE_REWARD_RESULT",
+                        bet => Block("UPDATE_User_TREE_DATARED", Mine(player, ("spend_gold", Spend(player, game)))));
                 case "Tree/swap_red":
                     return SwapRed(player, game, f["red_id"], "dtree_redpack_reward", "UPDATE_User_TREE_DATARED");
+                case "Treelucky/reward_result":
+                    return TreeSpin(player, game, f["level_id"], "goodluck_dtree_chip", "goodluck_dtree_weight", "UPDATE_LUCKY_TREE_INFO", "LUCKY_EGG_REWARD_RECORD", "LUCKY_TREE_REWARD_RESULT",
+                        bet => { player.SuperRedSpend[3] += bet; return Block("UPDATE_SUPER_TREE_RED", SuperRed(player, 3)); });
+                case "Treelucky/betinfo":
+                    long pool;
+                    lock (accounts) pool = accounts.Values.Sum(x => Spend(x, game));
+                    return Reply(0, "", Block("UPDATE_LUCKY_TREE_BET", new Dictionary<string, string> { ["id"] = "1", ["name"] = game, ["bet_val"] = pool.ToString() }),
+                        Block("UPDATE_LUCKY_TREE_BET_RANK"));
+                case "Treelucky/getRechargeInfo":
+                    return Reply(0, "", Block("UPDATE_LUCKY_TREE_RECHARGE", Recharge(player)));
+                case "Treelucky/getReward":
+                    string id = f["reward_id"];
+                    var reward = Row("goodluck_dtree_recharge", id);
+                    if (reward == null || player.RechargeClaimed.Contains(id) || !Finished(player, reward)) return Reply(-2, "bonus not reached");
+                    player.RechargeClaimed.Add(id);
+                    return Reply(0, "", Block("update_user", RedGold(player, Long(reward, "reward"))), Block("UPDATE_LUCKY_TREE_RECHARGE", Recharge(player)));
+                case "Fruitsuper/getRedReward":
+                    int type = int.Parse(f["type"]), level = int.Parse(f["reward_level"]);
+                    string[] tables = { null, "goodluck_chickfriut_reward", "goodluck_superfriut_reward", "goodluck_dtree_redpack_reward" };
+                    if (type < 1 || type > 3 || level < 1 || level > SuperRedLevel(player, type, tables[type])) return Reply(-2, "box not full");
+                    var box = Rows(tables[type])[level - 1];
+                    player.SuperRedSpend[type] = 0;
+                    return Reply(0, "", Block("update_user", RedGold(player, Weighted(box["reward"], box["weight"]))), Block("UPDATE_SUPER_TREE_RED", SuperRed(player, type)));
             }
             return null;
+        }
+
+        static Dictionary<string, string> RedGold(Account a, long add)
+        {
+            a.User["red_gold"] = (Long(a.User, "red_gold") + add).ToString();
+            return new Dictionary<string, string> { ["id"] = a.Id, ["red_gold"] = a.User["red_gold"] };
+        }
+
+        bool Finished(Account a, Dictionary<string, string> row)
+        {
+            return a.DayRecharge >= Long(row, "recharge") && (a.GameWin.TryGetValue("Treelucky", out long w) ? w : 0) >= Long(row, "win_gold");
+        }
+
+        Dictionary<string, string> Recharge(Account a)
+        {
+            return Mine(a, ("win_gold", a.GameWin.TryGetValue("Treelucky", out long w) ? w : 0), ("day_recharge", a.DayRecharge),
+                ("reward_ids", string.Join(",", a.RechargeClaimed)),
+                ("finish_ids", string.Join(",", Rows("goodluck_dtree_recharge").Where(r => Finished(a, r)).Select(r => r["ID"]))));
+        }
+
+        /// <summary>The boxes a super red packet has filled: the reward rows whose gold_cost the gold spent reaches.</summary>
+        int SuperRedLevel(Account a, int type, string table)
+        {
+            return Math.Min(3, Rows(table).Count(r => Long(r, "gold_cost") <= a.SuperRedSpend[type]));
+        }
+
+        /// <summary>The super red packet records of the login answer.</summary>
+        Dictionary<string, string>[] SuperRed(Account a)
+        {
+            return new[] { SuperRed(a, 1), SuperRed(a, 2), SuperRed(a, 3) };
+        }
+
+        Dictionary<string, string> SuperRed(Account a, int type)
+        {
+            string[] tables = { null, "goodluck_chickfriut_reward", "goodluck_superfriut_reward", "goodluck_dtree_redpack_reward" };
+            return new Dictionary<string, string> { ["id"] = type.ToString(), ["type"] = type.ToString(),
+                ["spend_gold"] = a.SuperRedSpend[type].ToString(), ["reward_level"] = SuperRedLevel(a, type, tables[type]).ToString() };
         }
 
         (string, Dictionary<string, string>[])[] TreeInfo(Account a, string game, string rewardTable, params string[] keys)
@@ -112,7 +181,7 @@ namespace GameServer
         /// the bet times its power for that count; each hammer (106) adds an egg of the bet level, and the third
         /// opens it for the bet times a power of dtree_egg_weight.</summary>
         Dictionary<string, object> TreeSpin(Account a, string game, string level, string chipTable, string weightTable,
-            string infoKey, string eggKey, string resultKey, string redKey)
+            string infoKey, string eggKey, string resultKey, Func<long, (string, Dictionary<string, string>[])> spent)
         {
             var chip = Row(chipTable, level);
             if (chip == null) return Reply(-2, "no bet level " + level);
@@ -141,9 +210,10 @@ namespace GameServer
                 a.EggRecords.Add(record);
                 blocks.Add(Block(eggKey, record));
             }
+            a.GameWin[game] = (a.GameWin.TryGetValue(game, out long won) ? won : 0) + viewGold + eggGold - bet;
             blocks.Insert(0, Block("update_user", Gold(a, viewGold + eggGold - bet)));
             blocks.Add(Block(infoKey, Eggs(a, game)));
-            if (redKey != null) blocks.Add(Block(redKey, Mine(a, ("spend_gold", Spend(a, game)))));
+            blocks.Add(spent(bet));
             blocks.Add(Block(resultKey, Mine(a, ("view", "[" + string.Join(",", view) + "]"),
                 ("info", "[{\"item_id\":" + most.Key + ",\"count\":" + most.Count() + ",\"reward_timer\":" + rate + ",\"view_gold\":" + viewGold + "}]"),
                 ("normal_view_gold", viewGold), ("all_view_gold", viewGold + eggGold), ("six_count", view.Count(v => v == 106)),

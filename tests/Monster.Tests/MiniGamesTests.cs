@@ -17,12 +17,27 @@ namespace Monster.Tests
             FreshProgram.Run(MagicTree);
         }
 
+        [Fact]
+        public void The_lucky_tree_plays_on_auto_until_cancelled_and_its_recharge_bonus_pays_a_finished_row()
+        {
+            FreshProgram.Run(LuckyTree);
+        }
+
         /// <summary>A tap on a button held for auto play: pressed, a frame, released.</summary>
         static void Tap(GameObject root, string path)
         {
             var button = root.transform.Find(path).GetComponent<ClickEvent>();
             button.OnPointerDown(new PointerEventData(null));
             PlayerLoop.RunFrames(1);
+            button.OnPointerUp(new PointerEventData(null));
+        }
+
+        /// <summary>Holds a button until its long press fires.</summary>
+        static void Hold(GameObject root, string path)
+        {
+            var button = root.transform.Find(path).GetComponent<ClickEvent>();
+            button.OnPointerDown(new PointerEventData(null));
+            PlayerLoop.RunFrames(20);
             button.OnPointerUp(new PointerEventData(null));
         }
 
@@ -62,6 +77,51 @@ namespace Monster.Tests
                 Assert.Equal(5, PlayerPrefs.GetString("__MagicResult").Split(',').Length);
                 Assert.Equal(2, PlayerPrefs.GetInt("UserMagicTreeModel_currentBetLv"));
                 Assert.Equal("200", Text(tree, "top/goldNum").text);
+            }
+        }
+    
+        static void LuckyTree()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                Game.Click(city, "luckyTreeBtn");
+                var tree = Game.Window("LuckyMagicTree");
+                PlayerLoop.RunFrames(1);
+                Assert.Equal("100", Text(tree, "bottom/betNum").text);
+                Assert.Equal("100局", Text(tree, "superRed/remainNum").text);
+
+                Hold(tree, "bottom/startBtn");
+                Game.Until(() => server.Commands.Count(c => c == "Index/Treelucky/reward_result") == 2, "auto play spun again");
+                Game.Until(() => tree.GetComponentsInChildren<GameEffectComponent>().Any(), "the second spin's reward showed");
+                Assert.True(tree.transform.Find("bottom/cancelAutoBtn").gameObject.activeSelf);
+                Game.Click(tree, "bottom/cancelAutoBtn");
+                var mask = tree.transform.Find("mask").gameObject;
+                Game.Until(() => !mask.activeSelf && !tree.GetComponentsInChildren<GameEffectComponent>().Any(), "the last spin ended");
+                PlayerLoop.RunFrames(30);
+                Assert.True(tree.transform.Find("bottom/startBtn").gameObject.activeSelf);
+                int spins = server.Commands.Count(c => c == "Index/Treelucky/reward_result");
+                Assert.Equal(2, spins);
+                Assert.Equal(100 * spins, player.GameSpend["Treelucky"]);
+                Assert.Equal(5000 + player.GameWin["Treelucky"], long.Parse(player.User["gold"]));
+                Assert.Equal(Model<LuckyTreeResultModel>.Self.Vo.all_view_gold.ToString(), Text(tree, "bottom/win").text);
+                Assert.Equal((100 - spins) + "局", Text(tree, "superRed/remainNum").text);
+
+                player.DayRecharge = 6;
+                player.GameWin["Treelucky"] = 10000;
+                Game.Click(tree, "top/chargeBtn");
+                var charge = Game.Window("LuckyTreeCharge");
+                Assert.Equal("6", Text(charge, "bg/recharge").text);
+                Assert.Equal("累计充值6元激活", Text(charge, "bg/page1/ti/name").text);
+                var first = charge.transform.Find("bg/page1/fr/item0");
+                Assert.True(first.Find("Btn2").gameObject.activeSelf);
+                Assert.False(charge.transform.Find("bg/page1/fr/item1/Btn2").gameObject.activeSelf);
+                Game.Click(first.gameObject, "Btn2");
+                Game.Until(() => first.Find("Btn3").gameObject.activeSelf, "the claimed row shows claimed");
+                Assert.Equal("10", player.User["red_gold"]);
+                Assert.Equal(new[] { "1" }, player.RechargeClaimed);
             }
         }
     }
