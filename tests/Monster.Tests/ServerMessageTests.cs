@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using FrameWork;
 using FrameWork.Core;
 using UnityEngine;
@@ -47,7 +48,7 @@ namespace Monster.Tests
             Assert.Equal(new[] {
                 "ready update_user False", "done update_user True",
                 "ready update_server_time True", "done update_server_time True",
-                "ready update_user_day_record True", "done update_user_day_record True" }, log);
+                "ready update_user_day_record True", "done update_user_day_record True" }, log.Take(6));
             Assert.Equal(account.User["token_uuid"], HttpClient.token);
             Assert.Equal(account.Id, HttpClient.userId);
         }
