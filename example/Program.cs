@@ -47,10 +47,16 @@ public static class Program
         return 0;
     }
 
+    static UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> loginSceneLoaded;
+
     /// <summary>The login scene's object, as the scene file would make it: built inactive, its Inspector
-    /// fields set, then loaded (activated), which runs GameLoginView.Awake.</summary>
+    /// fields set, then loaded (activated), which runs GameLoginView.Awake. The game's way back to login
+    /// (scene "LoginScene") makes it again.</summary>
     public static GameLoginView LoginScene(string serverUrl, string account)
     {
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= loginSceneLoaded;
+        loginSceneLoaded = (scene, mode) => { if (scene.name == "LoginScene") LoginScene(serverUrl, account); };
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += loginSceneLoaded;
         var root = new GameObject("GameLoginView");
         root.SetActive(false);
         Child(root, "bg/bottom/protocol/markBg/mark");

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's scene management: no scene files exist. Loading a scene destroys
 // the root objects not kept by DontDestroyOnLoad, at the start of the next frame, and then reports
-// the scene as the loaded, active one.
+// the scene as the loaded, active one; sceneLoaded is where the host makes the scene's objects.
 using System;
+using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -11,9 +12,13 @@ namespace UnityEngine.SceneManagement
         public bool isLoaded { get { return name != null; } }
     }
 
+    public enum LoadSceneMode { Single, Additive }
+
     public static class SceneManager
     {
         static Scene active;
+
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene() { return active; }
 
@@ -27,12 +32,13 @@ namespace UnityEngine.SceneManagement
                 foreach (var go in GameObject.AllLive())
                     if (go.transform.parent == null && !go._keepOnLoad) go.DestroyNow();
                 active = new Scene { name = sceneName };
+                sceneLoaded?.Invoke(active, LoadSceneMode.Single);
                 op.Complete();
             });
             return op;
         }
 
-        internal static void Forget() { active = new Scene(); }
+        internal static void Forget() { active = new Scene(); sceneLoaded = null; }
     }
 }
 

@@ -14,6 +14,9 @@ namespace Monster
         {
             // Scene switches requested by event go through LoadingMgr, not straight to loadScene.
             onEvent((int)E_Cmd.loadScene,switchScene);
+            // The relogin confirm (LOGIN_STATE) and the logout (InitGame) go back to the login scene.
+            onEvent((int)E_Cmd.LOGIN_STATE, back2Login);
+            onEvent((int)E_Cmd.InitGame, back2Login);
         }
 
         public void loadScene(E_GameMode mode)
@@ -67,6 +70,11 @@ namespace Monster
             E_GameMode mode = ((E_GameMode)intParam);
             
             Singleton<LoadingMgr>.Self.startLoad(mode);
+        }
+
+        private void back2Login(int state)
+        {
+            Singleton<LoadingMgr>.Self.startLoad(E_GameMode.Boot);
         }
 
         private void loadFinish(bool isFinish){
