@@ -1,6 +1,7 @@
 // Stand-in for ShareSDK (cn.sharesdk.unity3d), the sign-in and share service: not rebuilt. No account is
-// ever authorized: sign-in and user-info requests answer ResponseState.Fail through the handler set,
-// share requests answer ResponseState.Cancel. ResponseState is the project's own enum (002_Origami).
+// ever authorized: sign-in and user-info requests answer ResponseState.Fail through the handler set.
+// A share takes the content the game built (kept in Shared) and answers ResponseState.Success with it,
+// or ResponseState.Fail once a caller sets FailShares. ResponseState is the project's own enum (002_Origami).
 // Compiles with the game (C# 7.3).
 using System.Collections;
 using UnityEngine;
@@ -11,7 +12,7 @@ namespace cn.sharesdk.unity3d
 
     public class ShareContent
     {
-        readonly Hashtable content = new Hashtable();
+        internal readonly Hashtable content = new Hashtable();
 
         public void SetTitle(string title) { content["title"] = title; }
         public void SetTitleUrl(string url) { content["titleUrl"] = url; }
@@ -33,12 +34,17 @@ namespace cn.sharesdk.unity3d
         public EventHandler getFriendsHandler;
         public EventHandler followFriendHandler;
 
+        /// <summary>The contents shared, in order.</summary>
+        public static readonly System.Collections.Generic.List<Hashtable> Shared = new System.Collections.Generic.List<Hashtable>();
+        /// <summary>Set, a share answers Fail (as when the user's share app is missing).</summary>
+        public static bool FailShares;
+
         int lastReqID;
 
-        int Answer(EventHandler handler, ResponseState state, PlatformType type)
+        int Answer(EventHandler handler, ResponseState state, PlatformType type, Hashtable data = null)
         {
             int reqID = ++lastReqID;
-            var data = new Hashtable();
+            data = data ?? new Hashtable();
             if (state == ResponseState.Fail) data["msg"] = "not authorized";
             if (handler != null) handler(reqID, state, type, data);
             return reqID;
@@ -46,7 +52,13 @@ namespace cn.sharesdk.unity3d
 
         public int Authorize(PlatformType type) { return Answer(authHandler, ResponseState.Fail, type); }
         public int GetUserInfo(PlatformType type) { return Answer(showUserHandler, ResponseState.Fail, type); }
-        public int ShowShareContentEditor(PlatformType type, ShareContent content) { return Answer(shareHandler, ResponseState.Cancel, type); }
+        public int ShowShareContentEditor(PlatformType type, ShareContent content)
+        {
+            if (FailShares) return Answer(shareHandler, ResponseState.Fail, type);
+            var shared = new Hashtable(content.content) { ["platform"] = type };
+            Shared.Add(shared);
+            return Answer(shareHandler, ResponseState.Success, type, new Hashtable(shared));
+        }
         public void CancelAuthorize(PlatformType type) { }
         public bool IsAuthorized(PlatformType type) { return false; }
         /// <summary>Nobody is signed in, so there is no auth info.</summary>
