@@ -1,0 +1,230 @@
+using System.Linq;
+using FrameWork;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Monster.Tests
+{
+    /// <summary>The account and social jobs from the main city, each from the program's start.</summary>
+    public class SocialTests
+    {
+        [Fact]
+        public void The_profile_renames_for_gold_after_the_confirm_and_keeps_a_new_signature()
+        {
+            FreshProgram.Run(Profile);
+        }
+
+        [Fact]
+        public void The_avatar_chooser_saves_the_picked_avatar_and_frame()
+        {
+            FreshProgram.Run(Avatar);
+        }
+
+        [Fact]
+        public void A_name_the_word_list_refuses_keeps_the_old_name_and_sends_nothing()
+        {
+            FreshProgram.Run(RefusedName);
+        }
+
+        [Fact]
+        public void Binding_a_phone_sends_the_code_the_server_texted_and_pays_the_configured_reward()
+        {
+            FreshProgram.Run(BindPhone);
+        }
+
+        [Fact]
+        public void A_too_short_phone_number_or_code_is_refused_with_a_tip_and_sends_nothing()
+        {
+            FreshProgram.Run(ShortPhone);
+        }
+
+        [Fact]
+        public void The_real_name_check_sends_name_and_id_card_and_pays_the_configured_reward()
+        {
+            FreshProgram.Run(RealName);
+        }
+
+        [Fact]
+        public void An_empty_real_name_or_a_short_id_card_is_refused_with_a_tip_and_sends_nothing()
+        {
+            FreshProgram.Run(BadIdCard);
+        }
+
+        static string Text(GameObject win, string path) { return win.transform.Find(path).GetComponent<Text>().text; }
+
+        /// <summary>The text of the short tip showing, or null.</summary>
+        static string Tip()
+        {
+            GameObject tips = GameObject.Find("PopTip/bg/tips");
+            return tips == null ? null : tips.GetComponent<Text>().text;
+        }
+
+        /// <summary>Clicks the confirm button of the open confirm window.</summary>
+        static void Confirm()
+        {
+            GameObject pop = Game.Window("PopCancle");
+            pop.transform.Find("bg/confirmBtn").GetComponent<Button>().onClick.Invoke();
+        }
+
+        static void Profile()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "150000";
+                GameObject city = Game.Login(server);
+                Game.Click(city, "playerInfoBtn");
+                GameObject info = Game.Window("PlayerInfo");
+                Assert.Equal(Game.Account, Text(info, "bg/name"));
+
+                Game.Click(info, "bg/changeNameBtn");
+                info.transform.Find("bg/nameField").GetComponent<InputField>().text = "Hunter";
+                Game.Click(info, "bg/keepNameBtn");
+                Confirm();
+                Game.Until(() => server.Player(Game.Account).User["user_name"] == "Hunter", "the rename did not reach the server");
+                Game.Until(() => city.transform.Find("coins").GetComponent<Text>().text == "50000", "the gold the rename cost did not show");
+                Assert.Equal("Hunter", Text(info, "bg/name"));
+
+                Game.Click(info, "bg/changeSignBtn");
+                info.transform.Find("bg/signField").GetComponent<InputField>().text = "hello";
+                Game.Click(info, "bg/keepSignBtn");
+                Game.Until(() => server.Player(Game.Account).User.TryGetValue("mark", out var m) && m == "hello", "the signature did not reach the server");
+
+                Game.Click(info, "bg/copyIdBtn");
+                Assert.Equal(Text(info, "bg/id"), UniClipboard.GetText());
+            }
+        }
+
+        static void Avatar()
+        {
+            using (var server = Game.Start())
+            {
+                GameObject city = Game.Login(server);
+                Game.Click(city, "playerInfoBtn");
+                Game.Click(Game.Window("PlayerInfo"), "bg/iconBtn");
+                GameObject win = Game.Window("PlayerIcon");
+                Transform icons = win.transform.Find("bg/iconPage/content");
+                Game.Until(() => icons.childCount == 3, "the avatars did not load");
+
+                Game.Click(win, "bg/iconTab");
+                Game.Click(icons.GetChild(2).gameObject, "select");
+                Game.Click(win, "bg/iconPage/btnIcon");
+                Game.Until(() => server.Player(Game.Account).User["avatar"] == "2", "the avatar did not reach the server");
+                Game.Until(() => Text(win, "bg/iconPage/btnIcon/Text") == "使用中", "the avatar is not shown in use");
+                Assert.Equal("使用中", Text(icons.GetChild(2).gameObject, "desc"));
+
+                Game.Click(win, "bg/frameTab");
+                Transform frames = win.transform.Find("bg/framePage/content");
+                Game.Click(frames.GetChild(1).gameObject, "select");
+                Game.Click(win, "bg/framePage/btnFrame");
+                Game.Until(() => server.Player(Game.Account).User["avatar_border"] == "2", "the frame did not reach the server");
+            }
+        }
+
+        static GameObject OpenFromProfile(GameObject city, string button, string window)
+        {
+            Game.Click(city, "playerInfoBtn");
+            Game.Click(Game.Window("PlayerInfo"), "bg/" + button);
+            return Game.Window(window);
+        }
+
+        /// <summary>Lets the buttons' click cool-down pass.</summary>
+        static void Pause()
+        {
+            float t = Time.time;
+            Game.Until(() => Time.time > t + 0.3f, "time did not pass");
+        }
+
+        static void Type(GameObject win, string path, string text) { win.transform.Find(path).GetComponent<InputField>().text = text; }
+
+        static void BindPhone()
+        {
+            using (var server = Game.Start())
+            {
+                GameObject city = Game.Login(server);
+                GameObject win = OpenFromProfile(city, "bindingBtn", "BindingPhone");
+                Assert.Equal("5000", Text(win, "bg/num"));
+                Type(win, "bg/phoneField", "13800138000");
+                Game.Click(win, "bg/getCodeBtn");
+                var player = server.Player(Game.Account);
+                Game.Until(() => Text(win, "bg/time") == "60s后可重新获取", "the resend countdown did not start");
+                Assert.Equal("13800138000", player.SmsPhone);
+
+                Type(win, "bg/codeField", player.SmsCode);
+                Game.Click(win, "bg/bindingBtn");
+                Game.Until(() => UIManager.Self.getUIObj("BindingPhone") == null, "the binding window did not close");
+                Assert.Equal("1", player.User["sms_verify"]);
+                Game.Until(() => city.transform.Find("coins").GetComponent<Text>().text == "5000", "the reward did not reach the gold");
+                Assert.Equal(new long[] { 101, 5000 }, Model<BagModel>.Self.rewards);
+            }
+        }
+
+        static void ShortPhone()
+        {
+            using (var server = Game.Start())
+            {
+                GameObject win = OpenFromProfile(Game.Login(server), "bindingBtn", "BindingPhone");
+                Type(win, "bg/phoneField", "1380013");
+                Game.Click(win, "bg/getCodeBtn");
+                Game.Until(() => Tip() == "号码错误，请输入正确的手机号", "no tip of the short number");
+                Type(win, "bg/codeField", "12");
+                Game.Click(win, "bg/bindingBtn");
+                Game.Until(() => Tip() == "验证码错误，请输入正确的验证码", "no tip of the short code");
+                Assert.DoesNotContain(server.Commands, c => c.StartsWith("Index/Setting/"));
+            }
+        }
+
+        static void RealName()
+        {
+            using (var server = Game.Start())
+            {
+                GameObject city = Game.Login(server);
+                GameObject win = OpenFromProfile(city, "IdentifyBtn", "Identity");
+                Type(win, "bg/nameField", "Li Lei");
+                Type(win, "bg/idCodeField", "110101199001011234");
+                Game.Click(win, "bg/confirmBtn");
+                Game.Until(() => UIManager.Self.getUIObj("Identity") == null, "the real-name window did not close");
+                var user = server.Player(Game.Account).User;
+                Assert.Equal("Li Lei", user["real_name"]);
+                Assert.Equal("110101199001011234", user["id_number"]);
+                Game.Until(() => city.transform.Find("coins").GetComponent<Text>().text == "5000", "the reward did not reach the gold");
+            }
+        }
+
+        static void BadIdCard()
+        {
+            using (var server = Game.Start())
+            {
+                GameObject win = OpenFromProfile(Game.Login(server), "IdentifyBtn", "Identity");
+                Type(win, "bg/idCodeField", "110101199001011234");
+                Game.Click(win, "bg/confirmBtn");
+                Game.Until(() => Tip() == "姓名不能为空", "no tip of the empty name");
+                Type(win, "bg/nameField", "Li Lei");
+                Type(win, "bg/idCodeField", "1101011990");
+                Pause();
+                Game.Click(win, "bg/confirmBtn");
+                Game.Until(() => Tip() == "请输入正确的身份证号", "no tip of the short id card");
+                Assert.DoesNotContain("Index/Setting/verifyIdcard", server.Commands);
+            }
+        }
+
+        static void RefusedName()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "150000";
+                GameObject city = Game.Login(server);
+                Game.Click(city, "playerInfoBtn");
+                GameObject info = Game.Window("PlayerInfo");
+                Game.Click(info, "bg/changeNameBtn");
+                info.transform.Find("bg/nameField").GetComponent<InputField>().text = "the fuck";
+                Game.Click(info, "bg/keepNameBtn");
+
+                Game.Until(() => Tip() == "修改名字包含非法字符，修改失败", "no tip of the refused name");
+                Assert.Equal(Game.Account, Text(info, "bg/name"));
+                Assert.Null(UIManager.Self.getUIObj("PopCancle"));
+                Assert.DoesNotContain("Index/User/rename", server.Commands);
+            }
+        }
+    }
+}
