@@ -1,14 +1,147 @@
 // Stand-in for the game server (not rebuilt): the commands of economy jobs (bag, shop, payment, packs, month card, VIP, auction, red-packet exchange).
+// Prices, rewards and limits are read from the client's own settings tables (003_Monster/Resources/GameConfig).
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
 
 namespace GameServer
 {
+    public sealed partial class Account
+    {
+        /// <summary>Bag items by item id (update_user_item).</summary>
+        public readonly Dictionary<int, long> Items = new Dictionary<int, long>();
+        /// <summary>Buy counts by cnt_type ("shop_&lt;id&gt;", "relief"): { today's count, total count, first buy of the day (unix s) }.</summary>
+        public readonly Dictionary<string, long[]> Counts = new Dictionary<string, long[]>();
+        /// <summary>Real-money orders by recharge id: the product and whether the payment provider says it is paid.</summary>
+        public readonly Dictionary<string, (int product, bool paid, bool done)> Orders = new Dictionary<string, (int, bool, bool)>();
+    }
+
     public sealed partial class Server
     {
+        int nextOrder = 1;
+
+        /// <summary>The payment provider's notice that an order is paid. Nothing but a test calls it: a payment
+        /// is never made here, so Index/Shop/Payfinish refuses every other order.</summary>
+        public void MarkPaid(string rechargeId)
+        {
+            lock (accounts)
+                foreach (var a in accounts.Values)
+                    if (a.Orders.TryGetValue(rechargeId, out var o)) a.Orders[rechargeId] = (o.product, true, o.done);
+        }
+
         Dictionary<string, object> Economy(string cmd, Account player, NameValueCollection f)
         {
+            switch (cmd)
+            {
+                case "Index/Shop/Pay":
+                {
+                    var row = EconomyRow("shop_recharge", f["product_id"]);
+                    if (row == null) return Reply(20003, "no product");
+                    if (!string.IsNullOrEmpty(f["pay_type"]))
+                    {
+                        // Real money: an order the payment SDK pays; the client finishes it with Payfinish.
+                        string id = (nextOrder++).ToString();
+                        player.Orders[id] = (int.Parse(row["ID"]), false, false);
+                        var payInfo = f["pay_type"] == "2"
+                            ? Block("WECHAT_PAY_COMMAND_DATA", new Dictionary<string, string> { ["id"] = player.Id, ["appid"] = "app", ["mch_id"] = "mch",
+                                ["prepay_id"] = id, ["nonce_str"] = id, ["timestamp"] = Now().ToString(), ["package"] = "Sign=WXPay", ["sign"] = id, ["sign2"] = id })
+                            : Block("ALI_PAY_COMMAND_DATA", new Dictionary<string, string> { ["id"] = player.Id, ["pay_info"] = "order=" + id + "&total=" + row["money2"] });
+                        return Reply(0, "", payInfo, Block("update_recharge_orderid", new Dictionary<string, string> { ["id"] = player.Id, ["recharge_id"] = id }));
+                    }
+                    string payType = row["pay_type"];
+                    string key = payType == "1" ? "gold" : payType == "2" ? "diamonds" : null;
+                    if (key == null) return Reply(10010, "not for sale");
+                    long cost = Num(row[payType == "1" ? "cost_coin" : "cost_diamond"]);
+                    if (long.Parse(player.User[key]) < cost) return Reply(payType == "1" ? 1001 : 1002, "too little");
+                    string err = CountBuy(player, "shop_" + row["ID"], row);
+                    if (err != null) return Reply(err == "day" ? 10009 : 10008, "limit");
+                    player.User[key] = (long.Parse(player.User[key]) - cost).ToString();
+                    return Granted(player, row["reward"], 1, Block("update_user_cnt", CountRecord(player, "shop_" + row["ID"])));
+                }
+            }
             return null;
+        }
+
+        static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+        static long Num(string s) { return string.IsNullOrEmpty(s) ? 0 : long.Parse(s); }
+
+        /// <summary>Counts one buy of the row under cnt_type; "day" or "total" when a limit of the row is reached.</summary>
+        static string CountBuy(Account a, string type, Dictionary<string, string> row)
+        {
+            if (!a.Counts.TryGetValue(type, out var c)) a.Counts[type] = c = new long[] { 0, 0, Now() };
+            if (Now() >= c[2] + 24 * 3600) { c[0] = 0; c[2] = Now(); }
+            if (Num(row["total_time"]) > 0 && c[1] >= Num(row["total_time"])) return "total";
+            if (Num(row["day_buying_time"]) > 0 && c[0] >= Num(row["day_buying_time"])) return "day";
+            c[0]++; c[1]++;
+            return null;
+        }
+
+        static Dictionary<string, string> CountRecord(Account a, string type)
+        {
+            var c = a.Counts[type];
+            return new Dictionary<string, string> { ["id"] = (Math.Abs(type.GetHashCode()) % 1000000).ToString(), ["user_id"] = a.Id,
+                ["cnt_type"] = type, ["cnt"] = c[0].ToString(), ["cnt_total"] = c[1].ToString(), ["entry_time"] = c[2].ToString() };
+        }
+
+        /// <summary>Gives a reward string of the settings ("1,101,1000;1,112,10": kind, item id, count) times
+        /// rate, and answers the player's changed resources and items, then the extra blocks.</summary>
+        static Dictionary<string, object> Granted(Account a, string reward, long rate, params (string, Dictionary<string, string>[])[] extra)
+        {
+            var items = new List<int>();
+            foreach (var part in (reward ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
+            {
+                var p = part.Split(',');
+                Give(a, int.Parse(p[1]), long.Parse(p[2]) * rate, items);
+            }
+            return Reply(0, "", new[] { UserBlock(a), ItemBlock(a, items) }.Concat(extra).ToArray());
+        }
+
+        /// <summary>Resources live on the player's record (101 gold, 102 soul, 103 diamonds, 112 red packet),
+        /// other items in the bag.</summary>
+        static void Give(Account a, int item, long count, List<int> items)
+        {
+            string key = item == 101 ? "gold" : item == 102 ? "soul" : item == 103 ? "diamonds" : item == 112 ? "red_gold" : null;
+            if (key != null) { a.User[key] = (long.Parse(a.User[key]) + count).ToString(); return; }
+            a.Items[item] = (a.Items.TryGetValue(item, out var n) ? n : 0) + count;
+            items.Add(item);
+        }
+
+        static (string, Dictionary<string, string>[]) UserBlock(Account a)
+        {
+            return Block("update_user", new Dictionary<string, string>(a.User));
+        }
+
+        static (string, Dictionary<string, string>[]) ItemBlock(Account a, IEnumerable<int> ids)
+        {
+            return Block("update_user_item", ids.Distinct().Select(i => new Dictionary<string, string> {
+                ["id"] = (int.Parse(a.Id) * 1000 + i).ToString(), ["user_id"] = a.Id, ["item_id"] = i.ToString(),
+                ["item_count"] = (a.Items.TryGetValue(i, out var n) ? n : 0).ToString() }).ToArray());
+        }
+
+        static readonly Dictionary<string, List<Dictionary<string, string>>> economyTables = new Dictionary<string, List<Dictionary<string, string>>>();
+
+        /// <summary>The rows of a settings table of the client (GameConfig/&lt;name&gt;.k), by column name.</summary>
+        static List<Dictionary<string, string>> EconomyRows(string table)
+        {
+            lock (economyTables)
+            {
+                if (economyTables.TryGetValue(table, out var rows)) return rows;
+                string file = null;
+                for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null && file == null; d = d.Parent)
+                    if (File.Exists(Path.Combine(d.FullName, "003_Monster", "Resources", "GameConfig", table + ".k")))
+                        file = Path.Combine(d.FullName, "003_Monster", "Resources", "GameConfig", table + ".k");
+                var lines = File.ReadAllLines(file).Where(l => l.Trim().Length > 0).ToArray();
+                var names = lines[0].Split('\t');
+                rows = lines.Skip(1).Select(l => { var v = l.Split('\t'); return names.Select((n, i) => (n, i < v.Length ? v[i] : "")).ToDictionary(x => x.n, x => x.Item2); }).ToList();
+                return economyTables[table] = rows;
+            }
+        }
+
+        static Dictionary<string, string> EconomyRow(string table, string id)
+        {
+            return EconomyRows(table).FirstOrDefault(r => r["ID"] == id);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Small replacement of KEngine's resource module and loaders: every loader reads its resource through
 // UnityEngine.Resources (the path the game passes, its extension dropped, e.g. "Prefab/Boot.prefab" ->
-// "Prefab/Boot") and calls back on a later frame of the player loop. No asset bundles ship.
+// "Prefab/Boot") and calls back on a later frame of the player loop, or at once for a path loaded before (as
+// KEngine's loader cache hands out a finished loader). No asset bundles ship.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -48,15 +49,24 @@ namespace KEngine
         /// <summary>The loaded asset is not held by the loader.</summary>
         public void Release() { }
 
-        /// <summary>Loads on the next frame and calls back with (found, asset); Resources logs a missing one.</summary>
+        static readonly System.Collections.Generic.HashSet<(Type, string)> loaded = new System.Collections.Generic.HashSet<(Type, string)>();
+
+        /// <summary>Loads on the next frame (at once when the path was loaded before) and calls back with
+        /// (found, asset); Resources logs a missing one.</summary>
         protected void Start<T>(string path, Action<bool, T> callback, Func<T, T> onLoaded = null) where T : Object
         {
-            KResourceModule.Instance.StartCoroutine(Run(path, callback, onLoaded));
+            if (loaded.Add((typeof(T), path))) KResourceModule.Instance.StartCoroutine(Run(path, callback, onLoaded));
+            else Finish(path, callback, onLoaded);
         }
 
         IEnumerator Run<T>(string path, Action<bool, T> callback, Func<T, T> onLoaded) where T : Object
         {
             yield return null;
+            Finish(path, callback, onLoaded);
+        }
+
+        void Finish<T>(string path, Action<bool, T> callback, Func<T, T> onLoaded) where T : Object
+        {
             T asset = Resources.Load<T>(KResourceModule.ResourcePath(path));
             if (asset != null && onLoaded != null) asset = onLoaded(asset);
             IsSuccess = asset != null;
