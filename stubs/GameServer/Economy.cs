@@ -60,6 +60,26 @@ namespace GameServer
                     player.User[key] = (long.Parse(player.User[key]) - cost).ToString();
                     return Granted(player, row["reward"], 1, Block("update_user_cnt", CountRecord(player, "shop_" + row["ID"])));
                 }
+                case "Index/Shop/Payfinish":
+                {
+                    string id = f["recharge_id"] ?? "";
+                    if (!player.Orders.TryGetValue(id, out var order)) return Reply(20003, "no order");
+                    if (order.done) return Reply(20005, "order finished");
+                    if (!order.paid) return Reply(20004, "not paid");
+                    player.Orders[id] = (order.product, true, true);
+                    var row = EconomyRow("shop_recharge", order.product.ToString());
+                    CountBuy(player, "shop_" + row["ID"], row);
+                    var count = Block("update_user_cnt", CountRecord(player, "shop_" + row["ID"]));
+                    player.User["vip_exp"] = (Num(player.User.TryGetValue("vip_exp", out var exp) ? exp : "0") + Num(row["money"])).ToString();
+                    if (row["type"] != "5") return Granted(player, row["reward"], 1, count);
+                    // The piggy bank: its gold, up to the pot's size, goes to the player; one more break today.
+                    long pot = Math.Min(long.Parse(player.User["piggy_bank"]), long.Parse(row["reward"].Split(';')[0].Split(',')[2]));
+                    bool today = player.User["piggy_date"].StartsWith(DateTime.Now.ToString("yyyy-MM-dd"));
+                    player.User["piggy_buy"] = ((today ? Num(player.User["piggy_buy"]) : 0) + 1).ToString();
+                    player.User["piggy_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                    player.User["piggy_bank"] = "0";
+                    return Granted(player, "1,101," + pot, 1, count);
+                }
             }
             return null;
         }

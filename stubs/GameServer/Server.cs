@@ -65,6 +65,7 @@ namespace GameServer
                     ["id"] = id, ["user_id"] = id, ["platform_uid"] = platformUid, ["user_name"] = platformUid,
                     ["token_uuid"] = Guid.NewGuid().ToString("N"), ["level"] = "1", ["exp"] = "0", ["vip"] = "0",
                     ["gold"] = "0", ["diamonds"] = "0", ["red_gold"] = "0", ["soul"] = "0", ["piggy_bank"] = "0",
+                    ["vip_exp"] = "0", ["piggy_buy"] = "0", ["piggy_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     ["guide_index"] = "0", ["avatar"] = "", ["avatar_border"] = "", ["head_url"] = "", ["channel"] = "" })
                     a.User[kv.Key] = kv.Value;
                 accounts[platformUid] = a;
@@ -135,6 +136,7 @@ namespace GameServer
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_server_time", ServerTime()),
+                        Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
                         Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }));
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))

@@ -16,6 +16,18 @@ namespace Monster.Tests
             FreshProgram.Run(RewardPopup);
         }
 
+        [Fact]
+        public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
+        {
+            FreshProgram.Run(PiggyBank);
+        }
+
+        [Fact]
+        public void A_payment_the_provider_never_confirmed_is_refused_at_Payfinish()
+        {
+            FreshProgram.Run(UnpaidOrder);
+        }
+
         static Text Label(GameObject root, string path) { return root.transform.Find(path).GetComponent<Text>(); }
 
         /// <summary>Opens the shop on a page from the main city and waits for the page's tiles.</summary>
@@ -26,6 +38,68 @@ namespace Monster.Tests
             Transform content = shop.transform.Find("bg/" + page + "/content");
             Game.Until(() => content.childCount == tiles && content.gameObject.activeInHierarchy, "the shop page shows its goods");
             return content.GetComponentsInChildren<ShopItem>();
+        }
+
+        /// <summary>From the main city to the payment window of the piggy bank (a pot not yet full asks first).</summary>
+        static GameObject OpenPiggyPayment(GameObject city)
+        {
+            Game.Click(city, "savingPotBtn");
+            GameObject pot = Game.Window("SavingPot");
+            Game.Click(pot, "bg/chargeBtn");
+            GameObject confirm = Game.Window("PopCancle");
+            Assert.Equal("存钱罐未达到最大，是否打开存钱罐", Label(confirm, "bg/desc").text);
+            Game.Click(confirm, "bg/confirmBtn");
+            return Game.Window("PayView");
+        }
+
+        static void PiggyBank()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["piggy_bank"] = "6000";
+                var city = Game.Login(server);
+                GameObject pay = OpenPiggyPayment(city);
+                Assert.Equal("￥6元", Label(pay, "bg/priceNum").text);
+                Assert.Equal("6000", Label(pay, "bg/item0/num").text);
+
+                Game.Click(pay, "bg/aliBtn");
+                Game.Until(() => player.Orders.Count == 1 && !HttpClient.inModal, "the pay request made an order");
+                Assert.Contains("order=", PayAliModel.Self.Vo.pay_info);
+                // The payment answers unpaid: nothing comes back, the order stays open.
+                Assert.False(PlayerLoop.RunUntil(() => server.Commands.Contains("Index/Shop/Payfinish"), 3f));
+                Assert.NotNull(UIManager.Self.getUIObj("PayView"));
+
+                string order = player.Orders.Keys.Single();
+                server.MarkPaid(order);
+                GameConfig.qpaysdk.aliPayCallback("9000");
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the pot's gold");
+                Assert.Equal("6000", Label(popup, "bg/icons/item0/num").text);
+                Assert.Null(UIManager.Self.getUIObj("PayView"));
+                Assert.Equal("6000", player.User["gold"]);
+                Assert.Equal("0", player.User["piggy_bank"]);
+                GameObject pot = UIManager.Self.getUIObj("SavingPot");
+                Assert.Equal("次数已用完", Label(pot, "bg/chargeBtn/tips").text);
+            }
+        }
+
+        static void UnpaidOrder()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["piggy_bank"] = "6000";
+                GameObject pay = OpenPiggyPayment(Game.Login(server));
+                Game.Click(pay, "bg/wechatBtn");
+                Game.Until(() => player.Orders.Count == 1 && !HttpClient.inModal, "the pay request made an order");
+
+                GameConfig.qpaysdk.wechatPayCallback("0");
+                GameObject refused = Game.Window("PopWindow");
+                Assert.Equal("支付失败", Label(refused, "bg/title").text);
+                Assert.Equal("0", player.User["gold"]);
+                Assert.Equal("6000", player.User["piggy_bank"]);
+            }
         }
 
         static void RewardPopup()
