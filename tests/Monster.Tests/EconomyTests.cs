@@ -17,6 +17,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_shop_opens_on_the_page_asked_shows_a_good_sold_out_at_its_limit_and_refuses_too_few_diamonds()
+        {
+            FreshProgram.Run(ShopLimits);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -26,6 +32,14 @@ namespace Monster.Tests
         public void A_payment_the_provider_never_confirmed_is_refused_at_Payfinish()
         {
             FreshProgram.Run(UnpaidOrder);
+        }
+
+        /// <summary>The text of UIManager's short message, once it shows.</summary>
+        static string Tip()
+        {
+            GameObject tip = null;
+            Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "a tip shows");
+            return Label(tip, "bg/tips").text;
         }
 
         static Text Label(GameObject root, string path) { return root.transform.Find(path).GetComponent<Text>(); }
@@ -106,24 +120,56 @@ namespace Monster.Tests
         {
             using (var server = Game.Start())
             {
-                server.Player(Game.Account).User["gold"] = "5000";
+                server.Player(Game.Account).User["diamonds"] = "30";
                 var city = Game.Login(server);
-                ShopItem good = OpenShop(city, "coinPage", 1)[0];
-                Assert.Equal("1000", Label(good.buyBtn, "Image/Num").text);
+                OpenShop(city, "coinPage", 1);
+                GameObject shop = UIManager.Self.getUIObj("Shop");
+                Game.Click(shop, "bg/diamondTab");
+                Transform content = shop.transform.Find("bg/diamondPage/content");
+                Game.Until(() => content.childCount == 1 && content.gameObject.activeInHierarchy, "the diamond page shows its good");
+                ShopItem good = content.GetComponentInChildren<ShopItem>();
+                Assert.Equal("10", Label(good.buyBtn, "Image/Num").text);
 
                 Program.Click(good.buyBtn);
                 GameObject popup = Game.Window("ResultReward");
                 Transform item0 = popup.transform.Find("bg/icons/item0");
                 Game.Until(() => item0.gameObject.activeSelf, "the popup shows the reward");
-                Assert.Equal("10", Label(item0.gameObject, "num").text);
+                Assert.Equal("2000", Label(item0.gameObject, "num").text);
                 Assert.False(popup.transform.Find("bg/icons/item1").gameObject.activeSelf);
-                Assert.Equal("4000", server.Player(Game.Account).User["gold"]);
-                Assert.Equal("10", server.Player(Game.Account).User["diamonds"]);
-                Assert.Equal("4000", city.GetComponent<MainCityView>().coins.text);
+                Assert.Equal("20", server.Player(Game.Account).User["diamonds"]);
+                Assert.Equal("2000", city.GetComponent<MainCityView>().coins.text);
 
                 Program.Click(popup);
                 Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null && Model<BagModel>.Self.rewards.Count == 0,
                     "a click closes the popup and clears its rewards");
+            }
+        }
+
+        static void ShopLimits()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "1500";
+                var city = Game.Login(server);
+                ShopItem good = OpenShop(city, "coinPage", 1)[0];
+                Assert.Equal("1000", Label(good.buyBtn, "Image/Num").text);
+                Program.Click(good.buyBtn);
+                Program.Click(Game.Window("ResultReward"));
+                // One a day: the buy count the server sent marks it sold out.
+                Game.Until(() => Label(good.buyBtn, "Image/Num").text == "售罄", "the good shows sold out");
+                Assert.Equal("500", player.User["gold"]);
+                Assert.Equal("5", player.User["diamonds"]);
+
+                // Too few diamonds for the diamond good: refused before any request.
+                GameObject shop = UIManager.Self.getUIObj("Shop");
+                Game.Click(shop, "bg/diamondTab");
+                Transform content = shop.transform.Find("bg/diamondPage/content");
+                Game.Until(() => content.childCount == 1, "the diamond page shows its good");
+                int sent = server.Commands.Count(c => c == "Index/Shop/Pay");
+                Program.Click(content.GetComponentInChildren<ShopItem>().buyBtn);
+                Assert.Equal("石油不足，可以前往商店购买", Tip());
+                Assert.Equal(sent, server.Commands.Count(c => c == "Index/Shop/Pay"));
             }
         }
     }

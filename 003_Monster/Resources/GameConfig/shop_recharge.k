@@ -1,5 +1,5 @@
 ID	name	type	pay_type	money	money2	cost_coin	cost_diamond	reward	reward2	des	vipexp	img	channel	mark	need_vip	day_buying_time	total_time
-1001	shop1001	1	1	6	6	1000		1,103,10				shop_1001				1	
+1001	shop1001	1	1	6	6	1000		1,103,5				shop_1001				1	
 1002	shop1002	2	3	6	6			1,101,1000;1,112,10				shop_1002					
 1011	shop1011	11	2	6	6		10	1,101,2000				shop_1011					
 1301	shop1301	3	1	1	1			1,101,1000;1,112,10				shop_1301					1
