@@ -44,8 +44,8 @@ namespace Monster
         }
 
         /// <summary>
-        /// One prefab load is requested each frame, one per config entry; refresh assumes every
-        /// load has already called createItem by the time the loop ends.
+        /// One prefab load is requested each frame, one per config entry; refresh waits until every
+        /// load has called createItem.
         /// </summary>
         private IEnumerator loadItem()
         {
@@ -57,6 +57,7 @@ namespace Monster
                 ii++;
                 yield return 1;
             }
+            while (itemList.Count < ii) yield return null;
 
             refresh();
         }
