@@ -29,7 +29,6 @@ namespace GameServer
                 .Select(c => head.Select((h, i) => (h, i)).ToDictionary(x => x.h, x => x.i < c.Length ? c[x.i] : "")).ToList();
         }
 
-        static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
         static (string, Dictionary<string, string>[]) Items(Account p, params int[] ids)
         {

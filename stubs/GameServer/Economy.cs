@@ -84,7 +84,6 @@ namespace GameServer
             return null;
         }
 
-        static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
         static long Num(string s) { return string.IsNullOrEmpty(s) ? 0 : long.Parse(s); }
 
         /// <summary>Counts one buy of the row under cnt_type; "day" or "total" when a limit of the row is reached.</summary>

@@ -118,6 +118,9 @@ namespace GameServer
 
         static (string, Dictionary<string, string>[]) Block(string cmd, params Dictionary<string, string>[] records) { return (cmd, records); }
 
+        /// <summary>The server's clock, in seconds since the epoch.</summary>
+        static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+
         static Dictionary<string, string> ServerTime()
         {
             return new Dictionary<string, string> { ["time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };

@@ -102,8 +102,8 @@ namespace Monster.Tests
                 Assert.Equal("2500", player.User["gold"]);
                 Assert.Equal("0", player.Forge["gold"]);
                 var reward = Game.Window("ResultReward");
-                Game.Until(() => Active(reward, "iconBg/item1"), "the reward did not show");
-                Assert.Contains("2000", Text(reward, "iconBg/item1/num"));
+                Game.Until(() => Active(reward, "bg/icons/item0"), "the reward did not show");
+                Assert.Contains("2000", Text(reward, "bg/icons/item0/num"));
                 Game.Click(reward, "");
 
                 Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null, "the reward popup did not close");
