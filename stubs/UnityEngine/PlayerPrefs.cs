@@ -34,7 +34,11 @@ namespace UnityEngine
 
         public static void Save()
         {
-            if (values != null) File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
+            if (values == null) return;
+            // Written whole beside the file, then moved over it: a run reading at the same time never sees half a file.
+            string temp = FilePath + "." + Guid.NewGuid().ToString("N");
+            File.WriteAllText(temp, JsonSerializer.Serialize(values));
+            File.Move(temp, FilePath, true);
         }
 
         static void Set<T>(string key, T v) { Values[key] = JsonSerializer.SerializeToElement(v); }

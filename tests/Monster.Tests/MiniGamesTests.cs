@@ -23,6 +23,12 @@ namespace Monster.Tests
             FreshProgram.Run(LuckyTree);
         }
 
+        [Fact]
+        public void A_full_super_red_packet_box_of_the_lucky_tree_opens_and_its_claim_pays_red_packets()
+        {
+            FreshProgram.Run(SuperRed);
+        }
+
         /// <summary>A tap on a button held for auto play: pressed, a frame, released.</summary>
         static void Tap(GameObject root, string path)
         {
@@ -122,6 +128,35 @@ namespace Monster.Tests
                 Game.Until(() => first.Find("Btn3").gameObject.activeSelf, "the claimed row shows claimed");
                 Assert.Equal("10", player.User["red_gold"]);
                 Assert.Equal(new[] { "1" }, player.RechargeClaimed);
+            }
+        }
+    
+        static void SuperRed()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.SuperRedSpend[3] = 10000;
+                var city = Game.Login(server);
+                Game.Click(city, "luckyTreeBtn");
+                var tree = Game.Window("LuckyMagicTree");
+                var box = tree.transform.Find("superRed/redPacket");
+                Assert.False(box.gameObject.activeSelf);
+                Game.Click(tree, "superRed");
+                Assert.True(box.gameObject.activeSelf);
+                Assert.Equal("0.5—2", Text(box.gameObject, "box1/range").text);
+                Assert.True(box.Find("box1/effect").gameObject.activeSelf);
+                Assert.False(box.Find("box2/effect").gameObject.activeSelf);
+
+                Game.Click(box.gameObject, "box1");
+                var open = Game.Window("SuperRedOpen");
+                Assert.Equal("随机获得0.5-2奖券", Text(open, "bg/tip2").text);
+                Game.Click(open, "bg/BtnConfirm");
+                Game.Until(() => server.Commands.Contains("Index/Fruitsuper/getRedReward"), "the box was claimed");
+                Game.Until(() => !box.Find("box1/effect").gameObject.activeSelf, "the box starts again");
+                Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
+                Assert.Equal(0, player.SuperRedSpend[3]);
+                Assert.Equal(long.Parse(player.User["red_gold"]), Model<PlayerModel>.Self.Vo.redGold);
             }
         }
     }

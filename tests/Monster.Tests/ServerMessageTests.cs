@@ -48,7 +48,8 @@ namespace Monster.Tests
             Assert.Equal(new[] {
                 "ready update_user False", "done update_user True",
                 "ready update_server_time True", "done update_server_time True",
-                "ready update_user_day_record True", "done update_user_day_record True" }, log.Take(6));
+                "ready UPDATE_GAME_SYS_CONFIG True", "done UPDATE_GAME_SYS_CONFIG True",
+                "ready update_user_day_record True", "done update_user_day_record True" }, log.Take(8));
             Assert.Equal(account.User["token_uuid"], HttpClient.token);
             Assert.Equal(account.Id, HttpClient.userId);
         }
