@@ -24,6 +24,8 @@ namespace GameServer
         /// <summary>The super red packet of each game (E_SuperRedType: 1 chick fruit, 2 super fruit, 3 lucky tree):
         /// the gold spent toward its next box.</summary>
         public readonly long[] SuperRedSpend = new long[4];
+        /// <summary>Yaochi's record (USER_JOYDESTORY_INFO): the last bets and win.</summary>
+        public readonly Dictionary<string, string> Yaochi = new Dictionary<string, string>();
     }
 
     public sealed partial class Server
@@ -112,6 +114,10 @@ namespace GameServer
                     if (reward == null || player.RechargeClaimed.Contains(id) || !Finished(player, reward)) return Reply(-2, "bonus not reached");
                     player.RechargeClaimed.Add(id);
                     return Reply(0, "", Block("update_user", RedGold(player, Long(reward, "reward"))), Block("UPDATE_LUCKY_TREE_RECHARGE", Recharge(player)));
+                case "Joydestory/info":
+                    return Reply(0, "", YaochiInfo(player));
+                case "Joydestory/reward_result":
+                    return Yaochi(player, Enumerable.Range(1, 5).Select(k => f["item_" + k + "_level"]).ToArray());
                 case "Fruitsuper/getRedReward":
                     int type = int.Parse(f["type"]), level = int.Parse(f["reward_level"]);
                     string[] tables = { null, "goodluck_chickfriut_reward", "goodluck_superfriut_reward", "goodluck_dtree_redpack_reward" };
@@ -121,6 +127,64 @@ namespace GameServer
                     return Reply(0, "", Block("update_user", RedGold(player, Weighted(box["reward"], box["weight"]))), Block("UPDATE_SUPER_TREE_RED", SuperRed(player, type)));
             }
             return null;
+        }
+
+        (string, Dictionary<string, string>[])[] YaochiInfo(Account a)
+        {
+            long pool;
+            lock (accounts) pool = accounts.Values.Sum(x => Spend(x, "Joydestory"));
+            if (!a.Yaochi.ContainsKey("id")) foreach (var kv in Mine(a)) a.Yaochi[kv.Key] = kv.Value;
+            return new[] { Block("USER_JOYDESTORY_INFO", new Dictionary<string, string>(a.Yaochi)),
+                Block("UPDATE_JOY_DESTORY_BET", new Dictionary<string, string> { ["id"] = "1", ["name"] = "Joydestory", ["bet_val"] = pool.ToString() }),
+                Block("UPDATE_USER_JOY_DESTORY_BET_REWARD_DATA") };
+        }
+
+        /// <summary>Yaochi: a bet of xiao_chip for each of the five pieces; an 8x8 board of xiao_weight's pieces;
+        /// each group of three or more alike (side by side) pays its piece's bet times the power of its size.</summary>
+        Dictionary<string, object> Yaochi(Account a, string[] levels)
+        {
+            var chips = levels.Select(l => Row("xiao_chip", l)).ToArray();
+            if (chips.Any(c => c == null)) return Reply(-2, "no such bet");
+            long[] bets = chips.Select(c => Long(c, "gold_bet")).ToArray();
+            if (bets.Sum() == 0 || Long(a.User, "gold") < bets.Sum()) return Reply(1001, "gold not enough");
+            var pieces = Rows("xiao_weight");
+            int[] board = Enumerable.Range(0, 64).Select(i => int.Parse(pieces[pick.Next(pieces.Count)]["ID"])).ToArray();
+            var seen = new bool[64];
+            var groups = new List<string>();
+            var rewards = new List<string>();
+            long win = 0;
+            for (int i = 0; i < 64; i++)
+            {
+                if (seen[i]) continue;
+                var group = new List<int>();
+                var open = new Stack<int>(new[] { i });
+                seen[i] = true;
+                while (open.Count > 0)
+                {
+                    int c = open.Pop();
+                    group.Add(c);
+                    foreach (int n in new[] { c - 8, c + 8, c % 8 > 0 ? c - 1 : -1, c % 8 < 7 ? c + 1 : -1 })
+                        if (n >= 0 && n < 64 && !seen[n] && board[n] == board[i]) { seen[n] = true; open.Push(n); }
+                }
+                if (group.Count < 3) continue;
+                var piece = pieces.First(r => r["ID"] == board[i].ToString());
+                long gold = (long)(bets[(board[i] - 1) % 5] * float.Parse(piece["power" + Math.Min(group.Count, 8)]));
+                win += gold;
+                rewards.Add("\"" + rewards.Count + "\":{\"item_id\":" + board[i] + ",\"line_count\":" + group.Count + ",\"reward_gold\":" + gold + ",\"bet_rate\":0}");
+                groups.Add("[" + string.Join(",", group.Select((c, o) => "{\"row_index\":" + c / 8 + ",\"col_index\":" + c % 8 + ",\"order_id\":" + o
+                    + ",\"item_id\":" + board[c] + ",\"row_col\":\"" + c / 8 + "_" + c % 8 + "\"}")) + "]");
+            }
+            a.GameSpend["Joydestory"] = Spend(a, "Joydestory") + bets.Sum();
+            a.GameWin["Joydestory"] = (a.GameWin.TryGetValue("Joydestory", out long won) ? won : 0) + win - bets.Sum();
+            YaochiInfo(a);
+            for (int k = 0; k < 5; k++) a.Yaochi["item_" + (k + 1) + "_level"] = levels[k];
+            a.Yaochi["all_view_reward_gold"] = win.ToString();
+            a.Yaochi["all_of_spend"] = Spend(a, "Joydestory").ToString();
+            return Reply(0, "", Block("update_user", Gold(a, win - bets.Sum())), YaochiInfo(a)[0],
+                Block("USER_JOYDESTORY_RESULT", Mine(a, ("id", 1),
+                    ("init_items", "[" + string.Join(",", Enumerable.Range(0, 8).Select(r => "[" + string.Join(",", board.Skip(r * 8).Take(8)) + "]")) + "]"),
+                    ("destory_items", "[" + string.Join(",", groups) + "]"), ("before_destory_move_items", "[]"),
+                    ("rewards", "{" + string.Join(",", rewards) + "}"))));
         }
 
         static Dictionary<string, string> RedGold(Account a, long add)

@@ -29,6 +29,12 @@ namespace Monster.Tests
             FreshProgram.Run(SuperRed);
         }
 
+        [Fact]
+        public void Yaochi_plays_the_five_bets_raised_clears_the_boards_groups_and_shows_the_win()
+        {
+            FreshProgram.Run(Yaochi);
+        }
+
         /// <summary>A tap on a button held for auto play: pressed, a frame, released.</summary>
         static void Tap(GameObject root, string path)
         {
@@ -157,6 +163,35 @@ namespace Monster.Tests
                 Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
                 Assert.Equal(0, player.SuperRedSpend[3]);
                 Assert.Equal(long.Parse(player.User["red_gold"]), Model<PlayerModel>.Self.Vo.redGold);
+            }
+        }
+    
+        static void Yaochi()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                Game.Click(city, "yaochiBtn");
+                var pool = Game.Window("YaochiShengyan");
+                PlayerLoop.RunFrames(10);
+                Assert.Equal("50", Text(pool, "bottom/allBet").text);
+                Game.Click(pool, "bottom/allUpBtn");
+                Game.Click(pool, "bottom/bet5/downBtn");
+                Assert.Equal("20", Text(pool, "bottom/bet1/num").text);
+                Assert.Equal("10", Text(pool, "bottom/bet5/num").text);
+                Assert.Equal("90", Text(pool, "bottom/allBet").text);
+                Assert.Equal(2, PlayerPrefs.GetInt("YaochiModel_bet5Lv"));
+
+                Tap(pool, "bottom/startBtn");
+                Game.Until(() => pool.GetComponentsInChildren<GameEffectComponent>().Any(), "the reward showed", 120);
+                long win = long.Parse(player.Yaochi["all_view_reward_gold"]);
+                Assert.Equal(5000 - 90 + win, long.Parse(player.User["gold"]));
+                Assert.Equal("3", player.Yaochi["item_1_level"]);
+                Assert.Equal("2", player.Yaochi["item_5_level"]);
+                Game.Until(() => Text(pool, "bottom/win").text == win.ToString(), "the last group flew to the list");
+                Assert.Equal(Model<YaochiResultModel>.Self.resultList[0].init_items, Model<YaochiModel>.Self.lastResult);
             }
         }
     }

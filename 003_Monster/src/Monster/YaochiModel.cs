@@ -90,7 +90,7 @@ namespace Monster
         {
             get
             {
-                return 2;
+                return bet1Lv;
             }
             // The setter clamps to 1..11, saves this slot and refreshes the view if it is open.
             set
@@ -108,7 +108,7 @@ namespace Monster
         {
             get
             {
-                return 2;
+                return bet2Lv;
             }
             set
             {
@@ -125,7 +125,7 @@ namespace Monster
         {
             get
             {
-                return 2;
+                return bet3Lv;
             }
             set
             {
@@ -142,7 +142,7 @@ namespace Monster
         {
             get
             {
-                return 2;
+                return bet4Lv;
             }
             set
             {
@@ -159,7 +159,7 @@ namespace Monster
         {
             get
             {
-                return 2;
+                return bet5Lv;
             }
             set
             {
