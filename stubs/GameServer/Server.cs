@@ -132,10 +132,10 @@ namespace GameServer
                     if (string.IsNullOrEmpty(uid)) return Reply(-2, "missing account");
                     Account a = Player(uid);
                     if (a.Banned) return Reply(-5, "account banned");
-                    return Reply(0, "",
+                    return CityLogin(Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_server_time", ServerTime()),
-                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }));
+                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" })));
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {
@@ -150,7 +150,7 @@ namespace GameServer
             switch (cmd)
             {
                 case "Index/Gsystem/info":
-                    return Reply(0, "", Block("update_server_time", ServerTime()));
+                    return CityPing(player, Reply(0, "", Block("update_server_time", ServerTime())));
             }
             // Each group of jobs answers its own commands in its own file, null for a command not its own.
             var answer = City(cmd, player, f) ?? Social(cmd, player, f) ?? Economy(cmd, player, f) ?? Tasks(cmd, player, f)
