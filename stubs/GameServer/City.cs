@@ -40,10 +40,11 @@ namespace GameServer
                 foreach (Account a in accounts.Values) a.Pushes.Add(Block(cmd, record));
         }
 
-        /// <summary>The login answer with the notices and events added.</summary>
+        /// <summary>The login answer with the notices and events added, when there are any.</summary>
         Dictionary<string, object> CityLogin(Dictionary<string, object> reply)
         {
-            return Append(reply, new[] { Block("UPDATE_GAME_NOTE", Notices.ToArray()), Block("update_event_list", Events.ToArray()) });
+            return Append(reply, new[] { Block("UPDATE_GAME_NOTE", Notices.ToArray()), Block("update_event_list", Events.ToArray()) }
+                .Where(b => b.Item2.Length > 0));
         }
 
         /// <summary>The ping answer with the messages waiting for the player.</summary>
