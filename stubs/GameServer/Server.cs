@@ -134,6 +134,7 @@ namespace GameServer
                     if (a.Banned) return Reply(-5, "account banned");
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(a.User)),
+                        Block("update_user_mail", a.Mails.Select(m => new Dictionary<string, string>(m)).ToArray()),
                         Block("update_server_time", ServerTime()),
                         Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }));
             }

@@ -11,6 +11,11 @@ namespace GameServer
     {
         /// <summary>The phone a code was last sent to, and that code.</summary>
         public string SmsPhone, SmsCode;
+        /// <summary>The player's value on each leaderboard (by its type: joy_day, super_week...) this period and
+        /// the last; the rich board ranks the gold held.</summary>
+        /// <summary>The player's mails as update_user_mail sends them.</summary>
+        public readonly List<Dictionary<string, string>> Mails = new List<Dictionary<string, string>>();
+        public readonly Dictionary<string, long> RankValues = new Dictionary<string, long>(), RankBefore = new Dictionary<string, long>();
     }
 
     public sealed partial class Server
@@ -26,6 +31,19 @@ namespace GameServer
             int col = Array.IndexOf(lines[0].Split('\t'), column);
             return lines.Select(l => l.Split('\t')).First(r => r[0] == id)[col];
         }
+
+        int nextMail = 1;
+
+        /// <summary>Sends a mail (rewards as "type,item,count;..."); the player gets it with the next login.</summary>
+        public void Mail(Account to, string title, string msg, string rewards = "")
+        {
+            lock (accounts)
+                to.Mails.Add(new Dictionary<string, string> { ["id"] = (nextMail++).ToString(), ["user_id"] = to.Id, ["title"] = title, ["msg"] = msg,
+                    ["mail_type"] = "1", ["is_read"] = "0", ["rewards"] = rewards, ["is_get"] = "0", ["create_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
+        }
+
+        /// <summary>The player record's resource of an item id (gold, soul, diamonds, red packets).</summary>
+        static readonly Dictionary<string, string> Resources = new Dictionary<string, string> { ["101"] = "gold", ["102"] = "soul", ["103"] = "diamonds", ["112"] = "red_gold" };
 
         /// <summary>Adds gold (item 101) to the player.</summary>
         static void AddGold(Account player, long n) { player.User["gold"] = (long.Parse(player.User["gold"]) + n).ToString(); }
@@ -64,8 +82,47 @@ namespace GameServer
                     user["id_number"] = f["id"];
                     AddGold(player, long.Parse(Setting("config", "10", "value")));
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)));
+                case "Index/Mail/Read":
+                {
+                    var read = player.Mails.Where(m => m["id"] == f["mail_ids"]).ToArray();
+                    foreach (var m in read) m["is_read"] = "1";
+                    return Reply(0, "", Block("update_user_mail", read.Select(m => new Dictionary<string, string>(m)).ToArray()));
+                }
+                case "Index/Mail/Getreward":
+                {
+                    var claimed = player.Mails.Where(m => (f["mail_id"] == "0" || m["id"] == f["mail_id"]) && m["is_get"] == "0").ToArray();
+                    foreach (var m in claimed)
+                    {
+                        foreach (var r in m["rewards"].Split(';', StringSplitOptions.RemoveEmptyEntries).Select(r => r.Split(',')))
+                            user[Resources[r[1]]] = (long.Parse(user[Resources[r[1]]]) + long.Parse(r[2])).ToString();
+                        m["is_get"] = m["is_read"] = "1";
+                    }
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)),
+                        Block("update_user_mail", claimed.Select(m => new Dictionary<string, string>(m)).ToArray()));
+                }
+                case "Index/Mail/delete":
+                    player.Mails.RemoveAll(m => (f["mail_id"] == "0" || m["id"] == f["mail_id"]) && m["is_get"] == "1");
+                    return Reply(0, "");
+                case "Index/Rank/index":
+                {
+                    string type = f["type"] ?? "";
+                    string key = type.StartsWith("super_") ? "SUPER_RANK_" + type.Substring(6).ToUpper() : "USER_RANK_" + type.ToUpper();
+                    Func<Account, long> now = a => type == "rich" ? long.Parse(a.User["gold"]) : a.RankValues.GetValueOrDefault(type);
+                    Func<Account, long> before = a => a.RankBefore.GetValueOrDefault(type);
+                    var self = new Dictionary<string, string> { ["id"] = player.Id, ["val"] = now(player).ToString(), ["before_val"] = before(player).ToString() };
+                    return Reply(0, "", Block(key, RankRows(now)), Block(key + "_BEFORE", RankRows(before)), Block(key + "_SELF", self));
+                }
             }
             return null;
+        }
+
+        /// <summary>The players with a value above 0, highest first, as the rank records the client reads.</summary>
+        Dictionary<string, string>[] RankRows(Func<Account, long> value)
+        {
+            return accounts.Values.Where(a => value(a) > 0).OrderByDescending(value).Select((a, i) => new Dictionary<string, string> {
+                ["id"] = a.Id, ["user_id"] = a.Id, ["val"] = value(a).ToString(), ["rank"] = (i + 1).ToString(),
+                ["user_name"] = a.User["user_name"], ["avatar"] = a.User["avatar"], ["avatar_border"] = a.User["avatar_border"],
+                ["vip"] = a.User["vip"], ["mark"] = a.User.GetValueOrDefault("mark", ""), ["head_url"] = a.User["head_url"] }).ToArray();
         }
     }
 }

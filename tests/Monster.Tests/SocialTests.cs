@@ -51,6 +51,18 @@ namespace Monster.Tests
             FreshProgram.Run(BadIdCard);
         }
 
+        [Fact]
+        public void The_leaderboards_rank_the_players_per_tab_with_the_viewers_place()
+        {
+            FreshProgram.Run(Ranks);
+        }
+
+        [Fact]
+        public void Mail_is_read_claimed_for_its_rewards_and_deleted_and_the_red_dot_goes_once_all_is_read()
+        {
+            FreshProgram.Run(Mails);
+        }
+
         static string Text(GameObject win, string path) { return win.transform.Find(path).GetComponent<Text>().text; }
 
         /// <summary>The text of the short tip showing, or null.</summary>
@@ -205,6 +217,88 @@ namespace Monster.Tests
                 Game.Click(win, "bg/confirmBtn");
                 Game.Until(() => Tip() == "请输入正确的身份证号", "no tip of the short id card");
                 Assert.DoesNotContain("Index/Setting/verifyIdcard", server.Commands);
+            }
+        }
+
+        static string[] Names(Transform content)
+        {
+            return Enumerable.Range(0, content.childCount).Select(i => Text(content.GetChild(i).gameObject, "name")).ToArray();
+        }
+
+        static void Ranks()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                var rival = server.Player("rival");
+                me.User["gold"] = "5000";
+                rival.User["gold"] = "9000";
+                me.RankValues["joy_week"] = 300;
+                rival.RankValues["joy_week"] = 100;
+                rival.RankBefore["joy_week"] = 700;
+                GameObject city = Game.Login(server);
+                Game.Click(city, "rankBtn");
+                GameObject win = Game.Window("Rank");
+                Transform gold = win.transform.Find("bg/goldScroll/viewport/content");
+                Game.Until(() => gold.childCount == 2, "the rich board did not fill");
+                Assert.Equal(new[] { "rival", Game.Account }, Names(gold));
+                Assert.Equal("2", Text(win, "bg/my/rank"));
+                Assert.Equal("全服玩家持有金币排行", Text(win, "bg/tip"));
+
+                Game.Click(win, "bg/tabs/joy_week");
+                Transform other = win.transform.Find("bg/otherScroll/viewport/content");
+                Game.Until(() => other.childCount == 2, "the week board did not fill");
+                Assert.Equal(new[] { Game.Account, "rival" }, Names(other));
+                Assert.Equal("1", Text(win, "bg/my/rank"));
+                Assert.Equal("300", Text(win, "bg/my/value"));
+
+            }
+        }
+
+        static GameObject Row(Transform list, string title)
+        {
+            for (int i = 0; i < list.childCount; i++)
+                if (Text(list.GetChild(i).gameObject, "title") == title) return list.GetChild(i).gameObject;
+            return null;
+        }
+
+        static void Mails()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                server.Mail(me, "Welcome", "a gift", "1,101,500;1,112,30");
+                server.Mail(me, "Notice", "no gift");
+                GameObject city = Game.Login(server);
+                GameObject dot = city.transform.Find("mailBtn/redPoint").gameObject;
+                Assert.True(dot.activeSelf);
+
+                Game.Click(city, "mailBtn");
+                GameObject win = Game.Window("Mail");
+                Transform list = win.transform.Find("bg/list/content");
+                Game.Until(() => list.childCount == 2, "the mails did not show");
+                Game.Click(Row(list, "Welcome"), "");
+                Game.Until(() => Text(win, "bg/mailContent/msg") == "a gift", "the mail did not open");
+                Assert.Equal("500", Text(win, "bg/mailContent/rewardBg/item1/num"));
+                Game.Until(() => me.Mails[0]["is_read"] == "1", "the server did not keep the mail read");
+                Game.Until(() => Row(list, "Welcome").transform.Find("tagRead").gameObject.activeSelf, "the mail does not show read");
+
+                Game.Click(win, "bg/mailContent/getCurrentBtn");
+                Game.Until(() => me.Mails[0]["is_get"] == "1", "the reward was not claimed");
+                Game.Until(() => win.transform.Find("bg/mailContent/rewarded").gameObject.activeSelf, "the mail does not show claimed");
+                Assert.Equal("500", me.User["gold"]);
+                Assert.Equal("30", me.User["red_gold"]);
+                Assert.Equal(new long[] { 101, 500, 112, 30 }, Model<BagModel>.Self.rewards);
+
+                Pause();
+                Game.Click(win, "bg/mailContent/deleteCurrentBtn");
+                Game.Until(() => me.Mails.Count == 1, "the mail was not deleted");
+                Game.Until(() => list.childCount == 1 && !HttpClient.inModal, "the deleted mail still shows");
+
+                Game.Click(Row(list, "Notice"), "");
+                Game.Until(() => Row(list, "Notice").transform.Find("tagRead").gameObject.activeSelf, "the second mail was not read");
+                Game.Click(win, "bg/closeBtn");
+                Game.Until(() => !dot.activeSelf, "the red dot stayed");
             }
         }
 
