@@ -60,6 +60,23 @@ namespace GameServer
                     player.User[key] = (long.Parse(player.User[key]) - cost).ToString();
                     return Granted(player, row["reward"], 1, Block("update_user_cnt", CountRecord(player, "shop_" + row["ID"])));
                 }
+                case "Index/Shop/Buy":
+                {
+                    var row = EconomyRow("item_base", f["item_id"]);
+                    if (row == null) return Reply(20006, "no item");
+                    long count = Math.Max(1, Num(f["item_count"]));
+                    long cost = Num(row["cost_diamond"]) * count;
+                    if (long.Parse(player.User["diamonds"]) < cost) return Reply(1002, "too few diamonds");
+                    player.User["diamonds"] = (long.Parse(player.User["diamonds"]) - cost).ToString();
+                    return Granted(player, "1," + row["ID"] + "," + count, 1);
+                }
+                case "Index/Shop/useitem":
+                {
+                    int item = (int)Num(f["item_id"]);
+                    if (!player.Items.TryGetValue(item, out var n) || n <= 0) return Reply(20008, "no item left");
+                    player.Items[item] = n - 1;
+                    return Reply(0, "", ItemBlock(player, new[] { item }));
+                }
                 case "Index/Shop/Payfinish":
                 {
                     string id = f["recharge_id"] ?? "";
@@ -82,6 +99,12 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary>What the login pushes of the player's economy: the bag's items, the month cards.</summary>
+        static IEnumerable<(string, Dictionary<string, string>[])> EconomyLogin(Account a)
+        {
+            if (a.Items.Count > 0) yield return ItemBlock(a, a.Items.Keys);
         }
 
         static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }

@@ -133,11 +133,12 @@ namespace GameServer
                     if (string.IsNullOrEmpty(uid)) return Reply(-2, "missing account");
                     Account a = Player(uid);
                     if (a.Banned) return Reply(-5, "account banned");
-                    return Reply(0, "",
+                    return Reply(0, "", new[] {
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_server_time", ServerTime()),
                         Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
-                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }));
+                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }) }
+                        .Concat(EconomyLogin(a)).ToArray());
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {

@@ -23,6 +23,18 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_bag_lists_the_items_the_server_holds_and_buys_one_with_diamonds()
+        {
+            FreshProgram.Run(Bag);
+        }
+
+        [Fact]
+        public void The_bag_uses_no_item_outside_a_battle_and_buys_none_with_too_few_diamonds()
+        {
+            FreshProgram.Run(BagRefusals);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -52,6 +64,59 @@ namespace Monster.Tests
             Transform content = shop.transform.Find("bg/" + page + "/content");
             Game.Until(() => content.childCount == tiles && content.gameObject.activeInHierarchy, "the shop page shows its goods");
             return content.GetComponentsInChildren<ShopItem>();
+        }
+
+        /// <summary>Opens the bag from the main city and waits for its items, by item id.</summary>
+        static System.Collections.Generic.Dictionary<int, BagItem> OpenBag(GameObject city)
+        {
+            Game.Click(city, "bagBtn");
+            Transform content = Game.Window("Bag").transform.Find("bg/scroll/content");
+            Game.Until(() => content.childCount == 6, "the bag shows its items");
+            return content.GetComponentsInChildren<BagItem>().ToDictionary(i => i.Id);
+        }
+
+        static void Bag()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Items[301] = 2;
+                player.User["diamonds"] = "15";
+                var items = OpenBag(Game.Login(server));
+                Assert.Equal("item301 X 2", items[301].nameText.text);
+                Assert.True(items[301].useBtn.activeSelf);
+                Assert.Equal("item302 X 0", items[302].nameText.text);
+                Assert.True(items[302].buyBtn.activeSelf);
+                Assert.Equal("10", items[302].costNum.text);
+
+                Program.Click(items[302].buyBtn);
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the item");
+                Assert.Equal("1", Label(popup, "bg/icons/item0/num").text);
+                Game.Until(() => items[302].nameText.text == "item302 X 1", "the bag counts the item bought");
+                Assert.True(items[302].useBtn.activeSelf);
+                Assert.Equal(1, player.Items[302]);
+                Assert.Equal("5", player.User["diamonds"]);
+            }
+        }
+
+        static void BagRefusals()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Items[301] = 2;
+                player.User["diamonds"] = "5";
+                var items = OpenBag(Game.Login(server));
+                int sent = server.Commands.Count;
+
+                Program.Click(items[301].useBtn);
+                Assert.Equal("在战场上才能使用物品", Label(Game.Window("PopWindow"), "bg/desc").text);
+                Program.Click(items[302].buyBtn);
+                Assert.Equal("石油不足，可以前往商店购买", Tip());
+                Assert.DoesNotContain(server.Commands.Skip(sent), c => c.StartsWith("Index/Shop/"));
+                Assert.Equal(2, player.Items[301]);
+            }
         }
 
         /// <summary>From the main city to the payment window of the piggy bank (a pot not yet full asks first).</summary>
