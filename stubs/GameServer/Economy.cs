@@ -14,6 +14,8 @@ namespace GameServer
         public readonly Dictionary<int, long> Items = new Dictionary<int, long>();
         /// <summary>Buy counts by cnt_type ("shop_&lt;id&gt;", "relief"): { today's count, total count, first buy of the day (unix s) }.</summary>
         public readonly Dictionary<string, long[]> Counts = new Dictionary<string, long[]>();
+        /// <summary>The month cards (update_user_month_card): expire_date1/2 and reward_date1/2, as client day numbers.</summary>
+        public readonly Dictionary<string, string> MonthCard = new Dictionary<string, string>();
         /// <summary>Real-money orders by recharge id: the product and whether the payment provider says it is paid.</summary>
         public readonly Dictionary<string, (int product, bool paid, bool done)> Orders = new Dictionary<string, (int, bool, bool)>();
     }
@@ -77,6 +79,17 @@ namespace GameServer
                     player.Items[item] = n - 1;
                     return Reply(0, "", ItemBlock(player, new[] { item }));
                 }
+                case "Index/Event/yk_reward":
+                {
+                    var row = EconomyRow("shop_monthcard", f["yk_id"]);
+                    if (row == null) return Reply(-2, "no card");
+                    string n = row["ID"] == "310001" ? "1" : "2";
+                    long today = Today();
+                    if (Num(player.MonthCard.GetValueOrDefault("expire_date" + n)) < today) return Reply(1004, "no card");
+                    if (Num(player.MonthCard.GetValueOrDefault("reward_date" + n)) >= today) return Reply(1004, "claimed today");
+                    player.MonthCard["reward_date" + n] = today.ToString();
+                    return Granted(player, row["reward"], 1, MonthCardBlock(player));
+                }
                 case "Index/Shop/Payfinish":
                 {
                     string id = f["recharge_id"] ?? "";
@@ -105,6 +118,19 @@ namespace GameServer
         static IEnumerable<(string, Dictionary<string, string>[])> EconomyLogin(Account a)
         {
             if (a.Items.Count > 0) yield return ItemBlock(a, a.Items.Keys);
+            if (a.MonthCard.Count > 0) yield return MonthCardBlock(a);
+        }
+
+        static (string, Dictionary<string, string>[]) MonthCardBlock(Account a)
+        {
+            return Block("update_user_month_card", new Dictionary<string, string>(a.MonthCard) { ["id"] = a.Id, ["user_id"] = a.Id });
+        }
+
+        /// <summary>Today's day number as the client counts days (Functions.time2Day): whole days since 1970,
+        /// one more before 8 o'clock.</summary>
+        public static long Today()
+        {
+            return Now() / 86400 + (DateTime.Now.Hour < 8 ? 1 : 0);
         }
 
         static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }

@@ -35,6 +35,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_held_month_card_claims_its_daily_reward_once_a_day()
+        {
+            FreshProgram.Run(MonthCard);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -116,6 +122,36 @@ namespace Monster.Tests
                 Assert.Equal("石油不足，可以前往商店购买", Tip());
                 Assert.DoesNotContain(server.Commands.Skip(sent), c => c.StartsWith("Index/Shop/"));
                 Assert.Equal(2, player.Items[301]);
+            }
+        }
+
+        static void MonthCard()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.MonthCard["expire_date1"] = (GameServer.Server.Today() + 10).ToString();
+                var city = Game.Login(server);
+                Game.Click(city, "monthCardBtn");
+                GameObject card = Game.Window("MonthCard");
+                Assert.Equal("剩余9天", Label(card, "bg/normal/tips").text);
+                Assert.Equal("领 取", Label(card, "bg/normal/getBtn/Image/Num").text);
+                Assert.True(card.transform.Find("bg/super/buyBtn").gameObject.activeSelf);
+
+                Game.Click(card, "bg/normal/getBtn");
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item1").gameObject.activeSelf, "the popup shows the day's rewards");
+                Assert.Equal("100", Label(popup, "bg/icons/item0/num").text);
+                Assert.Equal("100", player.User["gold"]);
+                Assert.Equal("已领取", Label(card, "bg/normal/getBtn/Image/Num").text);
+
+                // Claimed today: refused before a request.
+                Program.Click(popup);
+                Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null, "the popup closes");
+                int sent = server.Commands.Count;
+                Game.Click(card, "bg/normal/getBtn");
+                Assert.Equal("您已经领取过今天的奖励", Tip());
+                Assert.DoesNotContain(server.Commands.Skip(sent), c => c == "Index/Event/yk_reward");
             }
         }
 
