@@ -133,7 +133,6 @@ namespace GameServer
             return Now() / 86400 + (DateTime.Now.Hour < 8 ? 1 : 0);
         }
 
-        static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
         static long Num(string s) { return string.IsNullOrEmpty(s) ? 0 : long.Parse(s); }
 
         /// <summary>Counts one buy of the row under cnt_type; "day" or "total" when a limit of the row is reached.</summary>
