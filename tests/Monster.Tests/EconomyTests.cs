@@ -41,6 +41,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_VIP_window_shows_the_progress_to_the_next_level_and_each_pack_of_the_settings()
+        {
+            FreshProgram.Run(Vip);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -152,6 +158,32 @@ namespace Monster.Tests
                 Game.Click(card, "bg/normal/getBtn");
                 Assert.Equal("您已经领取过今天的奖励", Tip());
                 Assert.DoesNotContain(server.Commands.Skip(sent), c => c == "Index/Event/yk_reward");
+            }
+        }
+
+        static void Vip()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["vip_exp"] = "30";
+                var city = Game.Login(server);
+                Game.Click(city, "vipBtn");
+                GameObject vip = Game.Window("VIP");
+                Transform content = vip.transform.Find("bg/content");
+                Game.Until(() => content.childCount == 2, "the VIP packs show");
+                Assert.Equal("v0", Label(vip, "bg/vip1").text);
+                Assert.Equal("VIP1", Label(vip, "bg/chargeBg/nextVipNum").text);
+                Assert.Equal("30/100", Label(vip, "bg/processNum").text);
+                Assert.Equal("70元", Label(vip, "bg/chargeBg/chargeNum").text);
+                // The cheapest pack is shown first.
+                Assert.Equal("VIP1特权", Label(vip, "bg/title").text);
+                Assert.Equal("6元", Label(vip, "bg/currentPrice").text);
+
+                Program.Click(content.GetChild(1).gameObject);
+                Game.Until(() => Label(vip, "bg/title").text == "VIP2特权", "the other pack shows");
+                Assert.Equal("shop12002", Label(vip, "bg/rewardTitle").text);
+                Assert.Equal("12元", Label(vip, "bg/currentPrice").text);
+                Assert.Equal("2000", Label(vip, "bg/reward0/num").text);
             }
         }
 

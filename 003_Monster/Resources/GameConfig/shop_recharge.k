@@ -23,4 +23,5 @@ ID	name	type	pay_type	money	money2	cost_coin	cost_diamond	reward	reward2	des	vip
 9001	shop9001	9	1	6	6			1,101,1000;1,112,10				shop_9001					
 10001	shop10001	10	1	6	6			1,101,1000;1,112,10				shop_10001					
 12001	shop12001	12	1	6	6			1,101,1000;1,112,10				shop_12001			1		
+12002	shop12002	12	1	12	12			1,101,2000;1,112,20				shop_12002			2		
 15001	shop15001	15	1	6	6			1,101,1000;1,112,10				shop_15001				1	
