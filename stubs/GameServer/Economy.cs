@@ -23,6 +23,19 @@ namespace GameServer
     public sealed partial class Server
     {
         int nextOrder = 1;
+        /// <summary>The auction house's listings by id (update_market_sale_items records), every player's.</summary>
+        public readonly Dictionary<int, Dictionary<string, string>> Auctions = new Dictionary<int, Dictionary<string, string>>();
+        int nextListing = 1;
+
+        /// <summary>Puts a listing of the player's items up for sale (as Index/Auction/add does).</summary>
+        public Dictionary<string, string> List(Account seller, int item, long count, long price, string desc)
+        {
+            int id = nextListing++;
+            return Auctions[id] = new Dictionary<string, string> { ["id"] = id.ToString(), ["long_id"] = (100000 + id).ToString(),
+                ["user_id"] = seller.Id, ["user_name"] = seller.User["user_name"], ["item_id"] = item.ToString(), ["count"] = count.ToString(),
+                ["price"] = price.ToString(), ["desc"] = desc ?? "", ["add_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                ["down_time"] = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss") };
+        }
 
         /// <summary>The payment provider's notice that an order is paid. Nothing but a test calls it: a payment
         /// is never made here, so Index/Shop/Payfinish refuses every other order.</summary>
@@ -89,6 +102,39 @@ namespace GameServer
                     if (Num(player.MonthCard.GetValueOrDefault("reward_date" + n)) >= today) return Reply(1004, "claimed today");
                     player.MonthCard["reward_date" + n] = today.ToString();
                     return Granted(player, row["reward"], 1, MonthCardBlock(player));
+                }
+                case "Index/Auction/get":
+                    return Reply(0, "", Block("update_market_sale_items", Auctions.Values.Select(r => new Dictionary<string, string>(r)).ToArray()));
+                case "Index/Auction/add":
+                {
+                    int item = (int)Num(f["item_id"]);
+                    long count = Num(f["item_count"]);
+                    if (Num(player.User["vip"]) < 7) return Reply(30001, "vip");
+                    if (Auctions.Values.Count(r => r["user_id"] == player.Id) >= 5) return Reply(30002, "full");
+                    if (count <= 0 || !player.Items.TryGetValue(item, out var n) || n < count) return Reply(20008, "too few");
+                    player.Items[item] = n - count;
+                    var listing = List(player, item, count, Num(f["price"]), f["desc"]);
+                    return Reply(0, "", ItemBlock(player, new[] { item }), Block("update_user_sale_items", new Dictionary<string, string>(listing)));
+                }
+                case "Index/Auction/pay":
+                {
+                    if (!Auctions.TryGetValue((int)Num(f["id"]), out var listing)) return Reply(30005, "no listing");
+                    if (listing["user_id"] == player.Id) return Reply(30005, "own listing");
+                    long price = Num(listing["price"]);
+                    if (Num(player.User["gold"]) < price) return Reply(1001, "too little gold");
+                    Auctions.Remove(int.Parse(listing["id"]));
+                    player.User["gold"] = (Num(player.User["gold"]) - price).ToString();
+                    var seller = accounts.Values.First(a => a.Id == listing["user_id"]);
+                    seller.User["gold"] = (Num(seller.User["gold"]) + price).ToString();
+                    return Granted(player, "1," + listing["item_id"] + "," + listing["count"], 1);
+                }
+                case "Index/Auction/down":
+                {
+                    if (!Auctions.TryGetValue((int)Num(f["id"]), out var listing) || listing["user_id"] != player.Id) return Reply(30004, "not own");
+                    Auctions.Remove(int.Parse(listing["id"]));
+                    int item = int.Parse(listing["item_id"]);
+                    player.Items[item] = (player.Items.TryGetValue(item, out var n) ? n : 0) + Num(listing["count"]);
+                    return Reply(0, "", ItemBlock(player, new[] { item }), Block("delete_self_auction_item", new Dictionary<string, string> { ["id"] = listing["id"] }));
                 }
                 case "Index/Shop/Payfinish":
                 {

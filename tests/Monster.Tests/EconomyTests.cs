@@ -47,6 +47,24 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_auction_button_lists_the_sales_and_a_buy_pays_the_seller_and_gives_the_items()
+        {
+            FreshProgram.Run(AuctionBuy);
+        }
+
+        [Fact]
+        public void A_VIP7_player_sells_an_item_of_the_bag_at_a_price_over_the_floor_in_the_auction_and_takes_it_down_again()
+        {
+            FreshProgram.Run(AuctionSell);
+        }
+
+        [Fact]
+        public void The_sell_window_opens_only_for_VIP7()
+        {
+            FreshProgram.Run(AuctionRefusals);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -184,6 +202,101 @@ namespace Monster.Tests
                 Assert.Equal("shop12002", Label(vip, "bg/rewardTitle").text);
                 Assert.Equal("12元", Label(vip, "bg/currentPrice").text);
                 Assert.Equal("2000", Label(vip, "bg/reward0/num").text);
+            }
+        }
+
+        static GameObject OpenAuction(GameObject city)
+        {
+            Game.Click(city, "auctionBtn");
+            return Game.Window("Auction");
+        }
+
+        static void AuctionBuy()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["vip"] = "2";
+                var seller = server.Player("seller");
+                server.List(seller, 302, 2, 1000, "");
+                GameObject auction = OpenAuction(Game.Login(server));
+                Transform content = auction.transform.Find("bg/content");
+                Game.Until(() => content.childCount == 1, "the auction lists the sale");
+                AuctionItemView sale = content.GetComponentInChildren<AuctionItemView>();
+                Assert.Equal("seller", sale.seller.text);
+                Assert.Equal("1000", sale.orderPrice.text);
+                Assert.Equal("2", sale.itemCount.text);
+                Assert.Equal("卖家很懒，什么信息都没有留下", sale.orderDesc.text);
+
+                Program.Click(sale.buyBtn.gameObject);
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the items bought");
+                Assert.Equal("2", Label(popup, "bg/icons/item0/num").text);
+                Assert.True(auction.transform.Find("bg/noItem").gameObject.activeSelf);
+                Assert.Equal("4000", player.User["gold"]);
+                Assert.Equal(2, player.Items[302]);
+                Assert.Equal("1000", seller.User["gold"]);
+                Assert.Empty(server.Auctions);
+            }
+        }
+
+        /// <summary>From the main city through the auction and the player's listings to the sell window.</summary>
+        static (GameObject mine, GameObject sell) OpenSell(GameObject city)
+        {
+            Game.Click(OpenAuction(city), "bg/myAuctionBtn");
+            GameObject mine = Game.Window("MyAuction");
+            Game.Until(() => mine.transform.Find("bg/mid/item1/upItemBtn").gameObject.activeSelf, "the empty slots offer to sell");
+            Game.Click(mine, "bg/mid/item1/upItemBtn");
+            return (mine, UIManager.Self.getUIObj("shangjiashangpin"));
+        }
+
+        static void AuctionSell()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["vip"] = "7";
+                player.Items[301] = 3;
+                var (mine, _) = OpenSell(Game.Login(server));
+                GameObject sell = Game.Window("shangjiashangpin");
+                Assert.Equal("item301", Label(sell, "bg/itemName").text);
+                Assert.Equal("3", Label(sell, "bg/ownCount").text);
+                // A price under the setting's floor is refused before a request.
+                Label(sell, "bg/price").text = "50";
+                Game.Click(sell, "bg/sellBtn");
+                Assert.Equal("售卖物品售价不能低于100", Tip());
+                Assert.DoesNotContain("Index/Auction/add", server.Commands);
+                Label(sell, "bg/price").text = "500";
+                Game.Click(sell, "bg/addBtn");
+                Assert.Equal("2", Label(sell, "bg/count").text);
+
+                Game.Click(sell, "bg/sellBtn");
+                Game.Until(() => UIManager.Self.getUIObj("shangjiashangpin") == null, "the sell window closes");
+                AuctionItemView slot = mine.transform.Find("bg/mid/item1").GetComponent<AuctionItemView>();
+                Game.Until(() => slot.showItem.activeSelf, "the listing shows in the first slot");
+                Assert.Equal("500", slot.orderPrice.text);
+                Assert.Equal("2", slot.itemCount.text);
+                Assert.Equal(1, player.Items[301]);
+                Assert.Single(server.Auctions);
+
+                Program.Click(slot.downBtn.gameObject);
+                Game.Click(Game.Window("PopCancle"), "bg/confirmBtn");
+                Game.Until(() => server.Auctions.Count == 0 && player.Items[301] == 3, "the listing is taken down");
+                Assert.True(slot.upItemBtn.activeSelf);
+            }
+        }
+
+        static void AuctionRefusals()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["vip"] = "6";
+                player.Items[301] = 3;
+                var (_, sell) = OpenSell(Game.Login(server));
+                Assert.Null(sell);
+                Assert.Equal("拍卖行交易需要VIP7", Label(Game.Window("PopCancle"), "bg/desc").text);
             }
         }
 

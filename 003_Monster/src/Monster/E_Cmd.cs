@@ -30,6 +30,7 @@ namespace Monster
         refreshEffect = EventID.OPEN_UI_SUCCESS,
         UiOpenSucess = refreshEffect,
         openUIFinish = refreshEffect,
+        openAuctionWin = refreshEffect,
         // Once a second (FrameWork.Timer).
         UPDATE_TIME = EventID.PASS_ONE_SECOND,
         // Close a guide step: (E_Guide).
@@ -37,6 +38,7 @@ namespace Monster
         // Auction list changed: (userId); AuctionModel sends these two as raw numbers.
         buyItemSuccess = GameEvent.UP_AUCTION_ITME_SUCCESS,
         upAuctionItemSuccess = GameEvent.UP_AUCTION_ITME_SUCCESS,
+        sellSucessEmail = GameEvent.UP_AUCTION_ITME_SUCCESS,
         refreshAuctionList = GameEvent.REFRESH_AUCTION,
 
         actHero = 100,
@@ -123,7 +125,6 @@ namespace Monster
         MAGICTREE_START = 181,
         MultiSync = 182,
         OPEN_FRUIT_GUIDE_PAGE = 183,
-        openAuctionWin = 184,
         openContact = 185,
         openModule = 186,
         openRedDot = 187,
@@ -163,7 +164,6 @@ namespace Monster
         selectMission = 221,
         selectMissionPage = 222,
         selectRankPage = 223,
-        sellSucessEmail = 224,
         sendMsg = 225,
         sendRechargeId = 226,
         SET_CLICK_ITEM_INFO_UI = 227,
