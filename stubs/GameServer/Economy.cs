@@ -14,6 +14,8 @@ namespace GameServer
         public readonly Dictionary<int, long> Items = new Dictionary<int, long>();
         /// <summary>Buy counts by cnt_type ("shop_&lt;id&gt;", "relief"): { today's count, total count, first buy of the day (unix s) }.</summary>
         public readonly Dictionary<string, long[]> Counts = new Dictionary<string, long[]>();
+        /// <summary>The month cards (update_user_month_card): expire_date1/2 and reward_date1/2, as client day numbers.</summary>
+        public readonly Dictionary<string, string> MonthCard = new Dictionary<string, string>();
         /// <summary>Real-money orders by recharge id: the product and whether the payment provider says it is paid.</summary>
         public readonly Dictionary<string, (int product, bool paid, bool done)> Orders = new Dictionary<string, (int, bool, bool)>();
     }
@@ -21,6 +23,19 @@ namespace GameServer
     public sealed partial class Server
     {
         int nextOrder = 1;
+        /// <summary>The auction house's listings by id (update_market_sale_items records), every player's.</summary>
+        public readonly Dictionary<int, Dictionary<string, string>> Auctions = new Dictionary<int, Dictionary<string, string>>();
+        int nextListing = 1;
+
+        /// <summary>Puts a listing of the player's items up for sale (as Index/Auction/add does).</summary>
+        public Dictionary<string, string> List(Account seller, int item, long count, long price, string desc)
+        {
+            int id = nextListing++;
+            return Auctions[id] = new Dictionary<string, string> { ["id"] = id.ToString(), ["long_id"] = (100000 + id).ToString(),
+                ["user_id"] = seller.Id, ["user_name"] = seller.User["user_name"], ["item_id"] = item.ToString(), ["count"] = count.ToString(),
+                ["price"] = price.ToString(), ["desc"] = desc ?? "", ["add_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
+                ["down_time"] = DateTime.Now.AddDays(1).ToString("yyyy-MM-dd HH:mm:ss") };
+        }
 
         /// <summary>The payment provider's notice that an order is paid. Nothing but a test calls it: a payment
         /// is never made here, so Index/Shop/Payfinish refuses every other order.</summary>
@@ -60,6 +75,67 @@ namespace GameServer
                     player.User[key] = (long.Parse(player.User[key]) - cost).ToString();
                     return Granted(player, row["reward"], 1, Block("update_user_cnt", CountRecord(player, "shop_" + row["ID"])));
                 }
+                case "Index/Shop/Buy":
+                {
+                    var row = EconomyRow("item_base", f["item_id"]);
+                    if (row == null) return Reply(20006, "no item");
+                    long count = Math.Max(1, Num(f["item_count"]));
+                    long cost = Num(row["cost_diamond"]) * count;
+                    if (long.Parse(player.User["diamonds"]) < cost) return Reply(1002, "too few diamonds");
+                    player.User["diamonds"] = (long.Parse(player.User["diamonds"]) - cost).ToString();
+                    return Granted(player, "1," + row["ID"] + "," + count, 1);
+                }
+                case "Index/Shop/useitem":
+                {
+                    int item = (int)Num(f["item_id"]);
+                    if (!player.Items.TryGetValue(item, out var n) || n <= 0) return Reply(20008, "no item left");
+                    player.Items[item] = n - 1;
+                    return Reply(0, "", ItemBlock(player, new[] { item }));
+                }
+                case "Index/Event/yk_reward":
+                {
+                    var row = EconomyRow("shop_monthcard", f["yk_id"]);
+                    if (row == null) return Reply(-2, "no card");
+                    string n = row["ID"] == "310001" ? "1" : "2";
+                    long today = Today();
+                    if (Num(player.MonthCard.GetValueOrDefault("expire_date" + n)) < today) return Reply(1004, "no card");
+                    if (Num(player.MonthCard.GetValueOrDefault("reward_date" + n)) >= today) return Reply(1004, "claimed today");
+                    player.MonthCard["reward_date" + n] = today.ToString();
+                    return Granted(player, row["reward"], 1, MonthCardBlock(player));
+                }
+                case "Index/Auction/get":
+                    return Reply(0, "", Block("update_market_sale_items", Auctions.Values.Select(r => new Dictionary<string, string>(r)).ToArray()));
+                case "Index/Auction/add":
+                {
+                    int item = (int)Num(f["item_id"]);
+                    long count = Num(f["item_count"]);
+                    if (Num(player.User["vip"]) < 7) return Reply(30001, "vip");
+                    if (Auctions.Values.Count(r => r["user_id"] == player.Id) >= 5) return Reply(30002, "full");
+                    if (count <= 0 || !player.Items.TryGetValue(item, out var n) || n < count) return Reply(20008, "too few");
+                    player.Items[item] = n - count;
+                    var listing = List(player, item, count, Num(f["price"]), f["desc"]);
+                    return Reply(0, "", ItemBlock(player, new[] { item }), Block("update_user_sale_items", new Dictionary<string, string>(listing)));
+                }
+                case "Index/Auction/pay":
+                {
+                    if (!Auctions.TryGetValue((int)Num(f["id"]), out var listing)) return Reply(30005, "no listing");
+                    if (listing["user_id"] == player.Id) return Reply(30005, "own listing");
+                    long price = Num(listing["price"]);
+                    if (Num(player.User["gold"]) < price) return Reply(1001, "too little gold");
+                    Auctions.Remove(int.Parse(listing["id"]));
+                    player.User["gold"] = (Num(player.User["gold"]) - price).ToString();
+                    var seller = accounts.Values.First(a => a.Id == listing["user_id"]);
+                    seller.User["gold"] = (Num(seller.User["gold"]) + price).ToString();
+                    return Granted(player, "1," + listing["item_id"] + "," + listing["count"], 1);
+                }
+                case "Index/Auction/down":
+                {
+                    if (!Auctions.TryGetValue((int)Num(f["id"]), out var listing) || listing["user_id"] != player.Id) return Reply(30004, "not own");
+                    Auctions.Remove(int.Parse(listing["id"]));
+                    int item = int.Parse(listing["item_id"]);
+                    player.Items[item] = (player.Items.TryGetValue(item, out var n) ? n : 0) + Num(listing["count"]);
+                    return Reply(0, "", ItemBlock(player, new[] { item }), Block("delete_self_auction_item", new Dictionary<string, string> { ["id"] = listing["id"] }));
+                }
                 case "Index/Shop/Payfinish":
                 {
                     string id = f["recharge_id"] ?? "";
@@ -82,6 +158,25 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary>What the login pushes of the player's economy: the bag's items, the month cards.</summary>
+        static IEnumerable<(string, Dictionary<string, string>[])> EconomyLogin(Account a)
+        {
+            if (a.Items.Count > 0) yield return ItemBlock(a, a.Items.Keys);
+            if (a.MonthCard.Count > 0) yield return MonthCardBlock(a);
+        }
+
+        static (string, Dictionary<string, string>[]) MonthCardBlock(Account a)
+        {
+            return Block("update_user_month_card", new Dictionary<string, string>(a.MonthCard) { ["id"] = a.Id, ["user_id"] = a.Id });
+        }
+
+        /// <summary>Today's day number as the client counts days (Functions.time2Day): whole days since 1970,
+        /// one more before 8 o'clock.</summary>
+        public static long Today()
+        {
+            return Now() / 86400 + (DateTime.Now.Hour < 8 ? 1 : 0);
         }
 
         static long Num(string s) { return string.IsNullOrEmpty(s) ? 0 : long.Parse(s); }
