@@ -211,10 +211,10 @@ namespace GameServer
             return Math.Min(3, Rows(table).Count(r => Long(r, "gold_cost") <= a.SuperRedSpend[type]));
         }
 
-        /// <summary>The super red packet records of the login answer.</summary>
-        Dictionary<string, string>[] SuperRed(Account a)
+        /// <summary>The login answer's blocks of the mini-games: the super red packets the game windows read at open.</summary>
+        IEnumerable<(string, Dictionary<string, string>[])> MiniGamesLogin(Account a)
         {
-            return new[] { SuperRed(a, 1), SuperRed(a, 2), SuperRed(a, 3) };
+            yield return Block("UPDATE_SUPER_TREE_RED", SuperRed(a, 1), SuperRed(a, 2), SuperRed(a, 3));
         }
 
         Dictionary<string, string> SuperRed(Account a, int type)
