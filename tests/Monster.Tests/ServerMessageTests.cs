@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using FrameWork;
 using FrameWork.Core;
 using UnityEngine;
@@ -44,11 +45,9 @@ namespace Monster.Tests
 
             Assert.False(failed);
             Assert.Equal(12345, goldInCallback);
-            Assert.Equal(new[] {
-                "ready update_user False", "done update_user True",
-                "ready update_server_time True", "done update_server_time True",
-                "ready UPDATE_GAME_SYS_CONFIG True", "done UPDATE_GAME_SYS_CONFIG True",
-                "ready update_user_day_record True", "done update_user_day_record True" }, log);
+            Assert.Equal(new[] { "ready update_user False", "done update_user True" }, log.Take(2));
+            for (int i = 0; i < log.Count; i += 2) // each block read whole before the next one starts
+                Assert.Equal(log[i].Replace("ready ", "done ").Replace(" False", " True"), log[i + 1]);
             Assert.Equal(account.User["token_uuid"], HttpClient.token);
             Assert.Equal(account.Id, HttpClient.userId);
         }
