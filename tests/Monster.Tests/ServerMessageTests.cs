@@ -46,7 +46,9 @@ namespace Monster.Tests
             Assert.Equal(12345, goldInCallback);
             Assert.Equal(new[] {
                 "ready update_user False", "done update_user True",
+                "ready update_user_mail True", "done update_user_mail True",
                 "ready update_server_time True", "done update_server_time True",
+                "ready UPDATE_GAME_SYS_CONFIG True", "done UPDATE_GAME_SYS_CONFIG True",
                 "ready update_user_day_record True", "done update_user_day_record True" }, log);
             Assert.Equal(account.User["token_uuid"], HttpClient.token);
             Assert.Equal(account.Id, HttpClient.userId);
