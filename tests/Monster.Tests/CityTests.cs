@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using FrameWork;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
@@ -92,6 +93,110 @@ namespace Monster.Tests
                 Game.Until(() => view.msg.transform.localPosition.x < start - 100, "the message did not move");
                 Game.Until(() => view.msg.text == "恭喜玩家B获得红包", "the second message did not follow");
                 Game.Until(() => !view.gameObject.activeSelf, "the marquee did not hide when all had run");
+            }
+        }
+
+        [Fact]
+        public void Holding_an_item_in_the_shop_shows_its_name_from_the_item_table_until_it_is_let_go()
+        {
+            FreshProgram.Run(ItemTip);
+        }
+
+        static void ItemTip()
+        {
+            using (var server = Game.Start())
+            {
+                var city = City(server);
+                Game.Click(city, "shopBtn");
+                var shop = Game.Window("Shop");
+                ClickItemInfo item = null;
+                Game.Until(() => (item = shop.GetComponentsInChildren<ClickItemInfo>().FirstOrDefault(i => i.itemId > 0)) != null, "the shop shows no item");
+                var down = new PointerEventData(null);
+                item.OnPointerDown(down);
+                var tip = Game.Window("ItemInfo");
+                Text name = tip.transform.Find("bg/name").GetComponent<Text>();
+                Game.Until(() => name.text != "", "the tip shows no name");
+                Assert.Equal(AppSettings.GameConfigItemBaseSettings.Get(item.itemId).name, name.text);
+                item.OnPointerUp(down);
+                Game.Until(() => UIManager.Self.getUIObj("ItemInfo") == null, "the tip did not close");
+                Assert.NotNull(UIManager.Self.getUIObj("Shop"));
+            }
+        }
+
+        [Fact]
+        public void Copying_the_official_account_name_tells_so_in_a_tip_and_confirms_close_over_the_window_beneath()
+        {
+            FreshProgram.Run(PopUps);
+        }
+
+        [Fact]
+        public void Each_error_code_the_server_answers_shows_its_own_tip_window_or_relogin()
+        {
+            FreshProgram.Run(ErrorCodes);
+        }
+
+        static string Desc(GameObject win) { return win.transform.Find("bg/desc").GetComponent<Text>().text; }
+
+        static void Closed(string name)
+        {
+            Game.Until(() => UIManager.Self.getUIObj(name) == null, name + " did not close");
+        }
+
+        static void PopUps()
+        {
+            using (var server = Game.Start())
+            {
+                var city = City(server);
+                Game.Click(city, "copyIdBtn");
+                GameObject tip = null;
+                Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip");
+                Assert.Equal("成功复制微信公众号名称", tip.transform.Find("bg/tips").GetComponent<Text>().text);
+                Assert.Equal(AppSettings.GameConfigConfigParSettings.Get(1).value, UniClipboard.GetText());
+
+                Game.Click(city, "settingBtn");
+                Game.Window("GameSetting");
+                string answered = null;
+                UIManager.Self.popConfirm("金币不足", "金币不足请前往充值", () => answered = "ok", () => answered = "cancel");
+                var confirm = Game.Window("PopCancle");
+                Assert.Equal("PopCancle", UIManager.Self.CurWin);
+                Game.Click(confirm, "bg/closeBtn");
+                Closed("PopCancle");
+                Assert.Equal("cancel", answered);
+                Assert.Equal("GameSetting", UIManager.Self.CurWin);
+
+                Wait(0.3f);
+                UIManager.Self.popConfirm("金币不足", "金币不足请前往充值", () => answered = "ok", () => answered = "cancel");
+                Game.Click(Game.Window("PopCancle"), "bg/confirmBtn");
+                Closed("PopCancle");
+                Assert.Equal("ok", answered);
+                Assert.NotNull(UIManager.Self.getUIObj("GameSetting"));
+            }
+        }
+
+        static void ErrorCodes()
+        {
+            using (var server = Game.Start())
+            {
+                City(server);
+                ErrorMsg.dealErrMsg(ErrorMsg.ERROR_COMMON_GOLD_NOT_ENOUGH, "Index/Shop/buy");
+                GameObject tip = null;
+                Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip");
+                Assert.Equal("操作失败，请保证有足够金币", tip.transform.Find("bg/tips").GetComponent<Text>().text);
+
+                ErrorMsg.dealErrMsg(ErrorMsg.ERROR_SYS_MAINTAIN, "Index/Shop/buy");
+                var win = Game.Window("PopWindow");
+                Assert.Equal("服务器维护中，稍后重试", Desc(win));
+                Game.Click(win, "bg/confirmBtn");
+                Closed("PopWindow");
+
+                ErrorMsg.dealErrMsg(424242, "Index/Shop/buy");
+                Wait(0.5f);
+                Assert.Null(UIManager.Self.getUIObj("PopWindow"));
+                Assert.Equal("MainCity", UIManager.Self.CurWin);
+
+                ErrorMsg.dealErrMsg(ErrorMsg.ERROR_LOGIN_OTHER_ACCOUNT, "Index/Gsystem/info");
+                Assert.Equal("您的账号正在被登录，若非您本人操作请联系客服", Desc(Game.Window("PopCancle")));
+                Assert.False(Boot.I.isReady);
             }
         }
 

@@ -30,6 +30,7 @@ namespace Monster
         refreshEffect = EventID.OPEN_UI_SUCCESS,
         UiOpenSucess = refreshEffect,
         openUIFinish = refreshEffect,
+        SET_CLICK_ITEM_INFO_UI = refreshEffect,
         // Once a second (FrameWork.Timer).
         UPDATE_TIME = EventID.PASS_ONE_SECOND,
         // Close a guide step: (E_Guide).
@@ -166,7 +167,6 @@ namespace Monster
         sellSucessEmail = 224,
         sendMsg = 225,
         sendRechargeId = 226,
-        SET_CLICK_ITEM_INFO_UI = 227,
         setEquipInfo = 228,
         setHeroInfo = 229,
         showFreshJoyInf = 230,

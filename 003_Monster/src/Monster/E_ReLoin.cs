@@ -8,6 +8,7 @@ namespace Monster
         timeout,
         tokenInvalid,
         otherLogin,
-        otherDevice,
+        // ErrorMsg sends otherLogin for another device's login (-7); UserModel reads it as otherDevice.
+        otherDevice = otherLogin,
     }
 }
