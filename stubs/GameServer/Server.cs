@@ -62,7 +62,7 @@ namespace GameServer
                 foreach (var kv in new Dictionary<string, string> {
                     ["id"] = id, ["user_id"] = id, ["platform_uid"] = platformUid, ["user_name"] = platformUid,
                     ["token_uuid"] = Guid.NewGuid().ToString("N"), ["level"] = "1", ["exp"] = "0", ["vip"] = "0",
-                    ["gold"] = "0", ["diamonds"] = "0", ["red_gold"] = "0", ["soul"] = "0", ["piggy_bank"] = "0",
+                    ["common_level"] = "1", ["gold"] = "0", ["diamonds"] = "0", ["red_gold"] = "0", ["soul"] = "0", ["piggy_bank"] = "0",
                     ["guide_index"] = "0", ["avatar"] = "", ["avatar_border"] = "", ["head_url"] = "", ["channel"] = "" })
                     a.User[kv.Key] = kv.Value;
                 accounts[platformUid] = a;
@@ -130,10 +130,9 @@ namespace GameServer
                     if (string.IsNullOrEmpty(uid)) return Reply(-2, "missing account");
                     Account a = Player(uid);
                     if (a.Banned) return Reply(-5, "account banned");
-                    return Reply(0, "",
+                    return Reply(0, "", new[] {
                         Block("update_user", new Dictionary<string, string>(a.User)),
-                        Block("update_server_time", ServerTime()),
-                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }));
+                        Block("update_server_time", ServerTime()) }.Concat(TasksAtLogin(a)).ToArray());
             }
             Account player = accounts.Values.FirstOrDefault(x => x.Id == f["user_id"] && x.User["token_uuid"] == f["token"]);
             if (player == null) return Reply(-1, "login invalid");

@@ -1,14 +1,184 @@
 // Stand-in for the game server (not rebuilt): the commands of tasks and events (daily tasks, achievements, eggs, wheel, videos).
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 
 namespace GameServer
 {
+    public sealed partial class Account
+    {
+        /// <summary>Claimed tasks: task id and its type (day, honor, new_happy, RED_DAY_JOY...).</summary>
+        public readonly Dictionary<int, string> TasksClaimed = new Dictionary<int, string>();
+        /// <summary>Today's counters as update_user_day_record sends them (kill_amount, win_gold_amount...).</summary>
+        public readonly Dictionary<string, string> DayRecord = new Dictionary<string, string>();
+        /// <summary>The month's counters as UPDATE_TASK_MONTH sends them, and the month's recharge amount.</summary>
+        public readonly Dictionary<string, string> MonthRecord = new Dictionary<string, string>();
+        public long MonthRecharge;
+        /// <summary>The newcomer task record as UPDATE_NEW_PLAYER_TASK_INFO sends it (task_day_index, win_gold...).</summary>
+        public readonly Dictionary<string, string> NewPlayerTask = new Dictionary<string, string>();
+        /// <summary>Activity chests claimed today, by activity value.</summary>
+        public readonly List<int> ActivityClaimed = new List<int>();
+        /// <summary>Bag items by item id (hammers 701-703, wheel tickets 901...).</summary>
+        public readonly Dictionary<int, long> Items = new Dictionary<int, long>();
+        /// <summary>Videos watched today: play_count (city), play_fight_count (battle), pet_video_count, special_video_count.</summary>
+        public readonly Dictionary<string, int> Videos = new Dictionary<string, int>();
+    }
+
     public sealed partial class Server
     {
+        /// <summary>The HappyJoy levels as UPDATE_RANK_HAPPY_CONFIG sends them: win of the day, places, reward.</summary>
+        public readonly List<(int goldValue, int nums, string reward)> HappyJoyLevels = new List<(int, int, string)>();
+        /// <summary>The broken eggs of all players, newest last: name and reward.</summary>
+        readonly List<(string name, string reward)> eggLog = new List<(string, string)>();
+        readonly Random random = new Random();
+
+        /// <summary>A settings table of the client (GameConfig/name.k): one row a dictionary by column name.</summary>
+        static List<Dictionary<string, string>> Table(string name)
+        {
+            string dir = AppContext.BaseDirectory;
+            while (dir != null && !Directory.Exists(Path.Combine(dir, "003_Monster", "Resources"))) dir = Path.GetDirectoryName(dir);
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "003_Monster", "Resources", "GameConfig", name + ".k"));
+            string[] cols = lines[0].Split('\t');
+            return lines.Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t'))
+                .Select(c => cols.Select((k, i) => (k, v: i < c.Length ? c[i] : "")).ToDictionary(p => p.k, p => p.v)).ToList();
+        }
+
+        static Dictionary<string, string> Row(string table, string id)
+        {
+            return Table(table).FirstOrDefault(r => (r.ContainsKey("ID") ? r["ID"] : r["key"]) == id);
+        }
+
+        static long Num(Dictionary<string, string> d, string key)
+        {
+            return d.TryGetValue(key, out var v) && long.TryParse(v, out var n) ? n : 0;
+        }
+
+        /// <summary>What the login sends of these jobs: the day record, claimed tasks, newcomer tasks, items,
+        /// month counters and videos.</summary>
+        (string, Dictionary<string, string>[])[] TasksAtLogin(Account a)
+        {
+            return new[] {
+                Block("update_user_day_record", DayRecord(a)),
+                Block("update_user_task_data", a.TasksClaimed.Select(t => TaskRecord(a, t.Key)).ToArray()),
+                Block("UPDATE_TASK_MONTH", new Dictionary<string, string>(a.MonthRecord) { ["id"] = a.Id, ["user_id"] = a.Id }),
+                Block("update_user_month_recharge_amount", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["moutnAmount"] = a.MonthRecharge.ToString() }),
+                Block("UPDATE_NEW_PLAYER_TASK_INFO", new Dictionary<string, string>(a.NewPlayerTask) { ["id"] = a.Id, ["user_id"] = a.Id }),
+                Block("update_user_item", a.Items.Keys.Select(i => ItemRecord(a, i)).ToArray()),
+                Block("UPDATE_USER_VIDEO_INFO", VideoRecord(a)) };
+        }
+
+        static Dictionary<string, string> DayRecord(Account a)
+        {
+            return new Dictionary<string, string>(a.DayRecord) { ["id"] = a.Id, ["user_id"] = a.Id,
+                ["finish_activity"] = JsonSerializer.Serialize(a.ActivityClaimed.ToDictionary(v => v.ToString(), v => 1)) };
+        }
+
+        static Dictionary<string, string> TaskRecord(Account a, int taskId)
+        {
+            return new Dictionary<string, string> { ["id"] = taskId.ToString(), ["user_id"] = a.Id, ["task_id"] = taskId.ToString(),
+                ["task_type"] = a.TasksClaimed[taskId], ["is_get"] = "1", ["is_finish"] = "1", ["reward_date"] = DateTime.Now.ToString("yyyy-MM-dd") };
+        }
+
+        static Dictionary<string, string> ItemRecord(Account a, int itemId)
+        {
+            return new Dictionary<string, string> { ["id"] = itemId.ToString(), ["user_id"] = a.Id, ["item_id"] = itemId.ToString(), ["item_count"] = a.Items[itemId].ToString() };
+        }
+
+        static Dictionary<string, string> VideoRecord(Account a)
+        {
+            var r = a.Videos.ToDictionary(v => v.Key, v => v.Value.ToString());
+            r["id"] = a.Id; r["user_id"] = a.Id; r["time_key"] = DateTime.Now.ToString("yyyyMMdd");
+            return r;
+        }
+
+        static readonly Dictionary<int, string> Currencies = new Dictionary<int, string> { [101] = "gold", [102] = "soul", [103] = "diamonds", [112] = "red_gold" };
+
+        /// <summary>Gives the items of a reward string ("type,item,count;..."), times a rate, and returns the
+        /// blocks that show them: update_user for currencies, update_user_item for the rest.</summary>
+        static List<(string, Dictionary<string, string>[])> Give(Account a, string reward, long rate = 1)
+        {
+            var items = new List<int>();
+            foreach (var part in reward.Split(';').Where(p => p.Length > 0))
+            {
+                string[] f = part.Split(',');
+                int id = int.Parse(f[1]);
+                long n = long.Parse(f[2]) * rate;
+                if (Currencies.TryGetValue(id, out var key)) a.User[key] = (Num(a.User, key) + n).ToString();
+                else { a.Items[id] = (a.Items.TryGetValue(id, out var c) ? c : 0) + n; items.Add(id); }
+            }
+            return Changed(a, items);
+        }
+
+        static List<(string, Dictionary<string, string>[])> Changed(Account a, IEnumerable<int> items)
+        {
+            return new List<(string, Dictionary<string, string>[])> {
+                Block("update_user", new Dictionary<string, string>(a.User)),
+                Block("update_user_item", items.Distinct().Select(i => ItemRecord(a, i)).ToArray()) };
+        }
+
+        /// <summary>The table and reward column of each task type the claims name.</summary>
+        static readonly Dictionary<string, (string table, string reward)> TaskTables = new Dictionary<string, (string, string)> {
+            ["day"] = ("task_day", null), ["honor"] = ("task_chengjiu", "reward_item"), ["new_happy"] = ("task_newhappy", null),
+            ["new_reward"] = ("task_newreward", null), ["common"] = ("task_new", null), ["RED_CHEER"] = ("task_recharge", "red_packet"),
+            ["RED_MONTH_JOY"] = ("task_redpacket", "red_packet"), ["RED_DAY_JOY"] = ("task_redpacket_day", "red_packet"),
+            ["RED_MONTH_LUCKY"] = ("task_redpacket_lucky", "red_packet"), ["RED_DAY_LUCKY"] = ("task_redpacket_day_lucky", "red_packet"),
+            ["honor_month"] = ("task_honour_month", "red_packet"), ["honor_day"] = ("task_honour_day", "red_packet"),
+            ["RED_DAY_SHUANGFANG"] = ("task_redsuangfang_day", "red_packet"), ["RED_MONTH_SHUANGFANG"] = ("task_redsuangfang_month", "red_packet"),
+            ["super_day"] = ("task_goodluck_day", "red_packet"), ["super_month"] = ("task_goodluck_month", "red_packet") };
+
         Dictionary<string, object> Tasks(string cmd, Account player, NameValueCollection f)
         {
+            switch (cmd)
+            {
+                case "Index/Task/dofinish":
+                {
+                    if (!TaskTables.TryGetValue(f["task_type"] ?? "", out var t)) return Reply(-2, "unknown task type");
+                    var row = Row(t.table, f["task_id"]);
+                    if (row == null) return Reply(90100, "no such task");
+                    int id = int.Parse(f["task_id"]);
+                    if (player.TasksClaimed.ContainsKey(id)) return Reply(90101, "task reward claimed");
+                    string reward = t.reward != null ? row[t.reward] : row["item1_id"] == "" ? "" : "1," + row["item1_id"] + "," + Item1(player, row)
+                        + (Num(row, "item2_id") > 0 ? ";1," + row["item2_id"] + "," + row["item2_num"] : "");
+                    player.TasksClaimed[id] = f["task_type"];
+                    var blocks = Give(player, reward);
+                    blocks.Add(Block("update_user_task_data", TaskRecord(player, id)));
+                    if (f["task_type"] == "day")
+                    {
+                        player.DayRecord["user_activity_val"] = (Num(player.DayRecord, "user_activity_val") + Num(row, "rewards2")).ToString();
+                        blocks.Add(Block("update_user_day_record", DayRecord(player)));
+                    }
+                    if (f["task_type"] == "new_happy")
+                    {
+                        player.NewPlayerTask["task_day_index"] = (Num(player.NewPlayerTask, "task_day_index") + 1).ToString();
+                        player.NewPlayerTask["finish_time_key"] = DateTime.Now.ToString("yyyyMMdd");
+                        blocks.Add(Block("UPDATE_NEW_PLAYER_TASK_INFO", new Dictionary<string, string>(player.NewPlayerTask) { ["id"] = player.Id, ["user_id"] = player.Id }));
+                    }
+                    return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Task/dayactivityreward":
+                {
+                    var row = Row("task_day_reward", f["activity_val"]);
+                    if (row == null) return Reply(90103, "no such activity reward");
+                    int val = int.Parse(f["activity_val"]);
+                    if (player.ActivityClaimed.Contains(val)) return Reply(90104, "activity reward claimed");
+                    player.ActivityClaimed.Add(val);
+                    var blocks = Give(player, row["reward"]);
+                    blocks.Add(Block("update_user_day_record", DayRecord(player)));
+                    return Reply(0, "", blocks.ToArray());
+                }
+            }
             return null;
+        }
+
+        /// <summary>A daily task's first reward: the stage's queue2 times reward_fate, plus item1_num.</summary>
+        static long Item1(Account a, Dictionary<string, string> row)
+        {
+            if (!row.ContainsKey("reward_fate")) return Num(row, "item1_num");
+            var stage = Row("stage_common", Math.Max(1, Num(a.User, "common_level")).ToString());
+            return Num(stage, "queue2") * Num(row, "reward_fate") + Num(row, "item1_num");
         }
     }
 }

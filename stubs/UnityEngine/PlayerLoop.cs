@@ -118,8 +118,8 @@ namespace UnityEngine
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             var c = new Coroutine(owner, routine);
-            coroutines.Add(c);
             Step(c);
+            if (!c.Done) coroutines.Add(c);
             return c;
         }
 
@@ -137,7 +137,9 @@ namespace UnityEngine
                 if (c.Owner._destroyed) { c.Done = true; coroutines.Remove(c); continue; }
                 if ((c.Waiting is WaitForEndOfFrame) != endOfFrame || !Ready(c.Waiting, c.WaitUntil)) continue;
                 Step(c);
-                if (c.Done) coroutines.Remove(c);
+                // Coroutines resume in the order they yielded, as the engine's queue of waiting ones does.
+                coroutines.Remove(c);
+                if (!c.Done) coroutines.Add(c);
             }
         }
 

@@ -1,0 +1,118 @@
+using System.Linq;
+using FrameWork;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Monster.Tests
+{
+    /// <summary>Tasks and events from the main city: daily tasks, achievements, red-packet and newcomer tasks,
+    /// golden eggs, the lucky wheel, HappyJoy and rewarded videos, each run a fresh program.</summary>
+    public class TasksTests
+    {
+        [Fact]
+        public void A_finished_daily_task_is_claimed_and_its_reward_and_points_show()
+        {
+            FreshProgram.Run(DailyTaskClaim);
+        }
+
+        [Fact]
+        public void The_points_of_claimed_tasks_open_an_activity_chest_and_a_claimed_task_is_not_claimed_again()
+        {
+            FreshProgram.Run(ActivityChest);
+        }
+
+        /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
+        static T[] Open<T>(GameObject city, string button, string window, int rows) where T : UnityEngine.Component
+        {
+            Game.Click(city, button);
+            GameObject win = Game.Window(window);
+            T[] items = null;
+            Game.Until(() => (items = win.GetComponentsInChildren<T>(true)).Length == rows, "the rows of " + window + " did not load");
+            return items;
+        }
+
+        /// <summary>The count of the n-th item the reward popup shows.</summary>
+        static string Reward(int n)
+        {
+            GameObject item = Game.Window("ResultReward").GetComponent<GetItemView>().itemList[n];
+            Game.Until(() => item.activeSelf, "the reward popup showed no item " + n);
+            return Text(item.transform, "num");
+        }
+
+        /// <summary>Closes the reward popup as the user does, by a click on it.</summary>
+        static void CloseReward()
+        {
+            GameObject popup = Game.Window("ResultReward");
+            Game.Until(() => popup.GetComponent<ClickEvent>().enabled, "the reward popup did not take clicks");
+            Game.Click(popup, "");
+            Game.Until(() => popup == null, "the reward popup did not close");
+        }
+
+        /// <summary>The text of the short tip UIManager.popTip shows, once it shows.</summary>
+        static string Tip()
+        {
+            GameObject tip = null;
+            Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip showed");
+            return Text(tip.transform, "bg/tips");
+        }
+
+        static int Sent(GameServer.Server server, string cmd) { lock (server) return server.Commands.Count(c => c == cmd); }
+
+        static string Text(UnityEngine.Component c, string path) { return c.transform.Find(path).GetComponent<Text>().text; }
+
+        static void DailyTaskClaim()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.DayRecord["kill_amount"] = "3";
+                GameObject city = Game.Login(server);
+                var rows = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 2);
+                DailyTaskItem login = rows.Single(r => r.Id == 1001), kill = rows.Single(r => r.Id == 1002);
+                Assert.Equal("3/10", kill.taskProcess.text);
+                Assert.True(kill.goBtn.activeSelf);
+                Assert.False(kill.getBtn.activeSelf);
+
+                Program.Click(login.getBtn);
+                Assert.Equal("200", Reward(0));
+                Assert.Equal("已领取", Text(login.getBtn.transform, "Text"));
+                Assert.Equal("10", Game.Window("DailyTask").GetComponent<DailyTaskView>().currentRewardNum.text);
+                Assert.Equal("day", player.TasksClaimed[1001]);
+                Assert.Equal("200", player.User["gold"]);
+            }
+        }
+    
+        static void ActivityChest()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.DayRecord["kill_amount"] = "10";
+                GameObject city = Game.Login(server);
+                var rows = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 2);
+                var view = Game.Window("DailyTask").GetComponent<DailyTaskView>();
+                GameObject chest = view.treasureBox[0];
+                Assert.True(chest.transform.Find("disable").gameObject.activeSelf);
+                foreach (var row in rows)
+                {
+                    Program.Click(row.getBtn);
+                    Reward(0);
+                    CloseReward();
+                }
+                Assert.Equal("30", view.currentRewardNum.text);
+                Assert.True(chest.transform.Find("close").gameObject.activeSelf);
+
+                Program.Click(chest);
+                Assert.Equal("500", Reward(0));
+                Assert.True(chest.transform.Find("open").gameObject.activeSelf);
+                Assert.Equal(new[] { 30 }, player.ActivityClaimed);
+                CloseReward();
+
+                Program.Click(rows[0].getBtn);
+                Assert.Equal("奖励已领取", Tip());
+                Assert.Equal(2, Sent(server, "Index/Task/dofinish"));
+            }
+        }
+    }
+}
