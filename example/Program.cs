@@ -1,7 +1,8 @@
 // The host's part of a run, what the Unity player and the first scene would do: it points the resources at
 // 003_Monster/Resources, starts the game server stand-in, builds the login scene's one object (the
 // GameLoginView with the children and Inspector fields its Awake and login use), runs the player loop,
-// clicks the login button as a user would and runs until the main city is open.
+// clicks the login button as a user would and runs until the main city is open. The statistics address
+// points at the game server stand-in too.
 using System;
 using System.IO;
 using System.Reflection;
@@ -23,6 +24,7 @@ public static class Program
         // The resource server answers "no update": the version the client already has.
         server.Files["hotfix/android.txt"] = Encoding.UTF8.GetBytes("{\"version\":20301201,\"appVersion\":1}");
         HotFixCtrl.serverUrl = server.Url + "hotfix/";
+        AnalysisMgr.ANALYSIS_URL = server.Url + "xiyou/RecordGameData/";
         server.Player(Account).User["gold"] = "5000";
         Console.WriteLine("host: game server stand-in at " + server.Url);
 
@@ -47,10 +49,16 @@ public static class Program
         return 0;
     }
 
+    static UnityEngine.Events.UnityAction<UnityEngine.SceneManagement.Scene, UnityEngine.SceneManagement.LoadSceneMode> loginSceneLoaded;
+
     /// <summary>The login scene's object, as the scene file would make it: built inactive, its Inspector
-    /// fields set, then loaded (activated), which runs GameLoginView.Awake.</summary>
+    /// fields set, then loaded (activated), which runs GameLoginView.Awake. The game's way back to login
+    /// (scene "LoginScene") makes it again.</summary>
     public static GameLoginView LoginScene(string serverUrl, string account)
     {
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded -= loginSceneLoaded;
+        loginSceneLoaded = (scene, mode) => { if (scene.name == "LoginScene") LoginScene(serverUrl, account); };
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += loginSceneLoaded;
         var root = new GameObject("GameLoginView");
         root.SetActive(false);
         Child(root, "bg/bottom/protocol/markBg/mark");

@@ -21,8 +21,6 @@ namespace GameServer
         public readonly Dictionary<string, string> NewPlayerTask = new Dictionary<string, string>();
         /// <summary>Activity chests claimed today, by activity value.</summary>
         public readonly List<int> ActivityClaimed = new List<int>();
-        /// <summary>Bag items by item id (hammers 701-703, wheel tickets 901...).</summary>
-        public readonly Dictionary<int, long> Items = new Dictionary<int, long>();
         /// <summary>Videos watched today: play_count (city), play_fight_count (battle), pet_video_count, special_video_count.</summary>
         public readonly Dictionary<string, int> Videos = new Dictionary<string, int>();
     }
@@ -33,10 +31,10 @@ namespace GameServer
         public readonly List<(int goldValue, int nums, string reward)> HappyJoyLevels = new List<(int, int, string)>();
         /// <summary>The broken eggs of all players, newest last: name and reward.</summary>
         readonly List<(string name, string reward)> eggLog = new List<(string, string)>();
-        readonly Random random = new Random();
+        readonly Random taskRandom = new Random();
 
         /// <summary>A settings table of the client (GameConfig/name.k): one row a dictionary by column name.</summary>
-        static List<Dictionary<string, string>> Table(string name)
+        static List<Dictionary<string, string>> TaskRows(string name)
         {
             string dir = AppContext.BaseDirectory;
             while (dir != null && !Directory.Exists(Path.Combine(dir, "003_Monster", "Resources"))) dir = Path.GetDirectoryName(dir);
@@ -46,9 +44,9 @@ namespace GameServer
                 .Select(c => cols.Select((k, i) => (k, v: i < c.Length ? c[i] : "")).ToDictionary(p => p.k, p => p.v)).ToList();
         }
 
-        static Dictionary<string, string> Row(string table, string id)
+        static Dictionary<string, string> TaskRow(string table, string id)
         {
-            return Table(table).FirstOrDefault(r => (r.ContainsKey("ID") ? r["ID"] : r["key"]) == id);
+            return TaskRows(table).FirstOrDefault(r => (r.ContainsKey("ID") ? r["ID"] : r["key"]) == id);
         }
 
         static long Num(Dictionary<string, string> d, string key)
@@ -56,18 +54,16 @@ namespace GameServer
             return d.TryGetValue(key, out var v) && long.TryParse(v, out var n) ? n : 0;
         }
 
-        /// <summary>What the login sends of these jobs: the day record, claimed tasks, newcomer tasks, items,
-        /// month counters and videos.</summary>
-        (string, Dictionary<string, string>[])[] TasksAtLogin(Account a)
+        /// <summary>What the login sends of these jobs beyond the day record, where the player has any: claimed
+        /// tasks, month counters, newcomer tasks, bag items and videos.</summary>
+        static IEnumerable<(string, Dictionary<string, string>[])> TasksAtLogin(Account a)
         {
-            return new[] {
-                Block("update_user_day_record", DayRecord(a)),
-                Block("update_user_task_data", a.TasksClaimed.Select(t => TaskRecord(a, t.Key)).ToArray()),
-                Block("UPDATE_TASK_MONTH", new Dictionary<string, string>(a.MonthRecord) { ["id"] = a.Id, ["user_id"] = a.Id }),
-                Block("update_user_month_recharge_amount", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["moutnAmount"] = a.MonthRecharge.ToString() }),
-                Block("UPDATE_NEW_PLAYER_TASK_INFO", new Dictionary<string, string>(a.NewPlayerTask) { ["id"] = a.Id, ["user_id"] = a.Id }),
-                Block("update_user_item", a.Items.Keys.Select(i => ItemRecord(a, i)).ToArray()),
-                Block("UPDATE_USER_VIDEO_INFO", VideoRecord(a)) };
+            if (a.TasksClaimed.Count > 0) yield return Block("update_user_task_data", a.TasksClaimed.Keys.Select(t => TaskRecord(a, t)).ToArray());
+            if (a.MonthRecord.Count > 0) yield return Block("UPDATE_TASK_MONTH", new Dictionary<string, string>(a.MonthRecord) { ["id"] = a.Id, ["user_id"] = a.Id });
+            if (a.MonthRecharge > 0) yield return Block("update_user_month_recharge_amount", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["moutnAmount"] = a.MonthRecharge.ToString() });
+            if (a.NewPlayerTask.Count > 0) yield return Block("UPDATE_NEW_PLAYER_TASK_INFO", new Dictionary<string, string>(a.NewPlayerTask) { ["id"] = a.Id, ["user_id"] = a.Id });
+            if (a.Items.Count > 0) yield return ItemBlock(a, a.Items.Keys);
+            if (a.Videos.Count > 0) yield return Block("UPDATE_USER_VIDEO_INFO", VideoRecord(a));
         }
 
         static Dictionary<string, string> DayRecord(Account a)
@@ -82,11 +78,6 @@ namespace GameServer
                 ["task_type"] = a.TasksClaimed[taskId], ["is_get"] = "1", ["is_finish"] = "1", ["reward_date"] = DateTime.Now.ToString("yyyy-MM-dd") };
         }
 
-        static Dictionary<string, string> ItemRecord(Account a, int itemId)
-        {
-            return new Dictionary<string, string> { ["id"] = itemId.ToString(), ["user_id"] = a.Id, ["item_id"] = itemId.ToString(), ["item_count"] = a.Items[itemId].ToString() };
-        }
-
         static Dictionary<string, string> VideoRecord(Account a)
         {
             var r = a.Videos.ToDictionary(v => v.Key, v => v.Value.ToString());
@@ -94,29 +85,14 @@ namespace GameServer
             return r;
         }
 
-        static readonly Dictionary<int, string> Currencies = new Dictionary<int, string> { [101] = "gold", [102] = "soul", [103] = "diamonds", [112] = "red_gold" };
-
-        /// <summary>Gives the items of a reward string ("type,item,count;..."), times a rate, and returns the
-        /// blocks that show them: update_user for currencies, update_user_item for the rest.</summary>
-        static List<(string, Dictionary<string, string>[])> Give(Account a, string reward, long rate = 1)
+        /// <summary>Gives the items of a reward string ("kind,item,count;...") and returns the blocks that show
+        /// them: the player's record and the changed bag items.</summary>
+        static List<(string, Dictionary<string, string>[])> Give(Account a, string reward)
         {
             var items = new List<int>();
-            foreach (var part in reward.Split(';').Where(p => p.Length > 0))
-            {
-                string[] f = part.Split(',');
-                int id = int.Parse(f[1]);
-                long n = long.Parse(f[2]) * rate;
-                if (Currencies.TryGetValue(id, out var key)) a.User[key] = (Num(a.User, key) + n).ToString();
-                else { a.Items[id] = (a.Items.TryGetValue(id, out var c) ? c : 0) + n; items.Add(id); }
-            }
-            return Changed(a, items);
-        }
-
-        static List<(string, Dictionary<string, string>[])> Changed(Account a, IEnumerable<int> items)
-        {
-            return new List<(string, Dictionary<string, string>[])> {
-                Block("update_user", new Dictionary<string, string>(a.User)),
-                Block("update_user_item", items.Distinct().Select(i => ItemRecord(a, i)).ToArray()) };
+            foreach (var part in reward.Split(';', StringSplitOptions.RemoveEmptyEntries))
+                Give(a, int.Parse(part.Split(',')[1]), long.Parse(part.Split(',')[2]), items);
+            return new List<(string, Dictionary<string, string>[])> { UserBlock(a), ItemBlock(a, items) };
         }
 
         /// <summary>The table and reward column of each task type the claims name.</summary>
@@ -136,7 +112,7 @@ namespace GameServer
                 case "Index/Task/dofinish":
                 {
                     if (!TaskTables.TryGetValue(f["task_type"] ?? "", out var t)) return Reply(-2, "unknown task type");
-                    var row = Row(t.table, f["task_id"]);
+                    var row = TaskRow(t.table, f["task_id"]);
                     if (row == null) return Reply(90100, "no such task");
                     int id = int.Parse(f["task_id"]);
                     if (player.TasksClaimed.ContainsKey(id)) return Reply(90101, "task reward claimed");
@@ -160,7 +136,7 @@ namespace GameServer
                 }
                 case "Index/Task/dayactivityreward":
                 {
-                    var row = Row("task_day_reward", f["activity_val"]);
+                    var row = TaskRow("task_day_reward", f["activity_val"]);
                     if (row == null) return Reply(90103, "no such activity reward");
                     int val = int.Parse(f["activity_val"]);
                     if (player.ActivityClaimed.Contains(val)) return Reply(90104, "activity reward claimed");
@@ -177,7 +153,7 @@ namespace GameServer
         static long Item1(Account a, Dictionary<string, string> row)
         {
             if (!row.ContainsKey("reward_fate")) return Num(row, "item1_num");
-            var stage = Row("stage_common", Math.Max(1, Num(a.User, "common_level")).ToString());
+            var stage = TaskRow("stage_common", Math.Max(1, Num(a.User, "common_level")).ToString());
             return Num(stage, "queue2") * Num(row, "reward_fate") + Num(row, "item1_num");
         }
     }
