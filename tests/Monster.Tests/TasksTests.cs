@@ -22,6 +22,12 @@ namespace Monster.Tests
             FreshProgram.Run(ActivityChest);
         }
 
+        [Fact]
+        public void The_daily_share_task_goes_to_the_share_and_is_finished_when_the_share_answers_done()
+        {
+            FreshProgram.Run(DailyShare);
+        }
+
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
         static T[] Open<T>(GameObject city, string button, string window, int rows) where T : UnityEngine.Component
         {
@@ -68,7 +74,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.DayRecord["kill_amount"] = "3";
                 GameObject city = Game.Login(server);
-                var rows = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 2);
+                var rows = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 3);
                 DailyTaskItem login = rows.Single(r => r.Id == 1001), kill = rows.Single(r => r.Id == 1002);
                 Assert.Equal("3/10", kill.taskProcess.text);
                 Assert.True(kill.goBtn.activeSelf);
@@ -90,11 +96,11 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.DayRecord["kill_amount"] = "10";
                 GameObject city = Game.Login(server);
-                var rows = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 2);
+                var rows = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 3);
                 var view = Game.Window("DailyTask").GetComponent<DailyTaskView>();
                 GameObject chest = view.treasureBox[0];
                 Assert.True(chest.transform.Find("disable").gameObject.activeSelf);
-                foreach (var row in rows)
+                foreach (var row in rows.Where(r => r.Id != 1003))
                 {
                     Program.Click(row.getBtn);
                     Reward(0);
@@ -109,9 +115,24 @@ namespace Monster.Tests
                 Assert.Equal(new[] { 30 }, player.ActivityClaimed);
                 CloseReward();
 
-                Program.Click(rows[0].getBtn);
+                Program.Click(rows.Single(r => r.Id == 1001).getBtn);
                 Assert.Equal("奖励已领取", Tip());
                 Assert.Equal(2, Sent(server, "Index/Task/dofinish"));
+            }
+        }
+    
+        static void DailyShare()
+        {
+            using (var server = Game.Start())
+            {
+                GameObject city = Game.Login(server);
+                DailyTaskItem share = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 3).Single(r => r.Id == 1003);
+                Assert.Equal("0/1", share.taskProcess.text);
+
+                Program.Click(share.goBtn);
+                Game.Until(() => share.getBtn.activeSelf, "the share did not finish the task");
+                Assert.Equal("1/1", share.taskProcess.text);
+                Assert.NotEmpty(cn.sharesdk.unity3d.ShareSDK.Shared);
             }
         }
     }
