@@ -28,10 +28,16 @@ namespace Monster.Tests
             FreshProgram.Run(DailyShare);
         }
 
-        /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
-        static T[] Open<T>(GameObject city, string button, string window, int rows) where T : UnityEngine.Component
+        [Fact]
+        public void A_finished_achievement_is_claimed_from_the_profile_and_its_bonus_and_reward_show()
         {
-            Game.Click(city, button);
+            FreshProgram.Run(AchievementClaim);
+        }
+
+        /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
+        static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
+        {
+            Game.Click(from, button);
             GameObject win = Game.Window(window);
             T[] items = null;
             Game.Until(() => (items = win.GetComponentsInChildren<T>(true)).Length == rows, "the rows of " + window + " did not load");
@@ -133,6 +139,30 @@ namespace Monster.Tests
                 Game.Until(() => share.getBtn.activeSelf, "the share did not finish the task");
                 Assert.Equal("1/1", share.taskProcess.text);
                 Assert.NotEmpty(cn.sharesdk.unity3d.ShareSDK.Shared);
+            }
+        }
+    
+        static void AchievementClaim()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["common_level"] = "5";
+                GameObject city = Game.Login(server);
+                Game.Click(city, "playerInfoBtn");
+                var rows = Open<AchievementItem>(Game.Window("PlayerInfo"), "achievementBtn", "Achievement", 2);
+                AchievementItem level = rows.Single(r => r._id == 2001), kills = rows.Single(r => r._id == 2002);
+                Assert.Equal("0/100", kills.processText.text);
+                Assert.False(kills.btnGet.activeSelf);
+                var view = Game.Window("Achievement").GetComponent<AchievementView>();
+                Assert.Equal("0%", view.atk.text);
+
+                Program.Click(level.btnGet);
+                Assert.Equal("500", Reward(0));
+                Assert.Equal("5%", view.atk.text);
+                Assert.Equal("已领取", Text(level.btnGet.transform, "Text"));
+                Assert.Equal("honor", player.TasksClaimed[2001]);
+                Assert.Equal("500", player.User["gold"]);
             }
         }
     }
