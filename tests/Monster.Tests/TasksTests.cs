@@ -34,6 +34,12 @@ namespace Monster.Tests
             FreshProgram.Run(AchievementClaim);
         }
 
+        [Fact]
+        public void A_newcomer_task_is_claimed_once_a_day_and_the_next_day_waits()
+        {
+            FreshProgram.Run(FreshJoyClaim);
+        }
+
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
         static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
         {
@@ -163,6 +169,31 @@ namespace Monster.Tests
                 Assert.Equal("已领取", Text(level.btnGet.transform, "Text"));
                 Assert.Equal("honor", player.TasksClaimed[2001]);
                 Assert.Equal("500", player.User["gold"]);
+            }
+        }
+    
+        static void FreshJoyClaim()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.NewPlayerTask["win_gold"] = "2000";
+                GameObject city = Game.Login(server);
+                var days = Open<FreshJoyItem>(city, "freshJoyBtn", "FreshJoy", 7);
+                var view = Game.Window("FreshJoy").GetComponent<FreshJoyView>();
+                Assert.Equal("第1天", view.dayText.text);
+                Assert.Equal("（2000/1000）", view.descNum.text);
+
+                Program.Click(view.getBtn);
+                Assert.Equal("1000", Reward(0));
+                Game.Until(() => view.dayText.text == "第2天", "the next day did not show");
+                Assert.True(days.Single(d => d.Id == 3001).tag.activeSelf);
+                Assert.Equal("new_happy", player.TasksClaimed[3001]);
+                CloseReward();
+
+                Program.Click(view.getBtn);
+                Assert.Equal("一天只能领取一次", Tip());
+                Assert.Equal(1, Sent(server, "Index/Task/dofinish"));
             }
         }
     }
