@@ -145,8 +145,34 @@ namespace GameServer
                     blocks.Add(Block("update_user_day_record", DayRecord(player)));
                     return Reply(0, "", blocks.ToArray());
                 }
+                case "Index/Event/egg_break":
+                {
+                    // Hammers 701-703 (copper, silver, gold) break the egg of ShopWheel type 2-4.
+                    int hammer = 699 + int.Parse(f["type"]), num = int.Parse(f["num"]);
+                    long have = player.Items.TryGetValue(hammer, out var h) ? h : 0;
+                    if (have < num) return Reply(1004, "not enough hammers");
+                    player.Items[hammer] = have - num;
+                    var picks = Picks(TaskRows("shop_wheel").First(r => r["type"] == f["type"])["reward2"], num);
+                    lock (eggLog) eggLog.Add((player.User["user_name"], string.Join(";", picks)));
+                    var blocks = Give(player, string.Join(";", picks));
+                    blocks.Add(ItemBlock(player, new[] { hammer }));
+                    blocks.Add(Block("update_user_egg_reward", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                        ["hit"] = "[1]", ["reward"] = JsonSerializer.Serialize(picks) }));
+                    return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Event/egg_index":
+                    lock (eggLog)
+                        return Reply(0, "", Block("update_user_egg_log", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                            ["log"] = JsonSerializer.Serialize(eggLog.AsEnumerable().Reverse().Select(e => new Dictionary<string, string> { ["user_name"] = e.name, ["egg_reward"] = e.reward })) }));
             }
             return null;
+        }
+
+        /// <summary>Picks num entries of a reward list of the settings ("kind,item,count;..."), at random.</summary>
+        List<string> Picks(string rewards, int num)
+        {
+            string[] all = rewards.Split(';');
+            return Enumerable.Range(0, num).Select(_ => all[taskRandom.Next(all.Length)]).ToList();
         }
 
         /// <summary>A daily task's first reward: the stage's queue2 times reward_fate, plus item1_num.</summary>

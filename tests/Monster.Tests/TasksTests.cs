@@ -40,6 +40,12 @@ namespace Monster.Tests
             FreshProgram.Run(FreshJoyClaim);
         }
 
+        [Fact]
+        public void A_golden_egg_is_broken_with_a_hammer_and_the_break_shows_in_the_ticker()
+        {
+            FreshProgram.Run(BreakEgg);
+        }
+
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
         static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
         {
@@ -194,6 +200,39 @@ namespace Monster.Tests
                 Program.Click(view.getBtn);
                 Assert.Equal("一天只能领取一次", Tip());
                 Assert.Equal(1, Sent(server, "Index/Task/dofinish"));
+            }
+        }
+    
+        static void BreakEgg()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Items[703] = 1;
+                GameObject city = Game.Login(server);
+                Open<BreakEggItem>(city, "breakEggBtn", "BreakEgg", 1);
+                GameObject win = Game.Window("BreakEgg");
+                var view = win.GetComponent<BreakEggView>();
+                Assert.Equal("1", view.hummerNum3.text);
+                Assert.Equal("4000", Text(view.rewardItems[3].transform, "num"));
+
+                Game.Click(win, "bg/breakTenBtn");
+                Assert.Equal("所需的锤子数量不足", Tip());
+                Assert.Equal(0, Sent(server, "Index/Event/egg_break"));
+
+                Game.Click(win, "bg/breakOneBtn");
+                string won = Reward(0);
+                Assert.Contains("1,101," + won, new[] { "1,101,1000", "1,101,2000", "1,101,3000", "1,101,4000" });
+                Assert.Equal("0", view.hummerNum3.text);
+                Assert.Equal(0, player.Items[703]);
+                Assert.Equal(won, player.User["gold"]);
+                CloseReward();
+
+                Game.Click(win, "bg/closeBtn");
+                Game.Until(() => win == null, "the eggs did not close");
+                Game.Click(city, "breakEggBtn");
+                var ticker = Game.Window("BreakEgg").GetComponent<BreakEggView>().nameList;
+                Game.Until(() => ticker.Any(r => Text(r, "name") == "【player1】"), "the ticker did not show the break");
             }
         }
     }

@@ -70,6 +70,15 @@ namespace Monster
 			}, 0.3f,false,false,1);
 		}
 
+		// The ticker moves a row every scrollCd seconds.
+		void Update()
+		{
+			_cd -= Time.deltaTime;
+			if (_cd > 0) return;
+			_cd = scrollCd;
+			moveName();
+		}
+
 		protected override void OnDestroy()
 		{
 			base.OnDestroy();
@@ -365,6 +374,7 @@ namespace Monster
 						if (BreakEggModel.Self.nameList != null && BreakEggModel.Self.nameList.Count > 0)
 						{
 							JsonData data = BreakEggModel.Self.nameList[nameIndex];
+							nameIndex = (nameIndex + 1) % BreakEggModel.Self.nameList.Count;
 							var userName = data["user_name"].ToString();
 							var eggReward = data["egg_reward"].ToString();
 							List<long[]> items = Functions.itemStr2IntList(eggReward);
