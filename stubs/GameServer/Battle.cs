@@ -1,14 +1,109 @@
 // Stand-in for the game server (not rebuilt): the commands of the battle (mode select, battle data, kills, weapon level, results, guide).
+// A stage's monsters are made from the client's stage tables (stage_monster row 1 normal, 2 high, 3 red: its
+// queue1 ids in turn, nums of them a wave; stage_common's boss at the end of the last normal wave), each
+// kill pays as the client counts it: drop_bet per weapon level, less the weapon level spent; dead_gold souls.
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 
 namespace GameServer
 {
+    public sealed partial class Account
+    {
+        /// <summary>The monsters of the battle in play by id, as UPDATE_COMMON_MONSTER sends them.</summary>
+        public readonly Dictionary<string, Dictionary<string, string>> Monsters = new Dictionary<string, Dictionary<string, string>>();
+        /// <summary>The heroes on the battle's seats 1-4 (0: empty), as update_user_hero_fromat sends them.</summary>
+        public readonly int[] Seats = new int[4];
+        public int MonsterCount;
+    }
+
     public sealed partial class Server
     {
         Dictionary<string, object> Battle(string cmd, Account player, NameValueCollection f)
         {
+            if (!player.User.ContainsKey("common_level")) player.User["common_level"] = "1";
+            switch (cmd)
+            {
+                case "Index/Common/commondata":
+                case "Index/Common/commondata_hight":
+                case "Index/Common/commondata_red":
+                    string type = cmd.EndsWith("_red") ? "MONSTER_TYPE_RED" : cmd.EndsWith("_hight") ? "MONSTER_TYPE_HIGHT" : "MONSTER_TYPE_NORMAL";
+                    if (f["kill_monster_ids"] != null) Settle(player, f["kill_monster_ids"]);
+                    player.Monsters.Clear();
+                    var stage = Table("stage_monster")[type == "MONSTER_TYPE_NORMAL" ? 0 : type == "MONSTER_TYPE_HIGHT" ? 1 : 2];
+                    string[] ids = stage["queue1"].Split(',');
+                    int nums = int.Parse(stage["nums"]), waves = type == "MONSTER_TYPE_NORMAL" ? 3 : 1, n = 0;
+                    string boss = Table("stage_common").FirstOrDefault(r => r["ID"] == player.User["common_level"])?["boss"];
+                    for (int wave = 1; wave <= waves; wave++)
+                        for (int s = 1; s <= nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0); s++)
+                            AddMonster(player, type, s > nums ? boss : ids[n++ % ids.Length], wave, s, wave == waves && s == nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0));
+                    return Reply(0, "",
+                        Block("update_user", new Dictionary<string, string>(player.User)),
+                        Block("UPDATE_GAME_CONFIG_GOLD_WEAPON", Table("gold_weapon").Select(r => new Dictionary<string, string>(r) { ["id"] = r["ID"] }).ToArray()),
+                        Block("UPDATE_COMMON_MONSTER", player.Monsters.Values.Select(m => new Dictionary<string, string>(m)).ToArray()));
+                case "Index/Common/reward_result":
+                    // Each kill "only_id:weapon_level" comes back with the reward it makes.
+                    var results = new List<Dictionary<string, string>>();
+                    foreach (var (id, level) in Kills(f["idsdata"]))
+                        if (player.Monsters.TryGetValue(id, out var m))
+                            results.Add(new Dictionary<string, string>(m) { ["rs_weapon_level"] = level.ToString(), ["rs_reward"] = "1",
+                                ["rs_real_spend_gold"] = (level * long.Parse(m["base_consume_gold"])).ToString(),
+                                ["rs_reward_view_gold"] = (level * long.Parse(m["drop_timer"])).ToString() });
+                    return Reply(0, "", Block("UPDATE_COMMON_MONSTER", results.ToArray()));
+                case "Index/Common/reward":
+                    Settle(player, f["only_ids"]);
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));
+                case "Index/Common/passcommon":
+                    player.User["common_level"] = (int.Parse(player.User["common_level"]) + 1).ToString();
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));
+            }
             return null;
+        }
+
+        /// <summary>The heroes on the seats, as update_user_heros sends them.</summary>
+        static Dictionary<string, string>[] SeatHeroes(Account player)
+        {
+            return player.Seats.Where(h => h != 0).Select(h => new Dictionary<string, string> {
+                ["id"] = h.ToString(), ["user_id"] = player.Id, ["hero_id"] = h.ToString(), ["level"] = "1",
+                ["gun_level"] = "1", ["head_level"] = "1", ["cloth_level"] = "1", ["finger_level"] = "1" }).ToArray();
+        }
+
+        /// <summary>The seats' heroes, as update_user_hero_fromat sends them.</summary>
+        static Dictionary<string, string> SeatFormat(Account player)
+        {
+            var format = new Dictionary<string, string> { ["user_id"] = player.Id };
+            for (int i = 0; i < 4; i++) format["seat" + (i + 1)] = player.Seats[i].ToString();
+            return format;
+        }
+
+        static void AddMonster(Account player, string type, string monsterId, int wave, int second, bool last)
+        {
+            var row = Table("monster").First(r => r["ID"] == monsterId);
+            string id = (++player.MonsterCount).ToString();
+            player.Monsters[id] = new Dictionary<string, string> {
+                ["id"] = id, ["only_id"] = id, ["monster_id"] = monsterId, ["common_type"] = type, ["level"] = player.User["common_level"],
+                ["child_level"] = wave.ToString(), ["second"] = second.ToString(), ["is_child_level_last"] = last ? "1" : "0",
+                ["base_drop_gold"] = row["gold"], ["drop_timer"] = row["drop_bet"], ["base_consume_gold"] = "1",
+                ["drop_soul"] = row["dead_gold"] == "" ? "0" : row["dead_gold"], ["kowing"] = row["kowning"] == "" ? "0" : row["kowning"], ["all_tax_par"] = "0" };
+        }
+
+        static IEnumerable<(string, long)> Kills(string list)
+        {
+            foreach (string kill in (list ?? "").Split(',', System.StringSplitOptions.RemoveEmptyEntries))
+                yield return (kill.Split(':')[0], long.Parse(kill.Split(':')[1]));
+        }
+
+        /// <summary>Pays the kills "only_id:weapon_level," of monsters in play once each.</summary>
+        static void Settle(Account player, string kills)
+        {
+            foreach (var (id, level) in Kills(kills))
+            {
+                if (!player.Monsters.TryGetValue(id, out var m)) continue;
+                player.Monsters.Remove(id);
+                long gold = long.Parse(player.User["gold"]) + level * (long.Parse(m["drop_timer"]) - long.Parse(m["base_consume_gold"]));
+                player.User["gold"] = System.Math.Max(0, gold).ToString();
+                player.User["soul"] = (long.Parse(player.User["soul"]) + long.Parse(m["drop_soul"])).ToString();
+            }
         }
     }
 }

@@ -140,7 +140,8 @@ namespace GameServer
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_server_time", ServerTime()),
                         Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
-                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }));
+                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }),
+                        Block("update_user_heros", SeatHeroes(a)), Block("update_user_hero_fromat", SeatFormat(a)));
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {

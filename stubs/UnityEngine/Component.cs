@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -58,13 +59,18 @@ namespace UnityEngine
 
         static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
+        /// <summary>The message method of no parameters, or (for a message sent with a value, name "+1")
+        /// the one of one parameter when there is none without.</summary>
         internal static MethodInfo FindMessage(Type type, string name)
         {
             lock (messages)
             {
                 if (messages.TryGetValue((type, name), out var m)) return m;
+                string method = name.EndsWith("+1") ? name.Substring(0, name.Length - 2) : name;
                 for (Type t = type; t != null && t != typeof(MonoBehaviour) && m == null; t = t.BaseType)
-                    m = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                    m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null)
+                        ?? (method == name ? null : t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                            .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1));
                 messages[(type, name)] = m;
                 return m;
             }
@@ -73,13 +79,13 @@ namespace UnityEngine
         internal bool HasMessage(string name) { return FindMessage(GetType(), name) != null; }
 
         /// <summary>Calls a message method if the class has one; an exception is logged and the loop goes on, as in the engine.</summary>
-        internal void CallMessage(string name)
+        internal void CallMessage(string name, object value = null)
         {
             MethodInfo m = FindMessage(GetType(), name);
             if (m == null) return;
             try
             {
-                object r = m.Invoke(this, null);
+                object r = m.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value });
                 if (r is IEnumerator e) StartCoroutine(e);
             }
             catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException); }

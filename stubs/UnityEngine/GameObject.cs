@@ -131,6 +131,13 @@ namespace UnityEngine
             return default(T);
         }
 
+        /// <summary>Calls the method of that name on every script of the object that has one.</summary>
+        public void SendMessage(string methodName, object value = null)
+        {
+            foreach (var c in _components.ToArray())
+                if (c is MonoBehaviour mb && !mb._destroyed) mb.CallMessage(methodName + "+1", value);
+        }
+
         public static GameObject Find(string name)
         {
             if (string.IsNullOrEmpty(name)) return null;

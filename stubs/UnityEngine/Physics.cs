@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's physics: colliders and rigidbodies hold what is set. There is no
-// physics world, so a ray hits nothing and no trigger fires.
+// physics world, so a ray hits nothing; triggers fire: each fixed step, a trigger collider and another
+// collider, one of them with a rigidbody, send OnTriggerEnter/OnTriggerExit when their boxes (position
+// plus center, the collider's extents; no rotation or scale) start or stop overlapping.
 using System;
 
 namespace UnityEngine
@@ -8,18 +10,33 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
+        internal virtual Vector3 Center { get { return Vector3.zero; } }
+        internal virtual Vector3 Extents { get { return Vector3.zero; } }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 center;
+        public Vector3 size = Vector3.one;
+        internal override Vector3 Center { get { return center; } }
+        internal override Vector3 Extents { get { return size * 0.5f; } }
     }
 
     public class SphereCollider : Collider
     {
         public Vector3 center;
         public float radius = 0.5f;
+        internal override Vector3 Center { get { return center; } }
+        internal override Vector3 Extents { get { return new Vector3(radius, radius, radius); } }
     }
 
     public class CapsuleCollider : Collider
     {
         public Vector3 center;
+        public float radius = 0.5f;
         public float height = 2f;
+        internal override Vector3 Center { get { return center; } }
+        internal override Vector3 Extents { get { return new Vector3(radius, height * 0.5f, radius); } }
     }
 
     public class MeshCollider : Collider { }
@@ -46,6 +63,35 @@ namespace UnityEngine
     {
         public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return new RaycastHit[0]; }
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return new RaycastHit[0]; }
+
+        static readonly System.Collections.Generic.HashSet<(Collider, Collider)> touching = new System.Collections.Generic.HashSet<(Collider, Collider)>();
+
+        internal static void Forget() { touching.Clear(); }
+
+        /// <summary>Sends the trigger messages of the step.</summary>
+        internal static void StepTriggers(System.Collections.Generic.List<Collider> colliders)
+        {
+            var now = new System.Collections.Generic.HashSet<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    if (a.gameObject == b.gameObject || !(a.isTrigger || b.isTrigger)) continue;
+                    if (a.GetComponent<Rigidbody>() == null && b.GetComponent<Rigidbody>() == null) continue;
+                    Vector3 d = a.transform.position + a.Center - b.transform.position - b.Center, e = a.Extents + b.Extents;
+                    if (Math.Abs(d.x) <= e.x && Math.Abs(d.y) <= e.y && Math.Abs(d.z) <= e.z) now.Add((a, b));
+                }
+            foreach (var p in now) if (!touching.Contains(p)) Send("OnTriggerEnter", p);
+            foreach (var p in touching) if (!now.Contains(p)) Send("OnTriggerExit", p);
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        static void Send(string message, (Collider a, Collider b) p)
+        {
+            if (!p.a._destroyed && !p.b._destroyed) p.a.gameObject.SendMessage(message, p.b);
+            if (!p.a._destroyed && !p.b._destroyed) p.b.gameObject.SendMessage(message, p.a);
+        }
     }
 
     public struct LayerMask

@@ -52,6 +52,7 @@ namespace UnityEngine
             PlayerPrefs.Forget();
             Resources.Forget();
             SceneManagement.SceneManager.Forget();
+            Physics.Forget();
             lastTick = clock.Elapsed.TotalSeconds;
         }
 
@@ -82,8 +83,23 @@ namespace UnityEngine
             var list = behaviours.Where(Runs).ToList();
             foreach (var b in list)
                 if (!b._started && Runs(b)) { b._started = true; b.CallMessage("Start"); }
+            var colliders = new List<Collider>();
+            var parts = new List<Behaviour>();
+            foreach (var go in GameObject.AllLive())
+                if (go.activeInHierarchy)
+                    foreach (var c in go._components)
+                        if (c is Collider col && col.enabled) colliders.Add(col);
+                        else if ((c is Animator || c is AI.NavMeshAgent) && ((Behaviour)c)._enabled) parts.Add((Behaviour)c);
+            Guard(() => Physics.StepTriggers(colliders));
             foreach (var b in list) if (Runs(b)) b.CallMessage("FixedUpdate");
             foreach (var b in list) if (Runs(b)) b.CallMessage("Update");
+            foreach (var p in parts)
+                if (!p._destroyed && p.isActiveAndEnabled)
+                    Guard(() =>
+                    {
+                        if (p is Animator a) a.Update(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+                        else ((AI.NavMeshAgent)p).Step(Time.deltaTime);
+                    });
             RunInvokes();
             StepCoroutines(false);
             foreach (var b in list) if (Runs(b)) b.CallMessage("LateUpdate");

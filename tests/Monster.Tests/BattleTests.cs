@@ -21,6 +21,71 @@ namespace Monster.Tests
             FreshProgram.Run(ModeNotQualified);
         }
 
+        [Fact]
+        public void The_normal_mode_switches_to_the_battle_and_its_back_button_to_the_main_city()
+        {
+            FreshProgram.Run(ToBattleAndBack);
+        }
+
+        /// <summary>Clicks the mode select's button of a mode and runs until the battle's window is open.</summary>
+        static GameObject EnterBattle(GameObject city, string modeBtn)
+        {
+            Game.Click(city, "patternSelectBtn");
+            Game.Click(Game.Window("PatternSelect"), modeBtn);
+            return Game.Window("WarField", () => Time.timeScale == 1f);
+        }
+
+        static void ToBattleAndBack()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "5000";
+                var city = Game.Login(server);
+                var war = EnterBattle(city, "normalBtn");
+
+                Assert.Equal(E_GameMode.Battle, GameContext.mode);
+                Assert.Null(UIManager.Self.getUIObj("MainCity"));
+                Game.Until(() => server.Commands.Contains("Index/Common/commondata"), "the battle asked no stage data");
+                Assert.Equal("第1关", war.transform.Find("top/commonLevel").GetComponent<Text>().text);
+
+                Game.Click(war, "backBtn");
+                city = Game.Window("MainCity", () => Time.timeScale == 1f);
+                Assert.Equal(E_GameMode.MainCity, GameContext.mode);
+                Assert.Null(UIManager.Self.getUIObj("WarField"));
+            }
+        }
+
+        [Fact]
+        public void In_the_battle_a_hero_kills_a_monster_the_kill_is_settled_and_the_counters_rise()
+        {
+            FreshProgram.Run(KillAMonster);
+        }
+
+        static void KillAMonster()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Seats[0] = 20001;
+                var city = Game.Login(server);
+                var war = EnterBattle(city, "normalBtn");
+
+                Game.Until(() => Battle.monsterAIList.Count > 0, "no monster came");
+                Game.Until(() => server.Commands.Contains("Index/Common/reward_result"), "no monster was killed", 60f);
+                Game.Until(() => war.transform.Find("top/lastMonsterCnt").GetComponent<Text>().text == "剩余15", "the kill was not counted");
+                Game.Until(() => war.transform.Find("top/soul").GetComponent<Text>().text == "5", "the soul counter did not rise");
+                Assert.Equal(5100, PlayerModel.Self.Vo.Gold);
+
+                Game.Click(war, "backBtn");
+                city = Game.Window("MainCity", () => Time.timeScale == 1f);
+                Assert.Contains("Index/Common/reward", server.Commands);
+                Assert.Equal("5100", player.User["gold"]);
+                Assert.Equal("5", player.User["soul"]);
+                Assert.Equal("5100", city.GetComponent<MainCityView>().coins.text);
+            }
+        }
+
         static void ModeSelectAndHubs()
         {
             using (var server = Game.Start())
