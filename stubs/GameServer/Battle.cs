@@ -15,6 +15,8 @@ namespace GameServer
         /// <summary>The heroes on the battle's seats 1-4 (0: empty), as update_user_hero_fromat sends them.</summary>
         public readonly int[] Seats = new int[4];
         public int MonsterCount;
+        /// <summary>The gold the battle's kills spent, which unlocks weapon levels (UPDATE_USER_COMMON_RCD_INFO).</summary>
+        public long Spent;
     }
 
     public sealed partial class Server
@@ -22,6 +24,7 @@ namespace GameServer
         Dictionary<string, object> Battle(string cmd, Account player, NameValueCollection f)
         {
             if (!player.User.ContainsKey("common_level")) player.User["common_level"] = "1";
+            if (!player.User.ContainsKey("allow_max_weapon_level")) player.User["allow_max_weapon_level"] = "100";
             switch (cmd)
             {
                 case "Index/Common/commondata":
@@ -40,6 +43,7 @@ namespace GameServer
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(player.User)),
                         Block("UPDATE_GAME_CONFIG_GOLD_WEAPON", Table("gold_weapon").Select(r => new Dictionary<string, string>(r) { ["id"] = r["ID"] }).ToArray()),
+                        SpendRecord(player),
                         Block("UPDATE_COMMON_MONSTER", player.Monsters.Values.Select(m => new Dictionary<string, string>(m)).ToArray()));
                 case "Index/Common/reward_result":
                     // Each kill "only_id:weapon_level" comes back with the reward it makes.
@@ -52,12 +56,24 @@ namespace GameServer
                     return Reply(0, "", Block("UPDATE_COMMON_MONSTER", results.ToArray()));
                 case "Index/Common/reward":
                     Settle(player, f["only_ids"]);
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player));
+                case "Index/Common/unlock_weapon_level":
+                    // A level unlocks once the kills have spent its lock_gold (a VIP level's weapon_power: at once).
+                    Settle(player, f["kill_monster_ids"]);
+                    var weapon = Table("gold_weapon").FirstOrDefault(r => r["ID"] == f["unlock_weapon_level"]);
+                    if (weapon == null || f["kill_monster_ids"] != null && long.Parse(weapon["lock_gold"]) > player.Spent) return Reply(1004, "not yet");
+                    player.User["allow_max_weapon_level"] = weapon["ID"];
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player));
                 case "Index/Common/passcommon":
                     player.User["common_level"] = (int.Parse(player.User["common_level"]) + 1).ToString();
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));
             }
             return null;
+        }
+
+        static (string, Dictionary<string, string>[]) SpendRecord(Account player)
+        {
+            return Block("UPDATE_USER_COMMON_RCD_INFO", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id, ["all_of_spend_gold"] = player.Spent.ToString() });
         }
 
         /// <summary>The heroes on the seats, as update_user_heros sends them.</summary>
@@ -103,6 +119,7 @@ namespace GameServer
                 long gold = long.Parse(player.User["gold"]) + level * (long.Parse(m["drop_timer"]) - long.Parse(m["base_consume_gold"]));
                 player.User["gold"] = System.Math.Max(0, gold).ToString();
                 player.User["soul"] = (long.Parse(player.User["soul"]) + long.Parse(m["drop_soul"])).ToString();
+                player.Spent += level * long.Parse(m["base_consume_gold"]);
             }
         }
     }

@@ -86,6 +86,66 @@ namespace Monster.Tests
             }
         }
 
+        [Fact]
+        public void The_kills_spend_unlocks_the_next_weapon_level_and_the_plus_and_minus_step_through_the_unlocked_ones()
+        {
+            FreshProgram.Run(WeaponLevel);
+        }
+
+        static void WeaponLevel()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Seats[0] = 20001;
+                var war = EnterBattle(Game.Login(server), "normalBtn");
+                Text rate = war.transform.Find("weapon/rateNum").GetComponent<Text>();
+                Assert.Equal("100", rate.text);
+                Assert.Equal("200倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
+
+                Game.Click(war, "weapon/addBtn");
+                Assert.Equal("0", rate.text);
+                PlayerLoop.RunFrames(10);
+                Game.Click(war, "weapon/subBtn");
+                Assert.Equal("100", rate.text);
+
+                GameObject effect = war.transform.Find("warRate/moveBg/effect").gameObject;
+                Game.Until(() => effect.activeSelf, "three kills at 100 did not light the unlock of 200", 60f);
+                Game.Click(war, "warRate/moveBg/unlockBtn");
+                Game.Until(() => rate.text == "200", "the unlocked level was not taken");
+                Assert.Equal("200", player.User["allow_max_weapon_level"]);
+                Assert.Equal("500倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
+                PlayerLoop.RunFrames(10);
+                Game.Click(war, "weapon/subBtn");
+                Assert.Equal("100", rate.text);
+            }
+        }
+
+        [Fact]
+        public void A_VIP_level_reached_unlocks_its_weapon_level_and_a_level_not_yet_spent_for_stays_locked()
+        {
+            FreshProgram.Run(VipWeaponLevel);
+        }
+
+        static void VipWeaponLevel()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                player.User["vip"] = "2";
+                var war = EnterBattle(city, "normalBtn");
+
+                Game.Until(() => player.User["allow_max_weapon_level"] == "500", "the VIP level did not unlock its weapon level");
+                Game.Until(() => war.transform.Find("weapon/rateNum").GetComponent<Text>().text == "500", "the battle did not take the unlocked level");
+                Assert.Equal("1000倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
+                Assert.False(war.transform.Find("warRate/moveBg/effect").gameObject.activeSelf);
+                Assert.False(war.transform.Find("warRate/moveBg/unlockBtn").GetComponent<ClickEvent>().enabled);
+            }
+        }
+
         static void ModeSelectAndHubs()
         {
             using (var server = Game.Start())
