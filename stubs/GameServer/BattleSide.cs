@@ -14,6 +14,8 @@ namespace GameServer
         /// <summary>The gold stove as update_user_forge sends it (level 0: not opened).</summary>
         public readonly Dictionary<string, string> Forge = new Dictionary<string, string> {
             ["level"] = "0", ["durable"] = "0", ["get_coin_time"] = "0", ["gold"] = "0" };
+        /// <summary>Pets by pet id: how many are owned, bought with soul, bought with diamonds.</summary>
+        public readonly Dictionary<int, (int count, int buys, int diamondBuys)> Pets = new Dictionary<int, (int, int, int)>();
     }
 
     public sealed partial class Server
@@ -54,6 +56,25 @@ namespace GameServer
         /// <summary>The stove's day's output at its level: 2000 at level 1, 200 more a level.</summary>
         static long ForgeOutput(Account p) { int lv = int.Parse(p.Forge["level"]); return lv > 0 ? 2000 + 200 * (lv - 1) : 0; }
 
+        /// <summary>update_user_pets: the player's pets (all of them, or the ones named).</summary>
+        static (string, Dictionary<string, string>[]) PetsBlock(Account p, params int[] ids)
+        {
+            return Block("update_user_pets", (ids.Length > 0 ? ids : p.Pets.Keys.ToArray()).Select(id => {
+                p.Pets.TryGetValue(id, out var pet);
+                return new Dictionary<string, string> { ["id"] = id.ToString(), ["user_id"] = p.Id, ["pet_id"] = id.ToString(),
+                    ["conf_id"] = id.ToString(), ["count"] = pet.count.ToString(), ["buy_count"] = pet.buys.ToString(),
+                    ["diamond_count"] = pet.diamondBuys.ToString() };
+            }).ToArray());
+        }
+
+        /// <summary>The price a pet's shop row asks after some buys: the first price, times the rate for each buy.</summary>
+        static long PetPrice(Dictionary<string, string> row, string price, string rate, int buys)
+        {
+            decimal cost = long.Parse(row[price]);
+            for (int i = 0; i < buys; i++) cost *= decimal.Parse(row[rate]);
+            return (long)cost;
+        }
+
         Dictionary<string, object> BattleSide(string cmd, Account player, NameValueCollection f)
         {
             switch (cmd)
@@ -91,6 +112,19 @@ namespace GameServer
                     player.Forge["get_coin_time"] = Now().ToString();
                     player.Forge["gold"] = "0";
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), ForgeBlock(player), Items(player, 101));
+                case "Index/Pet/buy":
+                {
+                    int id = int.Parse(f["pet_id"]);
+                    var row = Table("pet").First(r => r["Id"] == f["pet_id"]);
+                    player.Pets.TryGetValue(id, out var pet);
+                    bool soul = f["spend_type"] == "0";
+                    string purse = soul ? "soul" : "diamonds";
+                    long cost = soul ? PetPrice(row, "price", "rate", pet.buys) : PetPrice(row, "diamond", "rate2", pet.diamondBuys);
+                    if (long.Parse(player.User[purse]) < cost) return Reply(1, "not enough " + purse);
+                    player.User[purse] = (long.Parse(player.User[purse]) - cost).ToString();
+                    player.Pets[id] = soul ? (pet.count + 1, pet.buys + 1, pet.diamondBuys) : (pet.count + 1, pet.buys, pet.diamondBuys + 1);
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), PetsBlock(player, id));
+                }
             }
             return null;
         }

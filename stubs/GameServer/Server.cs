@@ -135,7 +135,8 @@ namespace GameServer
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_server_time", ServerTime()),
-                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }));
+                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }),
+                        PetsBlock(a));
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {

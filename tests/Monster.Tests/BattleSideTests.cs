@@ -112,5 +112,42 @@ namespace Monster.Tests
                 Assert.Single(server.Commands, c => c == "Index/Forge/getreward");
             }
         }
+
+        [Fact]
+        public void The_pet_shop_sells_an_unlocked_pet_for_soul_and_asks_more_for_the_next()
+        {
+            FreshProgram.Run(PetShop);
+        }
+
+        static void PetShop()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["soul"] = "150";
+                player.Pets[1] = (1, 1, 0);
+                var city = Game.Login(server);
+                Game.Click(city, "petShopBtn");
+                var win = Game.Window("petShop");
+                Transform content = win.transform.Find("bg/content");
+                Game.Until(() => content.childCount == 5 && content.Find("item4") != null, "the pets did not show");
+                var pet1 = content.Find("item0");
+                Assert.Equal("pet1", Text(pet1.gameObject, "name"));
+                Assert.True(Active(pet1.gameObject, "soulBtn"));
+                Assert.False(Active(content.Find("item1").gameObject, "soulBtn"));
+                Assert.Equal("115", Text(pet1.gameObject, "soulBtn/num"));
+
+                Game.Click(pet1.gameObject, "soulBtn");
+                Game.Until(() => Text(pet1.gameObject, "soulBtn/num") == "132", "the next price did not show");
+                Assert.Equal("35", player.User["soul"]);
+                Assert.Equal((2, 2, 0), player.Pets[1]);
+                Assert.Equal(2, Model<PetModel>.Self.getPetCount());
+
+                PlayerLoop.RunFrames(10);
+                Game.Click(pet1.gameObject, "soulBtn");
+                Assert.Equal("零件不足", Tip());
+                Assert.Single(server.Commands, c => c == "Index/Pet/buy");
+            }
+        }
     }
 }

@@ -43,8 +43,8 @@ namespace Monster
 			for (int i = 0; i < Controller<PetShopCtrl>.Self.PetShopItems.Count; i++) {
 				var id = Controller<PetShopCtrl>.Self.PetShopItems [i].Id;
 				var conf = GameConfigPetSettings.Get (id);
-				// Items are matched to configs by their position in itemList, so this assumes
-				// every load has finished adding its item before this runs.
+				// Items are matched to configs by their position in itemList; loadItem waits
+				// until every load has added its item.
 				itemList [i].setUI (conf);
 			}
 			// Sorting by id sets the order in which items are parented to content, which is the
@@ -69,6 +69,7 @@ namespace Monster
 				index++;
 				yield return 1;
 			}
+			while (itemList.Count < index) yield return null;
 			refreshView ();
 		}
 
