@@ -67,6 +67,12 @@ namespace GameServer
             }).ToArray());
         }
 
+        /// <summary>What the login reply adds for the battle side jobs: the player's pets, heroes and formation where there are any.</summary>
+        static IEnumerable<(string, Dictionary<string, string>[])> BattleSideLogin(Account p)
+        {
+            if (p.Pets.Count > 0) yield return PetsBlock(p);
+        }
+
         /// <summary>The price a pet's shop row asks after some buys: the first price, times the rate for each buy.</summary>
         static long PetPrice(Dictionary<string, string> row, string price, string rate, int buys)
         {

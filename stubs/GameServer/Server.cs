@@ -132,11 +132,11 @@ namespace GameServer
                     if (string.IsNullOrEmpty(uid)) return Reply(-2, "missing account");
                     Account a = Player(uid);
                     if (a.Banned) return Reply(-5, "account banned");
-                    return Reply(0, "",
+                    return Reply(0, "", new[] {
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_server_time", ServerTime()),
-                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }),
-                        PetsBlock(a));
+                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }) }
+                        .Concat(BattleSideLogin(a)).ToArray());
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {
