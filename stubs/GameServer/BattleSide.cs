@@ -9,13 +9,15 @@ namespace GameServer
 {
     public sealed partial class Account
     {
-        /// <summary>Bag items by item id, as update_user_item sends them.</summary>
-        public readonly Dictionary<int, long> Bag = new Dictionary<int, long>();
         /// <summary>The gold stove as update_user_forge sends it (level 0: not opened).</summary>
         public readonly Dictionary<string, string> Forge = new Dictionary<string, string> {
             ["level"] = "0", ["durable"] = "0", ["get_coin_time"] = "0", ["gold"] = "0" };
         /// <summary>Pets by pet id: how many are owned, bought with soul, bought with diamonds.</summary>
         public readonly Dictionary<int, (int count, int buys, int diamondBuys)> Pets = new Dictionary<int, (int, int, int)>();
+        /// <summary>Heroes by hero id: the hero's level and its four equipment levels (gun, head, cloth, finger).</summary>
+        public readonly Dictionary<int, int[]> Heroes = new Dictionary<int, int[]>();
+        /// <summary>The hero ids on the four seats of the formation ("0": empty).</summary>
+        public readonly string[] Formation = { "0", "0", "0", "0" };
     }
 
     public sealed partial class Server
@@ -32,17 +34,20 @@ namespace GameServer
         }
 
 
+        /// <summary>update_user_item: the bag items named, and gold as item 101 (the count the reward popup measures its gain from).</summary>
         static (string, Dictionary<string, string>[]) Items(Account p, params int[] ids)
         {
-            return Block("update_user_item", ids.Select(id => new Dictionary<string, string> {
-                ["id"] = id.ToString(), ["user_id"] = p.Id, ["item_id"] = id.ToString(),
-                ["item_count"] = (p.Bag.TryGetValue(id, out long n) ? n : 0).ToString() }).ToArray());
+            var block = ItemBlock(p, ids.Where(id => id != 101));
+            if (!ids.Contains(101)) return block;
+            var gold = new Dictionary<string, string> { ["id"] = (int.Parse(p.Id) * 1000 + 101).ToString(), ["user_id"] = p.Id,
+                ["item_id"] = "101", ["item_count"] = p.User["gold"] };
+            return Block("update_user_item", block.Item2.Append(gold).ToArray());
         }
 
         static bool Take(Account p, int item, long count)
         {
-            if (!p.Bag.TryGetValue(item, out long n) || n < count) return false;
-            p.Bag[item] = n - count;
+            if (!p.Items.TryGetValue(item, out long n) || n < count) return false;
+            p.Items[item] = n - count;
             return true;
         }
 
@@ -69,11 +74,31 @@ namespace GameServer
         /// <summary>What the login reply adds for the battle side jobs: the player's pets, heroes and formation where there are any.</summary>
         static IEnumerable<(string, Dictionary<string, string>[])> BattleSideLogin(Account p)
         {
+            if (p.Items.Count > 0) yield return ItemBlock(p, p.Items.Keys);
             if (p.Pets.Count > 0) yield return PetsBlock(p);
+            if (p.Heroes.Count > 0) yield return HeroesBlock(p);
+            yield return FormationBlock(p);
+        }
+
+        static (string, Dictionary<string, string>[]) HeroesBlock(Account p, params int[] ids)
+        {
+            return Block("update_user_heros", (ids.Length > 0 ? ids : p.Heroes.Keys.ToArray()).Select(id => {
+                int[] h = p.Heroes[id];
+                return new Dictionary<string, string> { ["id"] = id.ToString(), ["user_id"] = p.Id, ["hero_id"] = id.ToString(),
+                    ["conf_id"] = id.ToString(), ["level"] = h[0].ToString(), ["gun_level"] = h[1].ToString(),
+                    ["head_level"] = h[2].ToString(), ["cloth_level"] = h[3].ToString(), ["finger_level"] = h[4].ToString() };
+            }).ToArray());
+        }
+
+        static (string, Dictionary<string, string>[]) FormationBlock(Account p)
+        {
+            var seats = new Dictionary<string, string> { ["id"] = p.Id, ["user_id"] = p.Id };
+            for (int i = 0; i < 4; i++) seats["seat" + (i + 1)] = p.Formation[i];
+            return Block("update_user_hero_fromat", seats);
         }
 
         /// <summary>The price a pet's shop row asks after some buys: the first price, times the rate for each buy.</summary>
-        static long PetPrice(Dictionary<string, string> row, string price, string rate, int buys)
+        static long RisingPrice(Dictionary<string, string> row, string price, string rate, int buys)
         {
             decimal cost = long.Parse(row[price]);
             for (int i = 0; i < buys; i++) cost *= decimal.Parse(row[rate]);
@@ -90,7 +115,6 @@ namespace GameServer
                         long elapsed = Now() - long.Parse(player.Forge["get_coin_time"]);
                         player.Forge["gold"] = Math.Min(ForgeOutput(player), ForgeOutput(player) * elapsed / 86400).ToString();
                     }
-                    player.Bag[101] = long.Parse(player.User["gold"]);
                     return Reply(0, "", ForgeBlock(player), Items(player, 101, 401, 402));
                 case "Index/Forge/open":
                     if (player.Forge["level"] != "0" || !Take(player, 401, 10)) return Reply(1, "cannot open");
@@ -113,7 +137,6 @@ namespace GameServer
                 case "Index/Forge/getreward":
                     if (long.Parse(player.Forge["get_coin_time"]) + 86400 > Now()) return Reply(1, "not yet");
                     player.User["gold"] = (long.Parse(player.User["gold"]) + ForgeOutput(player)).ToString();
-                    player.Bag[101] = long.Parse(player.User["gold"]);
                     player.Forge["get_coin_time"] = Now().ToString();
                     player.Forge["gold"] = "0";
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), ForgeBlock(player), Items(player, 101));
@@ -124,11 +147,41 @@ namespace GameServer
                     player.Pets.TryGetValue(id, out var pet);
                     bool soul = f["spend_type"] == "0";
                     string purse = soul ? "soul" : "diamonds";
-                    long cost = soul ? PetPrice(row, "price", "rate", pet.buys) : PetPrice(row, "diamond", "rate2", pet.diamondBuys);
+                    long cost = soul ? RisingPrice(row, "price", "rate", pet.buys) : RisingPrice(row, "diamond", "rate2", pet.diamondBuys);
                     if (long.Parse(player.User[purse]) < cost) return Reply(1, "not enough " + purse);
                     player.User[purse] = (long.Parse(player.User[purse]) - cost).ToString();
                     player.Pets[id] = soul ? (pet.count + 1, pet.buys + 1, pet.diamondBuys) : (pet.count + 1, pet.buys, pet.diamondBuys + 1);
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), PetsBlock(player, id));
+                }
+                case "Index/Hero/strong":
+                {
+                    int id = int.Parse(f["hero_id"]), to = int.Parse(f["last_level"]);
+                    if (!player.Heroes.TryGetValue(id, out int[] hero) || to <= hero[0]) return Reply(1, "no such level");
+                    var row = Table("hero").First(r => r["ID"] == f["hero_id"]);
+                    long cost = 0;
+                    for (int lv = hero[0]; lv < to; lv++) cost += RisingPrice(row, "lvl_price", "rate", lv - 1);
+                    if (long.Parse(player.User["soul"]) < cost) return Reply(1, "not enough soul");
+                    player.User["soul"] = (long.Parse(player.User["soul"]) - cost).ToString();
+                    hero[0] = to;
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), HeroesBlock(player, id));
+                }
+                case "Index/Hero/upequip":
+                {
+                    int id = int.Parse(f["hero_id"]), part = int.Parse(f["equip_type"]), to = int.Parse(f["last_level"]);
+                    if (!player.Heroes.TryGetValue(id, out int[] hero) || part < 1 || part > 4 || to <= hero[part]) return Reply(1, "no such level");
+                    string column = new[] { "gunlvl_stone", "headlvl_stone", "clothlvl_stone", "fingerlvl_stone" }[part - 1];
+                    var rows = Table("eqpt_lvl");
+                    long cost = 0;
+                    for (int lv = hero[part]; lv < to; lv++) cost += long.Parse(rows.First(r => r["ID"] == lv.ToString())[column]);
+                    if (!Take(player, 201, cost)) return Reply(1, "not enough stones");
+                    hero[part] = to;
+                    return Reply(0, "", HeroesBlock(player, id), Items(player, 201));
+                }
+                case "Index/Hero/format":
+                {
+                    var seats = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(f["format_data"]);
+                    for (int i = 0; i < 4; i++) player.Formation[i] = seats[(i + 1).ToString()];
+                    return Reply(0, "", FormationBlock(player));
                 }
             }
             return null;

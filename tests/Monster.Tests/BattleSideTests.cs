@@ -21,6 +21,15 @@ namespace Monster.Tests
             return Text(tip, "bg/tips");
         }
 
+        /// <summary>A short press on a long-press button: down, a few frames, up, as the event system sends them.</summary>
+        static void Press(GameObject win, string path)
+        {
+            var button = win.transform.Find(path).GetComponent<ClickEvent>();
+            button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            PlayerLoop.RunFrames(2);
+            button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        }
+
         [Fact]
         public void The_boss_handbook_lists_the_bosses_of_the_head_table()
         {
@@ -53,7 +62,7 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.Bag[401] = 20;
+                player.Items[401] = 20;
                 var city = Game.Login(server);
                 Game.Click(city, "stoveBtn");
                 var win = Game.Window("MonsterStove", () => server.Commands.Contains("Index/Forge/index"));
@@ -72,7 +81,7 @@ namespace Monster.Tests
                 Game.Until(() => Active(win, "bg/upTip") && Text(win, "bg/upTip/nextLv") == "2", "the level-up tip did not show");
                 Assert.Equal("2200", Text(win, "bg/upTip/nextProduct"));
                 Assert.Equal("2", player.Forge["level"]);
-                Assert.Equal(0, player.Bag[401]);
+                Assert.Equal(0, player.Items[401]);
                 Game.Until(() => Text(win, "bg/currentLv") == "Lv.2" && Text(win, "bg/playerResNum") == "0", "the stove did not show its new level");
             }
         }
@@ -147,6 +156,54 @@ namespace Monster.Tests
                 Game.Click(pet1.gameObject, "soulBtn");
                 Assert.Equal("零件不足", Tip());
                 Assert.Single(server.Commands, c => c == "Index/Pet/buy");
+            }
+        }
+
+        [Fact]
+        public void The_hero_altar_levels_a_hero_and_its_gun_and_deploys_and_recalls_it()
+        {
+            FreshProgram.Run(HeroAltar);
+        }
+
+        static void HeroAltar()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["soul"] = "150";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Items[201] = 15;
+                var city = Game.Login(server);
+                Game.Click(city, "heroAltarBtn");
+                var win = Game.Window("HeroAltar");
+                Assert.Equal("hero20001", Text(win, "info/name"));
+                Assert.Equal("1", Text(win, "info/lv"));
+                Assert.Equal("100", Text(win, "info/upHeroBg/cost"));
+                Assert.True(Active(win, "info/btnActHero"));
+                Assert.False(Active(win, "heroes/hero2/lv"));
+
+                Press(win, "info/upHeroBtn");
+                Game.Until(() => server.Commands.Contains("Index/Hero/strong") && player.User["soul"] == "50", "the level was not kept");
+                Assert.Equal(2, player.Heroes[20001][0]);
+                Game.Until(() => Text(win, "heroes/hero1/lv") == "Lv.2", "the new level did not show");
+                var upHero = win.transform.Find("info/upHeroBtn").GetComponent<ClickEvent>();
+                Assert.True(upHero.Isdisable && !upHero.enabled, "the level button stays on with too little soul for the next level");
+
+                Game.Click(win, "equipTab");
+                Assert.Equal("15", Text(win, "upEquipPage/all"));
+                Press(win, "upEquipPage/upEquipBtn");
+                Game.Until(() => player.Heroes[20001][1] == 2, "the gun level was not kept");
+                Assert.Equal(5, player.Items[201]);
+                Game.Until(() => Text(win, "upEquipPage/equip1/lv") == "2", "the gun level did not show");
+
+                Game.Click(win, "info/btnActHero");
+                Game.Until(() => player.Formation[0] == "20001", "the hero was not deployed");
+                Assert.True(Active(win, "info/btninActHero"));
+                Game.Until(() => Active(win, "heroes/hero1/onBattle"), "the deployed mark did not show");
+                PlayerLoop.RunFrames(10);
+                Game.Click(win, "info/btninActHero");
+                Game.Until(() => player.Formation[0] == "0", "the hero was not recalled");
+                Assert.True(Active(win, "info/btnActHero"));
             }
         }
     }

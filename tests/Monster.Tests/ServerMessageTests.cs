@@ -48,7 +48,8 @@ namespace Monster.Tests
                 "ready update_user False", "done update_user True",
                 "ready update_server_time True", "done update_server_time True",
                 "ready UPDATE_GAME_SYS_CONFIG True", "done UPDATE_GAME_SYS_CONFIG True",
-                "ready update_user_day_record True", "done update_user_day_record True" }, log);
+                "ready update_user_day_record True", "done update_user_day_record True",
+                "ready update_user_hero_fromat True", "done update_user_hero_fromat True" }, log);
             Assert.Equal(account.User["token_uuid"], HttpClient.token);
             Assert.Equal(account.Id, HttpClient.userId);
         }
