@@ -18,6 +18,8 @@ namespace GameServer
         public readonly Dictionary<int, int[]> Heroes = new Dictionary<int, int[]>();
         /// <summary>The hero ids on the four seats of the formation ("0": empty).</summary>
         public readonly string[] Formation = { "0", "0", "0", "0" };
+        /// <summary>Gold spent killing monsters, not yet taken by a battle red packet; red packets claimed so far.</summary>
+        public long KillSpend, RedPacketsClaimed;
     }
 
     public sealed partial class Server
@@ -34,15 +36,7 @@ namespace GameServer
         }
 
 
-        /// <summary>update_user_item: the bag items named, and gold as item 101 (the count the reward popup measures its gain from).</summary>
-        static (string, Dictionary<string, string>[]) Items(Account p, params int[] ids)
-        {
-            var block = ItemBlock(p, ids.Where(id => id != 101));
-            if (!ids.Contains(101)) return block;
-            var gold = new Dictionary<string, string> { ["id"] = (int.Parse(p.Id) * 1000 + 101).ToString(), ["user_id"] = p.Id,
-                ["item_id"] = "101", ["item_count"] = p.User["gold"] };
-            return Block("update_user_item", block.Item2.Append(gold).ToArray());
-        }
+        static (string, Dictionary<string, string>[]) Items(Account p, params int[] ids) { return ItemBlock(p, ids); }
 
         static bool Take(Account p, int item, long count)
         {
@@ -78,6 +72,24 @@ namespace GameServer
             if (p.Pets.Count > 0) yield return PetsBlock(p);
             if (p.Heroes.Count > 0) yield return HeroesBlock(p);
             yield return FormationBlock(p);
+            if (p.KillSpend > 0) yield return KillInfoBlock(p);
+            if (p.RedPacketsClaimed > 0) yield return Block("USER_COMMON_REDPACK_SWAP_COUNT", new Dictionary<string, string> { ["id"] = p.Id });
+        }
+
+        static (string, Dictionary<string, string>[]) KillInfoBlock(Account p)
+        {
+            return Block("UPDATE_USER_COMMON_KILL_INFO", new Dictionary<string, string> { ["id"] = p.Id, ["user_id"] = p.Id, ["kill_spend"] = p.KillSpend.ToString() });
+        }
+
+        static readonly Random draws = new Random();
+
+        /// <summary>One of a row's comma-separated values, drawn by the row's comma-separated weights.</summary>
+        static string Draw(string values, string weights)
+        {
+            string[] v = values.Split(','); int[] w = weights.Split(',').Select(int.Parse).ToArray();
+            int r = draws.Next(w.Sum());
+            for (int i = 0; i < v.Length; i++) if ((r -= w[i]) < 0) return v[i];
+            return v[v.Length - 1];
         }
 
         static (string, Dictionary<string, string>[]) HeroesBlock(Account p, params int[] ids)
@@ -115,7 +127,7 @@ namespace GameServer
                         long elapsed = Now() - long.Parse(player.Forge["get_coin_time"]);
                         player.Forge["gold"] = Math.Min(ForgeOutput(player), ForgeOutput(player) * elapsed / 86400).ToString();
                     }
-                    return Reply(0, "", ForgeBlock(player), Items(player, 101, 401, 402));
+                    return Reply(0, "", ForgeBlock(player), Items(player, 401, 402));
                 case "Index/Forge/open":
                     if (player.Forge["level"] != "0" || !Take(player, 401, 10)) return Reply(1, "cannot open");
                     player.Forge["level"] = "1";
@@ -139,7 +151,7 @@ namespace GameServer
                     player.User["gold"] = (long.Parse(player.User["gold"]) + ForgeOutput(player)).ToString();
                     player.Forge["get_coin_time"] = Now().ToString();
                     player.Forge["gold"] = "0";
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), ForgeBlock(player), Items(player, 101));
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), ForgeBlock(player));
                 case "Index/Pet/buy":
                 {
                     int id = int.Parse(f["pet_id"]);
@@ -182,6 +194,20 @@ namespace GameServer
                     var seats = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(f["format_data"]);
                     for (int i = 0; i < 4; i++) player.Formation[i] = seats[(i + 1).ToString()];
                     return Reply(0, "", FormationBlock(player));
+                }
+                case "Index/Common/redpack":
+                {
+                    var row = Table("gold_redpack").FirstOrDefault(r => r["ID"] == f["red_id"]);
+                    if (row == null) return Reply(1, "no such red packet");
+                    long cost = long.Parse(row[player.RedPacketsClaimed > 0 ? "gold_cost" : "gold_cost_frist"]);
+                    if (player.KillSpend < cost) return Reply(1, "not reached");
+                    string count = Draw(row["redpack_num"], row["weight"]);
+                    player.KillSpend -= cost;
+                    player.RedPacketsClaimed++;
+                    player.User["red_gold"] = (long.Parse(player.User["red_gold"]) + long.Parse(count)).ToString();
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), KillInfoBlock(player),
+                        Block("USER_COMMON_REDPACK_SWAP_COUNT", new Dictionary<string, string> { ["id"] = player.Id }),
+                        Block("UPDATE_COMMON_RED_TURN_PALTE_RESULT", new Dictionary<string, string> { ["id"] = player.Id, ["count"] = count }));
                 }
             }
             return null;

@@ -206,5 +206,73 @@ namespace Monster.Tests
                 Assert.True(Active(win, "info/btnActHero"));
             }
         }
+
+        [Fact]
+        public void A_battle_red_packet_is_claimed_once_the_spent_gold_reaches_its_tier()
+        {
+            FreshProgram.Run(WarRedPacket);
+        }
+
+        static void WarRedPacket()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.KillSpend = 600;
+                var city = Game.Login(server);
+                Game.Click(city, "warRedPacketBtn");
+                var win = Game.Window("WarRedPacket");
+                Assert.Equal("1zhang-3zhang", Text(win, "bg/red1/num"));
+                Assert.Equal("点击领取", Text(win, "bg/red1/tip"));
+                Assert.Equal("再击杀1900可领", Text(win, "bg/red2/tip"));
+                Assert.False(win.transform.Find("bg/red2").GetComponent<ClickEvent>().enabled);
+
+                Game.Click(win, "bg/red1");
+                Game.Until(() => player.RedPacketsClaimed == 1, "the red packet was not claimed");
+                Assert.Equal(100, player.KillSpend);
+                var reward = Game.Window("ResultReward");
+                Game.Until(() => Active(reward, "bg/icons/item0"), "the reward did not show");
+                Assert.Equal(Functions.convertRedPacketNum2RmbNumStr(long.Parse(player.User["red_gold"])), Text(reward, "bg/icons/item0/num"));
+                Assert.Equal("再击杀900可领", Text(win, "bg/red1/tip"));
+                Assert.False(win.transform.Find("bg/red1").GetComponent<ClickEvent>().enabled);
+            }
+        }
+
+        [Fact]
+        public void The_red_packet_turntable_spins_to_the_count_the_server_drew_and_its_tabs_switch_tiers()
+        {
+            FreshProgram.Run(RedPacketTurntable);
+        }
+
+        static void RedPacketTurntable()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.KillSpend = 600;
+                var city = Game.Login(server);
+                Game.Click(city, "warRedPacketBtn");
+                Game.Click(Game.Window("WarRedPacket"), "bg/turntableBtn");
+                var win = Game.Window("RedPacketTurntable");
+                Assert.Equal("档位2", Text(win, "bg/tap2/Text"));
+                Assert.Equal(new[] { "1张", "2张", "3张" }, new[] { 1, 2, 3 }.Select(i => Text(win, "bg/slot" + i + "/num")));
+                Assert.Equal("600/500", Text(win, "bg/processText"));
+
+                Game.Click(win, "bg/actionBtn");
+                Game.Until(() => player.RedPacketsClaimed == 1, "the spin claimed nothing");
+                Assert.False(win.transform.Find("bg/actionBtn").GetComponent<ClickEvent>().enabled);
+                var reward = Game.Window("ResultReward");
+                Game.Until(() => Active(reward, "bg/icons/item0"), "the reward did not show after the spin");
+                Assert.Equal(Functions.convertRedPacketNum2RmbNumStr(long.Parse(player.User["red_gold"])), Text(reward, "bg/icons/item0/num"));
+                int slot = new[] { "100", "200", "300" }.ToList().IndexOf(player.User["red_gold"]);
+                float z = win.transform.Find("bg/point").localEulerAngles.z;
+                Assert.Equal((360 - slot * 120) % 360, Mathf.Round(z) % 360);
+                Assert.True(win.transform.Find("bg/actionBtn").GetComponent<ClickEvent>().enabled);
+
+                Game.Click(win, "bg/tap2");
+                Assert.Equal(new[] { "3张", "5张", "8张" }, new[] { 1, 2, 3 }.Select(i => Text(win, "bg/slot" + i + "/num")));
+                Assert.Equal("100/5000", Text(win, "bg/processText"));
+            }
+        }
     }
 }

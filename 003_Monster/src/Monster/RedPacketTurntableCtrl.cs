@@ -27,7 +27,7 @@ namespace Monster
 			set {
 				_currentTap = value;
 				// Setting the tab redraws only when a view is attached. It then broadcasts
-				// WAR_RED_SELECT_TAP, which this controller also listens to.
+				// WAR_RED_SELECT_TAP, which this controller also listens to for a new tier.
 				if (MyView != null) {
 					MyView.initTap ();
 					MyView.initTable ();
@@ -44,7 +44,8 @@ namespace Monster
 
 		void setTap (int tap)
 		{
-			CurrentTap = tap;
+			// The setter sends this event again; only a new tier is set.
+			if (tap != _currentTap) CurrentTap = tap;
 		}
 
 		public RedPacketTurntableView MyView {

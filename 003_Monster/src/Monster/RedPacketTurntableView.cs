@@ -28,7 +28,7 @@ namespace Monster
 			base.Awake ();
 			RedPacketTurntableCtrl.Self.addView (this);
 			onEvent (E_Cmd.WAR_RED_RUN_TABLE, runTable);
-			initTable ();
+			initView ();
 			RedPacketTurntableCtrl.Self.CanRun = true;
 		}
 
@@ -56,12 +56,28 @@ namespace Monster
 			}
 		}
 
+		/// <summary>
+		/// Each slot shows one red packet count of the current tier (GoldRedpack redpack_num).
+		/// </summary>
 		public void initTable ()
 		{
+			var nums = AppSettings.GameConfigGoldRedpackSettings.Get (RedPacketTurntableCtrl.Self.CurrentTap).redpack_num.Split (',');
+			for (int i = 0; i < rewardList.Count && i < nums.Length; i++) {
+				rewardList [i].transform.Find ("num").Get<Text> ().text = Functions.convertRedPacketNum2RmbNumStr (long.Parse (nums [i]));
+			}
 		}
 
+		/// <summary>
+		/// The gold spent in battles against the tier's cost (the first claim's cost until one is made).
+		/// </summary>
 		public void initProcess ()
 		{
+			var conf = AppSettings.GameConfigGoldRedpackSettings.Get (RedPacketTurntableCtrl.Self.CurrentTap);
+			long cost = Model<UserCommonRedSwapCountModel>.Self.Vo.isExists ? conf.gold_cost : conf.gold_cost_frist;
+			long spent = Model<UserCommonKillInfoModel>.Self.Vo.AllOfSpendGold;
+			processBar.fillAmount = Mathf.Min (1f, spent / (float)cost);
+			processText.text = spent + "/" + cost;
+			currentCost.text = cost.ToString ();
 		}
 
 		public void runTable ()
@@ -72,8 +88,14 @@ namespace Monster
           
 		}
 
+		/// <summary>
+		/// Spins the pointer to the slot of the count the server drew.
+		/// </summary>
 		public void showResult ()
 		{
+			var nums = new List<string> (AppSettings.GameConfigGoldRedpackSettings.Get (RedPacketTurntableCtrl.Self.CurrentTap).redpack_num.Split (','));
+			angle = Mathf.Max (0, nums.IndexOf (RedPacketTurntableModel.Self.Vo.itemCount.ToString ())) * 360 / rewardList.Count;
+			runPlane ();
 		}
 
 		void runPlane ()
