@@ -142,7 +142,7 @@ namespace GameServer
                         Block("update_server_time", ServerTime()),
                         Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
                         Block("update_user_day_record", DayRecord(a)) }
-                        .Concat(EconomyLogin(a)).Concat(TasksAtLogin(a)).Concat(BattleLogin(a)).ToArray()));
+                        .Concat(EconomyLogin(a)).Concat(TasksAtLogin(a)).Concat(BattleSideLogin(a)).ToArray()));
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {
