@@ -64,7 +64,7 @@ namespace GameServer
                 foreach (var kv in new Dictionary<string, string> {
                     ["id"] = id, ["user_id"] = id, ["platform_uid"] = platformUid, ["user_name"] = platformUid,
                     ["token_uuid"] = Guid.NewGuid().ToString("N"), ["level"] = "1", ["exp"] = "0", ["vip"] = "0",
-                    ["gold"] = "0", ["diamonds"] = "0", ["red_gold"] = "0", ["soul"] = "0", ["piggy_bank"] = "0",
+                    ["common_level"] = "1", ["gold"] = "0", ["diamonds"] = "0", ["red_gold"] = "0", ["soul"] = "0", ["piggy_bank"] = "0",
                     ["vip_exp"] = "0", ["piggy_buy"] = "0", ["piggy_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     ["guide_index"] = "0", ["avatar"] = "", ["avatar_border"] = "", ["head_url"] = "", ["channel"] = "" })
                     a.User[kv.Key] = kv.Value;
@@ -141,8 +141,8 @@ namespace GameServer
                         Block("update_user_mail", a.Mails.Select(m => new Dictionary<string, string>(m)).ToArray()),
                         Block("update_server_time", ServerTime()),
                         Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
-                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }) }
-                        .Concat(EconomyLogin(a)).Concat(MiniGamesLogin(a)).ToArray()));
+                        Block("update_user_day_record", DayRecord(a)) }
+                        .Concat(EconomyLogin(a)).Concat(TasksAtLogin(a)).Concat(BattleSideLogin(a)).Concat(MiniGamesLogin(a)).ToArray()));
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {

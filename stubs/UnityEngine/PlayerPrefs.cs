@@ -35,10 +35,10 @@ namespace UnityEngine
         public static void Save()
         {
             if (values == null) return;
-            // Written whole beside the file, then moved over it: a run reading at the same time never sees half a file.
-            string temp = FilePath + "." + Guid.NewGuid().ToString("N");
-            File.WriteAllText(temp, JsonSerializer.Serialize(values));
-            File.Move(temp, FilePath, true);
+            // Written aside and moved in whole, so a run ended while saving leaves the last file as it was.
+            string part = FilePath + "." + Guid.NewGuid().ToString("N");
+            File.WriteAllText(part, JsonSerializer.Serialize(values));
+            File.Move(part, FilePath, true);
         }
 
         static void Set<T>(string key, T v) { Values[key] = JsonSerializer.SerializeToElement(v); }
