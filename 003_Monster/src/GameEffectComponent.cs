@@ -37,6 +37,7 @@ public class GameEffectComponent : MonoEntity
     void Start()
     {
         closeBtn.enabled = false;
+        closeBtn.onClick.AddListener(closeSelf);
         setFinishTime();
     }
 

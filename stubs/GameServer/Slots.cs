@@ -1,14 +1,138 @@
 // Stand-in for the game server (not rebuilt): the commands of the slot games (Fruit1Green, HonorFruit, Fruit3Green, Fruit4Green, Fruit5Green).
+// A spin ("<game>/reward" {gold_level, line_count}) takes line_count x gold_bet of the bet row (nothing while
+// free spins remain), picks each of the 15 cells at random from the game's power rows, pays each of the first
+// line_count lines of the line rows whose first symbols repeat (gold_bet x power<n> of that symbol's row),
+// and adds rate1 % of the stake to the game's pool.
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 
 namespace GameServer
 {
+    /// <summary>One player's state in one slot game.</summary>
+    public sealed class SlotState
+    {
+        public int FreeCount;
+        public long Pool, Spent, Won, LastWin;
+        public List<int> LastView = new List<int>();
+    }
+
+    public sealed partial class Account
+    {
+        /// <summary>The slot games' state by game ("Fruit", "Honorfruit", ...).</summary>
+        public readonly Dictionary<string, SlotState> SlotGames = new Dictionary<string, SlotState>();
+        /// <summary>The gold the slots paid out today (the day record's win_gold_amount).</summary>
+        public long SlotWinToday;
+
+        public SlotState Slot(string game)
+        {
+            if (!SlotGames.TryGetValue(game, out var s)) SlotGames[game] = s = new SlotState();
+            return s;
+        }
+    }
+
     public sealed partial class Server
     {
+        /// <summary>A slot game: its tables (file name stems under GameConfig) and the message keys its models read.</summary>
+        sealed class SlotGame
+        {
+            public string Bet, Line, Power, Data, Reward, Pool, PoolWinners;
+        }
+
+        static readonly Dictionary<string, SlotGame> SlotGamesByPath = new Dictionary<string, SlotGame>
+        {
+            ["Fruit"] = new SlotGame { Bet = "friut_bet", Line = "friut_line", Power = "friut_power",
+                Data = "update_user_fruit_data", Reward = "update_user_fruit_reward_data",
+                Pool = "update_user_fruit_bet", PoolWinners = "update_user_fruit_bet_reward_data" },
+        };
+
+        /// <summary>Picks the reels; a test may seed it.</summary>
+        public Random SlotRandom = new Random();
+
         Dictionary<string, object> Slots(string cmd, Account player, NameValueCollection f)
         {
+            string[] parts = cmd.Split('/');
+            if (parts.Length != 3 || !SlotGamesByPath.TryGetValue(parts[1], out var game)) return null;
+            SlotState state = player.Slot(parts[1]);
+            switch (parts[2])
+            {
+                case "reward": return SlotSpin(game, player, state, f);
+                case "betinfo":
+                    return Reply(0, "", SlotPoolBlock(game, state), Block(game.PoolWinners));
+            }
             return null;
+        }
+
+        Dictionary<string, object> SlotSpin(SlotGame game, Account player, SlotState state, NameValueCollection f)
+        {
+            int level = int.Parse(f["gold_level"] ?? "0"), lines = int.Parse(f["line_count"] ?? "0");
+            var bet = SlotRows(game.Bet).FirstOrDefault(r => r["ID"] == level.ToString());
+            var lineRows = SlotRows(game.Line);
+            if (bet == null || lines < 1 || lines > lineRows.Count) return Reply(-2, "bad bet");
+            long goldBet = long.Parse(bet["gold_bet"]);
+            bool free = state.FreeCount > 0;
+            long cost = free ? 0 : goldBet * lines;
+            long gold = long.Parse(player.User["gold"]);
+            if (gold < cost) return Reply(-2, "not enough gold");
+            if (free) state.FreeCount--;
+
+            var power = SlotRows(game.Power);
+            var view = Enumerable.Range(0, 15).Select(_ => int.Parse(power[SlotRandom.Next(power.Count)]["ID"])).ToList();
+            var rewards = new List<Dictionary<string, object>>();
+            long won = 0;
+            for (int i = 0; i < lines; i++)
+            {
+                int[] cells = lineRows[i]["line_rule"].Split(',').Select(int.Parse).ToArray();
+                int first = view[cells[0] - 1], n = 1;
+                while (n < cells.Length && view[cells[n] - 1] == first) n++;
+                var row = power.First(r => r["ID"] == first.ToString());
+                if (n < 2 || !row.TryGetValue("power" + n, out var p) || !(float.TryParse(p, out float rate) && rate > 0)) continue;
+                long lineGold = (long)(goldBet * rate);
+                won += lineGold;
+                rewards.Add(new Dictionary<string, object> { ["bet_rate"] = rate, ["line_count"] = n, ["gold_timer"] = rate,
+                    ["base_gold"] = goldBet, ["line_rule_id"] = int.Parse(lineRows[i]["ID"]) });
+            }
+            gold = gold - cost + won;
+            player.User["gold"] = gold.ToString();
+            state.Pool += cost * long.Parse(bet.TryGetValue("rate1", out var r1) && r1 != "" ? r1 : "0") / 100;
+            state.Spent += cost;
+            state.Won += won;
+            state.LastWin = won;
+            state.LastView = view;
+            player.SlotWinToday += won;
+            string id = player.Id;
+            return Reply(0, "",
+                Block("update_user", new Dictionary<string, string> { ["id"] = id, ["gold"] = gold.ToString() }),
+                Block(game.Data, new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
+                    ["all_spend_gold"] = state.Spent.ToString(), ["all_reward_gold"] = state.Won.ToString(),
+                    ["free_count"] = state.FreeCount.ToString(), ["before_win_gold"] = won.ToString(),
+                    ["before_result_view"] = JsonSerializer.Serialize(view) }),
+                Block(game.Reward, new Dictionary<string, string> { ["id"] = id, ["free_count"] = state.FreeCount.ToString(),
+                    ["normal_reward_gold"] = won.ToString(), ["all_view_reward_gold"] = won.ToString(),
+                    ["all_real_reward_gold"] = won.ToString(), ["all_spend_gold"] = cost.ToString(),
+                    ["reward"] = JsonSerializer.Serialize(rewards), ["view"] = JsonSerializer.Serialize(view) }),
+                SlotPoolBlock(game, state),
+                Block("update_user_day_record", new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
+                    ["win_gold_amount"] = player.SlotWinToday.ToString() }));
+        }
+
+        static (string, Dictionary<string, string>[]) SlotPoolBlock(SlotGame game, SlotState state)
+        {
+            return Block(game.Pool, new Dictionary<string, string> { ["id"] = "1", ["name"] = game.Pool, ["bet_val"] = state.Pool.ToString() });
+        }
+
+        /// <summary>The rows of a settings table of the client (GameConfig/&lt;name&gt;.k), each by column name.</summary>
+        static List<Dictionary<string, string>> SlotRows(string name)
+        {
+            string dir = AppContext.BaseDirectory;
+            while (dir != null && !Directory.Exists(Path.Combine(dir, "003_Monster", "Resources"))) dir = Path.GetDirectoryName(dir);
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "003_Monster", "Resources", "GameConfig", name + ".k"));
+            string[] heads = lines[0].Split('\t');
+            return lines.Skip(1).Where(l => l.Trim() != "").Select(l => l.Split('\t'))
+                .Select(c => heads.Select((h, i) => (h, v: i < c.Length ? c[i] : "")).ToDictionary(x => x.h, x => x.v)).ToList();
         }
     }
 }

@@ -1,0 +1,147 @@
+using System.Linq;
+using FrameWork;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Monster.Tests
+{
+    /// <summary>The slot games from the program's start: open the game, set lines and bet, press start, the reels
+    /// stop on the server's result, the win popup closes, the gold shown is the server's.</summary>
+    public class SlotsTests
+    {
+        [Fact]
+        public void Fruit1Green_spins_at_the_chosen_lines_and_bet_and_shows_the_servers_reels_lines_and_gold()
+        {
+            FreshProgram.Run(Fruit1GreenSpin);
+        }
+
+        [Fact]
+        public void Fruit1Greens_rule_and_pay_table_windows_show_the_settings_rows_and_the_servers_pool()
+        {
+            FreshProgram.Run(Fruit1GreenRuleAndInfo);
+        }
+
+        [Fact]
+        public void A_spin_with_too_little_gold_is_refused_before_the_server_is_asked()
+        {
+            FreshProgram.Run(TooLittleGold);
+        }
+
+        /// <summary>Clicks the button that opens a window and runs until it is open, started and its requests answered.</summary>
+        static GameObject Open(GameObject from, string button, string window)
+        {
+            Game.Click(from, button);
+            var win = Game.Window(window);
+            PlayerLoop.RunFrames(2);
+            Game.Until(() => !HttpClient.inModal, "a request of " + window + " got no answer");
+            return win;
+        }
+
+        /// <summary>A short press on a long-press start button: down, a few frames, up.</summary>
+        static void Press(GameObject win, string path)
+        {
+            var start = win.transform.Find(path).GetComponent<ClickEvent>();
+            start.OnPointerDown(new PointerEventData(null));
+            PlayerLoop.RunFrames(3);
+            start.OnPointerUp(new PointerEventData(null));
+        }
+
+        /// <summary>Runs until the spin's result popup shows, closes it as the user does (or lets it close itself),
+        /// and runs until the game takes input again.</summary>
+        static void CloseResult(GameObject win, GameObject mask)
+        {
+            GameEffectComponent effect = null;
+            Game.Until(() => (effect = win.GetComponentInChildren<GameEffectComponent>()) != null || !mask.activeSelf, "no result popup");
+            PlayerLoop.RunFrames(1); // the popup starts: its close button waits
+            if (effect != null && !effect.IsAutoClose)
+            {
+                Game.Until(() => effect.closeBtn.enabled, "the popup's close button never enabled");
+                Program.Click(effect.closeBtn.gameObject);
+            }
+            Game.Until(() => !mask.activeSelf, "the game stayed locked after the spin");
+        }
+
+        static void Fruit1GreenSpin()
+        {
+            using (var server = Game.Start())
+            {
+                var account = server.Player(Game.Account);
+                account.User["gold"] = "100000";
+                server.SlotRandom = new System.Random(5); // its first reels win a line: 3,3,3 on line 2
+                var city = Game.Login(server);
+                var win = Open(city, "fruit1GreenBtn", "Fruit1Green");
+                var view = win.GetComponent<Fruit1View>();
+                Assert.Equal("9", view.baseView.lineCount.text);
+                Assert.Equal("100", view.baseView.lineLv.text);
+
+                Game.Click(win, "base/lineSubBtn");
+                Game.Click(win, "base/lvAddBtn");
+                Assert.Equal("8", view.baseView.lineCount.text);
+                Assert.Equal("200", view.baseView.lineLv.text);
+                Assert.Equal(8, PlayerPrefs.GetInt("Fruit1Ctrl_fruitLineCount"));
+
+                Press(win, "base/normalBtn");
+                Game.Until(() => view.mask.activeSelf, "the spin did not start");
+                Assert.Contains("Index/Fruit/reward", server.Commands);
+                CloseResult(win, view.mask);
+
+                var state = account.Slot("Fruit");
+                long gold = 100000 - 8 * 200 + state.LastWin;
+                Assert.Equal(gold.ToString(), account.User["gold"]);
+                Game.Until(() => view.baseView.userGold.targetText.text == gold.ToString(), "the gold shown is not the server's");
+                Assert.Equal(state.LastWin.ToString(), view.lastWinGoldNum.text);
+                Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
+                    view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
+                Assert.Equal(1000, state.LastWin);
+                Assert.True(view.baseView.lineList[1].activeSelf);
+                Assert.True(view.baseView.IsLoopLineEffect);
+                Assert.Equal(16, state.Pool);
+                Assert.Equal(state.Pool, view.betNum.Number);
+            }
+        }
+
+        static void Fruit1GreenRuleAndInfo()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).Slot("Fruit").Pool = 4321;
+                var city = Game.Login(server);
+                var game = Open(city, "fruit1GreenBtn", "Fruit1Green");
+
+                var rule = Open(game, "ruleBtn", "FruitRule");
+                Assert.True(rule.transform.Find("infoPage1").gameObject.activeSelf);
+                Assert.Equal("5", rule.transform.Find("infoPage1/row1/t2").GetComponent<Text>().text);
+                Assert.Equal("20", rule.transform.Find("infoPage1/row8/t4").GetComponent<Text>().text);
+                Game.Click(rule, "closeBtn");
+                Game.Until(() => rule == null, "the rule window did not close");
+
+                var info = Open(game, "infoBtn", "FruitRewardInfo");
+                Assert.Equal("4321", info.transform.Find("betgold").GetComponent<Text>().text);
+                Assert.Contains("Index/Fruit/betinfo", server.Commands);
+                Assert.Equal("200", info.transform.Find("tabs/tab2/Text1").GetComponent<Text>().text);
+                Assert.Equal("1%", info.transform.Find("tabs/tab2/Text2").GetComponent<Text>().text);
+                Assert.True(info.transform.Find("noItem").gameObject.activeSelf);
+            }
+        }
+
+        static void TooLittleGold()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "800";
+                var city = Game.Login(server);
+                var win = Open(city, "fruit1GreenBtn", "Fruit1Green");
+
+                Press(win, "base/normalBtn");
+                var pop = Game.Window("PopCancle");
+                Assert.Equal("金币不足请前往充值", pop.GetComponent<PopWindowView>().popDesc.text);
+                PlayerLoop.RunFrames(10);
+                Assert.DoesNotContain("Index/Fruit/reward", server.Commands);
+                Assert.False(Controller<Fruit1Ctrl>.Self.isRuning);
+                Assert.Equal("800", server.Player(Game.Account).User["gold"]);
+            }
+        }
+    }
+}
