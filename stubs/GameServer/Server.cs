@@ -22,6 +22,8 @@ namespace GameServer
         public readonly Dictionary<string, string> User = new Dictionary<string, string>();
         /// <summary>A banned account is refused at login (error -5).</summary>
         public bool Banned;
+        /// <summary>What the statistics address got for this player (login, logout), in order.</summary>
+        public readonly List<string> Statistics = new List<string>();
         public string Id { get { return User["id"]; } }
     }
 
@@ -63,6 +65,7 @@ namespace GameServer
                     ["id"] = id, ["user_id"] = id, ["platform_uid"] = platformUid, ["user_name"] = platformUid,
                     ["token_uuid"] = Guid.NewGuid().ToString("N"), ["level"] = "1", ["exp"] = "0", ["vip"] = "0",
                     ["gold"] = "0", ["diamonds"] = "0", ["red_gold"] = "0", ["soul"] = "0", ["piggy_bank"] = "0",
+                    ["vip_exp"] = "0", ["piggy_buy"] = "0", ["piggy_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     ["guide_index"] = "0", ["avatar"] = "", ["avatar_border"] = "", ["head_url"] = "", ["channel"] = "" })
                     a.User[kv.Key] = kv.Value;
                 accounts[platformUid] = a;
@@ -133,7 +136,16 @@ namespace GameServer
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_server_time", ServerTime()),
+                        Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
                         Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }));
+            }
+            if (cmd.StartsWith("xiyou/RecordGameData/"))
+            {
+                // The statistics address: it takes user_id and channel_id, no token.
+                Account who = accounts.Values.FirstOrDefault(x => x.Id == f["user_id"]);
+                if (who == null) return Reply(-1, "unknown user");
+                who.Statistics.Add(cmd.Substring("xiyou/RecordGameData/".Length));
+                return Reply(0, "");
             }
             Account player = accounts.Values.FirstOrDefault(x => x.Id == f["user_id"] && x.User["token_uuid"] == f["token"]);
             if (player == null) return Reply(-1, "login invalid");

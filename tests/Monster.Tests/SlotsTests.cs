@@ -71,7 +71,7 @@ namespace Monster.Tests
                 account.User["gold"] = "100000";
                 server.SlotRandom = new System.Random(5); // its first reels win a line: 3,3,3 on line 2
                 var city = Game.Login(server);
-                var win = Open(city, "fruit1GreenBtn", "Fruit1Green");
+                var win = Open(Open(city, "joyBtn", "Joy"), "Fruit1GreenBtn", "Fruit1Green");
                 var view = win.GetComponent<Fruit1View>();
                 Assert.Equal("9", view.baseView.lineCount.text);
                 Assert.Equal("100", view.baseView.lineLv.text);
@@ -108,7 +108,7 @@ namespace Monster.Tests
             {
                 server.Player(Game.Account).Slot("Fruit").Pool = 4321;
                 var city = Game.Login(server);
-                var game = Open(city, "fruit1GreenBtn", "Fruit1Green");
+                var game = Open(Open(city, "joyBtn", "Joy"), "Fruit1GreenBtn", "Fruit1Green");
 
                 var rule = Open(game, "ruleBtn", "FruitRule");
                 Assert.True(rule.transform.Find("infoPage1").gameObject.activeSelf);
@@ -132,7 +132,7 @@ namespace Monster.Tests
             {
                 server.Player(Game.Account).User["gold"] = "800";
                 var city = Game.Login(server);
-                var win = Open(city, "fruit1GreenBtn", "Fruit1Green");
+                var win = Open(Open(city, "joyBtn", "Joy"), "Fruit1GreenBtn", "Fruit1Green");
 
                 Press(win, "base/normalBtn");
                 var pop = Game.Window("PopCancle");
