@@ -47,6 +47,12 @@ namespace GameServer
             ["Fruit"] = new SlotGame { Bet = "friut_bet", Line = "friut_line", Power = "friut_power",
                 Data = "update_user_fruit_data", Reward = "update_user_fruit_reward_data",
                 Pool = "update_user_fruit_bet", PoolWinners = "update_user_fruit_bet_reward_data" },
+            ["Honorfruit"] = new SlotGame { Bet = "honour_friut_bet", Line = "honour_friut_line", Power = "honour_friut_power",
+                Data = "UPDATE_USER_HONOR_FRUIT_DATA", Reward = "UPDATE_USER_HONOR_FRUIT_REWARD_DATA",
+                Pool = "UPDATE_USER_HONOR_FRUIT_BET", PoolWinners = "UPDATE_USER_HONOR_FRUIT_BET_REWARD_DATA" },
+            ["Luckyfruit"] = new SlotGame { Bet = "lucky_friut_bet", Line = "lucky_friut_line", Power = "lucky_friut_power",
+                Data = "UPDATE_USER_LUCKY_FRUIT_DATA", Reward = "UPDATE_USER_LUCKY_FRUIT_REWARD_DATA",
+                Pool = "UPDATE_USER_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_USER_LUCKY_FRUIT_BET_REWARD_DATA" },
         };
 
         /// <summary>Picks the reels; a test may seed it.</summary>

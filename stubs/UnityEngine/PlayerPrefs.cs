@@ -34,7 +34,11 @@ namespace UnityEngine
 
         public static void Save()
         {
-            if (values != null) File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
+            if (values == null) return;
+            // Written aside, then moved over: a run cut short while saving leaves the last whole file.
+            string part = FilePath + "." + Guid.NewGuid().ToString("N");
+            File.WriteAllText(part, JsonSerializer.Serialize(values));
+            File.Move(part, FilePath, true);
         }
 
         static void Set<T>(string key, T v) { Values[key] = JsonSerializer.SerializeToElement(v); }

@@ -71,7 +71,7 @@ namespace Monster.Tests
             start.OnPointerDown(new PointerEventData(null));
             PlayerLoop.RunFrames(4);
             Assert.False(Fruit2Ctrl.Self.isRuning);
-            Assert.True(PlayerLoop.RunUntil(() => errors.ToString().Contains("请求的接口为：Index/Honorfruit/reward"), 10));
+            Assert.True(PlayerLoop.RunUntil(() => server.Commands.Contains("Index/Honorfruit/reward"), 10));
 
             Assert.True(Fruit2Ctrl.Self.isAuto);
             Assert.True(Fruit2Ctrl.Self.isRuning);

@@ -24,6 +24,18 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void HonorFruit_fills_its_reels_row_by_row_with_the_servers_result_and_shows_the_gold()
+        {
+            FreshProgram.Run(HonorFruitSpin);
+        }
+
+        [Fact]
+        public void Fruit3Green_knocks_out_its_moles_onto_the_servers_result_and_shows_the_gold()
+        {
+            FreshProgram.Run(Fruit3GreenSpin);
+        }
+
+        [Fact]
         public void A_spin_with_too_little_gold_is_refused_before_the_server_is_asked()
         {
             FreshProgram.Run(TooLittleGold);
@@ -99,6 +111,72 @@ namespace Monster.Tests
                 Assert.True(view.baseView.IsLoopLineEffect);
                 Assert.Equal(16, state.Pool);
                 Assert.Equal(state.Pool, view.betNum.Number);
+            }
+        }
+
+        static void HonorFruitSpin()
+        {
+            using (var server = Game.Start())
+            {
+                var account = server.Player(Game.Account);
+                account.User["gold"] = "100000";
+                server.SlotRandom = new System.Random(5); // its first reels win a line: 3,3,3 on line 2
+                var city = Game.Login(server);
+                var win = Open(Open(city, "honorBtn", "Honor"), "HonorFruitBtn", "HonorFruit");
+                var view = win.GetComponent<Fruit2View>();
+
+                // The pay table opens by itself the first time; the player closes it.
+                var info = Game.Window("HonorFruitInfo");
+                Assert.Equal("box1", info.transform.Find("r1/name").GetComponent<Text>().text);
+                Game.Click(info, "closeBtn");
+                Game.Until(() => info == null, "the pay table did not close");
+
+                Game.Click(win, "base/lvAddBtn");
+                Assert.Equal("200", view.baseView.lineLv.text);
+                Press(win, "base/normalBtn");
+                Game.Until(() => view.mask.activeSelf, "the spin did not start");
+                Game.Until(() => server.Commands.Contains("Index/Honorfruit/reward"), "no spin asked");
+                CloseResult(win, view.mask);
+
+                var state = account.Slot("Honorfruit");
+                long gold = 100000 - 9 * 200 + state.LastWin;
+                Assert.Equal(1000, state.LastWin);
+                Assert.Equal(gold.ToString(), account.User["gold"]);
+                Game.Until(() => view.baseView.userGold.targetText.text == gold.ToString(), "the gold shown is not the server's");
+                Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
+                    view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
+                Assert.All(view.baseView.itemList, c => Assert.True(c.gameObject.activeSelf));
+                Assert.True(view.baseView.lineList[1].activeSelf);
+            }
+        }
+
+        static void Fruit3GreenSpin()
+        {
+            using (var server = Game.Start())
+            {
+                var account = server.Player(Game.Account);
+                account.User["gold"] = "100000";
+                server.SlotRandom = new System.Random(5); // its first reels win a line: 3,3,3 on line 2
+                var city = Game.Login(server);
+                var win = Open(city, "fruit3GreenBtn", "Fruit3Green");
+                var view = win.GetComponent<Fruit3View>();
+
+                Game.Click(win, "base/lineSubBtn");
+                Assert.Equal("8", view.baseView.lineCount.text);
+                Press(win, "base/normalBtn");
+                Game.Until(() => view.mask.activeSelf, "the spin did not start");
+                Assert.Contains("Index/Luckyfruit/reward", server.Commands);
+                CloseResult(win, view.mask);
+
+                var state = account.Slot("Luckyfruit");
+                long gold = 100000 - 8 * 100 + state.LastWin;
+                Assert.Equal(500, state.LastWin);
+                Assert.Equal(gold.ToString(), account.User["gold"]);
+                Game.Until(() => view.baseView.userGold.targetText.text == gold.ToString(), "the gold shown is not the server's");
+                Assert.Equal("500", view.lastWinGoldNum.text);
+                Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
+                    view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
+                Assert.True(view.baseView.lineList[1].activeSelf);
             }
         }
 
