@@ -53,6 +53,12 @@ namespace GameServer
             ["Luckyfruit"] = new SlotGame { Bet = "lucky_friut_bet", Line = "lucky_friut_line", Power = "lucky_friut_power",
                 Data = "UPDATE_USER_LUCKY_FRUIT_DATA", Reward = "UPDATE_USER_LUCKY_FRUIT_REWARD_DATA",
                 Pool = "UPDATE_USER_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_USER_LUCKY_FRUIT_BET_REWARD_DATA" },
+            ["Fruitgoodlucky"] = new SlotGame { Bet = "goodluck_chickfriut_bet", Line = "goodluck_chickfriut_line", Power = "goodluck_chickfriut_power",
+                Data = "UPDATE_GOOD_LUCKY_DATA", Reward = "UPDATE_GOOD_LUCKY_REWARD_DATA",
+                Pool = "UPDATE_GOOD_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_GOOD_LUCKY_BET_REWARD_DATA" },
+            ["Fruitsuper"] = new SlotGame { Bet = "goodluck_superfriut_bet", Line = "goodluck_superfriut_line", Power = "goodluck_superfriut_power",
+                Data = "UPDATE_SUPER_LUCKY_DATA", Reward = "UPDATE_SUPER_LUCKY_REWARD_DATA",
+                Pool = "UPDATE_SUPER_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_SUPER_LUCKY_BET_REWARD_DATA" },
         };
 
         /// <summary>Picks the reels; a test may seed it.</summary>

@@ -36,6 +36,18 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void Fruit4Green_opens_its_boxes_onto_the_servers_result_and_shows_the_gold_and_pool()
+        {
+            FreshProgram.Run(Fruit4GreenSpin);
+        }
+
+        [Fact]
+        public void Fruit5Green_knocks_out_its_moles_onto_the_servers_result_and_shows_the_gold_and_pool()
+        {
+            FreshProgram.Run(Fruit5GreenSpin);
+        }
+
+        [Fact]
         public void A_spin_with_too_little_gold_is_refused_before_the_server_is_asked()
         {
             FreshProgram.Run(TooLittleGold);
@@ -174,6 +186,67 @@ namespace Monster.Tests
                 Assert.Equal(gold.ToString(), account.User["gold"]);
                 Game.Until(() => view.baseView.userGold.targetText.text == gold.ToString(), "the gold shown is not the server's");
                 Assert.Equal("500", view.lastWinGoldNum.text);
+                Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
+                    view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
+                Assert.True(view.baseView.lineList[1].activeSelf);
+            }
+        }
+
+        static void Fruit4GreenSpin()
+        {
+            using (var server = Game.Start())
+            {
+                var account = server.Player(Game.Account);
+                account.User["gold"] = "100000";
+                server.SlotRandom = new System.Random(5); // its first reels win a line: 3,3,3 on line 2
+                var city = Game.Login(server);
+                var win = Open(Open(city, "luckyBtn", "Lucky"), "Fruit4GreenBtn", "Fruit4Green");
+                var view = win.GetComponent<Fruit4View>();
+
+                Press(win, "base/normalBtn");
+                Game.Until(() => view.mask.activeSelf, "the spin did not start");
+                Assert.Contains("Index/Fruitgoodlucky/reward", server.Commands);
+                CloseResult(win, view.mask);
+
+                var state = account.Slot("Fruitgoodlucky");
+                long gold = 100000 - 9 * 100 + state.LastWin;
+                Assert.Equal(500, state.LastWin);
+                Assert.Equal(gold.ToString(), account.User["gold"]);
+                Game.Until(() => view.baseView.userGold.targetText.text == gold.ToString(), "the gold shown is not the server's");
+                Assert.Equal("500", view.lastWinGoldNum.text);
+                Assert.Equal(9, state.Pool);
+                Assert.Equal(9, view.betNum.Number);
+                Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
+                    view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
+                Assert.True(view.baseView.lineList[1].activeSelf);
+            }
+        }
+
+        static void Fruit5GreenSpin()
+        {
+            using (var server = Game.Start())
+            {
+                var account = server.Player(Game.Account);
+                account.User["gold"] = "100000";
+                server.SlotRandom = new System.Random(5); // its first reels win a line: 3,3,3 on line 2
+                var city = Game.Login(server);
+                var win = Open(Open(city, "luckyBtn", "Lucky"), "Fruit5GreenBtn", "Fruit5Green");
+                var view = win.GetComponent<Fruit5View>();
+
+                Game.Click(win, "base/lvAddBtn");
+                Assert.Equal("200", view.baseView.lineLv.text);
+                Press(win, "base/normalBtn");
+                Game.Until(() => view.mask.activeSelf, "the spin did not start");
+                Assert.Contains("Index/Fruitsuper/reward", server.Commands);
+                CloseResult(win, view.mask);
+
+                var state = account.Slot("Fruitsuper");
+                long gold = 100000 - 9 * 200 + state.LastWin;
+                Assert.Equal(1000, state.LastWin);
+                Assert.Equal(gold.ToString(), account.User["gold"]);
+                Game.Until(() => view.baseView.userGold.targetText.text == gold.ToString(), "the gold shown is not the server's");
+                Assert.Equal("1000", view.lastWinGoldNum.text);
+                Assert.Equal(18, view.betNum.Number);
                 Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
                     view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
                 Assert.True(view.baseView.lineList[1].activeSelf);

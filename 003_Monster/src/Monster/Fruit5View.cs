@@ -123,7 +123,7 @@ namespace Monster
             // The VIP check reads GameConfigLuckyFriutBetSettings, while Start and
             // showRewardEffect read GameConfigGoodluckSuperfriutBetSettings for the same line
             // level.
-            var vo = AppSettings.GameConfigLuckyFriutBetSettings.Get(Controller<Fruit5Ctrl>.Self.FruitLineLv);
+            var vo = AppSettings.GameConfigGoodluckSuperfriutBetSettings.Get(Controller<Fruit5Ctrl>.Self.FruitLineLv);
             if (vo.vip_lvl > Model<PlayerModel>.Self.Vo.VipLv)
             {
                 UIManager.Self.popTip("该投入金额需要VIP等级" + vo.vip_lvl);
