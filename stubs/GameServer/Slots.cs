@@ -40,6 +40,8 @@ namespace GameServer
         sealed class SlotGame
         {
             public string Bet, Line, Power, Data, Reward, Pool, PoolWinners;
+            /// <summary>The rank red packets: the player's spend toward them and their rows (HonorFruit, Fruit3Green).</summary>
+            public string Red, RedRows, RedConfig;
         }
 
         static readonly Dictionary<string, SlotGame> SlotGamesByPath = new Dictionary<string, SlotGame>
@@ -49,10 +51,12 @@ namespace GameServer
                 Pool = "update_user_fruit_bet", PoolWinners = "update_user_fruit_bet_reward_data" },
             ["Honorfruit"] = new SlotGame { Bet = "honour_friut_bet", Line = "honour_friut_line", Power = "honour_friut_power",
                 Data = "UPDATE_USER_HONOR_FRUIT_DATA", Reward = "UPDATE_USER_HONOR_FRUIT_REWARD_DATA",
-                Pool = "UPDATE_USER_HONOR_FRUIT_BET", PoolWinners = "UPDATE_USER_HONOR_FRUIT_BET_REWARD_DATA" },
+                Pool = "UPDATE_USER_HONOR_FRUIT_BET", PoolWinners = "UPDATE_USER_HONOR_FRUIT_BET_REWARD_DATA",
+                Red = "UPDATE_User_Honor_Fruit_DataRed", RedRows = "honour_friut_reward", RedConfig = "CONFIG_HONOR_FRUIT_REWARD" },
             ["Luckyfruit"] = new SlotGame { Bet = "lucky_friut_bet", Line = "lucky_friut_line", Power = "lucky_friut_power",
                 Data = "UPDATE_USER_LUCKY_FRUIT_DATA", Reward = "UPDATE_USER_LUCKY_FRUIT_REWARD_DATA",
-                Pool = "UPDATE_USER_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_USER_LUCKY_FRUIT_BET_REWARD_DATA" },
+                Pool = "UPDATE_USER_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_USER_LUCKY_FRUIT_BET_REWARD_DATA",
+                Red = "UPDATE_User_Lucky_Fruit_DataRed", RedRows = "lucy_friut_reward", RedConfig = "CONFIG_LUCKY_FRUIT_REWARD" },
             ["Fruitgoodlucky"] = new SlotGame { Bet = "goodluck_chickfriut_bet", Line = "goodluck_chickfriut_line", Power = "goodluck_chickfriut_power",
                 Data = "UPDATE_GOOD_LUCKY_DATA", Reward = "UPDATE_GOOD_LUCKY_REWARD_DATA",
                 Pool = "UPDATE_GOOD_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_GOOD_LUCKY_BET_REWARD_DATA" },
@@ -74,6 +78,11 @@ namespace GameServer
                 case "reward": return SlotSpin(game, player, state, f);
                 case "betinfo":
                     return Reply(0, "", SlotPoolBlock(game, state), Block(game.PoolWinners));
+                case "info":
+                    if (game.Red == null) return null;
+                    return Reply(0, "", SlotRedBlock(game, player, state), Block(game.RedConfig, SlotRows(game.RedRows).Select(r =>
+                        new Dictionary<string, string> { ["id"] = r["ID"], ["weight"] = r["weight"], ["gold_cost"] = r["gold_cost"],
+                            ["des1"] = r["des1"], ["des2"] = r["des2"] }).ToArray()));
             }
             return null;
         }
@@ -116,7 +125,7 @@ namespace GameServer
             state.LastView = view;
             player.SlotWinToday += won;
             string id = player.Id;
-            return Reply(0, "",
+            var blocks = new List<(string, Dictionary<string, string>[])> {
                 Block("update_user", new Dictionary<string, string> { ["id"] = id, ["gold"] = gold.ToString() }),
                 Block(game.Data, new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
                     ["all_spend_gold"] = state.Spent.ToString(), ["all_reward_gold"] = state.Won.ToString(),
@@ -128,7 +137,15 @@ namespace GameServer
                     ["reward"] = JsonSerializer.Serialize(rewards), ["view"] = JsonSerializer.Serialize(view) }),
                 SlotPoolBlock(game, state),
                 Block("update_user_day_record", new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
-                    ["win_gold_amount"] = player.SlotWinToday.ToString() }));
+                    ["win_gold_amount"] = player.SlotWinToday.ToString() }) };
+            if (game.Red != null) blocks.Add(SlotRedBlock(game, player, state));
+            return Reply(0, "", blocks.ToArray());
+        }
+
+        static (string, Dictionary<string, string>[]) SlotRedBlock(SlotGame game, Account player, SlotState state)
+        {
+            return Block(game.Red, new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                ["spend_gold"] = state.Spent.ToString(), ["all_spend_gold"] = state.Spent.ToString(), ["curr_level"] = "0", ["reward_red"] = "0" });
         }
 
         static (string, Dictionary<string, string>[]) SlotPoolBlock(SlotGame game, SlotState state)

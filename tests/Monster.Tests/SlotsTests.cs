@@ -24,25 +24,25 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void HonorFruit_fills_its_reels_row_by_row_with_the_servers_result_and_shows_the_gold()
+        public void HonorFruit_fills_its_reels_row_by_row_with_the_servers_result_and_its_rule_window_shows_the_spend()
         {
             FreshProgram.Run(HonorFruitSpin);
         }
 
         [Fact]
-        public void Fruit3Green_knocks_out_its_moles_onto_the_servers_result_and_shows_the_gold()
+        public void Fruit3Green_knocks_out_its_moles_onto_the_servers_result_and_its_rule_and_pay_table_windows_show_the_spend_and_rows()
         {
             FreshProgram.Run(Fruit3GreenSpin);
         }
 
         [Fact]
-        public void Fruit4Green_opens_its_boxes_onto_the_servers_result_and_shows_the_gold_and_pool()
+        public void Fruit4Green_opens_its_boxes_onto_the_servers_result_and_its_pay_table_shows_the_pool()
         {
             FreshProgram.Run(Fruit4GreenSpin);
         }
 
         [Fact]
-        public void Fruit5Green_knocks_out_its_moles_onto_the_servers_result_and_shows_the_gold_and_pool()
+        public void Fruit5Green_knocks_out_its_moles_onto_the_servers_result_and_its_pay_table_shows_the_pool()
         {
             FreshProgram.Run(Fruit5GreenSpin);
         }
@@ -159,6 +159,10 @@ namespace Monster.Tests
                     view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
                 Assert.All(view.baseView.itemList, c => Assert.True(c.gameObject.activeSelf));
                 Assert.True(view.baseView.lineList[1].activeSelf);
+
+                var rule = Open(win, "ruleBtn", "HonorFruitRule");
+                Assert.Equal("1800", rule.GetComponent<HonorFruitRuleView>().CurrentSpendText.text);
+                Assert.True(rule.GetComponent<HonorFruitRuleView>().tagList[1].activeSelf);
             }
         }
 
@@ -189,6 +193,12 @@ namespace Monster.Tests
                 Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
                     view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
                 Assert.True(view.baseView.lineList[1].activeSelf);
+
+                var rule = Open(win, "ruleBtn", "LuckyFruitRule");
+                Assert.Equal("800", rule.GetComponent<LuckyFruitRuleView>().CurrentSpendText.text);
+                Game.Click(rule, "closeBtn");
+                var info = Open(win, "infoBtn", "LuckyFruitInfo");
+                Assert.Equal("box2", info.transform.Find("r2/name").GetComponent<Text>().text);
             }
         }
 
@@ -219,6 +229,12 @@ namespace Monster.Tests
                 Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
                     view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
                 Assert.True(view.baseView.lineList[1].activeSelf);
+
+                var info = Open(win, "infoBtn", "GoodLuckyRewardInfo");
+                Assert.Equal("9", info.transform.Find("betgold").GetComponent<Text>().text);
+                Assert.Equal("300", info.transform.Find("tabs/tab3/Text1").GetComponent<Text>().text);
+                Game.Click(info, "closeBtn");
+                Assert.True(Open(win, "ruleBtn", "NormalFruitRule").transform.Find("infoPage1").gameObject.activeSelf);
             }
         }
 
@@ -250,6 +266,10 @@ namespace Monster.Tests
                 Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
                     view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
                 Assert.True(view.baseView.lineList[1].activeSelf);
+
+                var info = Open(win, "infoBtn", "SuperLuckyRewardInfo");
+                Assert.Equal("18", info.transform.Find("betgold").GetComponent<Text>().text);
+                Assert.True(info.transform.Find("noItem").gameObject.activeSelf);
             }
         }
 
