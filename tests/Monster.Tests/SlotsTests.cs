@@ -48,15 +48,28 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_long_press_starts_auto_play_which_spins_the_free_spins_free_and_repeats_until_cancelled()
+        {
+            FreshProgram.Run(AutoPlayAndFreeSpins);
+        }
+
+        [Fact]
         public void A_spin_with_too_little_gold_is_refused_before_the_server_is_asked()
         {
             FreshProgram.Run(TooLittleGold);
         }
 
+        /// <summary>Clicks as the user does once the game takes input (no request waits for its answer).</summary>
+        static void Tap(GameObject root, string path)
+        {
+            Game.Until(() => !HttpClient.inModal, "a request got no answer");
+            Game.Click(root, path);
+        }
+
         /// <summary>Clicks the button that opens a window and runs until it is open, started and its requests answered.</summary>
         static GameObject Open(GameObject from, string button, string window)
         {
-            Game.Click(from, button);
+            Tap(from, button);
             var win = Game.Window(window);
             PlayerLoop.RunFrames(2);
             Game.Until(() => !HttpClient.inModal, "a request of " + window + " got no answer");
@@ -67,6 +80,7 @@ namespace Monster.Tests
         static void Press(GameObject win, string path)
         {
             var start = win.transform.Find(path).GetComponent<ClickEvent>();
+            Game.Until(() => !HttpClient.inModal, "a request got no answer");
             start.OnPointerDown(new PointerEventData(null));
             PlayerLoop.RunFrames(3);
             start.OnPointerUp(new PointerEventData(null));
@@ -100,15 +114,15 @@ namespace Monster.Tests
                 Assert.Equal("9", view.baseView.lineCount.text);
                 Assert.Equal("100", view.baseView.lineLv.text);
 
-                Game.Click(win, "base/lineSubBtn");
-                Game.Click(win, "base/lvAddBtn");
+                Tap(win, "base/lineSubBtn");
+                Tap(win, "base/lvAddBtn");
                 Assert.Equal("8", view.baseView.lineCount.text);
                 Assert.Equal("200", view.baseView.lineLv.text);
                 Assert.Equal(8, PlayerPrefs.GetInt("Fruit1Ctrl_fruitLineCount"));
 
                 Press(win, "base/normalBtn");
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
-                Assert.Contains("Index/Fruit/reward", server.Commands);
+                Assert.Single(server.Commands, c => c == "Index/Fruit/reward"); // one view answers the press
                 CloseResult(win, view.mask);
 
                 var state = account.Slot("Fruit");
@@ -140,10 +154,10 @@ namespace Monster.Tests
                 // The pay table opens by itself the first time; the player closes it.
                 var info = Game.Window("HonorFruitInfo");
                 Assert.Equal("box1", info.transform.Find("r1/name").GetComponent<Text>().text);
-                Game.Click(info, "closeBtn");
+                Tap(info, "closeBtn");
                 Game.Until(() => info == null, "the pay table did not close");
 
-                Game.Click(win, "base/lvAddBtn");
+                Tap(win, "base/lvAddBtn");
                 Assert.Equal("200", view.baseView.lineLv.text);
                 Press(win, "base/normalBtn");
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
@@ -177,7 +191,7 @@ namespace Monster.Tests
                 var win = Open(city, "fruit3GreenBtn", "Fruit3Green");
                 var view = win.GetComponent<Fruit3View>();
 
-                Game.Click(win, "base/lineSubBtn");
+                Tap(win, "base/lineSubBtn");
                 Assert.Equal("8", view.baseView.lineCount.text);
                 Press(win, "base/normalBtn");
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
@@ -196,7 +210,7 @@ namespace Monster.Tests
 
                 var rule = Open(win, "ruleBtn", "LuckyFruitRule");
                 Assert.Equal("800", rule.GetComponent<LuckyFruitRuleView>().CurrentSpendText.text);
-                Game.Click(rule, "closeBtn");
+                Tap(rule, "closeBtn");
                 var info = Open(win, "infoBtn", "LuckyFruitInfo");
                 Assert.Equal("box2", info.transform.Find("r2/name").GetComponent<Text>().text);
             }
@@ -233,7 +247,7 @@ namespace Monster.Tests
                 var info = Open(win, "infoBtn", "GoodLuckyRewardInfo");
                 Assert.Equal("9", info.transform.Find("betgold").GetComponent<Text>().text);
                 Assert.Equal("300", info.transform.Find("tabs/tab3/Text1").GetComponent<Text>().text);
-                Game.Click(info, "closeBtn");
+                Tap(info, "closeBtn");
                 Assert.True(Open(win, "ruleBtn", "NormalFruitRule").transform.Find("infoPage1").gameObject.activeSelf);
             }
         }
@@ -249,7 +263,7 @@ namespace Monster.Tests
                 var win = Open(Open(city, "luckyBtn", "Lucky"), "Fruit5GreenBtn", "Fruit5Green");
                 var view = win.GetComponent<Fruit5View>();
 
-                Game.Click(win, "base/lvAddBtn");
+                Tap(win, "base/lvAddBtn");
                 Assert.Equal("200", view.baseView.lineLv.text);
                 Press(win, "base/normalBtn");
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
@@ -285,7 +299,7 @@ namespace Monster.Tests
                 Assert.True(rule.transform.Find("infoPage1").gameObject.activeSelf);
                 Assert.Equal("5", rule.transform.Find("infoPage1/row1/t2").GetComponent<Text>().text);
                 Assert.Equal("20", rule.transform.Find("infoPage1/row8/t4").GetComponent<Text>().text);
-                Game.Click(rule, "closeBtn");
+                Tap(rule, "closeBtn");
                 Game.Until(() => rule == null, "the rule window did not close");
 
                 var info = Open(game, "infoBtn", "FruitRewardInfo");
@@ -294,6 +308,44 @@ namespace Monster.Tests
                 Assert.Equal("200", info.transform.Find("tabs/tab2/Text1").GetComponent<Text>().text);
                 Assert.Equal("1%", info.transform.Find("tabs/tab2/Text2").GetComponent<Text>().text);
                 Assert.True(info.transform.Find("noItem").gameObject.activeSelf);
+            }
+        }
+
+        static void AutoPlayAndFreeSpins()
+        {
+            using (var server = Game.Start())
+            {
+                var account = server.Player(Game.Account);
+                account.User["gold"] = "100000";
+                var state = account.Slot("Fruit");
+                state.FreeCount = 2;
+                var city = Game.Login(server);
+                var win = Open(Open(city, "joyBtn", "Joy"), "Fruit1GreenBtn", "Fruit1Green");
+                var view = win.GetComponent<Fruit1View>();
+                var common = view.baseView;
+
+                Game.Until(() => !HttpClient.inModal, "a request got no answer");
+                win.transform.Find("base/normalBtn").GetComponent<ClickEvent>().OnPointerDown(new PointerEventData(null));
+                Game.Until(() => view.mask.activeSelf, "holding start did not start a spin");
+                Assert.True(Controller<Fruit1Ctrl>.Self.isAuto);
+                Game.Until(() => common.autoFreeBtn.activeSelf && common.autoFreeBtn.transform.Find("num").GetComponent<Text>().text == "1",
+                    "the free spin left is not shown");
+                Game.Until(() => server.Commands.Count(c => c == "Index/Fruit/reward") >= 3, "auto play did not go on");
+
+                Game.Until(() => !HttpClient.inModal && common.autoBtn.activeSelf, "no cancel button");
+                Tap(win, "base/autoBtn");
+                Assert.False(Controller<Fruit1Ctrl>.Self.isAuto);
+                CloseResult(win, view.mask);
+
+                int spins = server.Commands.Count(c => c == "Index/Fruit/reward");
+                Assert.Equal(0, state.FreeCount);
+                Assert.Equal((spins - 2) * 9 * 100, state.Spent);
+                long gold = 100000 - state.Spent + state.Won;
+                Assert.Equal(gold.ToString(), account.User["gold"]);
+                Game.Until(() => common.userGold.targetText.text == gold.ToString(), "the gold shown is not the server's");
+                Assert.True(common.normalBtn.activeSelf);
+                PlayerLoop.RunFrames(200);
+                Assert.Equal(spins, server.Commands.Count(c => c == "Index/Fruit/reward"));
             }
         }
 
