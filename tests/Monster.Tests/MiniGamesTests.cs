@@ -17,12 +17,39 @@ namespace Monster.Tests
             FreshProgram.Run(MagicTree);
         }
 
+        [Fact]
+        public void The_lucky_tree_plays_on_auto_until_cancelled_and_its_recharge_bonus_pays_a_finished_row()
+        {
+            FreshProgram.Run(LuckyTree);
+        }
+
+        [Fact]
+        public void A_full_super_red_packet_box_of_the_lucky_tree_opens_and_its_claim_pays_red_packets()
+        {
+            FreshProgram.Run(SuperRed);
+        }
+
+        [Fact]
+        public void Yaochi_plays_the_five_bets_raised_clears_the_boards_groups_and_shows_the_win()
+        {
+            FreshProgram.Run(Yaochi);
+        }
+
         /// <summary>A tap on a button held for auto play: pressed, a frame, released.</summary>
         static void Tap(GameObject root, string path)
         {
             var button = root.transform.Find(path).GetComponent<ClickEvent>();
             button.OnPointerDown(new PointerEventData(null));
             PlayerLoop.RunFrames(1);
+            button.OnPointerUp(new PointerEventData(null));
+        }
+
+        /// <summary>Holds a button until its long press fires.</summary>
+        static void Hold(GameObject root, string path)
+        {
+            var button = root.transform.Find(path).GetComponent<ClickEvent>();
+            button.OnPointerDown(new PointerEventData(null));
+            PlayerLoop.RunFrames(20);
             button.OnPointerUp(new PointerEventData(null));
         }
 
@@ -62,6 +89,109 @@ namespace Monster.Tests
                 Assert.Equal(5, PlayerPrefs.GetString("__MagicResult").Split(',').Length);
                 Assert.Equal(2, PlayerPrefs.GetInt("UserMagicTreeModel_currentBetLv"));
                 Assert.Equal("200", Text(tree, "top/goldNum").text);
+            }
+        }
+    
+        static void LuckyTree()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                Game.Click(city, "luckyTreeBtn");
+                var tree = Game.Window("LuckyMagicTree");
+                PlayerLoop.RunFrames(1);
+                Assert.Equal("100", Text(tree, "bottom/betNum").text);
+                Assert.Equal("100局", Text(tree, "superRed/remainNum").text);
+
+                Hold(tree, "bottom/startBtn");
+                Game.Until(() => server.Commands.Count(c => c == "Index/Treelucky/reward_result") == 2, "auto play spun again");
+                Game.Until(() => tree.GetComponentsInChildren<GameEffectComponent>().Any(), "the second spin's reward showed");
+                Assert.True(tree.transform.Find("bottom/cancelAutoBtn").gameObject.activeSelf);
+                Game.Click(tree, "bottom/cancelAutoBtn");
+                var mask = tree.transform.Find("mask").gameObject;
+                Game.Until(() => !mask.activeSelf && !tree.GetComponentsInChildren<GameEffectComponent>().Any(), "the last spin ended");
+                PlayerLoop.RunFrames(30);
+                Assert.True(tree.transform.Find("bottom/startBtn").gameObject.activeSelf);
+                int spins = server.Commands.Count(c => c == "Index/Treelucky/reward_result");
+                Assert.Equal(2, spins);
+                Assert.Equal(100 * spins, player.GameSpend["Treelucky"]);
+                Assert.Equal(5000 + player.GameWin["Treelucky"], long.Parse(player.User["gold"]));
+                Assert.Equal(Model<LuckyTreeResultModel>.Self.Vo.all_view_gold.ToString(), Text(tree, "bottom/win").text);
+                Assert.Equal((100 - spins) + "局", Text(tree, "superRed/remainNum").text);
+
+                player.DayRecharge = 6;
+                player.GameWin["Treelucky"] = 10000;
+                Game.Click(tree, "top/chargeBtn");
+                var charge = Game.Window("LuckyTreeCharge");
+                Assert.Equal("6", Text(charge, "bg/recharge").text);
+                Assert.Equal("累计充值6元激活", Text(charge, "bg/page1/ti/name").text);
+                var first = charge.transform.Find("bg/page1/fr/item0");
+                Assert.True(first.Find("Btn2").gameObject.activeSelf);
+                Assert.False(charge.transform.Find("bg/page1/fr/item1/Btn2").gameObject.activeSelf);
+                Game.Click(first.gameObject, "Btn2");
+                Game.Until(() => first.Find("Btn3").gameObject.activeSelf, "the claimed row shows claimed");
+                Assert.Equal("10", player.User["red_gold"]);
+                Assert.Equal(new[] { "1" }, player.RechargeClaimed);
+            }
+        }
+    
+        static void SuperRed()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.SuperRedSpend[3] = 10000;
+                var city = Game.Login(server);
+                Game.Click(city, "luckyTreeBtn");
+                var tree = Game.Window("LuckyMagicTree");
+                var box = tree.transform.Find("superRed/redPacket");
+                Assert.False(box.gameObject.activeSelf);
+                Game.Click(tree, "superRed");
+                Assert.True(box.gameObject.activeSelf);
+                Assert.Equal("0.5—2", Text(box.gameObject, "box1/range").text);
+                Assert.True(box.Find("box1/effect").gameObject.activeSelf);
+                Assert.False(box.Find("box2/effect").gameObject.activeSelf);
+
+                Game.Click(box.gameObject, "box1");
+                var open = Game.Window("SuperRedOpen");
+                Assert.Equal("随机获得0.5-2奖券", Text(open, "bg/tip2").text);
+                Game.Click(open, "bg/BtnConfirm");
+                Game.Until(() => server.Commands.Contains("Index/Fruitsuper/getRedReward"), "the box was claimed");
+                Game.Until(() => !box.Find("box1/effect").gameObject.activeSelf, "the box starts again");
+                Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
+                Assert.Equal(0, player.SuperRedSpend[3]);
+                Assert.Equal(long.Parse(player.User["red_gold"]), Model<PlayerModel>.Self.Vo.redGold);
+            }
+        }
+    
+        static void Yaochi()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                Game.Click(city, "yaochiBtn");
+                var pool = Game.Window("YaochiShengyan");
+                PlayerLoop.RunFrames(10);
+                Assert.Equal("50", Text(pool, "bottom/allBet").text);
+                Game.Click(pool, "bottom/allUpBtn");
+                Game.Click(pool, "bottom/bet5/downBtn");
+                Assert.Equal("20", Text(pool, "bottom/bet1/num").text);
+                Assert.Equal("10", Text(pool, "bottom/bet5/num").text);
+                Assert.Equal("90", Text(pool, "bottom/allBet").text);
+                Assert.Equal(2, PlayerPrefs.GetInt("YaochiModel_bet5Lv"));
+
+                Tap(pool, "bottom/startBtn");
+                Game.Until(() => pool.GetComponentsInChildren<GameEffectComponent>().Any(), "the reward showed", 120);
+                long win = long.Parse(player.Yaochi["all_view_reward_gold"]);
+                Assert.Equal(5000 - 90 + win, long.Parse(player.User["gold"]));
+                Assert.Equal("3", player.Yaochi["item_1_level"]);
+                Assert.Equal("2", player.Yaochi["item_5_level"]);
+                Game.Until(() => Text(pool, "bottom/win").text == win.ToString(), "the last group flew to the list");
+                Assert.Equal(Model<YaochiResultModel>.Self.resultList[0].init_items, Model<YaochiModel>.Self.lastResult);
             }
         }
     }
