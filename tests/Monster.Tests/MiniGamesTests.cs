@@ -55,6 +55,14 @@ namespace Monster.Tests
             button.OnPointerUp(new PointerEventData(null));
         }
 
+        /// <summary>The game's window, opened from its hub's button, the hub from the main city's.</summary>
+        static GameObject Open(GameObject city, string hub, string game)
+        {
+            Click(city, hub.ToLower() + "Btn");
+            Click(Game.Window(hub), game + "Btn");
+            return Game.Window(game);
+        }
+
         /// <summary>A click once no request is out (ClickEvent ignores clicks while one is).</summary>
         static void Click(GameObject root, string path)
         {
@@ -71,8 +79,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
-                Click(city, "magicTreeBtn");
-                var tree = Game.Window("MagicTree");
+                var tree = Open(city, "Joy", "MagicTree");
                 Game.Until(() => server.Commands.Contains("Index/Tree/info"), "the tree asked for its info");
                 Game.Window("MagicTreeInfo");
                 Assert.Equal("box1", Text(UIManager.Self.getUIObj("MagicTreeInfo"), "bg/row1/name").text);
@@ -108,8 +115,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
-                Click(city, "luckyTreeBtn");
-                var tree = Game.Window("LuckyMagicTree");
+                var tree = Open(city, "Lucky", "LuckyMagicTree");
                 PlayerLoop.RunFrames(1);
                 Assert.Equal("100", Text(tree, "bottom/betNum").text);
                 Assert.Equal("100局", Text(tree, "superRed/remainNum").text);
@@ -153,8 +159,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.SuperRedSpend[3] = 10000;
                 var city = Game.Login(server);
-                Click(city, "luckyTreeBtn");
-                var tree = Game.Window("LuckyMagicTree");
+                var tree = Open(city, "Lucky", "LuckyMagicTree");
                 var box = tree.transform.Find("superRed/redPacket");
                 Assert.False(box.gameObject.activeSelf);
                 Click(tree, "superRed");
@@ -182,8 +187,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
-                Click(city, "yaochiBtn");
-                var pool = Game.Window("YaochiShengyan");
+                var pool = Open(city, "Joy", "YaochiShengyan");
                 PlayerLoop.RunFrames(10);
                 Assert.Equal("50", Text(pool, "bottom/allBet").text);
                 Click(pool, "bottom/allUpBtn");
