@@ -55,6 +55,12 @@ namespace Monster.Tests
             button.OnPointerUp(new PointerEventData(null));
         }
 
+        [Fact]
+        public void The_God_summon_turns_the_cards_on_auto_calls_on_a_win_and_keeps_the_gold()
+        {
+            FreshProgram.Run(God);
+        }
+
         /// <summary>The game's window, opened from its hub's button, the hub from the main city's.</summary>
         static GameObject Open(GameObject city, string hub, string game)
         {
@@ -205,6 +211,38 @@ namespace Monster.Tests
                 Assert.Equal("2", player.Yaochi["item_5_level"]);
                 Game.Until(() => Text(pool, "bottom/win").text == win.ToString(), "the last group flew to the list");
                 Assert.Equal(Model<YaochiResultModel>.Self.resultList[0].init_items, Model<YaochiModel>.Self.lastResult);
+            }
+        }
+    
+        static void God()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                var god = Open(city, "Joy", "God1Green");
+                PlayerLoop.RunFrames(1);
+                Assert.Equal("100", Text(god, "bottom/lineLv").text);
+                Click(god, "bottom/lineUpBtn");
+                Assert.Equal("200", Text(god, "bottom/lineLv").text);
+
+                Hold(god, "bottom/startBtn");
+                Game.Until(() => server.Commands.Count(c => c == "Index/God/reward") == 2, "auto play drew again");
+                Game.Until(() => god.GetComponentsInChildren<GameEffectComponent>().Any(), "the second draw's reward showed");
+                Click(god, "bottom/autoBtn");
+                var mask = god.transform.Find("mask").gameObject;
+                Game.Until(() => !mask.activeSelf && !god.GetComponentsInChildren<GameEffectComponent>().Any(), "the last draw ended");
+                PlayerLoop.RunFrames(30);
+                Assert.Equal(2, server.Commands.Count(c => c == "Index/God/reward"));
+                Assert.True(god.transform.Find("bottom/startBtn").gameObject.activeSelf);
+                var draw = Model<UserGodFirstRewardResultModel>.Self.Vo;
+                Assert.Equal(9, draw.view.Count);
+                Assert.Equal(draw.view.Count(v => v <= 5), draw.gods_index.Count);
+                Assert.Equal(draw.all_reward_view_gold > 0, server.Commands.Contains("Index/God/nextreward"));
+                Assert.Equal(400, player.GameSpend["God"]);
+                Assert.Equal(5000 + player.GameWin["God"], long.Parse(player.User["gold"]));
+                Game.Until(() => Text(god, "bottom/gold").text == player.User["gold"], "the gold shows what the server kept");
             }
         }
     }
