@@ -31,6 +31,7 @@ namespace Monster
         UiOpenSucess = refreshEffect,
         openUIFinish = refreshEffect,
         SET_CLICK_ITEM_INFO_UI = refreshEffect,
+        openAuctionWin = refreshEffect,
         // Once a second (FrameWork.Timer).
         UPDATE_TIME = EventID.PASS_ONE_SECOND,
         // Close a guide step: (E_Guide).
@@ -38,6 +39,7 @@ namespace Monster
         // Auction list changed: (userId); AuctionModel sends these two as raw numbers.
         buyItemSuccess = GameEvent.UP_AUCTION_ITME_SUCCESS,
         upAuctionItemSuccess = GameEvent.UP_AUCTION_ITME_SUCCESS,
+        sellSucessEmail = GameEvent.UP_AUCTION_ITME_SUCCESS,
         refreshAuctionList = GameEvent.REFRESH_AUCTION,
 
         actHero = 100,
@@ -124,7 +126,6 @@ namespace Monster
         MAGICTREE_START = 181,
         MultiSync = 182,
         OPEN_FRUIT_GUIDE_PAGE = 183,
-        openAuctionWin = 184,
         openContact = 185,
         openModule = 186,
         openRedDot = 187,
@@ -164,7 +165,6 @@ namespace Monster
         selectMission = 221,
         selectMissionPage = 222,
         selectRankPage = 223,
-        sellSucessEmail = 224,
         sendMsg = 225,
         sendRechargeId = 226,
         setEquipInfo = 228,
