@@ -52,7 +52,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void The_leaderboards_rank_the_players_per_tab_with_the_viewers_place()
+        public void The_leaderboards_rank_the_players_per_tab_with_the_viewers_place_and_the_last_winners()
         {
             FreshProgram.Run(Ranks);
         }
@@ -70,6 +70,16 @@ namespace Monster.Tests
         {
             GameObject tips = GameObject.Find("PopTip/bg/tips");
             return tips == null ? null : tips.GetComponent<Text>().text;
+        }
+
+        /// <summary>Checks the reward popup's first slot and clicks the popup away.</summary>
+        static void CloseReward(string first)
+        {
+            GameObject popup = Game.Window("ResultReward");
+            Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the reward popup shows nothing");
+            Assert.Contains(first, Text(popup, "bg/icons/item0/num"));
+            Game.Click(popup, "");
+            Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null, "the reward popup did not close");
         }
 
         /// <summary>Clicks the confirm button of the open confirm window.</summary>
@@ -167,7 +177,7 @@ namespace Monster.Tests
                 Game.Until(() => UIManager.Self.getUIObj("BindingPhone") == null, "the binding window did not close");
                 Assert.Equal("1", player.User["sms_verify"]);
                 Game.Until(() => city.transform.Find("coins").GetComponent<Text>().text == "5000", "the reward did not reach the gold");
-                Assert.Equal(new long[] { 101, 5000 }, Model<BagModel>.Self.rewards);
+                CloseReward("5000");
             }
         }
 
@@ -252,6 +262,11 @@ namespace Monster.Tests
                 Assert.Equal("1", Text(win, "bg/my/rank"));
                 Assert.Equal("300", Text(win, "bg/my/value"));
 
+                Game.Click(win, "bg/btnHistory");
+                Transform last = Game.Window("RankHistory").transform.Find("bg/content");
+                Game.Until(() => last.childCount == 1, "the last winners did not show");
+                Assert.Equal(new[] { "rival" }, Names(last));
+
             }
         }
 
@@ -288,7 +303,7 @@ namespace Monster.Tests
                 Game.Until(() => win.transform.Find("bg/mailContent/rewarded").gameObject.activeSelf, "the mail does not show claimed");
                 Assert.Equal("500", me.User["gold"]);
                 Assert.Equal("30", me.User["red_gold"]);
-                Assert.Equal(new long[] { 101, 500, 112, 30 }, Model<BagModel>.Self.rewards);
+                CloseReward("500");
 
                 Pause();
                 Game.Click(win, "bg/mailContent/deleteCurrentBtn");

@@ -30,8 +30,8 @@ namespace Monster
         refreshEffect = EventID.OPEN_UI_SUCCESS,
         UiOpenSucess = refreshEffect,
         openUIFinish = refreshEffect,
-        SET_CLICK_ITEM_INFO_UI = refreshEffect,
         openAuctionWin = refreshEffect,
+        SET_CLICK_ITEM_INFO_UI = refreshEffect,
         // Once a second (FrameWork.Timer).
         UPDATE_TIME = EventID.PASS_ONE_SECOND,
         // Close a guide step: (E_Guide).
