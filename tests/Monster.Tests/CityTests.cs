@@ -200,6 +200,73 @@ namespace Monster.Tests
             }
         }
 
+        [Fact]
+        public void The_main_city_shows_the_player_s_name_vip_progress_and_resources_and_the_offers_still_on_sale()
+        {
+            FreshProgram.Run(Hub);
+        }
+
+        static void Hub()
+        {
+            using (var server = Game.Start())
+            {
+                var me = Returning(server);
+                me.User["user_name"] = "阿强";
+                me.User["vip"] = "1";
+                me.User["vip_exp"] = "200";
+                me.User["gold"] = "123456";
+                me.User["diamonds"] = "78";
+                var city = City(server);
+                var top = city.GetComponentInChildren<TopLeftView>();
+                Assert.Equal("阿强", top.userName.text);
+                Assert.Equal("vip1", top.vipLevel.text);
+                Assert.Equal(0.5f, top.lvProgress.fillAmount);
+                var view = city.GetComponent<MainCityView>();
+                Assert.Equal(Functions.convertResNum2Str(123456), view.coins.text);
+                Assert.Equal("78", view.diamonds.text);
+                Assert.True(view.firstChargeBtn.activeSelf);
+                Assert.True(view.redpacketComingBtn.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void After_login_the_notice_board_opens_then_each_running_event_as_the_one_before_closes_and_the_city_waits()
+        {
+            FreshProgram.Run(LoginPopUps);
+        }
+
+        static Dictionary<string, string> Event(int id, bool open)
+        {
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            return new Dictionary<string, string> { ["id"] = id.ToString(), ["is_open"] = open ? "1" : "0", ["is_showing"] = "1",
+                ["start_time"] = (now - 3600).ToString(), ["end_time"] = (now + 3600).ToString() };
+        }
+
+        static void LoginPopUps()
+        {
+            using (var server = Game.Start())
+            {
+                server.Events.Add(Event((int)E_CountTime.turnTime, false));
+                server.Events.Add(Event((int)E_CountTime.eggTime, true));
+                Returning(server);
+                var city = Game.Login(server);
+                var board = Game.Window("Notice");
+                Game.Click(city, "settingBtn");
+                Wait(0.5f);
+                Assert.Null(UIManager.Self.getUIObj("GameSetting"));
+
+                Game.Click(board, "bg/closeBtn");
+                var egg = Game.Window("BreakEgg");
+                Assert.Null(UIManager.Self.getUIObj("Notice"));
+                Game.Click(egg, "bg/closeBtn");
+                Closed("BreakEgg");
+                Wait(0.5f);
+                Assert.Null(UIManager.Self.getUIObj("TurnTable"));
+                Game.Click(city, "settingBtn");
+                Game.Window("GameSetting");
+            }
+        }
+
         /// <summary>A player past the guide (the guide keeps a new player's login pop-ups back).</summary>
         static GameServer.Account Returning(GameServer.Server server)
         {
