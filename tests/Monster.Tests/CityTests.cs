@@ -230,6 +230,48 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_red_dot_shows_over_the_daily_tasks_while_one_can_be_claimed_and_goes_after_the_claim()
+        {
+            FreshProgram.Run(Badge);
+        }
+
+        static void Badge()
+        {
+            using (var server = Game.Start())
+            {
+                var city = City(server);
+                GameObject dot = city.transform.Find("dailyTaskDot/redPoint").gameObject;
+                Game.Until(() => dot.activeSelf, "no red dot for the login task");
+                Game.Click(city, "dailyTaskBtn");
+                var win = Game.Window("DailyTask");
+                DailyTaskItem login = null;
+                Game.Until(() => (login = win.GetComponentsInChildren<DailyTaskItem>().FirstOrDefault(r => r.Id == 1001)) != null, "no login task");
+                Program.Click(login.getBtn);
+                Game.Until(() => server.Player(Game.Account).TasksClaimed.ContainsKey(1001), "the claim did not reach the server");
+                Game.Until(() => !dot.activeSelf, "the red dot stayed after the claim");
+            }
+        }
+
+        [Fact]
+        public void A_server_that_stops_answering_is_tried_three_times_then_the_player_is_asked_to_log_in_again()
+        {
+            FreshProgram.Run(ServerGone);
+        }
+
+        static void ServerGone()
+        {
+            using (var server = Game.Start())
+            {
+                City(server);
+                server.Dispose();
+                var confirm = Game.Window("PopCancle");
+                Assert.Equal("您的网络可能不顺畅，建议稍后再继续", Desc(confirm));
+                Assert.False(Boot.I.isReady);
+                Assert.False(Boot.I.transform.Find("Canvas/netMask").gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
         public void After_login_the_notice_board_opens_then_each_running_event_as_the_one_before_closes_and_the_city_waits()
         {
             FreshProgram.Run(LoginPopUps);
