@@ -272,6 +272,29 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_sound_or_material_asked_for_again_comes_once_from_the_cache()
+        {
+            FreshProgram.Run(Caches);
+        }
+
+        static void Caches()
+        {
+            using (var server = Game.Start())
+            {
+                City(server);
+                int clips = 0, materials = 0;
+                ResManager.Self.loadAudio("Audios/" + AppSettings.GameConfigSoundSettings.Get((int)E_SoundId.btn_click).content, c => clips++);
+                ResManager.Self.loadMaterial("Art/Materials/gray", m => materials++);
+                Game.Until(() => clips == 1 && materials == 1, "the sound or the material did not load");
+                ResManager.Self.loadAudio("Audios/" + AppSettings.GameConfigSoundSettings.Get((int)E_SoundId.btn_click).content, c => clips++);
+                ResManager.Self.loadMaterial("Art/Materials/gray", m => materials++);
+                Wait(0.5f);
+                Assert.Equal(2, clips);
+                Assert.Equal(2, materials);
+            }
+        }
+
+        [Fact]
         public void After_login_the_notice_board_opens_then_each_running_event_as_the_one_before_closes_and_the_city_waits()
         {
             FreshProgram.Run(LoginPopUps);

@@ -118,6 +118,7 @@ namespace Monster{
             if(_clips.ContainsKey(audioPath)){
                 AudioClip ac = _clips[audioPath];
                 act(ac);
+                return;
             }
             KEngine.AudioLoader.Load(audioPath, delegate(bool isOk, AudioClip audio) { 
                 if(act != null) {
@@ -138,6 +139,7 @@ namespace Monster{
         public void loadMaterial(string matPath, Action<Material> act){
             if(_materials.ContainsKey(matPath)) {
                 act(_materials[matPath]);
+                return;
             }
             KEngine.MaterialLoader.Load(matPath, delegate(bool isOk, Material mat) {
                 if(act!=null) {
