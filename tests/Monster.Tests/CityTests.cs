@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using FrameWork;
+using FrameWork.Core;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -37,7 +38,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void World_messages_scroll_across_the_main_city_one_after_another()
+        public void World_messages_scroll_across_the_main_city_one_after_another_and_wait_while_a_scene_loads()
         {
             FreshProgram.Run(Marquee);
         }
@@ -91,6 +92,17 @@ namespace Monster.Tests
                 Game.Until(() => (view = Object.FindObjectOfType<WorldNoticeView>()) != null && view.msg.text == "恭喜玩家A砸出金蛋", "the first message did not scroll");
                 float start = view.msg.transform.localPosition.x;
                 Game.Until(() => view.msg.transform.localPosition.x < start - 100, "the message did not move");
+
+                // A loading (here the main city loaded again) pauses the marquee and it goes on after.
+                EventManager.dispatchEvent((int)E_Cmd.loadScene, (int)E_GameMode.MainCity);
+                GameObject cover = Boot.I.transform.Find("Canvas/BgRoot").gameObject;
+                Game.Until(() => cover.activeSelf, "no loading");
+                Assert.False(view.gameObject.activeSelf);
+                float paused = view.msg.transform.localPosition.x;
+                Game.Until(() => !cover.activeSelf, "the loading did not end");
+                Game.Until(() => view.gameObject.activeSelf, "the marquee did not come back");
+                Assert.Equal("恭喜玩家A砸出金蛋", view.msg.text);
+                Game.Until(() => view.msg.transform.localPosition.x < paused, "the message did not go on");
                 Game.Until(() => view.msg.text == "恭喜玩家B获得红包", "the second message did not follow");
                 Game.Until(() => !view.gameObject.activeSelf, "the marquee did not hide when all had run");
             }
