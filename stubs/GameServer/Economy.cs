@@ -16,6 +16,9 @@ namespace GameServer
         public readonly Dictionary<string, long[]> Counts = new Dictionary<string, long[]>();
         /// <summary>The month cards (update_user_month_card): expire_date1/2 and reward_date1/2, as client day numbers.</summary>
         public readonly Dictionary<string, string> MonthCard = new Dictionary<string, string>();
+        /// <summary>Ticket exchanges: today's count by ShopStore id, and every exchange (REDPACK_SWAP_HISTORY records).</summary>
+        public readonly Dictionary<int, int> Swaps = new Dictionary<int, int>();
+        public readonly List<Dictionary<string, string>> SwapHistory = new List<Dictionary<string, string>>();
         /// <summary>Real-money orders by recharge id: the product and whether the payment provider says it is paid.</summary>
         public readonly Dictionary<string, (int product, bool paid, bool done)> Orders = new Dictionary<string, (int, bool, bool)>();
     }
@@ -136,6 +139,36 @@ namespace GameServer
                     player.Items[item] = (player.Items.TryGetValue(item, out var n) ? n : 0) + Num(listing["count"]);
                     return Reply(0, "", ItemBlock(player, new[] { item }), Block("delete_self_auction_item", new Dictionary<string, string> { ["id"] = listing["id"] }));
                 }
+                case "Index/redpack/amount_info":
+                {
+                    var row = EconomyRow("shop_store", f["redpack_id"]);
+                    if (row == null) return Reply(-2, "no good");
+                    return Reply(0, "", SwapBlocks(player, row));
+                }
+                case "Index/redpack/swap":
+                {
+                    var row = EconomyRow("shop_store", f["redpack_id"]);
+                    if (row == null) return Reply(-2, "no good");
+                    int id = int.Parse(row["ID"]);
+                    long count = Math.Max(1, Num(f["swap_count"])), cost = Num(row["num"]) * count;
+                    if (Num(player.User["red_gold"]) < cost) return Reply(20008, "too few tickets");
+                    if (Num(player.User["vip"]) < Num(row["vip_lvl"])) return Reply(1005, "vip");
+                    if (row["flag"] == "1" && Num(player.User.GetValueOrDefault("sms_verify")) == 0) return Reply(1004, "no phone");
+                    if (player.Swaps.GetValueOrDefault(id) + count > Num(row["day_buying_time"])) return Reply(10009, "day limit");
+                    if (Stock(row) < count) return Reply(10009, "no stock");
+                    long before = Num(player.User["red_gold"]);
+                    player.User["red_gold"] = (before - cost).ToString();
+                    player.Swaps[id] = player.Swaps.GetValueOrDefault(id) + (int)count;
+                    swapStock[id] = Stock(row) - count;
+                    if (row["flag"] == "2") Give(player, 101, Num(row["item_num"]) * count, new List<int>());
+                    player.SwapHistory.Add(new Dictionary<string, string> { ["id"] = (player.SwapHistory.Count + 1).ToString(), ["user_id"] = player.Id,
+                        ["pre_red_pack"] = before.ToString(), ["op_red_pack"] = cost.ToString(), ["last_red_pack"] = player.User["red_gold"],
+                        ["op_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), ["desc"] = row["flag"] == "2" ? "swap_red_gold" : "swap_red_wechat",
+                        ["item_num"] = (Num(row["item_num"]) * count).ToString(), ["red_id"] = row["ID"], ["once_count"] = count.ToString() });
+                    return Reply(0, "", new[] { UserBlock(player) }.Concat(SwapBlocks(player, row)).ToArray());
+                }
+                case "Index/redpack/history":
+                    return Reply(0, "", Block("REDPACK_SWAP_HISTORY", player.SwapHistory.Select(r => new Dictionary<string, string>(r)).ToArray()));
                 case "Index/Shop/Payfinish":
                 {
                     string id = f["recharge_id"] ?? "";
@@ -177,6 +210,24 @@ namespace GameServer
         public static long Today()
         {
             return Now() / 86400 + (DateTime.Now.Hour < 8 ? 1 : 0);
+        }
+
+        readonly Dictionary<int, long> swapStock = new Dictionary<int, long>();
+
+        /// <summary>What is left today of a ShopStore good (its day_stock to start with).</summary>
+        long Stock(Dictionary<string, string> row)
+        {
+            return swapStock.TryGetValue(int.Parse(row["ID"]), out var n) ? n : Num(row["day_stock"]);
+        }
+
+        /// <summary>The player's exchanges today and the good's stock left.</summary>
+        (string, Dictionary<string, string>[])[] SwapBlocks(Account a, Dictionary<string, string> row)
+        {
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            string counts = "{" + string.Join(",", a.Swaps.Select(kv => "\"" + kv.Key + "\":" + kv.Value)) + "}";
+            return new[] {
+                Block("UPDATE_UserRedPackSwapRecordModel", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["open_date"] = today, ["swap_count"] = counts }),
+                Block("UPDATE_ITEM_AMOUNT", new Dictionary<string, string> { ["id"] = row["ID"], ["item_id"] = row["item_id"], ["type"] = "day", ["amount"] = Stock(row).ToString(), ["open_date"] = today }) };
         }
 
         static long Num(string s) { return string.IsNullOrEmpty(s) ? 0 : long.Parse(s); }

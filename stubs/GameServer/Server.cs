@@ -139,7 +139,8 @@ namespace GameServer
                     return Reply(0, "", new[] {
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_server_time", ServerTime()),
-                        Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
+                        Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "1", ["value"] = "", ["desc"] = "WeChat" },
+                            new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
                         Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }) }
                         .Concat(EconomyLogin(a)).ToArray());
             }

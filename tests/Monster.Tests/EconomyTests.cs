@@ -65,6 +65,18 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void Tickets_exchange_for_gold_and_for_a_red_packet_and_the_history_lists_both()
+        {
+            FreshProgram.Run(TicketExchange);
+        }
+
+        [Fact]
+        public void A_red_packet_needs_its_VIP_level_and_a_bound_phone()
+        {
+            FreshProgram.Run(TicketRefusals);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -297,6 +309,87 @@ namespace Monster.Tests
                 var (_, sell) = OpenSell(Game.Login(server));
                 Assert.Null(sell);
                 Assert.Equal("拍卖行交易需要VIP7", Label(Game.Window("PopCancle"), "bg/desc").text);
+            }
+        }
+
+        /// <summary>Opens the ticket exchange on a page and waits for its cards, by good id.</summary>
+        static System.Collections.Generic.Dictionary<int, GameObject> OpenExchange(GameObject city, int page, string content, int cards)
+        {
+            Game.Click(city, "getRewardBtn");
+            GameObject exchange = Game.Window("GetReward");
+            Transform reds = exchange.transform.Find("bg/redPage/content");
+            Game.Until(() => reds.childCount == 2, "the exchange opens on its red packets");
+            if (page == 2) Game.Click(exchange, "bg/coinTab");
+            Transform list = exchange.transform.Find("bg/" + content + "/content");
+            Game.Until(() => list.childCount == cards && list.gameObject.activeInHierarchy, "the exchange shows its goods");
+            return list.GetComponentsInChildren<GetRewardItem>().ToDictionary(i => i.GetComponent<ClickEvent>().intParam, i => i.gameObject);
+        }
+
+        /// <summary>Confirms one of a good in the confirm window, once it shows today's counts.</summary>
+        static void Exchange(GameObject card)
+        {
+            Program.Click(card);
+            GameObject confirm = Game.Window("GetRewardConfirm");
+            Game.Until(() => Label(confirm, "bg/todayLast").text != "", "the confirm window shows today's stock");
+            Game.Click(confirm, "bg/btnConfirm");
+        }
+
+        static void TicketExchange()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["red_gold"] = "500";
+                player.User["vip"] = "1";
+                player.User["sms_verify"] = "1";
+                var city = Game.Login(server);
+                var coins = OpenExchange(city, 2, "coinPage", 1);
+                Assert.Equal("1张", coins[8201].GetComponent<GetRewardItem>().needNum.text);
+                Assert.Equal("VIP0 总兑换不限", coins[8201].GetComponent<GetRewardItem>().desc.text);
+                Exchange(coins[8201]);
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the gold");
+                Assert.Equal("1000", Label(popup, "bg/icons/item0/num").text);
+                Assert.Equal("1000", player.User["gold"]);
+                Assert.Equal("400", player.User["red_gold"]);
+                GameObject confirm = UIManager.Self.getUIObj("GetRewardConfirm");
+                Game.Until(() => Label(confirm, "bg/alreadyGet").text == "1/3" && Label(confirm, "bg/todayLast").text == "9", "the counts show the exchange");
+
+                Program.Click(popup);
+                Game.Click(confirm, "bg/closeBtn");
+                GameObject exchange = UIManager.Self.getUIObj("GetReward");
+                Game.Click(exchange, "bg/redTab");
+                Transform reds = exchange.transform.Find("bg/redPage/content");
+                Exchange(reds.GetComponentsInChildren<GetRewardItem>().First(i => i.GetComponent<ClickEvent>().intParam == 8101).gameObject);
+                GameObject paid = Game.Window("ChargeRedSuccess");
+                Assert.Equal("关注微信公众号“”即可领取红包", Label(paid, "bg/bottom/content").text);
+                Assert.Equal("300", player.User["red_gold"]);
+
+                Game.Until(() => !HttpClient.inModal, "the exchange's counts are back");
+                Program.Click(paid.transform.Find("bg/closeBtn").gameObject);
+                Game.Click(exchange, "bg/infoTab");
+                Game.Click(exchange, "bg/infoPage/historyBtn");
+                Transform history = Game.Window("GetRewardInfo").transform.Find("bg/content");
+                Game.Until(() => history.childCount == 2, "the history lists both exchanges");
+                var rows = history.GetComponentsInChildren<GetRewardInfoItem>().Select(i => i.itemName.text).OrderBy(n => n).ToArray();
+                Assert.Equal(new[] { "红包", "金币" }, rows);
+            }
+        }
+
+        static void TicketRefusals()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["red_gold"] = "5000";
+                player.User["vip"] = "1";
+                var reds = OpenExchange(Game.Login(server), 1, "redPage", 2);
+                Program.Click(reds[8102]);
+                Assert.Equal("该红包需要VIP3才能兑换", Tip());
+                Exchange(reds[8101]);
+                Assert.Equal("尚未绑定手机，请绑定", Label(Game.Window("PopCancle"), "bg/desc").text);
+                Assert.DoesNotContain("Index/redpack/swap", server.Commands);
+                Assert.Equal("5000", player.User["red_gold"]);
             }
         }
 
