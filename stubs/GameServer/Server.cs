@@ -64,7 +64,7 @@ namespace GameServer
                 foreach (var kv in new Dictionary<string, string> {
                     ["id"] = id, ["user_id"] = id, ["platform_uid"] = platformUid, ["user_name"] = platformUid,
                     ["token_uuid"] = Guid.NewGuid().ToString("N"), ["level"] = "1", ["exp"] = "0", ["vip"] = "0",
-                    ["gold"] = "0", ["diamonds"] = "0", ["red_gold"] = "0", ["soul"] = "0", ["piggy_bank"] = "0",
+                    ["common_level"] = "1", ["gold"] = "0", ["diamonds"] = "0", ["red_gold"] = "0", ["soul"] = "0", ["piggy_bank"] = "0",
                     ["vip_exp"] = "0", ["piggy_buy"] = "0", ["piggy_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
                     ["guide_index"] = "0", ["avatar"] = "", ["avatar_border"] = "", ["head_url"] = "", ["channel"] = "" })
                     a.User[kv.Key] = kv.Value;
@@ -136,13 +136,12 @@ namespace GameServer
                     if (string.IsNullOrEmpty(uid)) return Reply(-2, "missing account");
                     Account a = Player(uid);
                     if (a.Banned) return Reply(-5, "account banned");
-                    return Reply(0, "", new[] {
+                    return CityLogin(Reply(0, "", new[] {
                         Block("update_user", new Dictionary<string, string>(a.User)),
+                        Block("update_user_mail", a.Mails.Select(m => new Dictionary<string, string>(m)).ToArray()),
                         Block("update_server_time", ServerTime()),
-                        Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "1", ["value"] = "", ["desc"] = "WeChat" },
-                            new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
-                        Block("update_user_day_record", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["finish_activity"] = "{}" }) }
-                        .Concat(EconomyLogin(a)).ToArray());
+                        Block("update_user_day_record", DayRecord(a)) }
+                        .Concat(EconomyLogin(a)).Concat(TasksAtLogin(a)).Concat(BattleLogin(a)).ToArray()));
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {
@@ -157,7 +156,7 @@ namespace GameServer
             switch (cmd)
             {
                 case "Index/Gsystem/info":
-                    return Reply(0, "", Block("update_server_time", ServerTime()));
+                    return CityPing(player, Reply(0, "", Block("update_server_time", ServerTime())));
             }
             // Each group of jobs answers its own commands in its own file, null for a command not its own.
             var answer = City(cmd, player, f) ?? Social(cmd, player, f) ?? Economy(cmd, player, f) ?? Tasks(cmd, player, f)

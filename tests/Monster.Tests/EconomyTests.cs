@@ -362,7 +362,7 @@ namespace Monster.Tests
                 Transform reds = exchange.transform.Find("bg/redPage/content");
                 Exchange(reds.GetComponentsInChildren<GetRewardItem>().First(i => i.GetComponent<ClickEvent>().intParam == 8101).gameObject);
                 GameObject paid = Game.Window("ChargeRedSuccess");
-                Assert.Equal("关注微信公众号“”即可领取红包", Label(paid, "bg/bottom/content").text);
+                Assert.Equal("关注微信公众号“" + AppSettings.GameConfigConfigParSettings.Get(1).value + "”即可领取红包", Label(paid, "bg/bottom/content").text);
                 Assert.Equal("300", player.User["red_gold"]);
 
                 Game.Until(() => !HttpClient.inModal, "the exchange's counts are back");
