@@ -141,7 +141,7 @@ namespace GameServer
                         Block("update_user_mail", a.Mails.Select(m => new Dictionary<string, string>(m)).ToArray()),
                         Block("update_server_time", ServerTime()),
                         Block("update_user_day_record", DayRecord(a)) }
-                        .Concat(EconomyLogin(a)).Concat(TasksAtLogin(a)).Concat(BattleLogin(a)).ToArray()));
+                        .Concat(EconomyLogin(a)).Concat(TasksAtLogin(a)).Concat(BattleSideLogin(a)).Concat(MiniGamesLogin(a)).ToArray()));
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {

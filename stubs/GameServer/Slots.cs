@@ -1,14 +1,167 @@
 // Stand-in for the game server (not rebuilt): the commands of the slot games (Fruit1Green, HonorFruit, Fruit3Green, Fruit4Green, Fruit5Green).
+// A spin ("<game>/reward" {gold_level, line_count}) takes line_count x gold_bet of the bet row (nothing while
+// free spins remain), picks each of the 15 cells at random from the game's power rows, pays each of the first
+// line_count lines of the line rows whose first symbols repeat (gold_bet x power<n> of that symbol's row),
+// and adds rate1 % of the stake to the game's pool.
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 
 namespace GameServer
 {
+    /// <summary>One player's state in one slot game.</summary>
+    public sealed class SlotState
+    {
+        public int FreeCount;
+        public long Pool, Spent, Won, LastWin;
+        public List<int> LastView = new List<int>();
+    }
+
+    public sealed partial class Account
+    {
+        /// <summary>The slot games' state by game ("Fruit", "Honorfruit", ...).</summary>
+        public readonly Dictionary<string, SlotState> SlotGames = new Dictionary<string, SlotState>();
+        /// <summary>The gold the slots paid out today (the day record's win_gold_amount).</summary>
+        public long SlotWinToday;
+
+        public SlotState Slot(string game)
+        {
+            if (!SlotGames.TryGetValue(game, out var s)) SlotGames[game] = s = new SlotState();
+            return s;
+        }
+    }
+
     public sealed partial class Server
     {
+        /// <summary>A slot game: its tables (file name stems under GameConfig) and the message keys its models read.</summary>
+        sealed class SlotGame
+        {
+            public string Bet, Line, Power, Data, Reward, Pool, PoolWinners;
+            /// <summary>The rank red packets: the player's spend toward them and their rows (HonorFruit, Fruit3Green).</summary>
+            public string Red, RedRows, RedConfig;
+        }
+
+        static readonly Dictionary<string, SlotGame> SlotGamesByPath = new Dictionary<string, SlotGame>
+        {
+            ["Fruit"] = new SlotGame { Bet = "friut_bet", Line = "friut_line", Power = "friut_power",
+                Data = "update_user_fruit_data", Reward = "update_user_fruit_reward_data",
+                Pool = "update_user_fruit_bet", PoolWinners = "update_user_fruit_bet_reward_data" },
+            ["Honorfruit"] = new SlotGame { Bet = "honour_friut_bet", Line = "honour_friut_line", Power = "honour_friut_power",
+                Data = "UPDATE_USER_HONOR_FRUIT_DATA", Reward = "UPDATE_USER_HONOR_FRUIT_REWARD_DATA",
+                Pool = "UPDATE_USER_HONOR_FRUIT_BET", PoolWinners = "UPDATE_USER_HONOR_FRUIT_BET_REWARD_DATA",
+                Red = "UPDATE_User_Honor_Fruit_DataRed", RedRows = "honour_friut_reward", RedConfig = "CONFIG_HONOR_FRUIT_REWARD" },
+            ["Luckyfruit"] = new SlotGame { Bet = "lucky_friut_bet", Line = "lucky_friut_line", Power = "lucky_friut_power",
+                Data = "UPDATE_USER_LUCKY_FRUIT_DATA", Reward = "UPDATE_USER_LUCKY_FRUIT_REWARD_DATA",
+                Pool = "UPDATE_USER_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_USER_LUCKY_FRUIT_BET_REWARD_DATA",
+                Red = "UPDATE_User_Lucky_Fruit_DataRed", RedRows = "lucy_friut_reward", RedConfig = "CONFIG_LUCKY_FRUIT_REWARD" },
+            ["Fruitgoodlucky"] = new SlotGame { Bet = "goodluck_chickfriut_bet", Line = "goodluck_chickfriut_line", Power = "goodluck_chickfriut_power",
+                Data = "UPDATE_GOOD_LUCKY_DATA", Reward = "UPDATE_GOOD_LUCKY_REWARD_DATA",
+                Pool = "UPDATE_GOOD_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_GOOD_LUCKY_BET_REWARD_DATA" },
+            ["Fruitsuper"] = new SlotGame { Bet = "goodluck_superfriut_bet", Line = "goodluck_superfriut_line", Power = "goodluck_superfriut_power",
+                Data = "UPDATE_SUPER_LUCKY_DATA", Reward = "UPDATE_SUPER_LUCKY_REWARD_DATA",
+                Pool = "UPDATE_SUPER_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_SUPER_LUCKY_BET_REWARD_DATA" },
+        };
+
+        /// <summary>Picks the reels; a test may seed it.</summary>
+        public Random SlotRandom = new Random();
+
         Dictionary<string, object> Slots(string cmd, Account player, NameValueCollection f)
         {
+            string[] parts = cmd.Split('/');
+            if (parts.Length != 3 || !SlotGamesByPath.TryGetValue(parts[1], out var game)) return null;
+            SlotState state = player.Slot(parts[1]);
+            switch (parts[2])
+            {
+                case "reward": return SlotSpin(game, player, state, f);
+                case "betinfo":
+                    return Reply(0, "", SlotPoolBlock(game, state), Block(game.PoolWinners));
+                case "info":
+                    if (game.Red == null) return null;
+                    return Reply(0, "", SlotRedBlock(game, player, state), Block(game.RedConfig, SlotRows(game.RedRows).Select(r =>
+                        new Dictionary<string, string> { ["id"] = r["ID"], ["weight"] = r["weight"], ["gold_cost"] = r["gold_cost"],
+                            ["des1"] = r["des1"], ["des2"] = r["des2"] }).ToArray()));
+            }
             return null;
+        }
+
+        Dictionary<string, object> SlotSpin(SlotGame game, Account player, SlotState state, NameValueCollection f)
+        {
+            int level = int.Parse(f["gold_level"] ?? "0"), lines = int.Parse(f["line_count"] ?? "0");
+            var bet = SlotRows(game.Bet).FirstOrDefault(r => r["ID"] == level.ToString());
+            var lineRows = SlotRows(game.Line);
+            if (bet == null || lines < 1 || lines > lineRows.Count) return Reply(-2, "bad bet");
+            long goldBet = long.Parse(bet["gold_bet"]);
+            bool free = state.FreeCount > 0;
+            long cost = free ? 0 : goldBet * lines;
+            long gold = long.Parse(player.User["gold"]);
+            if (gold < cost) return Reply(-2, "not enough gold");
+            if (free) state.FreeCount--;
+
+            var power = SlotRows(game.Power);
+            var view = Enumerable.Range(0, 15).Select(_ => int.Parse(power[SlotRandom.Next(power.Count)]["ID"])).ToList();
+            var rewards = new List<Dictionary<string, object>>();
+            long won = 0;
+            for (int i = 0; i < lines; i++)
+            {
+                int[] cells = lineRows[i]["line_rule"].Split(',').Select(int.Parse).ToArray();
+                int first = view[cells[0] - 1], n = 1;
+                while (n < cells.Length && view[cells[n] - 1] == first) n++;
+                var row = power.First(r => r["ID"] == first.ToString());
+                if (n < 2 || !row.TryGetValue("power" + n, out var p) || !(float.TryParse(p, out float rate) && rate > 0)) continue;
+                long lineGold = (long)(goldBet * rate);
+                won += lineGold;
+                rewards.Add(new Dictionary<string, object> { ["bet_rate"] = rate, ["line_count"] = n, ["gold_timer"] = rate,
+                    ["base_gold"] = goldBet, ["line_rule_id"] = int.Parse(lineRows[i]["ID"]) });
+            }
+            gold = gold - cost + won;
+            player.User["gold"] = gold.ToString();
+            state.Pool += cost * long.Parse(bet.TryGetValue("rate1", out var r1) && r1 != "" ? r1 : "0") / 100;
+            state.Spent += cost;
+            state.Won += won;
+            state.LastWin = won;
+            state.LastView = view;
+            player.SlotWinToday += won;
+            string id = player.Id;
+            var blocks = new List<(string, Dictionary<string, string>[])> {
+                Block("update_user", new Dictionary<string, string> { ["id"] = id, ["gold"] = gold.ToString() }),
+                Block(game.Data, new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
+                    ["all_spend_gold"] = state.Spent.ToString(), ["all_reward_gold"] = state.Won.ToString(),
+                    ["free_count"] = state.FreeCount.ToString(), ["before_win_gold"] = won.ToString(),
+                    ["before_result_view"] = JsonSerializer.Serialize(view) }),
+                Block(game.Reward, new Dictionary<string, string> { ["id"] = id, ["free_count"] = state.FreeCount.ToString(),
+                    ["normal_reward_gold"] = won.ToString(), ["all_view_reward_gold"] = won.ToString(),
+                    ["all_real_reward_gold"] = won.ToString(), ["all_spend_gold"] = cost.ToString(),
+                    ["reward"] = JsonSerializer.Serialize(rewards), ["view"] = JsonSerializer.Serialize(view) }),
+                SlotPoolBlock(game, state),
+                Block("update_user_day_record", new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
+                    ["win_gold_amount"] = player.SlotWinToday.ToString() }) };
+            if (game.Red != null) blocks.Add(SlotRedBlock(game, player, state));
+            return Reply(0, "", blocks.ToArray());
+        }
+
+        static (string, Dictionary<string, string>[]) SlotRedBlock(SlotGame game, Account player, SlotState state)
+        {
+            return Block(game.Red, new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                ["spend_gold"] = state.Spent.ToString(), ["all_spend_gold"] = state.Spent.ToString(), ["curr_level"] = "0", ["reward_red"] = "0" });
+        }
+
+        static (string, Dictionary<string, string>[]) SlotPoolBlock(SlotGame game, SlotState state)
+        {
+            return Block(game.Pool, new Dictionary<string, string> { ["id"] = "1", ["name"] = game.Pool, ["bet_val"] = state.Pool.ToString() });
+        }
+
+        /// <summary>The rows of a settings table of the client (GameConfig/&lt;name&gt;.k), each by column name.</summary>
+        static List<Dictionary<string, string>> SlotRows(string name)
+        {
+            string dir = AppContext.BaseDirectory;
+            while (dir != null && !Directory.Exists(Path.Combine(dir, "003_Monster", "Resources"))) dir = Path.GetDirectoryName(dir);
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "003_Monster", "Resources", "GameConfig", name + ".k"));
+            string[] heads = lines[0].Split('\t');
+            return lines.Skip(1).Where(l => l.Trim() != "").Select(l => l.Split('\t'))
+                .Select(c => heads.Select((h, i) => (h, v: i < c.Length ? c[i] : "")).ToDictionary(x => x.h, x => x.v)).ToList();
         }
     }
 }

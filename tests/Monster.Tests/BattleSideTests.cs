@@ -21,6 +21,15 @@ namespace Monster.Tests
             return Text(tip, "bg/tips");
         }
 
+        /// <summary>A short press on a long-press button: down, a few frames, up, as the event system sends them.</summary>
+        static void Press(GameObject win, string path)
+        {
+            var button = win.transform.Find(path).GetComponent<ClickEvent>();
+            button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            PlayerLoop.RunFrames(2);
+            button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        }
+
         [Fact]
         public void The_boss_handbook_lists_the_bosses_of_the_head_table()
         {
@@ -53,7 +62,7 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.Bag[401] = 20;
+                player.Items[401] = 20;
                 var city = Game.Login(server);
                 Game.Click(city, "stoveBtn");
                 var win = Game.Window("MonsterStove", () => server.Commands.Contains("Index/Forge/index"));
@@ -72,7 +81,7 @@ namespace Monster.Tests
                 Game.Until(() => Active(win, "bg/upTip") && Text(win, "bg/upTip/nextLv") == "2", "the level-up tip did not show");
                 Assert.Equal("2200", Text(win, "bg/upTip/nextProduct"));
                 Assert.Equal("2", player.Forge["level"]);
-                Assert.Equal(0, player.Bag[401]);
+                Assert.Equal(0, player.Items[401]);
                 Game.Until(() => Text(win, "bg/currentLv") == "Lv.2" && Text(win, "bg/playerResNum") == "0", "the stove did not show its new level");
             }
         }
@@ -110,6 +119,159 @@ namespace Monster.Tests
                 Game.Click(win, "bg/activeBg/getBtn");
                 Assert.Equal("金币生产时间未结束，请在时间结束后领取金币", Tip());
                 Assert.Single(server.Commands, c => c == "Index/Forge/getreward");
+            }
+        }
+
+        [Fact]
+        public void The_pet_shop_sells_an_unlocked_pet_for_soul_and_asks_more_for_the_next()
+        {
+            FreshProgram.Run(PetShop);
+        }
+
+        static void PetShop()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["soul"] = "150";
+                player.Pets[1] = (1, 1, 0);
+                var city = Game.Login(server);
+                Game.Click(city, "petShopBtn");
+                var win = Game.Window("petShop");
+                Transform content = win.transform.Find("bg/content");
+                Game.Until(() => content.childCount == 5 && content.Find("item4") != null, "the pets did not show");
+                var pet1 = content.Find("item0");
+                Assert.Equal("pet1", Text(pet1.gameObject, "name"));
+                Assert.True(Active(pet1.gameObject, "soulBtn"));
+                Assert.False(Active(content.Find("item1").gameObject, "soulBtn"));
+                Assert.Equal("115", Text(pet1.gameObject, "soulBtn/num"));
+
+                Game.Click(pet1.gameObject, "soulBtn");
+                Game.Until(() => Text(pet1.gameObject, "soulBtn/num") == "132", "the next price did not show");
+                Assert.Equal("35", player.User["soul"]);
+                Assert.Equal((2, 2, 0), player.Pets[1]);
+                Assert.Equal(2, Model<PetModel>.Self.getPetCount());
+
+                PlayerLoop.RunFrames(10);
+                Game.Click(pet1.gameObject, "soulBtn");
+                Assert.Equal("零件不足", Tip());
+                Assert.Single(server.Commands, c => c == "Index/Pet/buy");
+            }
+        }
+
+        [Fact]
+        public void The_hero_altar_levels_a_hero_and_its_gun_and_deploys_and_recalls_it()
+        {
+            FreshProgram.Run(HeroAltar);
+        }
+
+        static void HeroAltar()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["soul"] = "150";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Items[201] = 15;
+                var city = Game.Login(server);
+                Game.Click(city, "heroAltarBtn");
+                var win = Game.Window("HeroAltar");
+                Assert.Equal("hero20001", Text(win, "info/name"));
+                Assert.Equal("1", Text(win, "info/lv"));
+                Assert.Equal("100", Text(win, "info/upHeroBg/cost"));
+                Assert.True(Active(win, "info/btnActHero"));
+                Assert.False(Active(win, "heroes/hero2/lv"));
+
+                Press(win, "info/upHeroBtn");
+                Game.Until(() => server.Commands.Contains("Index/Hero/strong") && player.User["soul"] == "50", "the level was not kept");
+                Assert.Equal(2, player.Heroes[20001][0]);
+                Game.Until(() => Text(win, "heroes/hero1/lv") == "Lv.2", "the new level did not show");
+                var upHero = win.transform.Find("info/upHeroBtn").GetComponent<ClickEvent>();
+                Assert.True(upHero.Isdisable && !upHero.enabled, "the level button stays on with too little soul for the next level");
+
+                Game.Click(win, "equipTab");
+                Assert.Equal("15", Text(win, "upEquipPage/all"));
+                Press(win, "upEquipPage/upEquipBtn");
+                Game.Until(() => player.Heroes[20001][1] == 2, "the gun level was not kept");
+                Assert.Equal(5, player.Items[201]);
+                Game.Until(() => Text(win, "upEquipPage/equip1/lv") == "2", "the gun level did not show");
+
+                Game.Click(win, "info/btnActHero");
+                Game.Until(() => player.Formation[0] == "20001", "the hero was not deployed");
+                Assert.True(Active(win, "info/btninActHero"));
+                Game.Until(() => Active(win, "heroes/hero1/onBattle"), "the deployed mark did not show");
+                PlayerLoop.RunFrames(10);
+                Game.Click(win, "info/btninActHero");
+                Game.Until(() => player.Formation[0] == "0", "the hero was not recalled");
+                Assert.True(Active(win, "info/btnActHero"));
+            }
+        }
+
+        [Fact]
+        public void A_battle_red_packet_is_claimed_once_the_spent_gold_reaches_its_tier()
+        {
+            FreshProgram.Run(WarRedPacket);
+        }
+
+        static void WarRedPacket()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.KillSpend = 600;
+                var city = Game.Login(server);
+                Game.Click(city, "warRedPacketBtn");
+                var win = Game.Window("WarRedPacket");
+                Assert.Equal("1zhang-3zhang", Text(win, "bg/red1/num"));
+                Assert.Equal("点击领取", Text(win, "bg/red1/tip"));
+                Assert.Equal("再击杀1900可领", Text(win, "bg/red2/tip"));
+                Assert.False(win.transform.Find("bg/red2").GetComponent<ClickEvent>().enabled);
+
+                Game.Click(win, "bg/red1");
+                Game.Until(() => player.RedPacketsClaimed == 1, "the red packet was not claimed");
+                Assert.Equal(100, player.KillSpend);
+                var reward = Game.Window("ResultReward");
+                Game.Until(() => Active(reward, "bg/icons/item0"), "the reward did not show");
+                Assert.Equal(Functions.convertRedPacketNum2RmbNumStr(long.Parse(player.User["red_gold"])), Text(reward, "bg/icons/item0/num"));
+                Assert.Equal("再击杀900可领", Text(win, "bg/red1/tip"));
+                Assert.False(win.transform.Find("bg/red1").GetComponent<ClickEvent>().enabled);
+            }
+        }
+
+        [Fact]
+        public void The_red_packet_turntable_spins_to_the_count_the_server_drew_and_its_tabs_switch_tiers()
+        {
+            FreshProgram.Run(RedPacketTurntable);
+        }
+
+        static void RedPacketTurntable()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.KillSpend = 600;
+                var city = Game.Login(server);
+                Game.Click(city, "warRedPacketBtn");
+                Game.Click(Game.Window("WarRedPacket"), "bg/turntableBtn");
+                var win = Game.Window("RedPacketTurntable");
+                Assert.Equal("档位2", Text(win, "bg/tap2/Text"));
+                Assert.Equal(new[] { "1张", "2张", "3张" }, new[] { 1, 2, 3 }.Select(i => Text(win, "bg/slot" + i + "/num")));
+                Assert.Equal("600/500", Text(win, "bg/processText"));
+
+                Game.Click(win, "bg/actionBtn");
+                Game.Until(() => player.RedPacketsClaimed == 1, "the spin claimed nothing");
+                Assert.False(win.transform.Find("bg/actionBtn").GetComponent<ClickEvent>().enabled);
+                var reward = Game.Window("ResultReward");
+                Game.Until(() => Active(reward, "bg/icons/item0"), "the reward did not show after the spin");
+                Assert.Equal(Functions.convertRedPacketNum2RmbNumStr(long.Parse(player.User["red_gold"])), Text(reward, "bg/icons/item0/num"));
+                int slot = new[] { "100", "200", "300" }.ToList().IndexOf(player.User["red_gold"]);
+                float z = win.transform.Find("bg/point").localEulerAngles.z;
+                Assert.Equal((360 - slot * 120) % 360, Mathf.Round(z) % 360);
+                Assert.True(win.transform.Find("bg/actionBtn").GetComponent<ClickEvent>().enabled);
+
+                Game.Click(win, "bg/tap2");
+                Assert.Equal(new[] { "3张", "5张", "8张" }, new[] { 1, 2, 3 }.Select(i => Text(win, "bg/slot" + i + "/num")));
+                Assert.Equal("100/5000", Text(win, "bg/processText"));
             }
         }
     }

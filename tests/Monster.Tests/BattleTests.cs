@@ -67,7 +67,8 @@ namespace Monster.Tests
             {
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
-                player.Seats[0] = 20001;
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Formation[0] = "20001";
                 var city = Game.Login(server);
                 var war = EnterBattle(city, "normalBtn");
 
@@ -98,7 +99,8 @@ namespace Monster.Tests
             {
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
-                player.Seats[0] = 20001;
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Formation[0] = "20001";
                 var war = EnterBattle(Game.Login(server), "normalBtn");
                 Text rate = war.transform.Find("weapon/rateNum").GetComponent<Text>();
                 Assert.Equal("100", rate.text);
