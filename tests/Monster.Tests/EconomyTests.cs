@@ -131,7 +131,7 @@ namespace Monster.Tests
                 Assert.True(items[302].buyBtn.activeSelf);
                 Assert.Equal("10", items[302].costNum.text);
 
-                Program.Click(items[302].buyBtn);
+                Game.Click(items[302].buyBtn, "");
                 GameObject popup = Game.Window("ResultReward");
                 Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the item");
                 Assert.Equal("1", Label(popup, "bg/icons/item0/num").text);
@@ -152,9 +152,9 @@ namespace Monster.Tests
                 var items = OpenBag(Game.Login(server));
                 int sent = server.Commands.Count;
 
-                Program.Click(items[301].useBtn);
+                Game.Click(items[301].useBtn, "");
                 Assert.Equal("在战场上才能使用物品", Label(Game.Window("PopWindow"), "bg/desc").text);
-                Program.Click(items[302].buyBtn);
+                Game.Click(items[302].buyBtn, "");
                 Assert.Equal("石油不足，可以前往商店购买", Tip());
                 Assert.DoesNotContain(server.Commands.Skip(sent), c => c.StartsWith("Index/Shop/"));
                 Assert.Equal(2, player.Items[301]);
@@ -182,7 +182,7 @@ namespace Monster.Tests
                 Assert.Equal("已领取", Label(card, "bg/normal/getBtn/Image/Num").text);
 
                 // Claimed today: refused before a request.
-                Program.Click(popup);
+                Game.Click(popup, "");
                 Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null, "the popup closes");
                 int sent = server.Commands.Count;
                 Game.Click(card, "bg/normal/getBtn");
@@ -209,7 +209,7 @@ namespace Monster.Tests
                 Assert.Equal("VIP1特权", Label(vip, "bg/title").text);
                 Assert.Equal("6元", Label(vip, "bg/currentPrice").text);
 
-                Program.Click(content.GetChild(1).gameObject);
+                Game.Click(content.GetChild(1).gameObject, "");
                 Game.Until(() => Label(vip, "bg/title").text == "VIP2特权", "the other pack shows");
                 Assert.Equal("shop12002", Label(vip, "bg/rewardTitle").text);
                 Assert.Equal("12元", Label(vip, "bg/currentPrice").text);
@@ -241,7 +241,7 @@ namespace Monster.Tests
                 Assert.Equal("2", sale.itemCount.text);
                 Assert.Equal("卖家很懒，什么信息都没有留下", sale.orderDesc.text);
 
-                Program.Click(sale.buyBtn.gameObject);
+                Game.Click(sale.buyBtn.gameObject, "");
                 GameObject popup = Game.Window("ResultReward");
                 Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the items bought");
                 Assert.Equal("2", Label(popup, "bg/icons/item0/num").text);
@@ -292,7 +292,7 @@ namespace Monster.Tests
                 Assert.Equal(1, player.Items[301]);
                 Assert.Single(server.Auctions);
 
-                Program.Click(slot.downBtn.gameObject);
+                Game.Click(slot.downBtn.gameObject, "");
                 Game.Click(Game.Window("PopCancle"), "bg/confirmBtn");
                 Game.Until(() => server.Auctions.Count == 0 && player.Items[301] == 3, "the listing is taken down");
                 Assert.True(slot.upItemBtn.activeSelf);
@@ -328,7 +328,7 @@ namespace Monster.Tests
         /// <summary>Confirms one of a good in the confirm window, once it shows today's counts.</summary>
         static void Exchange(GameObject card)
         {
-            Program.Click(card);
+            Game.Click(card, "");
             GameObject confirm = Game.Window("GetRewardConfirm");
             Game.Until(() => Label(confirm, "bg/todayLast").text != "", "the confirm window shows today's stock");
             Game.Click(confirm, "bg/btnConfirm");
@@ -355,7 +355,7 @@ namespace Monster.Tests
                 GameObject confirm = UIManager.Self.getUIObj("GetRewardConfirm");
                 Game.Until(() => Label(confirm, "bg/alreadyGet").text == "1/3" && Label(confirm, "bg/todayLast").text == "9", "the counts show the exchange");
 
-                Program.Click(popup);
+                Game.Click(popup, "");
                 Game.Click(confirm, "bg/closeBtn");
                 GameObject exchange = UIManager.Self.getUIObj("GetReward");
                 Game.Click(exchange, "bg/redTab");
@@ -365,8 +365,7 @@ namespace Monster.Tests
                 Assert.Equal("关注微信公众号“" + AppSettings.GameConfigConfigParSettings.Get(1).value + "”即可领取红包", Label(paid, "bg/bottom/content").text);
                 Assert.Equal("300", player.User["red_gold"]);
 
-                Game.Until(() => !HttpClient.inModal, "the exchange's counts are back");
-                Program.Click(paid.transform.Find("bg/closeBtn").gameObject);
+                Game.Click(paid.transform.Find("bg/closeBtn").gameObject, "");
                 Game.Click(exchange, "bg/infoTab");
                 Game.Click(exchange, "bg/infoPage/historyBtn");
                 Transform history = Game.Window("GetRewardInfo").transform.Find("bg/content");
@@ -384,7 +383,7 @@ namespace Monster.Tests
                 player.User["red_gold"] = "5000";
                 player.User["vip"] = "1";
                 var reds = OpenExchange(Game.Login(server), 1, "redPage", 2);
-                Program.Click(reds[8102]);
+                Game.Click(reds[8102], "");
                 Assert.Equal("该红包需要VIP3才能兑换", Tip());
                 Exchange(reds[8101]);
                 Assert.Equal("尚未绑定手机，请绑定", Label(Game.Window("PopCancle"), "bg/desc").text);
@@ -469,7 +468,7 @@ namespace Monster.Tests
                 ShopItem good = content.GetComponentInChildren<ShopItem>();
                 Assert.Equal("10", Label(good.buyBtn, "Image/Num").text);
 
-                Program.Click(good.buyBtn);
+                Game.Click(good.buyBtn, "");
                 GameObject popup = Game.Window("ResultReward");
                 Transform item0 = popup.transform.Find("bg/icons/item0");
                 Game.Until(() => item0.gameObject.activeSelf, "the popup shows the reward");
@@ -478,7 +477,7 @@ namespace Monster.Tests
                 Assert.Equal("20", server.Player(Game.Account).User["diamonds"]);
                 Assert.Equal("2000", city.GetComponent<MainCityView>().coins.text);
 
-                Program.Click(popup);
+                Game.Click(popup, "");
                 Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null && Model<BagModel>.Self.rewards.Count == 0,
                     "a click closes the popup and clears its rewards");
             }
@@ -493,8 +492,10 @@ namespace Monster.Tests
                 var city = Game.Login(server);
                 ShopItem good = OpenShop(city, "coinPage", 1)[0];
                 Assert.Equal("1000", Label(good.buyBtn, "Image/Num").text);
-                Program.Click(good.buyBtn);
-                Program.Click(Game.Window("ResultReward"));
+                Game.Click(good.buyBtn, "");
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.GetComponent<ClickEvent>().enabled, "the popup takes clicks");
+                Game.Click(popup, "");
                 // One a day: the buy count the server sent marks it sold out.
                 Game.Until(() => Label(good.buyBtn, "Image/Num").text == "售罄", "the good shows sold out");
                 Assert.Equal("500", player.User["gold"]);
@@ -506,7 +507,7 @@ namespace Monster.Tests
                 Transform content = shop.transform.Find("bg/diamondPage/content");
                 Game.Until(() => content.childCount == 1, "the diamond page shows its good");
                 int sent = server.Commands.Count(c => c == "Index/Shop/Pay");
-                Program.Click(content.GetComponentInChildren<ShopItem>().buyBtn);
+                Game.Click(content.GetComponentInChildren<ShopItem>().buyBtn, "");
                 Assert.Equal("石油不足，可以前往商店购买", Tip());
                 Assert.Equal(sent, server.Commands.Count(c => c == "Index/Shop/Pay"));
             }

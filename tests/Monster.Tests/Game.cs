@@ -48,6 +48,8 @@ namespace Monster.Tests
         {
             Transform node = path == "" ? root.transform : root.transform.Find(path);
             Assert.True(node != null, "no node " + path + " under " + root.name);
+            // The game ignores a click while a request is out (HttpClient.inModal), the 5 s ping among them.
+            Until(() => !HttpClient.inModal, "a request stayed out");
             Program.Click(node.gameObject);
         }
 
