@@ -169,6 +169,12 @@ namespace GameServer
                 }
                 case "Index/redpack/history":
                     return Reply(0, "", Block("REDPACK_SWAP_HISTORY", player.SwapHistory.Select(r => new Dictionary<string, string>(r)).ToArray()));
+                case "Index/Event/relief":
+                {
+                    var limit = new Dictionary<string, string> { ["total_time"] = "", ["day_buying_time"] = EconomyRow("config", "3")["value"] };
+                    if (CountBuy(player, "relief", limit) != null) return Reply(10009, "relief used up today");
+                    return Granted(player, "1,101," + EconomyRow("config", "1")["value"], 1, Block("update_user_cnt", CountRecord(player, "relief")));
+                }
                 case "Index/Shop/Payfinish":
                 {
                     string id = f["recharge_id"] ?? "";

@@ -77,6 +77,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void Too_little_gold_for_a_good_offers_the_relief_which_gives_gold()
+        {
+            FreshProgram.Run(Relief);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -480,6 +486,28 @@ namespace Monster.Tests
                 Game.Click(popup, "");
                 Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null && Model<BagModel>.Self.rewards.Count == 0,
                     "a click closes the popup and clears its rewards");
+            }
+        }
+
+        static void Relief()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "300";
+                ShopItem good = OpenShop(Game.Login(server), "coinPage", 1)[0];
+                Game.Click(good.buyBtn, "");
+                GameObject save = Game.Window("Save");
+                Assert.Equal("1000救济金", Label(save, "bg/coinText").text);
+                Assert.DoesNotContain("Index/Shop/Pay", server.Commands);
+
+                Game.Click(save, "bg/btnGet");
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the relief");
+                Assert.Equal("1000", Label(popup, "bg/icons/item0/num").text);
+                Assert.Null(UIManager.Self.getUIObj("Save"));
+                Assert.Equal("1300", player.User["gold"]);
+                Assert.Equal(1, player.Counts["relief"][0]);
             }
         }
 
