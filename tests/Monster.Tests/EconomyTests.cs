@@ -83,6 +83,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_packs_and_sales_list_their_goods_from_the_settings_and_a_buy_says_payment_is_not_open()
+        {
+            FreshProgram.Run(Packs);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -486,6 +492,62 @@ namespace Monster.Tests
                 Game.Click(popup, "");
                 Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null && Model<BagModel>.Self.rewards.Count == 0,
                     "a click closes the popup and clears its rewards");
+            }
+        }
+
+        /// <summary>Opens a pack window from the main city's button, waits for its cards and returns them.</summary>
+        static Transform[] OpenPacks(GameObject city, string button, string window, int cards)
+        {
+            Game.Click(city, button);
+            Transform content = Game.Window(window).transform.Find("bg/content");
+            Game.Until(() => content.childCount == cards, window + " shows its packs");
+            return Enumerable.Range(0, cards).Select(content.GetChild).ToArray();
+        }
+
+        static void ClosePacks(string window)
+        {
+            Game.Click(UIManager.Self.getUIObj(window), "bg/closeBtn");
+            Game.Until(() => UIManager.Self.getUIObj(window) == null, window + " closes");
+        }
+
+        static void Packs()
+        {
+            using (var server = Game.Start())
+            {
+                var city = Game.Login(server);
+                Transform daily = OpenPacks(city, "dailySaleBtn", "DailySale", 1)[0];
+                Assert.Equal("shop4001", Label(daily.gameObject, "name").text);
+                Assert.Equal("6", Label(daily.gameObject, "buyBtn/Image/Num").text);
+                Assert.Equal("1000", Label(daily.gameObject, "item0/num").text);
+                Game.Click(daily.gameObject, "buyBtn");
+                Assert.Equal("支付功能暂未开放", Label(Game.Window("PopWindow"), "bg/desc").text);
+                Game.Click(UIManager.Self.getUIObj("PopWindow"), "bg/closeBtn");
+                ClosePacks("DailySale");
+
+                Transform holiday = OpenPacks(city, "holidaySaleBtn", "HolidaySale", 1)[0];
+                Assert.Equal("shop15001", Label(holiday.gameObject, "name").text);
+                Assert.Equal("1", Label(holiday.gameObject, "lastCount").text);
+                Assert.Equal("/1", Label(holiday.gameObject, "allCount").text);
+                ClosePacks("HolidaySale");
+                Assert.Equal("shop8001", Label(OpenPacks(city, "girlGiftBtn", "GirlGift", 1)[0].gameObject, "name").text);
+                ClosePacks("GirlGift");
+                var power = OpenPacks(city, "powerBagBtn", "PowerBag", 2);
+                Assert.Equal(new[] { "shop9001", "shop9002" }, power.Select(p => Label(p.gameObject, "name").text).OrderBy(n => n));
+                ClosePacks("PowerBag");
+
+                Game.Click(city, "oneYuanSaleBtn");
+                GameObject oneYuan = Game.Window("OneYuanSale");
+                Assert.Equal("shop1301", Label(oneYuan, "bg/page1/title").text);
+                Assert.Equal("每日限购0次", Label(oneYuan, "bg/page2/tips").text);
+                ClosePacks("OneYuanSale");
+                Game.Click(city, "firstChargeBtn");
+                GameObject first = Game.Window("FirstCharge");
+                Assert.Equal("6", Label(first, "bg/price").text);
+                Assert.Equal("金币", Label(first, "bg/item0/name").text);
+                Assert.True(first.transform.Find("bg/buyBtn").gameObject.activeSelf);
+                ClosePacks("FirstCharge");
+                Game.Click(city, "redpacketComingBtn");
+                Assert.True(Game.Window("RedPacketComing").transform.Find("bg/buyBtn").gameObject.activeSelf);
             }
         }
 
