@@ -140,7 +140,6 @@ namespace GameServer
                         Block("update_user", new Dictionary<string, string>(a.User)),
                         Block("update_user_mail", a.Mails.Select(m => new Dictionary<string, string>(m)).ToArray()),
                         Block("update_server_time", ServerTime()),
-                        Block("UPDATE_GAME_SYS_CONFIG", new Dictionary<string, string> { ["id"] = "2", ["value"] = "", ["desc"] = "QQ" }),
                         Block("update_user_day_record", DayRecord(a)) }
                         .Concat(EconomyLogin(a)).Concat(TasksAtLogin(a)).Concat(BattleSideLogin(a)).Concat(MiniGamesLogin(a)).ToArray()));
             }
