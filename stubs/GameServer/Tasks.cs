@@ -55,14 +55,13 @@ namespace GameServer
         }
 
         /// <summary>What the login sends of these jobs beyond the day record, where the player has any: claimed
-        /// tasks, month counters, newcomer tasks, bag items and videos.</summary>
+        /// tasks, month counters, newcomer tasks and videos.</summary>
         static IEnumerable<(string, Dictionary<string, string>[])> TasksAtLogin(Account a)
         {
             if (a.TasksClaimed.Count > 0) yield return Block("update_user_task_data", a.TasksClaimed.Keys.Select(t => TaskRecord(a, t)).ToArray());
             if (a.MonthRecord.Count > 0) yield return Block("UPDATE_TASK_MONTH", new Dictionary<string, string>(a.MonthRecord) { ["id"] = a.Id, ["user_id"] = a.Id });
             if (a.MonthRecharge > 0) yield return Block("update_user_month_recharge_amount", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["moutnAmount"] = a.MonthRecharge.ToString() });
             if (a.NewPlayerTask.Count > 0) yield return Block("UPDATE_NEW_PLAYER_TASK_INFO", new Dictionary<string, string>(a.NewPlayerTask) { ["id"] = a.Id, ["user_id"] = a.Id });
-            if (a.Items.Count > 0) yield return ItemBlock(a, a.Items.Keys);
             if (a.Videos.Count > 0) yield return Block("UPDATE_USER_VIDEO_INFO", VideoRecord(a));
         }
 
