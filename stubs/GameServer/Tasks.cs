@@ -159,6 +159,20 @@ namespace GameServer
                         ["hit"] = "[1]", ["reward"] = JsonSerializer.Serialize(picks) }));
                     return Reply(0, "", blocks.ToArray());
                 }
+                case "Index/Event/turntable":
+                {
+                    // A spin takes a wheel ticket (item 901) and stops on a prize of ShopWheel row 1.
+                    int num = int.Parse(f["num"]);
+                    long have = player.Items.TryGetValue(901, out var t) ? t : 0;
+                    if (have < num) return Reply(1004, "not enough tickets");
+                    player.Items[901] = have - num;
+                    var picks = Picks(TaskRow("shop_wheel", "1")["reward2"], num);
+                    var blocks = Give(player, string.Join(";", picks));
+                    blocks.Add(ItemBlock(player, new[] { 901 }));
+                    blocks.Add(Block("update_user_turntable_reward", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                        ["reward"] = JsonSerializer.Serialize(picks) }));
+                    return Reply(0, "", blocks.ToArray());
+                }
                 case "Index/Event/egg_index":
                     lock (eggLog)
                         return Reply(0, "", Block("update_user_egg_log", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,

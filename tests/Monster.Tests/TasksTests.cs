@@ -46,6 +46,12 @@ namespace Monster.Tests
             FreshProgram.Run(BreakEgg);
         }
 
+        [Fact]
+        public void The_lucky_wheel_takes_a_ticket_and_stops_on_the_prize_the_server_picked()
+        {
+            FreshProgram.Run(TurnTable);
+        }
+
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
         static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
         {
@@ -233,6 +239,32 @@ namespace Monster.Tests
                 Game.Click(city, "breakEggBtn");
                 var ticker = Game.Window("BreakEgg").GetComponent<BreakEggView>().nameList;
                 Game.Until(() => ticker.Any(r => Text(r, "name") == "【player1】"), "the ticker did not show the break");
+            }
+        }
+    
+        static void TurnTable()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Items[901] = 1;
+                GameObject city = Game.Login(server);
+                Open<TurnTableItem>(city, "turnTableBtn", "TurnTable", 1);
+                GameObject win = Game.Window("TurnTable");
+                var view = win.GetComponent<TurnTableView>();
+                Assert.Equal("1", view.itemNum.text);
+                Assert.Equal("300", Text(view.rewardList[2].transform, "bg/num"));
+
+                Game.Click(win, "bg/tenTimeBtn");
+                Assert.Equal("背包中物品数量不足", Tip());
+                Assert.Equal(0, Sent(server, "Index/Event/turntable"));
+
+                Game.Click(win, "bg/oneTimeBtn");
+                long won = long.Parse(Reward(0));
+                Assert.InRange((view.point.localEulerAngles.z + 1f) % 360f - (won / 100 - 1) * 60f, 0f, 2f);
+                Assert.Equal("0", view.itemNum.text);
+                Assert.Equal(0, player.Items[901]);
+                Assert.Equal(won.ToString(), player.User["gold"]);
             }
         }
     }
