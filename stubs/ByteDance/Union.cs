@@ -1,5 +1,7 @@
-// Stand-in for the ByteDance ad SDK (ByteDance.Union): an ad service, not rebuilt. Every load answers
-// through the listener passed with OnError: there are no ads here. So no ad object is ever handed out.
+// Stand-in for the ByteDance ad SDK (ByteDance.Union): an ad service, not rebuilt. A rewarded video loads on
+// the next frame, is cached, and when shown plays to its end (shown, completed, reward verified, closed), each
+// answer on a later frame as the SDK's are; a test's call makes the loads fail instead (FailRewardVideos).
+// Native and full-screen loads answer through OnError: there are no such ads here.
 using UnityEngine;
 
 namespace ByteDance.Union
@@ -42,7 +44,18 @@ namespace ByteDance.Union
         static string Message(AdSlot slot) { return "no ads here (slot " + slot.CodeId + ")"; }
 
         public void LoadNativeAd(AdSlot slot, INativeAdListener listener) { listener.OnError(NoAd, Message(slot)); }
-        public void LoadRewardVideoAd(AdSlot slot, IRewardVideoAdListener listener) { listener.OnError(NoAd, Message(slot)); }
+        /// <summary>Set by a test: rewarded videos fail to load.</summary>
+        public static bool FailRewardVideos;
+
+        public void LoadRewardVideoAd(AdSlot slot, IRewardVideoAdListener listener)
+        {
+            PlayerLoop.NextFrame(() =>
+            {
+                if (FailRewardVideos) { listener.OnError(NoAd, Message(slot)); return; }
+                listener.OnRewardVideoAdLoad(new RewardVideoAd());
+                listener.OnRewardVideoCached();
+            });
+        }
         public void LoadFullScreenVideoAd(AdSlot slot, IFullScreenVideoAdListener listener) { listener.OnError(NoAd, Message(slot)); }
     }
 
@@ -53,11 +66,25 @@ namespace ByteDance.Union
 
     public sealed class RewardVideoAd
     {
-        RewardVideoAd() { }
+        IRewardAdInteractionListener listener;
 
-        public void SetRewardAdInteractionListener(IRewardAdInteractionListener listener) { }
+        internal RewardVideoAd() { }
+
+        public void SetRewardAdInteractionListener(IRewardAdInteractionListener listener) { this.listener = listener; }
         public void SetDownloadListener(IAppDownloadListener listener) { }
-        public void ShowRewardVideoAd() { }
+
+        /// <summary>The video plays to its end.</summary>
+        public void ShowRewardVideoAd()
+        {
+            PlayerLoop.NextFrame(() =>
+            {
+                if (listener == null) return;
+                listener.OnAdShow();
+                listener.OnVideoComplete();
+                listener.OnRewardVerify(true, 0, "");
+                listener.OnAdClose();
+            });
+        }
     }
 
     public sealed class FullScreenVideoAd

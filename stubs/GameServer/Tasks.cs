@@ -173,6 +173,18 @@ namespace GameServer
                         ["reward"] = JsonSerializer.Serialize(picks) }));
                     return Reply(0, "", blocks.ToArray());
                 }
+                case "Index/Video/reward":
+                {
+                    // A watched video: type 1 in the city (reward and daily limit of settings 3 and 4), 2 in battle (5 and 6).
+                    bool city = f["type"] == "1";
+                    string count = city ? "play_count" : "play_fight_count";
+                    player.Videos.TryGetValue(count, out int played);
+                    if (played >= Num(TaskRow("config_par", city ? "4" : "6"), "value")) return Reply(1004, "no videos left today");
+                    player.Videos[count] = played + 1;
+                    var blocks = Give(player, TaskRow("config_par", city ? "3" : "5")["value"]);
+                    blocks.Add(Block("UPDATE_USER_VIDEO_INFO", VideoRecord(player)));
+                    return Reply(0, "", blocks.ToArray());
+                }
                 case "Index/Event/egg_index":
                     lock (eggLog)
                         return Reply(0, "", Block("update_user_egg_log", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,

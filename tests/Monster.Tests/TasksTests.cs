@@ -52,6 +52,18 @@ namespace Monster.Tests
             FreshProgram.Run(TurnTable);
         }
 
+        [Fact]
+        public void A_rewarded_video_watched_to_its_end_claims_the_reward_and_counts_against_the_day()
+        {
+            FreshProgram.Run(VideoMoney);
+        }
+
+        [Fact]
+        public void A_video_that_fails_to_load_or_past_the_days_limit_claims_nothing()
+        {
+            FreshProgram.Run(VideoRefused);
+        }
+
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
         static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
         {
@@ -265,6 +277,48 @@ namespace Monster.Tests
                 Assert.Equal("0", view.itemNum.text);
                 Assert.Equal(0, player.Items[901]);
                 Assert.Equal(won.ToString(), player.User["gold"]);
+            }
+        }
+    
+        static void VideoMoney()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                GameObject city = Game.Login(server);
+                Game.Click(city, "videoMoneyBtn");
+                GameObject win = Game.Window("VideoMoney");
+                Assert.Equal("（剩余5次）", Text(win.transform, "bg/remainTime"));
+
+                Game.Click(win, "bg/viewBtn");
+                Assert.Equal("1000", Reward(0));
+                Assert.Equal("（剩余4次）", Text(win.transform, "bg/remainTime"));
+                Assert.Equal(1, player.Videos["play_count"]);
+                Assert.Equal("1000", player.User["gold"]);
+            }
+        }
+
+        static void VideoRefused()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Videos["play_count"] = 4;
+                GameObject city = Game.Login(server);
+                Game.Click(city, "videoMoneyBtn");
+                GameObject win = Game.Window("VideoMoney");
+                ByteDance.Union.AdNative.FailRewardVideos = true;
+                Game.Click(win, "bg/viewBtn");
+                Assert.Equal("视频加载出错，暂无可用视频", Tip());
+                Assert.Equal(0, Sent(server, "Index/Video/reward"));
+
+                ByteDance.Union.AdNative.FailRewardVideos = false;
+                Game.Click(win, "bg/viewBtn");
+                Reward(0);
+                CloseReward();
+                Game.Click(win, "bg/viewBtn");
+                Assert.Equal("今日视频赚金已经售罄", Tip());
+                Assert.Equal(1, Sent(server, "Index/Video/reward"));
             }
         }
     }
