@@ -55,14 +55,13 @@ namespace GameServer
         }
 
         /// <summary>What the login sends of these jobs beyond the day record, where the player has any: claimed
-        /// tasks, month counters, newcomer tasks, bag items and videos.</summary>
+        /// tasks, month counters, newcomer tasks and videos.</summary>
         static IEnumerable<(string, Dictionary<string, string>[])> TasksAtLogin(Account a)
         {
             if (a.TasksClaimed.Count > 0) yield return Block("update_user_task_data", a.TasksClaimed.Keys.Select(t => TaskRecord(a, t)).ToArray());
             if (a.MonthRecord.Count > 0) yield return Block("UPDATE_TASK_MONTH", new Dictionary<string, string>(a.MonthRecord) { ["id"] = a.Id, ["user_id"] = a.Id });
             if (a.MonthRecharge > 0) yield return Block("update_user_month_recharge_amount", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["moutnAmount"] = a.MonthRecharge.ToString() });
             if (a.NewPlayerTask.Count > 0) yield return Block("UPDATE_NEW_PLAYER_TASK_INFO", new Dictionary<string, string>(a.NewPlayerTask) { ["id"] = a.Id, ["user_id"] = a.Id });
-            if (a.Items.Count > 0) yield return ItemBlock(a, a.Items.Keys);
             if (a.Videos.Count > 0) yield return Block("UPDATE_USER_VIDEO_INFO", VideoRecord(a));
         }
 
@@ -158,6 +157,32 @@ namespace GameServer
                     blocks.Add(ItemBlock(player, new[] { hammer }));
                     blocks.Add(Block("update_user_egg_reward", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
                         ["hit"] = "[1]", ["reward"] = JsonSerializer.Serialize(picks) }));
+                    return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Event/turntable":
+                {
+                    // A spin takes a wheel ticket (item 901) and stops on a prize of ShopWheel row 1.
+                    int num = int.Parse(f["num"]);
+                    long have = player.Items.TryGetValue(901, out var t) ? t : 0;
+                    if (have < num) return Reply(1004, "not enough tickets");
+                    player.Items[901] = have - num;
+                    var picks = Picks(TaskRow("shop_wheel", "1")["reward2"], num);
+                    var blocks = Give(player, string.Join(";", picks));
+                    blocks.Add(ItemBlock(player, new[] { 901 }));
+                    blocks.Add(Block("update_user_turntable_reward", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                        ["reward"] = JsonSerializer.Serialize(picks) }));
+                    return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Video/reward":
+                {
+                    // A watched video: type 1 in the city (reward and daily limit of settings 3 and 4), 2 in battle (5 and 6).
+                    bool city = f["type"] == "1";
+                    string count = city ? "play_count" : "play_fight_count";
+                    player.Videos.TryGetValue(count, out int played);
+                    if (played >= Num(TaskRow("config_par", city ? "4" : "6"), "value")) return Reply(1004, "no videos left today");
+                    player.Videos[count] = played + 1;
+                    var blocks = Give(player, TaskRow("config_par", city ? "3" : "5")["value"]);
+                    blocks.Add(Block("UPDATE_USER_VIDEO_INFO", VideoRecord(player)));
                     return Reply(0, "", blocks.ToArray());
                 }
                 case "Index/Event/egg_index":
