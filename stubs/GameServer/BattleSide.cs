@@ -65,10 +65,9 @@ namespace GameServer
             }).ToArray());
         }
 
-        /// <summary>What the login reply adds for the battle side jobs: the player's pets, heroes and formation where there are any.</summary>
+        /// <summary>What the login reply adds for the battle side jobs: the player's pets, heroes, formation, battle spend and red packet claims.</summary>
         static IEnumerable<(string, Dictionary<string, string>[])> BattleSideLogin(Account p)
         {
-            if (p.Items.Count > 0) yield return ItemBlock(p, p.Items.Keys);
             if (p.Pets.Count > 0) yield return PetsBlock(p);
             if (p.Heroes.Count > 0) yield return HeroesBlock(p);
             yield return FormationBlock(p);
