@@ -52,6 +52,7 @@ namespace UnityEngine
             PlayerPrefs.Forget();
             Resources.Forget();
             SceneManagement.SceneManager.Forget();
+            Physics.Forget();
             lastTick = clock.Elapsed.TotalSeconds;
         }
 
@@ -82,8 +83,23 @@ namespace UnityEngine
             var list = behaviours.Where(Runs).ToList();
             foreach (var b in list)
                 if (!b._started && Runs(b)) { b._started = true; b.CallMessage("Start"); }
+            var colliders = new List<Collider>();
+            var parts = new List<Behaviour>();
+            foreach (var go in GameObject.AllLive())
+                if (go.activeInHierarchy)
+                    foreach (var c in go._components)
+                        if (c is Collider col && col.enabled) colliders.Add(col);
+                        else if ((c is Animator || c is AI.NavMeshAgent) && ((Behaviour)c)._enabled) parts.Add((Behaviour)c);
+            Guard(() => Physics.StepTriggers(colliders));
             foreach (var b in list) if (Runs(b)) b.CallMessage("FixedUpdate");
             foreach (var b in list) if (Runs(b)) b.CallMessage("Update");
+            foreach (var p in parts)
+                if (!p._destroyed && p.isActiveAndEnabled)
+                    Guard(() =>
+                    {
+                        if (p is Animator a) a.Update(a.updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : Time.deltaTime);
+                        else ((AI.NavMeshAgent)p).Step(Time.deltaTime);
+                    });
             RunInvokes();
             StepCoroutines(false);
             foreach (var b in list) if (Runs(b)) b.CallMessage("LateUpdate");
@@ -118,8 +134,8 @@ namespace UnityEngine
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
         {
             var c = new Coroutine(owner, routine);
-            coroutines.Add(c);
             Step(c);
+            if (!c.Done) coroutines.Add(c);
             return c;
         }
 
@@ -137,7 +153,9 @@ namespace UnityEngine
                 if (c.Owner._destroyed) { c.Done = true; coroutines.Remove(c); continue; }
                 if ((c.Waiting is WaitForEndOfFrame) != endOfFrame || !Ready(c.Waiting, c.WaitUntil)) continue;
                 Step(c);
-                if (c.Done) coroutines.Remove(c);
+                // Coroutines resume in the order they yielded, as the engine's queue of waiting ones does.
+                coroutines.Remove(c);
+                if (!c.Done) coroutines.Add(c);
             }
         }
 

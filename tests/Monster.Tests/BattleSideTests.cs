@@ -143,7 +143,7 @@ namespace Monster.Tests
                 var pet1 = content.Find("item0");
                 Assert.Equal("pet1", Text(pet1.gameObject, "name"));
                 Assert.True(Active(pet1.gameObject, "soulBtn"));
-                Assert.False(Active(content.Find("item1").gameObject, "soulBtn"));
+                Assert.False(Active(content.Find("item2").gameObject, "soulBtn"));
                 Assert.Equal("115", Text(pet1.gameObject, "soulBtn/num"));
 
                 Game.Click(pet1.gameObject, "soulBtn");
