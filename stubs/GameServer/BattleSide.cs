@@ -20,6 +20,9 @@ namespace GameServer
         public readonly string[] Formation = { "0", "0", "0", "0" };
         /// <summary>Gold spent killing monsters, not yet taken by a battle red packet; red packets claimed so far.</summary>
         public long KillSpend, RedPacketsClaimed;
+        /// <summary>The battle bet's pot, and the bet drop items (501-509) collected in battles.</summary>
+        public long BetPool;
+        public readonly SortedSet<int> BetDrops = new SortedSet<int>();
     }
 
     public sealed partial class Server
@@ -194,6 +197,11 @@ namespace GameServer
                     for (int i = 0; i < 4; i++) player.Formation[i] = seats[(i + 1).ToString()];
                     return Reply(0, "", FormationBlock(player));
                 }
+                case "Index/Common/betinfo":
+                    return Reply(0, "",
+                        Block("UPDATE_USER_COMMON_BET", new Dictionary<string, string> { ["id"] = player.Id, ["name"] = player.User["user_name"], ["bet_val"] = player.BetPool.ToString() }),
+                        Block("UPDATE_USER_BET_COMMON_DROP_ITEM", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                            ["drop_items"] = "{" + string.Join(",", player.BetDrops.Select(i => "\"" + i + "\":1")) + "}" }));
                 case "Index/Common/redpack":
                 {
                     var row = Table("gold_redpack").FirstOrDefault(r => r["ID"] == f["red_id"]);

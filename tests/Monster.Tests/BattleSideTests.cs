@@ -30,6 +30,14 @@ namespace Monster.Tests
             button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
         }
 
+        /// <summary>Enters a normal battle from the main city as the battle's tests do: mode select, then its button.</summary>
+        static GameObject EnterBattle(GameObject city)
+        {
+            Game.Click(city, "patternSelectBtn");
+            Game.Click(Game.Window("PatternSelect"), "normalBtn");
+            return Game.Window("WarField", () => Time.timeScale == 1f);
+        }
+
         [Fact]
         public void The_boss_handbook_lists_the_bosses_of_the_head_table()
         {
@@ -272,6 +280,63 @@ namespace Monster.Tests
                 Game.Click(win, "bg/tap2");
                 Assert.Equal(new[] { "3张", "5张", "8张" }, new[] { 1, 2, 3 }.Select(i => Text(win, "bg/slot" + i + "/num")));
                 Assert.Equal("100/5000", Text(win, "bg/processText"));
+            }
+        }
+
+        [Fact]
+        public void The_bet_panel_opens_over_the_battle_with_the_pot_the_ratios_and_the_drop_items_collected()
+        {
+            FreshProgram.Run(BetPanel);
+        }
+
+        static void BetPanel()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.BetPool = 12345;
+                player.BetDrops.Add(502);
+                var war = EnterBattle(Game.Login(server));
+                Game.Click(war, "betBtn");
+                var win = Game.Window("BattleBetView");
+                Game.Until(() => Text(win, "bg/betValue") == "12345", "the pot did not show");
+                Assert.True(Active(win, "bg/userItem1/mask"));
+                Assert.False(Active(win, "bg/userItem2/mask"));
+                Transform rows = win.transform.Find("bg/rewards");
+                Assert.Equal(4, rows.childCount);
+                Assert.Equal("100倍率", rows.GetChild(0).Find("frame/desc").GetComponent<Text>().text);
+                Assert.Equal("1000倍率", rows.GetChild(3).Find("frame/desc").GetComponent<Text>().text);
+                Assert.True(UIManager.Self.getUIObj("WarField").activeSelf);
+            }
+        }
+
+        [Fact]
+        public void Quick_buy_in_the_battle_buys_the_best_pet_allowed_onto_the_first_free_seat()
+        {
+            FreshProgram.Run(QuickBuyPet);
+        }
+
+        static void QuickBuyPet()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["soul"] = "150";
+                var war = EnterBattle(Game.Login(server));
+                Game.Click(war, "quickBuyBtn");
+                Game.Until(() => player.Pets.ContainsKey(1), "the pet was not bought");
+                Assert.Equal("50", player.User["soul"]);
+                var field = war.transform.Find("Stage/PetField").GetComponent<PetField>();
+                Game.Until(() => field.getPetAiList().ContainsKey(1), "the pet did not take its seat");
+                Assert.Equal(1, field.getPetAiList()[1].PetID);
+                Assert.Equal("1", PetsFormatModel.Self.getPetFormat()["1"]);
+
+                PlayerLoop.RunFrames(10);
+                Game.Click(war, "quickBuyBtn");
+                Assert.Equal("零件不足", Tip());
+                Assert.Single(server.Commands, c => c == "Index/Pet/buy");
             }
         }
     }
