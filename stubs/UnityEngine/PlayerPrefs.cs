@@ -35,7 +35,7 @@ namespace UnityEngine
         public static void Save()
         {
             if (values == null) return;
-            // Written aside, then moved over: a run cut short while saving leaves the last whole file.
+            // Written aside and moved in whole, so a run ended while saving leaves the last file as it was.
             string part = FilePath + "." + Guid.NewGuid().ToString("N");
             File.WriteAllText(part, JsonSerializer.Serialize(values));
             File.Move(part, FilePath, true);
