@@ -2,7 +2,8 @@
 // A spin ("<game>/reward" {gold_level, line_count}) takes line_count x gold_bet of the bet row (nothing while
 // free spins remain), picks each of the 15 cells at random from the game's power rows, pays each of the first
 // line_count lines of the line rows whose first symbols repeat (gold_bet x power<n> of that symbol's row),
-// and adds rate1 % of the stake to the game's pool.
+// and adds rate1 % of the stake to the game's pool. HonorFruit's and Fruit3Green's stakes also count toward
+// their rank red packets (info, swap_red {red_id}: the reward rows, as the mini-games' trees).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -75,19 +76,21 @@ namespace GameServer
             SlotState state = player.Slot(parts[1]);
             switch (parts[2])
             {
-                case "reward": return SlotSpin(game, player, state, f);
+                case "reward": return SlotSpin(game, parts[1], player, state, f);
                 case "betinfo":
                     return Reply(0, "", SlotPoolBlock(game, state), Block(game.PoolWinners));
                 case "info":
                     if (game.Red == null) return null;
-                    return Reply(0, "", SlotRedBlock(game, player, state), Block(game.RedConfig, SlotRows(game.RedRows).Select(r =>
+                    return Reply(0, "", SlotRedBlock(game, parts[1], player, state), Block(game.RedConfig, SlotRows(game.RedRows).Select(r =>
                         new Dictionary<string, string> { ["id"] = r["ID"], ["weight"] = r["weight"], ["gold_cost"] = r["gold_cost"],
                             ["des1"] = r["des1"], ["des2"] = r["des2"] }).ToArray()));
+                case "swap_red":
+                    return game.Red == null ? null : SwapRed(player, parts[1], f["red_id"], game.RedRows, game.Red);
             }
             return null;
         }
 
-        Dictionary<string, object> SlotSpin(SlotGame game, Account player, SlotState state, NameValueCollection f)
+        Dictionary<string, object> SlotSpin(SlotGame game, string path, Account player, SlotState state, NameValueCollection f)
         {
             int level = int.Parse(f["gold_level"] ?? "0"), lines = int.Parse(f["line_count"] ?? "0");
             var bet = SlotRows(game.Bet).FirstOrDefault(r => r["ID"] == level.ToString());
@@ -120,6 +123,7 @@ namespace GameServer
             player.User["gold"] = gold.ToString();
             state.Pool += cost * long.Parse(bet.TryGetValue("rate1", out var r1) && r1 != "" ? r1 : "0") / 100;
             state.Spent += cost;
+            if (game.Red != null) player.GameSpend[path] = Spend(player, path) + cost;
             state.Won += won;
             state.LastWin = won;
             state.LastView = view;
@@ -138,14 +142,15 @@ namespace GameServer
                 SlotPoolBlock(game, state),
                 Block("update_user_day_record", new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
                     ["win_gold_amount"] = player.SlotWinToday.ToString() }) };
-            if (game.Red != null) blocks.Add(SlotRedBlock(game, player, state));
+            if (game.Red != null) blocks.Add(SlotRedBlock(game, path, player, state));
             return Reply(0, "", blocks.ToArray());
         }
 
-        static (string, Dictionary<string, string>[]) SlotRedBlock(SlotGame game, Account player, SlotState state)
+        /// <summary>The spend toward the rank red packets (swap_red takes a packet's cost from it) and all the spend.</summary>
+        (string, Dictionary<string, string>[]) SlotRedBlock(SlotGame game, string path, Account player, SlotState state)
         {
             return Block(game.Red, new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
-                ["spend_gold"] = state.Spent.ToString(), ["all_spend_gold"] = state.Spent.ToString(), ["curr_level"] = "0", ["reward_red"] = "0" });
+                ["spend_gold"] = Spend(player, path).ToString(), ["all_spend_gold"] = state.Spent.ToString(), ["curr_level"] = "0", ["reward_red"] = "0" });
         }
 
         static (string, Dictionary<string, string>[]) SlotPoolBlock(SlotGame game, SlotState state)

@@ -48,6 +48,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void HonorFruits_title_bar_shows_the_spend_toward_the_rank_red_packets_and_claims_one_reached()
+        {
+            FreshProgram.Run(HonorFruitRankRed);
+        }
+
+        [Fact]
         public void A_long_press_starts_auto_play_which_spins_the_free_spins_free_and_repeats_until_cancelled()
         {
             FreshProgram.Run(AutoPlayAndFreeSpins);
@@ -308,6 +314,31 @@ namespace Monster.Tests
                 Assert.Equal("200", info.transform.Find("tabs/tab2/Text1").GetComponent<Text>().text);
                 Assert.Equal("1%", info.transform.Find("tabs/tab2/Text2").GetComponent<Text>().text);
                 Assert.True(info.transform.Find("noItem").gameObject.activeSelf);
+            }
+        }
+
+        static void HonorFruitRankRed()
+        {
+            using (var server = Game.Start())
+            {
+                var account = server.Player(Game.Account);
+                account.GameSpend["Honorfruit"] = 12000; // past the first packet's cost (10000 in honour_friut_reward)
+                var city = Game.Login(server);
+                var win = Open(Open(city, "honorBtn", "Honor"), "HonorFruitBtn", "HonorFruit");
+                var tit = win.transform.Find("redTit");
+                Game.Until(() => tit.Find("rank1/effect").gameObject.activeSelf, "the first packet is not shown reached");
+                Assert.Contains("Index/Honorfruit/info", server.Commands);
+                Assert.Equal("1.2万", tit.Find("goldNum").GetComponent<Text>().text);
+                Assert.False(tit.Find("rank2/effect").gameObject.activeSelf);
+                Tap(Game.Window("HonorFruitInfo"), "closeBtn");
+
+                Tap(win, "redTit/rank1");
+                Game.Window("ResultReward");
+                Assert.Contains("Index/Honorfruit/swap_red", server.Commands);
+                Assert.Contains(account.User["red_gold"], new[] { "50", "100", "200" });
+                Assert.Equal(2000, account.GameSpend["Honorfruit"]);
+                Assert.Equal("2000", tit.Find("goldNum").GetComponent<Text>().text);
+                Assert.False(tit.Find("rank1/effect").gameObject.activeSelf);
             }
         }
 
