@@ -60,9 +60,9 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void A_spin_with_too_little_gold_is_refused_before_the_server_is_asked()
+        public void A_bet_tier_past_the_vip_level_and_a_spin_with_too_little_gold_are_refused_before_the_server_is_asked()
         {
-            FreshProgram.Run(TooLittleGold);
+            FreshProgram.Run(Refusals);
         }
 
         /// <summary>Clicks as the user does once the game takes input (no request waits for its answer).</summary>
@@ -380,13 +380,23 @@ namespace Monster.Tests
             }
         }
 
-        static void TooLittleGold()
+        static void Refusals()
         {
             using (var server = Game.Start())
             {
                 server.Player(Game.Account).User["gold"] = "800";
                 var city = Game.Login(server);
                 var win = Open(Open(city, "joyBtn", "Joy"), "Fruit1GreenBtn", "Fruit1Green");
+                var common = win.GetComponent<Fruit1View>().baseView;
+
+                Tap(win, "base/lvAddBtn");
+                PlayerLoop.RunFrames(10); // past the button's click cooldown
+                Tap(win, "base/lvAddBtn"); // tier 3 asks VIP 3 (friut_bet), the player has VIP 0
+                GameObject tip = null;
+                Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip showed");
+                Assert.Equal("需要VIP3才能切换到下个档位", tip.transform.Find("bg/tips").GetComponent<Text>().text);
+                Assert.Equal("200", common.lineLv.text);
+                Assert.Equal(2, PlayerPrefs.GetInt("Fruit1Ctrl_fruitLineLv"));
 
                 Press(win, "base/normalBtn");
                 var pop = Game.Window("PopCancle");
