@@ -156,7 +156,7 @@ namespace GameServer
             switch (cmd)
             {
                 case "Index/Gsystem/info":
-                    return Reply(0, "", Block("update_server_time", ServerTime()));
+                    return Reply(0, "", Block("update_server_time", ServerTime()), NewTalks(player));
             }
             // Each group of jobs answers its own commands in its own file, null for a command not its own.
             var answer = City(cmd, player, f) ?? Social(cmd, player, f) ?? Economy(cmd, player, f) ?? Tasks(cmd, player, f)

@@ -13,6 +13,8 @@ namespace GameServer
         public string SmsPhone, SmsCode;
         /// <summary>The player's value on each leaderboard (by its type: joy_day, super_week...) this period and
         /// the last; the rich board ranks the gold held.</summary>
+        /// <summary>How many of the server's chat lines the player was sent.</summary>
+        public int TalksSeen;
         /// <summary>The player's mails as update_user_mail sends them.</summary>
         public readonly List<Dictionary<string, string>> Mails = new List<Dictionary<string, string>>();
         public readonly Dictionary<string, long> RankValues = new Dictionary<string, long>(), RankBefore = new Dictionary<string, long>();
@@ -20,6 +22,7 @@ namespace GameServer
 
     public sealed partial class Server
     {
+        const int ErrorItemNotEnough = 20008;
         static readonly Random random = new Random();
 
         /// <summary>A column of a row of the client's settings table (GameConfig/&lt;file&gt;.k), by the row's first column.</summary>
@@ -33,6 +36,31 @@ namespace GameServer
         }
 
         int nextMail = 1;
+        /// <summary>The chat lines (update_talk_msg records), in order; each player gets the ones it has not seen.</summary>
+        readonly List<Dictionary<string, string>> talks = new List<Dictionary<string, string>>();
+
+        /// <summary>A system line (talk_type 1) on the chat.</summary>
+        public void Announce(string msg)
+        {
+            lock (accounts) Talk(null, msg);
+        }
+
+        void Talk(Account from, string msg)
+        {
+            DateTime now = DateTime.Now;
+            talks.Add(new Dictionary<string, string> { ["id"] = (talks.Count + 1).ToString(), ["talk_type"] = from == null ? "1" : "2",
+                ["sender_id"] = from?.Id ?? "0", ["user_name"] = from?.User["user_name"] ?? "", ["msg"] = msg,
+                ["avatar"] = from?.User["avatar"] ?? "", ["avatar_border"] = from?.User["avatar_border"] ?? "", ["head_url"] = from?.User["head_url"] ?? "",
+                ["create_time"] = new DateTimeOffset(now).ToUnixTimeSeconds().ToString(), ["create_date"] = now.ToString("yyyy-MM-dd HH:mm:ss") });
+        }
+
+        /// <summary>The chat lines the player has not been sent yet.</summary>
+        (string, Dictionary<string, string>[]) NewTalks(Account player)
+        {
+            var lines = talks.Skip(player.TalksSeen).Select(t => new Dictionary<string, string>(t)).ToArray();
+            player.TalksSeen = talks.Count;
+            return Block("update_talk_msg", lines);
+        }
 
         /// <summary>Sends a mail (rewards as "type,item,count;..."); the player gets it with the next login.</summary>
         public void Mail(Account to, string title, string msg, string rewards = "")
@@ -82,6 +110,12 @@ namespace GameServer
                     user["id_number"] = f["id"];
                     AddGold(player, long.Parse(Setting("config", "10", "value")));
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)));
+                case "Index/Talk/send":
+                    // A line costs one horn (item 1101).
+                    if (player.Items.GetValueOrDefault(1101) < 1) return Reply(ErrorItemNotEnough, "no horn");
+                    player.Items[1101]--;
+                    Talk(player, f["msg"]);
+                    return Reply(0, "", ItemBlock(player, new[] { 1101 }), NewTalks(player));
                 case "Index/Mail/Read":
                 {
                     var read = player.Mails.Where(m => m["id"] == f["mail_ids"]).ToArray();

@@ -63,6 +63,24 @@ namespace Monster.Tests
             FreshProgram.Run(Mails);
         }
 
+        [Fact]
+        public void Logout_after_the_confirm_closes_the_city_and_shows_the_login_again()
+        {
+            FreshProgram.Run(Logout);
+        }
+
+        [Fact]
+        public void Chat_buys_horns_when_there_are_none_then_a_line_costs_one_and_shows_masked_beside_the_system_lines()
+        {
+            FreshProgram.Run(Chat);
+        }
+
+        [Fact]
+        public void An_empty_chat_line_sends_nothing()
+        {
+            FreshProgram.Run(EmptyChat);
+        }
+
         static string Text(GameObject win, string path) { return win.transform.Find(path).GetComponent<Text>().text; }
 
         /// <summary>The text of the short tip showing, or null.</summary>
@@ -314,6 +332,73 @@ namespace Monster.Tests
                 Game.Until(() => Row(list, "Notice").transform.Find("tagRead").gameObject.activeSelf, "the second mail was not read");
                 Game.Click(win, "bg/closeBtn");
                 Game.Until(() => !dot.activeSelf, "the red dot stayed");
+            }
+        }
+
+        static void Logout()
+        {
+            using (var server = Game.Start())
+            {
+                Game.Click(Game.Login(server), "playerInfoBtn");
+                Game.Window("PlayerInfo").transform.Find("bg/quitBtn").GetComponent<Button>().onClick.Invoke();
+                Confirm();
+                GameLoginView login = null;
+                Game.Until(() => (login = Object.FindObjectOfType<GameLoginView>()) != null && login.loginBtn.activeInHierarchy, "the login did not show again");
+                Assert.Null(UIManager.Self.getUIObj("MainCity"));
+                Assert.False(Boot.I.isReady);
+            }
+        }
+
+        static string[] Lines(GameObject win, string tab)
+        {
+            Transform content = win.transform.Find("bg/viewPort/" + tab + "/content");
+            return Enumerable.Range(0, content.childCount).Select(i => content.GetChild(i).GetComponent<ChatItem>())
+                .Where(c => c != null).Select(c => c.nameText.text + ": " + c.MsgText.text).ToArray();
+        }
+
+        static void Chat()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                me.User["gold"] = "1000";
+                server.Announce("server opens");
+                GameObject city = Game.Login(server);
+                Game.Until(() => Model<ChatModel>.Self.sysMsgQueue.Count == 1, "the system line did not arrive");
+                Game.Click(city, "chatBtn");
+                GameObject win = Game.Window("Chat");
+                Assert.Equal("发送(0)", Text(win, "bg/sendBtn/count"));
+
+                Type(win, "bg/msgField", "you shit");
+                Game.Click(win, "bg/sendBtn");
+                Confirm();
+                CloseReward("5");
+                Assert.Equal("500", me.User["gold"]);
+                Assert.Equal("发送(5)", Text(win, "bg/sendBtn/count"));
+                Assert.DoesNotContain("Index/Talk/send", server.Commands);
+
+                Type(win, "bg/msgField", "you shit");
+                Game.Click(win, "bg/sendBtn");
+                Game.Until(() => Lines(win, "playerScroll").Length == 1, "the line did not show");
+                Assert.Equal(new[] { Game.Account + ": you ****" }, Lines(win, "playerScroll"));
+                Assert.Equal(4, me.Items[1101]);
+                Assert.Equal("发送(4)", Text(win, "bg/sendBtn/count"));
+                Assert.Equal(new[] { "系统: server opens" }, Lines(win, "sysScroll"));
+                Assert.Equal(new[] { "系统: server opens", Game.Account + ": you ****" }, Lines(win, "allScroll"));
+            }
+        }
+
+        static void EmptyChat()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).Items[1101] = 1;
+                Game.Click(Game.Login(server), "chatBtn");
+                GameObject win = Game.Window("Chat");
+                Game.Click(win, "bg/sendBtn");
+                Pause();
+                Assert.Null(UIManager.Self.getUIObj("PopCancle"));
+                Assert.DoesNotContain("Index/Talk/send", server.Commands);
             }
         }
 

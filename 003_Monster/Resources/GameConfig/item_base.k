@@ -9,3 +9,4 @@ ID	name	desc	icon	phase	cls	price	max_count	tips	sort_num	skill	par	cost_diamond
 303	item303		item_303	3	1	100	999999		8	303001		10
 304	item304		item_304	3	1	100	999999		9	304001		10
 305	item305		item_305	3	1	100	999999		10	305001		10
+1101	小喇叭		item_1101	1	1		999999		11			
