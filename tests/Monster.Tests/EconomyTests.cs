@@ -23,6 +23,48 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_bag_lists_the_items_the_server_holds_and_buys_one_with_diamonds()
+        {
+            FreshProgram.Run(Bag);
+        }
+
+        [Fact]
+        public void The_bag_uses_no_item_outside_a_battle_and_buys_none_with_too_few_diamonds()
+        {
+            FreshProgram.Run(BagRefusals);
+        }
+
+        [Fact]
+        public void A_held_month_card_claims_its_daily_reward_once_a_day()
+        {
+            FreshProgram.Run(MonthCard);
+        }
+
+        [Fact]
+        public void The_VIP_window_shows_the_progress_to_the_next_level_and_each_pack_of_the_settings()
+        {
+            FreshProgram.Run(Vip);
+        }
+
+        [Fact]
+        public void The_auction_button_lists_the_sales_and_a_buy_pays_the_seller_and_gives_the_items()
+        {
+            FreshProgram.Run(AuctionBuy);
+        }
+
+        [Fact]
+        public void A_VIP7_player_sells_an_item_of_the_bag_at_a_price_over_the_floor_in_the_auction_and_takes_it_down_again()
+        {
+            FreshProgram.Run(AuctionSell);
+        }
+
+        [Fact]
+        public void The_sell_window_opens_only_for_VIP7()
+        {
+            FreshProgram.Run(AuctionRefusals);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -52,6 +94,210 @@ namespace Monster.Tests
             Transform content = shop.transform.Find("bg/" + page + "/content");
             Game.Until(() => content.childCount == tiles && content.gameObject.activeInHierarchy, "the shop page shows its goods");
             return content.GetComponentsInChildren<ShopItem>();
+        }
+
+        /// <summary>Opens the bag from the main city and waits for its items, by item id.</summary>
+        static System.Collections.Generic.Dictionary<int, BagItem> OpenBag(GameObject city)
+        {
+            Game.Click(city, "bagBtn");
+            Transform content = Game.Window("Bag").transform.Find("bg/scroll/content");
+            Game.Until(() => content.childCount == 6, "the bag shows its items");
+            return content.GetComponentsInChildren<BagItem>().ToDictionary(i => i.Id);
+        }
+
+        static void Bag()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Items[301] = 2;
+                player.User["diamonds"] = "15";
+                var items = OpenBag(Game.Login(server));
+                Assert.Equal("item301 X 2", items[301].nameText.text);
+                Assert.True(items[301].useBtn.activeSelf);
+                Assert.Equal("item302 X 0", items[302].nameText.text);
+                Assert.True(items[302].buyBtn.activeSelf);
+                Assert.Equal("10", items[302].costNum.text);
+
+                Program.Click(items[302].buyBtn);
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the item");
+                Assert.Equal("1", Label(popup, "bg/icons/item0/num").text);
+                Game.Until(() => items[302].nameText.text == "item302 X 1", "the bag counts the item bought");
+                Assert.True(items[302].useBtn.activeSelf);
+                Assert.Equal(1, player.Items[302]);
+                Assert.Equal("5", player.User["diamonds"]);
+            }
+        }
+
+        static void BagRefusals()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Items[301] = 2;
+                player.User["diamonds"] = "5";
+                var items = OpenBag(Game.Login(server));
+                int sent = server.Commands.Count;
+
+                Program.Click(items[301].useBtn);
+                Assert.Equal("在战场上才能使用物品", Label(Game.Window("PopWindow"), "bg/desc").text);
+                Program.Click(items[302].buyBtn);
+                Assert.Equal("石油不足，可以前往商店购买", Tip());
+                Assert.DoesNotContain(server.Commands.Skip(sent), c => c.StartsWith("Index/Shop/"));
+                Assert.Equal(2, player.Items[301]);
+            }
+        }
+
+        static void MonthCard()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.MonthCard["expire_date1"] = (GameServer.Server.Today() + 10).ToString();
+                var city = Game.Login(server);
+                Game.Click(city, "monthCardBtn");
+                GameObject card = Game.Window("MonthCard");
+                Assert.Equal("剩余9天", Label(card, "bg/normal/tips").text);
+                Assert.Equal("领 取", Label(card, "bg/normal/getBtn/Image/Num").text);
+                Assert.True(card.transform.Find("bg/super/buyBtn").gameObject.activeSelf);
+
+                Game.Click(card, "bg/normal/getBtn");
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item1").gameObject.activeSelf, "the popup shows the day's rewards");
+                Assert.Equal("100", Label(popup, "bg/icons/item0/num").text);
+                Assert.Equal("100", player.User["gold"]);
+                Assert.Equal("已领取", Label(card, "bg/normal/getBtn/Image/Num").text);
+
+                // Claimed today: refused before a request.
+                Program.Click(popup);
+                Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null, "the popup closes");
+                int sent = server.Commands.Count;
+                Game.Click(card, "bg/normal/getBtn");
+                Assert.Equal("您已经领取过今天的奖励", Tip());
+                Assert.DoesNotContain(server.Commands.Skip(sent), c => c == "Index/Event/yk_reward");
+            }
+        }
+
+        static void Vip()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["vip_exp"] = "30";
+                var city = Game.Login(server);
+                Game.Click(city, "vipBtn");
+                GameObject vip = Game.Window("VIP");
+                Transform content = vip.transform.Find("bg/content");
+                Game.Until(() => content.childCount == 2, "the VIP packs show");
+                Assert.Equal("v0", Label(vip, "bg/vip1").text);
+                Assert.Equal("VIP1", Label(vip, "bg/chargeBg/nextVipNum").text);
+                Assert.Equal("30/100", Label(vip, "bg/processNum").text);
+                Assert.Equal("70元", Label(vip, "bg/chargeBg/chargeNum").text);
+                // The cheapest pack is shown first.
+                Assert.Equal("VIP1特权", Label(vip, "bg/title").text);
+                Assert.Equal("6元", Label(vip, "bg/currentPrice").text);
+
+                Program.Click(content.GetChild(1).gameObject);
+                Game.Until(() => Label(vip, "bg/title").text == "VIP2特权", "the other pack shows");
+                Assert.Equal("shop12002", Label(vip, "bg/rewardTitle").text);
+                Assert.Equal("12元", Label(vip, "bg/currentPrice").text);
+                Assert.Equal("2000", Label(vip, "bg/reward0/num").text);
+            }
+        }
+
+        static GameObject OpenAuction(GameObject city)
+        {
+            Game.Click(city, "auctionBtn");
+            return Game.Window("Auction");
+        }
+
+        static void AuctionBuy()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["vip"] = "2";
+                var seller = server.Player("seller");
+                server.List(seller, 302, 2, 1000, "");
+                GameObject auction = OpenAuction(Game.Login(server));
+                Transform content = auction.transform.Find("bg/content");
+                Game.Until(() => content.childCount == 1, "the auction lists the sale");
+                AuctionItemView sale = content.GetComponentInChildren<AuctionItemView>();
+                Assert.Equal("seller", sale.seller.text);
+                Assert.Equal("1000", sale.orderPrice.text);
+                Assert.Equal("2", sale.itemCount.text);
+                Assert.Equal("卖家很懒，什么信息都没有留下", sale.orderDesc.text);
+
+                Program.Click(sale.buyBtn.gameObject);
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the items bought");
+                Assert.Equal("2", Label(popup, "bg/icons/item0/num").text);
+                Assert.True(auction.transform.Find("bg/noItem").gameObject.activeSelf);
+                Assert.Equal("4000", player.User["gold"]);
+                Assert.Equal(2, player.Items[302]);
+                Assert.Equal("1000", seller.User["gold"]);
+                Assert.Empty(server.Auctions);
+            }
+        }
+
+        /// <summary>From the main city through the auction and the player's listings to the sell window.</summary>
+        static (GameObject mine, GameObject sell) OpenSell(GameObject city)
+        {
+            Game.Click(OpenAuction(city), "bg/myAuctionBtn");
+            GameObject mine = Game.Window("MyAuction");
+            Game.Until(() => mine.transform.Find("bg/mid/item1/upItemBtn").gameObject.activeSelf, "the empty slots offer to sell");
+            Game.Click(mine, "bg/mid/item1/upItemBtn");
+            return (mine, UIManager.Self.getUIObj("shangjiashangpin"));
+        }
+
+        static void AuctionSell()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["vip"] = "7";
+                player.Items[301] = 3;
+                var (mine, _) = OpenSell(Game.Login(server));
+                GameObject sell = Game.Window("shangjiashangpin");
+                Assert.Equal("item301", Label(sell, "bg/itemName").text);
+                Assert.Equal("3", Label(sell, "bg/ownCount").text);
+                // A price under the setting's floor is refused before a request.
+                Label(sell, "bg/price").text = "50";
+                Game.Click(sell, "bg/sellBtn");
+                Assert.Equal("售卖物品售价不能低于100", Tip());
+                Assert.DoesNotContain("Index/Auction/add", server.Commands);
+                Label(sell, "bg/price").text = "500";
+                Game.Click(sell, "bg/addBtn");
+                Assert.Equal("2", Label(sell, "bg/count").text);
+
+                Game.Click(sell, "bg/sellBtn");
+                Game.Until(() => UIManager.Self.getUIObj("shangjiashangpin") == null, "the sell window closes");
+                AuctionItemView slot = mine.transform.Find("bg/mid/item1").GetComponent<AuctionItemView>();
+                Game.Until(() => slot.showItem.activeSelf, "the listing shows in the first slot");
+                Assert.Equal("500", slot.orderPrice.text);
+                Assert.Equal("2", slot.itemCount.text);
+                Assert.Equal(1, player.Items[301]);
+                Assert.Single(server.Auctions);
+
+                Program.Click(slot.downBtn.gameObject);
+                Game.Click(Game.Window("PopCancle"), "bg/confirmBtn");
+                Game.Until(() => server.Auctions.Count == 0 && player.Items[301] == 3, "the listing is taken down");
+                Assert.True(slot.upItemBtn.activeSelf);
+            }
+        }
+
+        static void AuctionRefusals()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["vip"] = "6";
+                player.Items[301] = 3;
+                var (_, sell) = OpenSell(Game.Login(server));
+                Assert.Null(sell);
+                Assert.Equal("拍卖行交易需要VIP7", Label(Game.Window("PopCancle"), "bg/desc").text);
+            }
         }
 
         /// <summary>From the main city to the payment window of the piggy bank (a pot not yet full asks first).</summary>

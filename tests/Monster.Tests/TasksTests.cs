@@ -1,0 +1,239 @@
+using System.Linq;
+using FrameWork;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Monster.Tests
+{
+    /// <summary>Tasks and events from the main city: daily tasks, achievements, red-packet and newcomer tasks,
+    /// golden eggs, the lucky wheel, HappyJoy and rewarded videos, each run a fresh program.</summary>
+    public class TasksTests
+    {
+        [Fact]
+        public void A_finished_daily_task_is_claimed_and_its_reward_and_points_show()
+        {
+            FreshProgram.Run(DailyTaskClaim);
+        }
+
+        [Fact]
+        public void The_points_of_claimed_tasks_open_an_activity_chest_and_a_claimed_task_is_not_claimed_again()
+        {
+            FreshProgram.Run(ActivityChest);
+        }
+
+        [Fact]
+        public void The_daily_share_task_goes_to_the_share_and_is_finished_when_the_share_answers_done()
+        {
+            FreshProgram.Run(DailyShare);
+        }
+
+        [Fact]
+        public void A_finished_achievement_is_claimed_from_the_profile_and_its_bonus_and_reward_show()
+        {
+            FreshProgram.Run(AchievementClaim);
+        }
+
+        [Fact]
+        public void A_newcomer_task_is_claimed_once_a_day_and_the_next_day_waits()
+        {
+            FreshProgram.Run(FreshJoyClaim);
+        }
+
+        [Fact]
+        public void A_golden_egg_is_broken_with_a_hammer_and_the_break_shows_in_the_ticker()
+        {
+            FreshProgram.Run(BreakEgg);
+        }
+
+        /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
+        static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
+        {
+            Game.Click(from, button);
+            GameObject win = Game.Window(window);
+            T[] items = null;
+            Game.Until(() => (items = win.GetComponentsInChildren<T>(true)).Length == rows, "the rows of " + window + " did not load");
+            return items;
+        }
+
+        /// <summary>The count of the n-th item the reward popup shows.</summary>
+        static string Reward(int n)
+        {
+            GameObject item = Game.Window("ResultReward").GetComponent<GetItemView>().itemList[n];
+            Game.Until(() => item.activeSelf, "the reward popup showed no item " + n);
+            return Text(item.transform, "num");
+        }
+
+        /// <summary>Closes the reward popup as the user does, by a click on it.</summary>
+        static void CloseReward()
+        {
+            GameObject popup = Game.Window("ResultReward");
+            Game.Until(() => popup.GetComponent<ClickEvent>().enabled, "the reward popup did not take clicks");
+            Game.Click(popup, "");
+            Game.Until(() => popup == null, "the reward popup did not close");
+        }
+
+        /// <summary>The text of the short tip UIManager.popTip shows, once it shows.</summary>
+        static string Tip()
+        {
+            GameObject tip = null;
+            Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip showed");
+            return Text(tip.transform, "bg/tips");
+        }
+
+        static int Sent(GameServer.Server server, string cmd) { lock (server) return server.Commands.Count(c => c == cmd); }
+
+        static string Text(UnityEngine.Component c, string path) { return c.transform.Find(path).GetComponent<Text>().text; }
+
+        static void DailyTaskClaim()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.DayRecord["kill_amount"] = "3";
+                GameObject city = Game.Login(server);
+                var rows = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 3);
+                DailyTaskItem login = rows.Single(r => r.Id == 1001), kill = rows.Single(r => r.Id == 1002);
+                Assert.Equal("3/10", kill.taskProcess.text);
+                Assert.True(kill.goBtn.activeSelf);
+                Assert.False(kill.getBtn.activeSelf);
+
+                Program.Click(login.getBtn);
+                Assert.Equal("200", Reward(0));
+                Assert.Equal("已领取", Text(login.getBtn.transform, "Text"));
+                Assert.Equal("10", Game.Window("DailyTask").GetComponent<DailyTaskView>().currentRewardNum.text);
+                Assert.Equal("day", player.TasksClaimed[1001]);
+                Assert.Equal("200", player.User["gold"]);
+            }
+        }
+    
+        static void ActivityChest()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.DayRecord["kill_amount"] = "10";
+                GameObject city = Game.Login(server);
+                var rows = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 3);
+                var view = Game.Window("DailyTask").GetComponent<DailyTaskView>();
+                GameObject chest = view.treasureBox[0];
+                Assert.True(chest.transform.Find("disable").gameObject.activeSelf);
+                foreach (var row in rows.Where(r => r.Id != 1003))
+                {
+                    Program.Click(row.getBtn);
+                    Reward(0);
+                    CloseReward();
+                }
+                Assert.Equal("30", view.currentRewardNum.text);
+                Assert.True(chest.transform.Find("close").gameObject.activeSelf);
+
+                Program.Click(chest);
+                Assert.Equal("500", Reward(0));
+                Assert.True(chest.transform.Find("open").gameObject.activeSelf);
+                Assert.Equal(new[] { 30 }, player.ActivityClaimed);
+                CloseReward();
+
+                Program.Click(rows.Single(r => r.Id == 1001).getBtn);
+                Assert.Equal("奖励已领取", Tip());
+                Assert.Equal(2, Sent(server, "Index/Task/dofinish"));
+            }
+        }
+    
+        static void DailyShare()
+        {
+            using (var server = Game.Start())
+            {
+                GameObject city = Game.Login(server);
+                DailyTaskItem share = Open<DailyTaskItem>(city, "dailyTaskBtn", "DailyTask", 3).Single(r => r.Id == 1003);
+                Assert.Equal("0/1", share.taskProcess.text);
+
+                Program.Click(share.goBtn);
+                Game.Until(() => share.getBtn.activeSelf, "the share did not finish the task");
+                Assert.Equal("1/1", share.taskProcess.text);
+                Assert.NotEmpty(cn.sharesdk.unity3d.ShareSDK.Shared);
+            }
+        }
+    
+        static void AchievementClaim()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["common_level"] = "5";
+                GameObject city = Game.Login(server);
+                Game.Click(city, "playerInfoBtn");
+                var rows = Open<AchievementItem>(Game.Window("PlayerInfo"), "achievementBtn", "Achievement", 2);
+                AchievementItem level = rows.Single(r => r._id == 2001), kills = rows.Single(r => r._id == 2002);
+                Assert.Equal("0/100", kills.processText.text);
+                Assert.False(kills.btnGet.activeSelf);
+                var view = Game.Window("Achievement").GetComponent<AchievementView>();
+                Assert.Equal("0%", view.atk.text);
+
+                Program.Click(level.btnGet);
+                Assert.Equal("500", Reward(0));
+                Assert.Equal("5%", view.atk.text);
+                Assert.Equal("已领取", Text(level.btnGet.transform, "Text"));
+                Assert.Equal("honor", player.TasksClaimed[2001]);
+                Assert.Equal("500", player.User["gold"]);
+            }
+        }
+    
+        static void FreshJoyClaim()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.NewPlayerTask["win_gold"] = "2000";
+                GameObject city = Game.Login(server);
+                var days = Open<FreshJoyItem>(city, "freshJoyBtn", "FreshJoy", 7);
+                var view = Game.Window("FreshJoy").GetComponent<FreshJoyView>();
+                Assert.Equal("第1天", view.dayText.text);
+                Assert.Equal("（2000/1000）", view.descNum.text);
+
+                Program.Click(view.getBtn);
+                Assert.Equal("1000", Reward(0));
+                Game.Until(() => view.dayText.text == "第2天", "the next day did not show");
+                Assert.True(days.Single(d => d.Id == 3001).tag.activeSelf);
+                Assert.Equal("new_happy", player.TasksClaimed[3001]);
+                CloseReward();
+
+                Program.Click(view.getBtn);
+                Assert.Equal("一天只能领取一次", Tip());
+                Assert.Equal(1, Sent(server, "Index/Task/dofinish"));
+            }
+        }
+    
+        static void BreakEgg()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Items[703] = 1;
+                GameObject city = Game.Login(server);
+                Open<BreakEggItem>(city, "breakEggBtn", "BreakEgg", 1);
+                GameObject win = Game.Window("BreakEgg");
+                var view = win.GetComponent<BreakEggView>();
+                Assert.Equal("1", view.hummerNum3.text);
+                Assert.Equal("4000", Text(view.rewardItems[3].transform, "num"));
+
+                Game.Click(win, "bg/breakTenBtn");
+                Assert.Equal("所需的锤子数量不足", Tip());
+                Assert.Equal(0, Sent(server, "Index/Event/egg_break"));
+
+                Game.Click(win, "bg/breakOneBtn");
+                string won = Reward(0);
+                Assert.Contains("1,101," + won, new[] { "1,101,1000", "1,101,2000", "1,101,3000", "1,101,4000" });
+                Assert.Equal("0", view.hummerNum3.text);
+                Assert.Equal(0, player.Items[703]);
+                Assert.Equal(won, player.User["gold"]);
+                CloseReward();
+
+                Game.Click(win, "bg/closeBtn");
+                Game.Until(() => win == null, "the eggs did not close");
+                Game.Click(city, "breakEggBtn");
+                var ticker = Game.Window("BreakEgg").GetComponent<BreakEggView>().nameList;
+                Game.Until(() => ticker.Any(r => Text(r, "name") == "【player1】"), "the ticker did not show the break");
+            }
+        }
+    }
+}
