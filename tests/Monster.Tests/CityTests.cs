@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using FrameWork;
+using FrameWork.Core;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -37,7 +38,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void World_messages_scroll_across_the_main_city_one_after_another()
+        public void World_messages_scroll_across_the_main_city_one_after_another_and_wait_while_a_scene_loads()
         {
             FreshProgram.Run(Marquee);
         }
@@ -91,6 +92,17 @@ namespace Monster.Tests
                 Game.Until(() => (view = Object.FindObjectOfType<WorldNoticeView>()) != null && view.msg.text == "恭喜玩家A砸出金蛋", "the first message did not scroll");
                 float start = view.msg.transform.localPosition.x;
                 Game.Until(() => view.msg.transform.localPosition.x < start - 100, "the message did not move");
+
+                // A loading (here the main city loaded again) pauses the marquee and it goes on after.
+                EventManager.dispatchEvent((int)E_Cmd.loadScene, (int)E_GameMode.MainCity);
+                GameObject cover = Boot.I.transform.Find("Canvas/BgRoot").gameObject;
+                Game.Until(() => cover.activeSelf, "no loading");
+                Assert.False(view.gameObject.activeSelf);
+                float paused = view.msg.transform.localPosition.x;
+                Game.Until(() => !cover.activeSelf, "the loading did not end");
+                Game.Until(() => view.gameObject.activeSelf, "the marquee did not come back");
+                Assert.Equal("恭喜玩家A砸出金蛋", view.msg.text);
+                Game.Until(() => view.msg.transform.localPosition.x < paused, "the message did not go on");
                 Game.Until(() => view.msg.text == "恭喜玩家B获得红包", "the second message did not follow");
                 Game.Until(() => !view.gameObject.activeSelf, "the marquee did not hide when all had run");
             }
@@ -197,6 +209,138 @@ namespace Monster.Tests
                 ErrorMsg.dealErrMsg(ErrorMsg.ERROR_LOGIN_OTHER_ACCOUNT, "Index/Gsystem/info");
                 Assert.Equal("您的账号正在被登录，若非您本人操作请联系客服", Desc(Game.Window("PopCancle")));
                 Assert.False(Boot.I.isReady);
+            }
+        }
+
+        [Fact]
+        public void The_main_city_shows_the_player_s_name_vip_progress_and_resources_and_the_offers_still_on_sale()
+        {
+            FreshProgram.Run(Hub);
+        }
+
+        static void Hub()
+        {
+            using (var server = Game.Start())
+            {
+                var me = Returning(server);
+                me.User["user_name"] = "阿强";
+                me.User["vip"] = "1";
+                me.User["vip_exp"] = "200";
+                me.User["gold"] = "123456";
+                me.User["diamonds"] = "78";
+                var city = City(server);
+                var top = city.GetComponentInChildren<TopLeftView>();
+                Assert.Equal("阿强", top.userName.text);
+                Assert.Equal("vip1", top.vipLevel.text);
+                Assert.Equal(0.5f, top.lvProgress.fillAmount);
+                var view = city.GetComponent<MainCityView>();
+                Assert.Equal(Functions.convertResNum2Str(123456), view.coins.text);
+                Assert.Equal("78", view.diamonds.text);
+                Assert.True(view.firstChargeBtn.activeSelf);
+                Assert.True(view.redpacketComingBtn.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void A_red_dot_shows_over_the_daily_tasks_while_one_can_be_claimed_and_goes_after_the_claim()
+        {
+            FreshProgram.Run(Badge);
+        }
+
+        static void Badge()
+        {
+            using (var server = Game.Start())
+            {
+                var city = City(server);
+                GameObject dot = city.transform.Find("dailyTaskDot/redPoint").gameObject;
+                Game.Until(() => dot.activeSelf, "no red dot for the login task");
+                Game.Click(city, "dailyTaskBtn");
+                var win = Game.Window("DailyTask");
+                DailyTaskItem login = null;
+                Game.Until(() => (login = win.GetComponentsInChildren<DailyTaskItem>().FirstOrDefault(r => r.Id == 1001)) != null, "no login task");
+                Program.Click(login.getBtn);
+                Game.Until(() => server.Player(Game.Account).TasksClaimed.ContainsKey(1001), "the claim did not reach the server");
+                Game.Until(() => !dot.activeSelf, "the red dot stayed after the claim");
+            }
+        }
+
+        [Fact]
+        public void A_server_that_stops_answering_is_tried_three_times_then_the_player_is_asked_to_log_in_again()
+        {
+            FreshProgram.Run(ServerGone);
+        }
+
+        static void ServerGone()
+        {
+            using (var server = Game.Start())
+            {
+                City(server);
+                server.Dispose();
+                var confirm = Game.Window("PopCancle");
+                Assert.Equal("您的网络可能不顺畅，建议稍后再继续", Desc(confirm));
+                Assert.False(Boot.I.isReady);
+                Assert.False(Boot.I.transform.Find("Canvas/netMask").gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void A_sound_or_material_asked_for_again_comes_once_from_the_cache()
+        {
+            FreshProgram.Run(Caches);
+        }
+
+        static void Caches()
+        {
+            using (var server = Game.Start())
+            {
+                City(server);
+                int clips = 0, materials = 0;
+                ResManager.Self.loadAudio("Audios/" + AppSettings.GameConfigSoundSettings.Get((int)E_SoundId.btn_click).content, c => clips++);
+                ResManager.Self.loadMaterial("Art/Materials/gray", m => materials++);
+                Game.Until(() => clips == 1 && materials == 1, "the sound or the material did not load");
+                ResManager.Self.loadAudio("Audios/" + AppSettings.GameConfigSoundSettings.Get((int)E_SoundId.btn_click).content, c => clips++);
+                ResManager.Self.loadMaterial("Art/Materials/gray", m => materials++);
+                Wait(0.5f);
+                Assert.Equal(2, clips);
+                Assert.Equal(2, materials);
+            }
+        }
+
+        [Fact]
+        public void After_login_the_notice_board_opens_then_each_running_event_as_the_one_before_closes_and_the_city_waits()
+        {
+            FreshProgram.Run(LoginPopUps);
+        }
+
+        static Dictionary<string, string> Event(int id, bool open)
+        {
+            long now = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+            return new Dictionary<string, string> { ["id"] = id.ToString(), ["is_open"] = open ? "1" : "0", ["is_showing"] = "1",
+                ["start_time"] = (now - 3600).ToString(), ["end_time"] = (now + 3600).ToString() };
+        }
+
+        static void LoginPopUps()
+        {
+            using (var server = Game.Start())
+            {
+                server.Events.Add(Event((int)E_CountTime.turnTime, false));
+                server.Events.Add(Event((int)E_CountTime.eggTime, true));
+                Returning(server);
+                var city = Game.Login(server);
+                var board = Game.Window("Notice");
+                Game.Click(city, "settingBtn");
+                Wait(0.5f);
+                Assert.Null(UIManager.Self.getUIObj("GameSetting"));
+
+                Game.Click(board, "bg/closeBtn");
+                var egg = Game.Window("BreakEgg");
+                Assert.Null(UIManager.Self.getUIObj("Notice"));
+                Game.Click(egg, "bg/closeBtn");
+                Closed("BreakEgg");
+                Wait(0.5f);
+                Assert.Null(UIManager.Self.getUIObj("TurnTable"));
+                Game.Click(city, "settingBtn");
+                Game.Window("GameSetting");
             }
         }
 

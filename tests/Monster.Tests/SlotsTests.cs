@@ -48,15 +48,21 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void HonorFruits_title_bar_shows_the_spend_toward_the_rank_red_packets_and_claims_one_reached()
+        {
+            FreshProgram.Run(HonorFruitRankRed);
+        }
+
+        [Fact]
         public void A_long_press_starts_auto_play_which_spins_the_free_spins_free_and_repeats_until_cancelled()
         {
             FreshProgram.Run(AutoPlayAndFreeSpins);
         }
 
         [Fact]
-        public void A_spin_with_too_little_gold_is_refused_before_the_server_is_asked()
+        public void A_bet_tier_past_the_vip_level_and_a_spin_with_too_little_gold_are_refused_before_the_server_is_asked()
         {
-            FreshProgram.Run(TooLittleGold);
+            FreshProgram.Run(Refusals);
         }
 
         /// <summary>Clicks as the user does once the game takes input (no request waits for its answer).</summary>
@@ -311,6 +317,31 @@ namespace Monster.Tests
             }
         }
 
+        static void HonorFruitRankRed()
+        {
+            using (var server = Game.Start())
+            {
+                var account = server.Player(Game.Account);
+                account.GameSpend["Honorfruit"] = 12000; // past the first packet's cost (10000 in honour_friut_reward)
+                var city = Game.Login(server);
+                var win = Open(Open(city, "honorBtn", "Honor"), "HonorFruitBtn", "HonorFruit");
+                var tit = win.transform.Find("redTit");
+                Game.Until(() => tit.Find("rank1/effect").gameObject.activeSelf, "the first packet is not shown reached");
+                Assert.Contains("Index/Honorfruit/info", server.Commands);
+                Assert.Equal("1.2万", tit.Find("goldNum").GetComponent<Text>().text);
+                Assert.False(tit.Find("rank2/effect").gameObject.activeSelf);
+                Tap(Game.Window("HonorFruitInfo"), "closeBtn");
+
+                Tap(win, "redTit/rank1");
+                Game.Window("ResultReward");
+                Assert.Contains("Index/Honorfruit/swap_red", server.Commands);
+                Assert.Contains(account.User["red_gold"], new[] { "50", "100", "200" });
+                Assert.Equal(2000, account.GameSpend["Honorfruit"]);
+                Assert.Equal("2000", tit.Find("goldNum").GetComponent<Text>().text);
+                Assert.False(tit.Find("rank1/effect").gameObject.activeSelf);
+            }
+        }
+
         static void AutoPlayAndFreeSpins()
         {
             using (var server = Game.Start())
@@ -349,13 +380,23 @@ namespace Monster.Tests
             }
         }
 
-        static void TooLittleGold()
+        static void Refusals()
         {
             using (var server = Game.Start())
             {
                 server.Player(Game.Account).User["gold"] = "800";
                 var city = Game.Login(server);
                 var win = Open(Open(city, "joyBtn", "Joy"), "Fruit1GreenBtn", "Fruit1Green");
+                var common = win.GetComponent<Fruit1View>().baseView;
+
+                Tap(win, "base/lvAddBtn");
+                PlayerLoop.RunFrames(10); // past the button's click cooldown
+                Tap(win, "base/lvAddBtn"); // tier 3 asks VIP 3 (friut_bet), the player has VIP 0
+                GameObject tip = null;
+                Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip showed");
+                Assert.Equal("需要VIP3才能切换到下个档位", tip.transform.Find("bg/tips").GetComponent<Text>().text);
+                Assert.Equal("200", common.lineLv.text);
+                Assert.Equal(2, PlayerPrefs.GetInt("Fruit1Ctrl_fruitLineLv"));
 
                 Press(win, "base/normalBtn");
                 var pop = Game.Window("PopCancle");
