@@ -61,6 +61,12 @@ namespace Monster.Tests
             FreshProgram.Run(God);
         }
 
+        [Fact]
+        public void A_spin_with_too_little_gold_is_refused_before_it_is_asked_and_a_reached_rank_box_pays_once()
+        {
+            FreshProgram.Run(TreeRules);
+        }
+
         /// <summary>The game's window, opened from its hub's button, the hub from the main city's.</summary>
         static GameObject Open(GameObject city, string hub, string game)
         {
@@ -243,6 +249,35 @@ namespace Monster.Tests
                 Assert.Equal(400, player.GameSpend["God"]);
                 Assert.Equal(5000 + player.GameWin["God"], long.Parse(player.User["gold"]));
                 Game.Until(() => Text(god, "bottom/gold").text == player.User["gold"], "the gold shows what the server kept");
+            }
+        }
+    
+        static void TreeRules()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "50";
+                player.GameSpend["Tree"] = 15000;
+                var city = Game.Login(server);
+                var tree = Open(city, "Joy", "MagicTree");
+                Game.Until(() => Text(tree, "top/goldNum").text == Functions.convertLongNum2ShortStr(15000, 6), "the gold spent showed");
+                Assert.True(tree.transform.Find("top/rank1/effect").gameObject.activeSelf);
+                Assert.False(tree.transform.Find("top/rank2/effect").gameObject.activeSelf);
+                Assert.False(tree.transform.Find("top/rank2").GetComponent<ClickEvent>().enabled);
+
+                Click(tree, "top/rank1");
+                Game.Until(() => Text(tree, "top/goldNum").text == Functions.convertLongNum2ShortStr(5000, 6), "the box's gold was spent");
+                Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
+                Assert.False(tree.transform.Find("top/rank1/effect").gameObject.activeSelf);
+                Assert.Equal(long.Parse(player.User["red_gold"]), Model<PlayerModel>.Self.Vo.redGold);
+
+                Tap(tree, "bottom/startBtn");
+                Game.Window("Save");
+                Assert.DoesNotContain("Index/Tree/reward_result", server.Commands);
+                Assert.Equal("50", player.User["gold"]);
+                Assert.True(tree.transform.Find("bottom/startBtn").gameObject.activeSelf);
+                Assert.False(tree.transform.Find("mask").gameObject.activeSelf);
             }
         }
     }
