@@ -65,6 +65,30 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void Tickets_exchange_for_gold_and_for_a_red_packet_and_the_history_lists_both()
+        {
+            FreshProgram.Run(TicketExchange);
+        }
+
+        [Fact]
+        public void A_red_packet_needs_its_VIP_level_and_a_bound_phone()
+        {
+            FreshProgram.Run(TicketRefusals);
+        }
+
+        [Fact]
+        public void Too_little_gold_for_a_good_offers_the_relief_which_gives_gold()
+        {
+            FreshProgram.Run(Relief);
+        }
+
+        [Fact]
+        public void The_packs_and_sales_list_their_goods_from_the_settings_and_a_buy_says_payment_is_not_open()
+        {
+            FreshProgram.Run(Packs);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -119,7 +143,7 @@ namespace Monster.Tests
                 Assert.True(items[302].buyBtn.activeSelf);
                 Assert.Equal("10", items[302].costNum.text);
 
-                Program.Click(items[302].buyBtn);
+                Game.Click(items[302].buyBtn, "");
                 GameObject popup = Game.Window("ResultReward");
                 Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the item");
                 Assert.Equal("1", Label(popup, "bg/icons/item0/num").text);
@@ -140,9 +164,9 @@ namespace Monster.Tests
                 var items = OpenBag(Game.Login(server));
                 int sent = server.Commands.Count;
 
-                Program.Click(items[301].useBtn);
+                Game.Click(items[301].useBtn, "");
                 Assert.Equal("在战场上才能使用物品", Label(Game.Window("PopWindow"), "bg/desc").text);
-                Program.Click(items[302].buyBtn);
+                Game.Click(items[302].buyBtn, "");
                 Assert.Equal("石油不足，可以前往商店购买", Tip());
                 Assert.DoesNotContain(server.Commands.Skip(sent), c => c.StartsWith("Index/Shop/"));
                 Assert.Equal(2, player.Items[301]);
@@ -170,7 +194,7 @@ namespace Monster.Tests
                 Assert.Equal("已领取", Label(card, "bg/normal/getBtn/Image/Num").text);
 
                 // Claimed today: refused before a request.
-                Program.Click(popup);
+                Game.Click(popup, "");
                 Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null, "the popup closes");
                 int sent = server.Commands.Count;
                 Game.Click(card, "bg/normal/getBtn");
@@ -197,7 +221,7 @@ namespace Monster.Tests
                 Assert.Equal("VIP1特权", Label(vip, "bg/title").text);
                 Assert.Equal("6元", Label(vip, "bg/currentPrice").text);
 
-                Program.Click(content.GetChild(1).gameObject);
+                Game.Click(content.GetChild(1).gameObject, "");
                 Game.Until(() => Label(vip, "bg/title").text == "VIP2特权", "the other pack shows");
                 Assert.Equal("shop12002", Label(vip, "bg/rewardTitle").text);
                 Assert.Equal("12元", Label(vip, "bg/currentPrice").text);
@@ -229,7 +253,7 @@ namespace Monster.Tests
                 Assert.Equal("2", sale.itemCount.text);
                 Assert.Equal("卖家很懒，什么信息都没有留下", sale.orderDesc.text);
 
-                Program.Click(sale.buyBtn.gameObject);
+                Game.Click(sale.buyBtn.gameObject, "");
                 GameObject popup = Game.Window("ResultReward");
                 Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the items bought");
                 Assert.Equal("2", Label(popup, "bg/icons/item0/num").text);
@@ -280,7 +304,7 @@ namespace Monster.Tests
                 Assert.Equal(1, player.Items[301]);
                 Assert.Single(server.Auctions);
 
-                Program.Click(slot.downBtn.gameObject);
+                Game.Click(slot.downBtn.gameObject, "");
                 Game.Click(Game.Window("PopCancle"), "bg/confirmBtn");
                 Game.Until(() => server.Auctions.Count == 0 && player.Items[301] == 3, "the listing is taken down");
                 Assert.True(slot.upItemBtn.activeSelf);
@@ -297,6 +321,86 @@ namespace Monster.Tests
                 var (_, sell) = OpenSell(Game.Login(server));
                 Assert.Null(sell);
                 Assert.Equal("拍卖行交易需要VIP7", Label(Game.Window("PopCancle"), "bg/desc").text);
+            }
+        }
+
+        /// <summary>Opens the ticket exchange on a page and waits for its cards, by good id.</summary>
+        static System.Collections.Generic.Dictionary<int, GameObject> OpenExchange(GameObject city, int page, string content, int cards)
+        {
+            Game.Click(city, "getRewardBtn");
+            GameObject exchange = Game.Window("GetReward");
+            Transform reds = exchange.transform.Find("bg/redPage/content");
+            Game.Until(() => reds.childCount == 2, "the exchange opens on its red packets");
+            if (page == 2) Game.Click(exchange, "bg/coinTab");
+            Transform list = exchange.transform.Find("bg/" + content + "/content");
+            Game.Until(() => list.childCount == cards && list.gameObject.activeInHierarchy, "the exchange shows its goods");
+            return list.GetComponentsInChildren<GetRewardItem>().ToDictionary(i => i.GetComponent<ClickEvent>().intParam, i => i.gameObject);
+        }
+
+        /// <summary>Confirms one of a good in the confirm window, once it shows today's counts.</summary>
+        static void Exchange(GameObject card)
+        {
+            Game.Click(card, "");
+            GameObject confirm = Game.Window("GetRewardConfirm");
+            Game.Until(() => Label(confirm, "bg/todayLast").text != "", "the confirm window shows today's stock");
+            Game.Click(confirm, "bg/btnConfirm");
+        }
+
+        static void TicketExchange()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["red_gold"] = "500";
+                player.User["vip"] = "1";
+                player.User["sms_verify"] = "1";
+                var city = Game.Login(server);
+                var coins = OpenExchange(city, 2, "coinPage", 1);
+                Assert.Equal("1张", coins[8201].GetComponent<GetRewardItem>().needNum.text);
+                Assert.Equal("VIP0 总兑换不限", coins[8201].GetComponent<GetRewardItem>().desc.text);
+                Exchange(coins[8201]);
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the gold");
+                Assert.Equal("1000", Label(popup, "bg/icons/item0/num").text);
+                Assert.Equal("1000", player.User["gold"]);
+                Assert.Equal("400", player.User["red_gold"]);
+                GameObject confirm = UIManager.Self.getUIObj("GetRewardConfirm");
+                Game.Until(() => Label(confirm, "bg/alreadyGet").text == "1/3" && Label(confirm, "bg/todayLast").text == "9", "the counts show the exchange");
+
+                Game.Click(popup, "");
+                Game.Click(confirm, "bg/closeBtn");
+                GameObject exchange = UIManager.Self.getUIObj("GetReward");
+                Game.Click(exchange, "bg/redTab");
+                Transform reds = exchange.transform.Find("bg/redPage/content");
+                Exchange(reds.GetComponentsInChildren<GetRewardItem>().First(i => i.GetComponent<ClickEvent>().intParam == 8101).gameObject);
+                GameObject paid = Game.Window("ChargeRedSuccess");
+                Assert.Equal("关注微信公众号“" + AppSettings.GameConfigConfigParSettings.Get(1).value + "”即可领取红包", Label(paid, "bg/bottom/content").text);
+                Assert.Equal("300", player.User["red_gold"]);
+
+                Game.Click(paid.transform.Find("bg/closeBtn").gameObject, "");
+                Game.Click(exchange, "bg/infoTab");
+                Game.Click(exchange, "bg/infoPage/historyBtn");
+                Transform history = Game.Window("GetRewardInfo").transform.Find("bg/content");
+                Game.Until(() => history.childCount == 2, "the history lists both exchanges");
+                var rows = history.GetComponentsInChildren<GetRewardInfoItem>().Select(i => i.itemName.text).OrderBy(n => n).ToArray();
+                Assert.Equal(new[] { "红包", "金币" }, rows);
+            }
+        }
+
+        static void TicketRefusals()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["red_gold"] = "5000";
+                player.User["vip"] = "1";
+                var reds = OpenExchange(Game.Login(server), 1, "redPage", 2);
+                Game.Click(reds[8102], "");
+                Assert.Equal("该红包需要VIP3才能兑换", Tip());
+                Exchange(reds[8101]);
+                Assert.Equal("尚未绑定手机，请绑定", Label(Game.Window("PopCancle"), "bg/desc").text);
+                Assert.DoesNotContain("Index/redpack/swap", server.Commands);
+                Assert.Equal("5000", player.User["red_gold"]);
             }
         }
 
@@ -376,7 +480,7 @@ namespace Monster.Tests
                 ShopItem good = content.GetComponentInChildren<ShopItem>();
                 Assert.Equal("10", Label(good.buyBtn, "Image/Num").text);
 
-                Program.Click(good.buyBtn);
+                Game.Click(good.buyBtn, "");
                 GameObject popup = Game.Window("ResultReward");
                 Transform item0 = popup.transform.Find("bg/icons/item0");
                 Game.Until(() => item0.gameObject.activeSelf, "the popup shows the reward");
@@ -385,9 +489,87 @@ namespace Monster.Tests
                 Assert.Equal("20", server.Player(Game.Account).User["diamonds"]);
                 Assert.Equal("2000", city.GetComponent<MainCityView>().coins.text);
 
-                Program.Click(popup);
+                Game.Click(popup, "");
                 Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null && Model<BagModel>.Self.rewards.Count == 0,
                     "a click closes the popup and clears its rewards");
+            }
+        }
+
+        /// <summary>Opens a pack window from the main city's button, waits for its cards and returns them.</summary>
+        static Transform[] OpenPacks(GameObject city, string button, string window, int cards)
+        {
+            Game.Click(city, button);
+            Transform content = Game.Window(window).transform.Find("bg/content");
+            Game.Until(() => content.childCount == cards, window + " shows its packs");
+            return Enumerable.Range(0, cards).Select(content.GetChild).ToArray();
+        }
+
+        static void ClosePacks(string window)
+        {
+            Game.Click(UIManager.Self.getUIObj(window), "bg/closeBtn");
+            Game.Until(() => UIManager.Self.getUIObj(window) == null, window + " closes");
+        }
+
+        static void Packs()
+        {
+            using (var server = Game.Start())
+            {
+                var city = Game.Login(server);
+                Transform daily = OpenPacks(city, "dailySaleBtn", "DailySale", 1)[0];
+                Assert.Equal("shop4001", Label(daily.gameObject, "name").text);
+                Assert.Equal("6", Label(daily.gameObject, "buyBtn/Image/Num").text);
+                Assert.Equal("1000", Label(daily.gameObject, "item0/num").text);
+                Game.Click(daily.gameObject, "buyBtn");
+                Assert.Equal("支付功能暂未开放", Label(Game.Window("PopWindow"), "bg/desc").text);
+                Game.Click(UIManager.Self.getUIObj("PopWindow"), "bg/closeBtn");
+                ClosePacks("DailySale");
+
+                Transform holiday = OpenPacks(city, "holidaySaleBtn", "HolidaySale", 1)[0];
+                Assert.Equal("shop15001", Label(holiday.gameObject, "name").text);
+                Assert.Equal("1", Label(holiday.gameObject, "lastCount").text);
+                Assert.Equal("/1", Label(holiday.gameObject, "allCount").text);
+                ClosePacks("HolidaySale");
+                Assert.Equal("shop8001", Label(OpenPacks(city, "girlGiftBtn", "GirlGift", 1)[0].gameObject, "name").text);
+                ClosePacks("GirlGift");
+                var power = OpenPacks(city, "powerBagBtn", "PowerBag", 2);
+                Assert.Equal(new[] { "shop9001", "shop9002" }, power.Select(p => Label(p.gameObject, "name").text).OrderBy(n => n));
+                ClosePacks("PowerBag");
+
+                Game.Click(city, "oneYuanSaleBtn");
+                GameObject oneYuan = Game.Window("OneYuanSale");
+                Assert.Equal("shop1301", Label(oneYuan, "bg/page1/title").text);
+                Assert.Equal("每日限购0次", Label(oneYuan, "bg/page2/tips").text);
+                ClosePacks("OneYuanSale");
+                Game.Click(city, "firstChargeBtn");
+                GameObject first = Game.Window("FirstCharge");
+                Assert.Equal("6", Label(first, "bg/price").text);
+                Assert.Equal("金币", Label(first, "bg/item0/name").text);
+                Assert.True(first.transform.Find("bg/buyBtn").gameObject.activeSelf);
+                ClosePacks("FirstCharge");
+                Game.Click(city, "redpacketComingBtn");
+                Assert.True(Game.Window("RedPacketComing").transform.Find("bg/buyBtn").gameObject.activeSelf);
+            }
+        }
+
+        static void Relief()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "300";
+                ShopItem good = OpenShop(Game.Login(server), "coinPage", 1)[0];
+                Game.Click(good.buyBtn, "");
+                GameObject save = Game.Window("Save");
+                Assert.Equal("1000救济金", Label(save, "bg/coinText").text);
+                Assert.DoesNotContain("Index/Shop/Pay", server.Commands);
+
+                Game.Click(save, "bg/btnGet");
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the relief");
+                Assert.Equal("1000", Label(popup, "bg/icons/item0/num").text);
+                Assert.Null(UIManager.Self.getUIObj("Save"));
+                Assert.Equal("1300", player.User["gold"]);
+                Assert.Equal(1, player.Counts["relief"][0]);
             }
         }
 
@@ -400,8 +582,10 @@ namespace Monster.Tests
                 var city = Game.Login(server);
                 ShopItem good = OpenShop(city, "coinPage", 1)[0];
                 Assert.Equal("1000", Label(good.buyBtn, "Image/Num").text);
-                Program.Click(good.buyBtn);
-                Program.Click(Game.Window("ResultReward"));
+                Game.Click(good.buyBtn, "");
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.GetComponent<ClickEvent>().enabled, "the popup takes clicks");
+                Game.Click(popup, "");
                 // One a day: the buy count the server sent marks it sold out.
                 Game.Until(() => Label(good.buyBtn, "Image/Num").text == "售罄", "the good shows sold out");
                 Assert.Equal("500", player.User["gold"]);
@@ -413,7 +597,7 @@ namespace Monster.Tests
                 Transform content = shop.transform.Find("bg/diamondPage/content");
                 Game.Until(() => content.childCount == 1, "the diamond page shows its good");
                 int sent = server.Commands.Count(c => c == "Index/Shop/Pay");
-                Program.Click(content.GetComponentInChildren<ShopItem>().buyBtn);
+                Game.Click(content.GetComponentInChildren<ShopItem>().buyBtn, "");
                 Assert.Equal("石油不足，可以前往商店购买", Tip());
                 Assert.Equal(sent, server.Commands.Count(c => c == "Index/Shop/Pay"));
             }
