@@ -129,6 +129,8 @@ namespace Monster.Tests
                 Text name = tip.transform.Find("bg/name").GetComponent<Text>();
                 Game.Until(() => name.text != "", "the tip shows no name");
                 Assert.Equal(AppSettings.GameConfigItemBaseSettings.Get(item.itemId).name, name.text);
+                var info = tip.GetComponent<ItemInfo>();
+                Game.Until(() => info.icon.sprite != null && info.frame.sprite != null, "the tip's icon and frame did not load");
                 item.OnPointerUp(down);
                 Game.Until(() => UIManager.Self.getUIObj("ItemInfo") == null, "the tip did not close");
                 Assert.NotNull(UIManager.Self.getUIObj("Shop"));
@@ -323,6 +325,7 @@ namespace Monster.Tests
         {
             using (var server = Game.Start())
             {
+                server.Events.Add(Event((int)E_CountTime.holidaySale, true));
                 server.Events.Add(Event((int)E_CountTime.turnTime, false));
                 server.Events.Add(Event((int)E_CountTime.eggTime, true));
                 Returning(server);
@@ -332,11 +335,14 @@ namespace Monster.Tests
                 Wait(0.5f);
                 Assert.Null(UIManager.Self.getUIObj("GameSetting"));
 
+                // The events come in the order of their login_showing: the eggs (1) before the holiday sale (4).
                 Tap(board, "bg/closeBtn");
                 var egg = Game.Window("BreakEgg");
                 Assert.Null(UIManager.Self.getUIObj("Notice"));
+                Assert.Null(UIManager.Self.getUIObj("HolidaySale"));
                 Tap(egg, "bg/closeBtn");
-                Closed("BreakEgg");
+                Tap(Game.Window("HolidaySale"), "bg/closeBtn");
+                Closed("HolidaySale");
                 Wait(0.5f);
                 Assert.Null(UIManager.Self.getUIObj("TurnTable"));
                 Tap(city, "settingBtn");
