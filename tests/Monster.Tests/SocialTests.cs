@@ -346,6 +346,8 @@ namespace Monster.Tests
                 Game.Until(() => (login = Object.FindObjectOfType<GameLoginView>()) != null && login.loginBtn.activeInHierarchy, "the login did not show again");
                 Assert.Null(UIManager.Self.getUIObj("MainCity"));
                 Assert.False(Boot.I.isReady);
+                Game.Until(() => server.Player(Game.Account).Statistics.Count == 2, "the statistics were not told of the logout");
+                Assert.Equal(new[] { "login", "logout" }, server.Player(Game.Account).Statistics);
             }
         }
 
