@@ -43,11 +43,13 @@ namespace Monster.Tests
             return win;
         }
 
-        /// <summary>Clicks the node at a path under a window, as the event system would.</summary>
+        /// <summary>Clicks the node at a path under a window, as the event system would, once no request is
+        /// in flight (ClickEvent ignores clicks meanwhile, and the ping goes every few seconds).</summary>
         public static void Click(GameObject root, string path)
         {
             Transform node = path == "" ? root.transform : root.transform.Find(path);
             Assert.True(node != null, "no node " + path + " under " + root.name);
+            Until(() => !HttpClient.inModal, "a request never came back");
             // The game ignores a click while a request is out (HttpClient.inModal), the 5 s ping among them.
             Until(() => !HttpClient.inModal, "a request stayed out");
             Program.Click(node.gameObject);
