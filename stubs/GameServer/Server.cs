@@ -121,9 +121,13 @@ namespace GameServer
         /// <summary>The server's clock, in seconds since the epoch.</summary>
         static long Now() { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
 
-        static Dictionary<string, string> ServerTime()
+        /// <summary>How far the server's clock stands from this machine's (a test may set it to just before a
+        /// midnight that has passed: the client only ever moves its clock back).</summary>
+        public TimeSpan ClockOffset;
+
+        Dictionary<string, string> ServerTime()
         {
-            return new Dictionary<string, string> { ["time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
+            return new Dictionary<string, string> { ["time"] = (DateTime.Now + ClockOffset).ToString("yyyy-MM-dd HH:mm:ss") };
         }
 
         Dictionary<string, object> Command(string cmd, System.Collections.Specialized.NameValueCollection f)

@@ -20,6 +20,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void At_the_server_s_midnight_the_game_logs_in_again_by_itself_and_stays_in_the_main_city()
+        {
+            FreshProgram.Run(MidnightRelogin);
+        }
+
+        [Fact]
         public void The_settings_screen_sets_the_volume_and_the_switches_keeps_them_on_save_and_puts_the_sound_back_on_cancel()
         {
             FreshProgram.Run(Settings);
@@ -416,6 +422,20 @@ namespace Monster.Tests
         static GameLoginView LoginView()
         {
             return Object.FindObjectOfType<GameLoginView>();
+        }
+
+        static void MidnightRelogin()
+        {
+            using (var server = Game.Start())
+            {
+                server.ClockOffset = System.DateTime.Today.AddSeconds(-3) - System.DateTime.Now;
+                var city = Game.Login(server);
+                float loggedIn = Time.time;
+                Game.Until(() => server.Commands.FindAll(c => c == "Index/User/login").Count == 2, "no login after midnight");
+                Assert.InRange(Time.time - loggedIn, 4f, 7f); // the seconds to midnight, and 2 more
+                Game.Until(() => Boot.I.isReady, "the second login did not finish");
+                Assert.True(city.activeInHierarchy);
+            }
         }
 
         static void Relogin()
