@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.IO;
 using System.Linq;
 using System.Text.Json;
 
@@ -81,9 +80,7 @@ namespace GameServer
                     return Reply(0, "", SlotPoolBlock(game, state), Block(game.PoolWinners));
                 case "info":
                     if (game.Red == null) return null;
-                    return Reply(0, "", SlotRedBlock(game, parts[1], player, state), Block(game.RedConfig, SlotRows(game.RedRows).Select(r =>
-                        new Dictionary<string, string> { ["id"] = r["ID"], ["weight"] = r["weight"], ["gold_cost"] = r["gold_cost"],
-                            ["des1"] = r["des1"], ["des2"] = r["des2"] }).ToArray()));
+                    return Reply(0, "", SlotRedBlock(game, parts[1], player, state), Block(game.RedConfig, Rows(game.RedRows).Select(ConfigRecord).ToArray()));
                 case "swap_red":
                     return game.Red == null ? null : SwapRed(player, parts[1], f["red_id"], game.RedRows, game.Red);
             }
@@ -93,8 +90,8 @@ namespace GameServer
         Dictionary<string, object> SlotSpin(SlotGame game, string path, Account player, SlotState state, NameValueCollection f)
         {
             int level = int.Parse(f["gold_level"] ?? "0"), lines = int.Parse(f["line_count"] ?? "0");
-            var bet = SlotRows(game.Bet).FirstOrDefault(r => r["ID"] == level.ToString());
-            var lineRows = SlotRows(game.Line);
+            var bet = Rows(game.Bet).FirstOrDefault(r => r["ID"] == level.ToString());
+            var lineRows = Rows(game.Line);
             if (bet == null || lines < 1 || lines > lineRows.Count) return Reply(-2, "bad bet");
             long goldBet = long.Parse(bet["gold_bet"]);
             bool free = state.FreeCount > 0;
@@ -103,7 +100,7 @@ namespace GameServer
             if (gold < cost) return Reply(-2, "not enough gold");
             if (free) state.FreeCount--;
 
-            var power = SlotRows(game.Power);
+            var power = Rows(game.Power);
             var view = Enumerable.Range(0, 15).Select(_ => int.Parse(power[SlotRandom.Next(power.Count)]["ID"])).ToList();
             var rewards = new List<Dictionary<string, object>>();
             long won = 0;
@@ -156,17 +153,6 @@ namespace GameServer
         static (string, Dictionary<string, string>[]) SlotPoolBlock(SlotGame game, SlotState state)
         {
             return Block(game.Pool, new Dictionary<string, string> { ["id"] = "1", ["name"] = game.Pool, ["bet_val"] = state.Pool.ToString() });
-        }
-
-        /// <summary>The rows of a settings table of the client (GameConfig/&lt;name&gt;.k), each by column name.</summary>
-        static List<Dictionary<string, string>> SlotRows(string name)
-        {
-            string dir = AppContext.BaseDirectory;
-            while (dir != null && !Directory.Exists(Path.Combine(dir, "003_Monster", "Resources"))) dir = Path.GetDirectoryName(dir);
-            string[] lines = File.ReadAllLines(Path.Combine(dir, "003_Monster", "Resources", "GameConfig", name + ".k"));
-            string[] heads = lines[0].Split('\t');
-            return lines.Skip(1).Where(l => l.Trim() != "").Select(l => l.Split('\t'))
-                .Select(c => heads.Select((h, i) => (h, v: i < c.Length ? c[i] : "")).ToDictionary(x => x.h, x => x.v)).ToList();
         }
     }
 }

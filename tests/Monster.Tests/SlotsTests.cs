@@ -136,6 +136,7 @@ namespace Monster.Tests
                 Assert.Equal(gold.ToString(), account.User["gold"]);
                 Game.Until(() => view.baseView.userGold.targetText.text == gold.ToString(), "the gold shown is not the server's");
                 Assert.Equal(state.LastWin.ToString(), view.lastWinGoldNum.text);
+                Assert.Equal("1000", view.todayWinNum.text);
                 Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
                     view.baseView.itemList.Select(c => c.Find("item").GetComponent<MeshRenderer>().material.name));
                 Assert.Equal(1000, state.LastWin);
