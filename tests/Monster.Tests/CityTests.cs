@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
 using FrameWork;
@@ -283,8 +284,15 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 City(server);
+                var log = new System.IO.StringWriter();
+                System.IO.TextWriter stderr = System.Console.Error;
+                System.Console.SetError(log);
                 server.Dispose();
-                var confirm = Game.Window("PopCancle");
+                GameObject confirm;
+                try { confirm = Game.Window("PopCancle"); }
+                finally { System.Console.SetError(stderr); }
+                Assert.Equal(3, Regex.Matches(log.ToString(), "服务器无响应").Count);
+                Assert.Equal(2, Regex.Matches(log.ToString(), "次重连").Count);
                 Assert.Equal("您的网络可能不顺畅，建议稍后再继续", Desc(confirm));
                 Assert.False(Boot.I.isReady);
                 Assert.False(Boot.I.transform.Find("Canvas/netMask").gameObject.activeSelf);
