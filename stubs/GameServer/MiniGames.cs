@@ -225,7 +225,8 @@ namespace GameServer
             long pool;
             lock (accounts) pool = accounts.Values.Sum(x => Spend(x, game));
             var info = new List<(string, Dictionary<string, string>[])> { Block(GodKeys[game][0], GodData(a, game)),
-                Block(GodKeys[game][3], new Dictionary<string, string> { ["id"] = "1", ["name"] = game, ["bet_val"] = pool.ToString() }), Block(GodKeys[game][4]) };
+                Block(GodKeys[game][3], new Dictionary<string, string> { ["id"] = "1", ["name"] = game, ["bet_val"] = pool.ToString() }), Block(GodKeys[game][4]),
+                Block(game == "God" ? "update_user_god_bet_reward_data" : "update_user_honor_god_bet_reward_data") };
             if (game == "Honorgod")
                 info.InsertRange(0, new[] { Block("CONFIG_HONOR_GOD_REWARD", Rows("honour_call_reward").Select(ConfigRecord).ToArray()),
                     Block("UPDATE_User_Honor_God_DataRed", Mine(a, ("spend_gold", Spend(a, game)))) });

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
 using FrameWork;
@@ -17,6 +18,12 @@ namespace Monster.Tests
         public void A_token_the_server_no_longer_takes_asks_to_log_in_again_and_the_confirm_goes_back_to_login()
         {
             FreshProgram.Run(Relogin);
+        }
+
+        [Fact]
+        public void At_the_server_s_midnight_the_game_logs_in_again_by_itself_and_stays_in_the_main_city()
+        {
+            FreshProgram.Run(MidnightRelogin);
         }
 
         [Fact]
@@ -61,7 +68,7 @@ namespace Monster.Tests
                 Game.Until(() => info.text == "今晚维护两小时", "the first notice did not show");
                 var titles = board.GetComponentsInChildren<ClickEvent>().Where(e => e.cmd == E_Cmd.showNoticeContent && e.gameObject.activeSelf).ToList();
                 Assert.Equal(new[] { "停服维护", "新活动" }, titles.Select(t => t.GetComponentInChildren<Text>().text));
-                Program.Click(titles[1].gameObject);
+                Tap(titles[1].gameObject);
                 Assert.Equal("砸蛋活动开启\n快来参加", info.text);
             }
         }
@@ -119,7 +126,7 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var city = City(server);
-                Game.Click(city, "shopBtn");
+                Tap(city, "shopBtn");
                 var shop = Game.Window("Shop");
                 ClickItemInfo item = null;
                 Game.Until(() => (item = shop.GetComponentsInChildren<ClickItemInfo>().FirstOrDefault(i => i.itemId > 0)) != null, "the shop shows no item");
@@ -129,6 +136,8 @@ namespace Monster.Tests
                 Text name = tip.transform.Find("bg/name").GetComponent<Text>();
                 Game.Until(() => name.text != "", "the tip shows no name");
                 Assert.Equal(AppSettings.GameConfigItemBaseSettings.Get(item.itemId).name, name.text);
+                var info = tip.GetComponent<ItemInfo>();
+                Game.Until(() => info.icon.sprite != null && info.frame.sprite != null, "the tip's icon and frame did not load");
                 item.OnPointerUp(down);
                 Game.Until(() => UIManager.Self.getUIObj("ItemInfo") == null, "the tip did not close");
                 Assert.NotNull(UIManager.Self.getUIObj("Shop"));
@@ -159,26 +168,26 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var city = City(server);
-                Game.Click(city, "copyIdBtn");
+                Tap(city, "copyIdBtn");
                 GameObject tip = null;
                 Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip");
                 Assert.Equal("成功复制微信公众号名称", tip.transform.Find("bg/tips").GetComponent<Text>().text);
                 Assert.Equal(AppSettings.GameConfigConfigParSettings.Get(1).value, UniClipboard.GetText());
 
-                Game.Click(city, "settingBtn");
+                Tap(city, "settingBtn");
                 Game.Window("GameSetting");
                 string answered = null;
                 UIManager.Self.popConfirm("金币不足", "金币不足请前往充值", () => answered = "ok", () => answered = "cancel");
                 var confirm = Game.Window("PopCancle");
                 Assert.Equal("PopCancle", UIManager.Self.CurWin);
-                Game.Click(confirm, "bg/closeBtn");
+                Tap(confirm, "bg/closeBtn");
                 Closed("PopCancle");
                 Assert.Equal("cancel", answered);
                 Assert.Equal("GameSetting", UIManager.Self.CurWin);
 
                 Wait(0.3f);
                 UIManager.Self.popConfirm("金币不足", "金币不足请前往充值", () => answered = "ok", () => answered = "cancel");
-                Game.Click(Game.Window("PopCancle"), "bg/confirmBtn");
+                Tap(Game.Window("PopCancle"), "bg/confirmBtn");
                 Closed("PopCancle");
                 Assert.Equal("ok", answered);
                 Assert.NotNull(UIManager.Self.getUIObj("GameSetting"));
@@ -198,7 +207,7 @@ namespace Monster.Tests
                 ErrorMsg.dealErrMsg(ErrorMsg.ERROR_SYS_MAINTAIN, "Index/Shop/buy");
                 var win = Game.Window("PopWindow");
                 Assert.Equal("服务器维护中，稍后重试", Desc(win));
-                Game.Click(win, "bg/confirmBtn");
+                Tap(win, "bg/confirmBtn");
                 Closed("PopWindow");
 
                 ErrorMsg.dealErrMsg(424242, "Index/Shop/buy");
@@ -254,11 +263,11 @@ namespace Monster.Tests
                 var city = City(server);
                 GameObject dot = city.transform.Find("dailyTaskDot/redPoint").gameObject;
                 Game.Until(() => dot.activeSelf, "no red dot for the login task");
-                Game.Click(city, "dailyTaskBtn");
+                Tap(city, "dailyTaskBtn");
                 var win = Game.Window("DailyTask");
                 DailyTaskItem login = null;
                 Game.Until(() => (login = win.GetComponentsInChildren<DailyTaskItem>().FirstOrDefault(r => r.Id == 1001)) != null, "no login task");
-                Program.Click(login.getBtn);
+                Tap(login.getBtn);
                 Game.Until(() => server.Player(Game.Account).TasksClaimed.ContainsKey(1001), "the claim did not reach the server");
                 Game.Until(() => !dot.activeSelf, "the red dot stayed after the claim");
             }
@@ -275,8 +284,15 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 City(server);
+                var log = new System.IO.StringWriter();
+                System.IO.TextWriter stderr = System.Console.Error;
+                System.Console.SetError(log);
                 server.Dispose();
-                var confirm = Game.Window("PopCancle");
+                GameObject confirm;
+                try { confirm = Game.Window("PopCancle"); }
+                finally { System.Console.SetError(stderr); }
+                Assert.Equal(3, Regex.Matches(log.ToString(), "服务器无响应").Count);
+                Assert.Equal(2, Regex.Matches(log.ToString(), "次重连").Count);
                 Assert.Equal("您的网络可能不顺畅，建议稍后再继续", Desc(confirm));
                 Assert.False(Boot.I.isReady);
                 Assert.False(Boot.I.transform.Find("Canvas/netMask").gameObject.activeSelf);
@@ -323,23 +339,27 @@ namespace Monster.Tests
         {
             using (var server = Game.Start())
             {
+                server.Events.Add(Event((int)E_CountTime.holidaySale, true));
                 server.Events.Add(Event((int)E_CountTime.turnTime, false));
                 server.Events.Add(Event((int)E_CountTime.eggTime, true));
                 Returning(server);
                 var city = Game.Login(server);
                 var board = Game.Window("Notice");
-                Game.Click(city, "settingBtn");
+                Tap(city, "settingBtn");
                 Wait(0.5f);
                 Assert.Null(UIManager.Self.getUIObj("GameSetting"));
 
-                Game.Click(board, "bg/closeBtn");
+                // The events come in the order of their login_showing: the eggs (1) before the holiday sale (4).
+                Tap(board, "bg/closeBtn");
                 var egg = Game.Window("BreakEgg");
                 Assert.Null(UIManager.Self.getUIObj("Notice"));
-                Game.Click(egg, "bg/closeBtn");
-                Closed("BreakEgg");
+                Assert.Null(UIManager.Self.getUIObj("HolidaySale"));
+                Tap(egg, "bg/closeBtn");
+                Tap(Game.Window("HolidaySale"), "bg/closeBtn");
+                Closed("HolidaySale");
                 Wait(0.5f);
                 Assert.Null(UIManager.Self.getUIObj("TurnTable"));
-                Game.Click(city, "settingBtn");
+                Tap(city, "settingBtn");
                 Game.Window("GameSetting");
             }
         }
@@ -357,7 +377,7 @@ namespace Monster.Tests
         {
             Returning(server);
             var city = Game.Login(server);
-            Game.Click(Game.Window("Notice"), "bg/closeBtn");
+            Tap(Game.Window("Notice"), "bg/closeBtn");
             Game.Until(() => UIManager.Self.getUIObj("Notice") == null, "the notice board did not close");
             return city;
         }
@@ -367,30 +387,37 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var city = City(server);
-                Game.Click(city, "settingBtn");
+                Tap(city, "settingBtn");
                 var win = Game.Window("GameSetting");
                 win.transform.Find("bg/music").GetComponent<Slider>().value = 0.3f;
                 Assert.Equal(0.3f, AudioManager.Self.BgSource.volume);
-                Game.Click(win, "bg/shadow");
+                Tap(win, "bg/shadow");
                 Assert.Equal("关闭", win.transform.Find("bg/shadow/desc").GetComponent<Text>().text);
                 Assert.True(SettingCtrl.Self.offShadow);
-                Game.Click(win, "bg/confirmBtn");
+                Tap(win, "bg/confirmBtn");
                 Game.Until(() => UIManager.Self.getUIObj("GameSetting") == null, "save did not close the settings");
                 Assert.Equal(0.3f, PlayerPrefs.GetFloat("music"));
                 Assert.Equal(0f, PlayerPrefs.GetFloat("shadow"));
 
                 Wait(0.3f);
-                Game.Click(city, "settingBtn");
+                Tap(city, "settingBtn");
                 win = Game.Window("GameSetting");
                 var music = win.transform.Find("bg/music").GetComponent<Slider>();
                 Assert.Equal(0.3f, music.value);
                 music.value = 0.9f;
                 Assert.Equal(0.9f, AudioManager.Self.musicVolume);
-                Game.Click(win, "bg/cancleBtn");
+                Tap(win, "bg/cancleBtn");
                 Game.Until(() => UIManager.Self.getUIObj("GameSetting") == null, "cancel did not close the settings");
                 Assert.Equal(0.3f, AudioManager.Self.musicVolume);
                 Assert.Equal(0.3f, PlayerPrefs.GetFloat("music"));
             }
+        }
+
+        /// <summary>A click once no request is on its way (ClickEvent takes no click meanwhile; the ping goes every 5 s).</summary>
+        static void Tap(GameObject root, string path = "")
+        {
+            Game.Until(() => !HttpClient.inModal, "a request did not come back");
+            Game.Click(root, path);
         }
 
         /// <summary>Lets game time pass, as between two clicks of a user (a button takes no second click within 0.2 s).</summary>
@@ -405,6 +432,20 @@ namespace Monster.Tests
             return Object.FindObjectOfType<GameLoginView>();
         }
 
+        static void MidnightRelogin()
+        {
+            using (var server = Game.Start())
+            {
+                server.ClockOffset = System.DateTime.Today.AddSeconds(-3) - System.DateTime.Now;
+                var city = Game.Login(server);
+                float loggedIn = Time.time;
+                Game.Until(() => server.Commands.FindAll(c => c == "Index/User/login").Count == 2, "no login after midnight");
+                Assert.InRange(Time.time - loggedIn, 4f, 7f); // the seconds to midnight, and 2 more
+                Game.Until(() => Boot.I.isReady, "the second login did not finish");
+                Assert.True(city.activeInHierarchy);
+            }
+        }
+
         static void Relogin()
         {
             using (var server = Game.Start())
@@ -415,12 +456,12 @@ namespace Monster.Tests
                 GameObject confirm = Game.Window("PopCancle");
                 Assert.Equal("登录凭证失效，请联系客服", confirm.transform.Find("bg/desc").GetComponent<Text>().text);
                 Assert.False(Boot.I.isReady);
-                Game.Click(confirm, "bg/confirmBtn");
+                Tap(confirm, "bg/confirmBtn");
 
                 GameLoginView login = null;
                 Game.Until(() => (login = LoginView()) != null && login.loginBtn.activeInHierarchy, "the login view did not show again");
                 Assert.True(first == null, "the main city was left");
-                Program.Click(login.loginBtn);
+                Tap(login.loginBtn);
                 var city = Game.Window("MainCity");
                 Assert.Equal(2, server.Commands.FindAll(c => c == "Index/User/login").Count);
                 Assert.Equal("signed-in-elsewhere", HttpClient.token);

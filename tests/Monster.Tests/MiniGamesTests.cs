@@ -249,6 +249,16 @@ namespace Monster.Tests
                 Assert.Equal(400, player.GameSpend["God"]);
                 Assert.Equal(5000 + player.GameWin["God"], long.Parse(player.User["gold"]));
                 Game.Until(() => Text(god, "bottom/gold").text == player.User["gold"], "the gold shows what the server kept");
+
+                Click(god, "top/poolBtn");
+                var pool = Game.Window("GodBetInfo");
+                Game.Until(() => Text(pool, "bg/pool").text == "400", "the pool showed the bets");
+                Assert.False(pool.transform.Find("bg/top").gameObject.activeSelf);
+                Click(pool, "bg/closeBtn");
+                Click(god, "top/infoBtn");
+                var info = Game.Window("GodInfo");
+                PlayerLoop.RunFrames(1);
+                Assert.Equal("2", Text(info, "bg/rate2").text);
             }
         }
     
