@@ -24,7 +24,7 @@ namespace GameServer
         /// <summary>The super red packet of each game (E_SuperRedType: 1 chick fruit, 2 super fruit, 3 lucky tree):
         /// the gold spent toward its next box.</summary>
         public readonly long[] SuperRedSpend = new long[4];
-        /// <summary>The win of each God game's last draw ("God", "Honorgod") that a special call may multiply.</summary>
+        /// <summary>The win of each God game's last draw ("God") that a special call may multiply.</summary>
         public readonly Dictionary<string, long> GodWin = new Dictionary<string, long>();
         /// <summary>Yaochi's record (USER_JOYDESTORY_INFO): the last bets and win.</summary>
         public readonly Dictionary<string, string> Yaochi = new Dictionary<string, string>();
@@ -121,20 +121,11 @@ namespace GameServer
                 case "Joydestory/reward_result":
                     return Yaochi(player, Enumerable.Range(1, 5).Select(k => f["item_" + k + "_level"]).ToArray());
                 case "God/betinfo":
-                case "Honorgod/info":
                     return Reply(0, "", GodInfo(player, game));
                 case "God/reward":
-                case "Honorgod/reward":
                     return GodDraw(player, game, f["gold_level"]);
                 case "God/nextreward":
-                case "Honorgod/nextreward":
                     return GodNext(player, game);
-                case "God/endreward":
-                case "Honorgod/endreward":
-                    player.GodWin[game] = 0;
-                    return Reply(0, "", Block(GodKeys[game][0], GodData(player, game)));
-                case "Honorgod/swap_red":
-                    return SwapRed(player, game, f["red_id"], "honour_call_reward", "UPDATE_User_Honor_God_DataRed");
                 case "Fruitsuper/getRedReward":
                     int type = int.Parse(f["type"]), level = int.Parse(f["reward_level"]);
                     string[] tables = { null, "goodluck_chickfriut_reward", "goodluck_superfriut_reward", "goodluck_dtree_redpack_reward" };
@@ -205,13 +196,12 @@ namespace GameServer
         }
 
         /// <summary>Each God game's tables (bet, cards, powers, special call cards) and message keys (data, first draw,
-        /// special call, pool, winners).</summary>
+        /// special call, pool, winners, their bets).</summary>
         static readonly Dictionary<string, string[]> GodTables = new Dictionary<string, string[]> {
-            ["God"] = new[] { "call_bet", "call_icon", "call_power", "call_boss_icon" },
-            ["Honorgod"] = new[] { "honour_call_bet", "honour_call_icon", "honour_call_power", "call_boss_icon" } };
+            ["God"] = new[] { "call_bet", "call_icon", "call_power", "call_boss_icon" } };
         static readonly Dictionary<string, string[]> GodKeys = new Dictionary<string, string[]> {
-            ["God"] = new[] { "update_user_god_data", "UPDATE_USER_GOD_FIRST_REWARD_RESULT", "update_user_god_next_reward_result", "update_user_god_bet", "UPDATE_USER_GOD_LIMIT_RANK" },
-            ["Honorgod"] = new[] { "UPDATE_USER_HONOR_GOD_DATA", "UPDATE_USER_HONOR_GOD_FIRST_REWARD_RESULT", "UPDATE_USER_HONOR_GOD_NextREWARD_RESULT", "UPDATE_USER_HONOR_GOD_BET", "UPDATE_USER_HONOR_GOD_LIMIT_RANK" } };
+            ["God"] = new[] { "update_user_god_data", "UPDATE_USER_GOD_FIRST_REWARD_RESULT", "update_user_god_next_reward_result", "update_user_god_bet",
+                "UPDATE_USER_GOD_LIMIT_RANK", "update_user_god_bet_reward_data" } };
 
         Dictionary<string, string> GodData(Account a, string game)
         {
@@ -224,13 +214,8 @@ namespace GameServer
         {
             long pool;
             lock (accounts) pool = accounts.Values.Sum(x => Spend(x, game));
-            var info = new List<(string, Dictionary<string, string>[])> { Block(GodKeys[game][0], GodData(a, game)),
-                Block(GodKeys[game][3], new Dictionary<string, string> { ["id"] = "1", ["name"] = game, ["bet_val"] = pool.ToString() }), Block(GodKeys[game][4]),
-                Block(game == "God" ? "update_user_god_bet_reward_data" : "update_user_honor_god_bet_reward_data") };
-            if (game == "Honorgod")
-                info.InsertRange(0, new[] { Block("CONFIG_HONOR_GOD_REWARD", Rows("honour_call_reward").Select(ConfigRecord).ToArray()),
-                    Block("UPDATE_User_Honor_God_DataRed", Mine(a, ("spend_gold", Spend(a, game)))) });
-            return info.ToArray();
+            return new[] { Block(GodKeys[game][0], GodData(a, game)),
+                Block(GodKeys[game][3], new Dictionary<string, string> { ["id"] = "1", ["name"] = game, ["bet_val"] = pool.ToString() }), Block(GodKeys[game][4]), Block(GodKeys[game][5]) };
         }
 
         /// <summary>A God game's draw: nine cards of its card table; each god card (the first five) pays the bet times
@@ -249,11 +234,9 @@ namespace GameServer
             a.GameSpend[game] = Spend(a, game) + cost;
             a.GameWin[game] = (a.GameWin.TryGetValue(game, out long won) ? won : 0) + win - cost;
             a.GodWin[game] = win;
-            var blocks = new List<(string, Dictionary<string, string>[])> { Block("update_user", Gold(a, win - cost)), Block(GodKeys[game][0], GodData(a, game)),
+            return Reply(0, "", Block("update_user", Gold(a, win - cost)), Block(GodKeys[game][0], GodData(a, game)),
                 Block(GodKeys[game][1], Mine(a, ("view", "[" + string.Join(",", view) + "]"), ("gods_index", "[" + string.Join(",", gods) + "]"),
-                    ("all_reward_view_gold", win), ("view_gold", win), ("spend_gold", cost), ("timer", 0))) };
-            if (game == "Honorgod") blocks.Add(Block("UPDATE_User_Honor_God_DataRed", Mine(a, ("spend_gold", Spend(a, game)))));
-            return Reply(0, "", blocks.ToArray());
+                    ("all_reward_view_gold", win), ("view_gold", win), ("spend_gold", cost), ("timer", 0))));
         }
 
         /// <summary>A special call: one card of the special call table multiplies the last draw's win by its power
@@ -296,13 +279,12 @@ namespace GameServer
             return Math.Min(3, Rows(table).Count(r => Long(r, "gold_cost") <= a.SuperRedSpend[type]));
         }
 
-        /// <summary>The login answer's blocks of the mini-games: the super red packets and God records the game windows
+        /// <summary>The login answer's blocks of the mini-games: the super red packets and the God record the game windows
         /// read at open.</summary>
         IEnumerable<(string, Dictionary<string, string>[])> MiniGamesLogin(Account a)
         {
             yield return Block("UPDATE_SUPER_TREE_RED", SuperRed(a, 1), SuperRed(a, 2), SuperRed(a, 3));
             yield return Block(GodKeys["God"][0], GodData(a, "God"));
-            yield return Block(GodKeys["Honorgod"][0], GodData(a, "Honorgod"));
         }
 
         Dictionary<string, string> SuperRed(Account a, int type)
