@@ -165,7 +165,13 @@ namespace GameServer
                     if (long.Parse(player.User[purse]) < cost) return Reply(1, "not enough " + purse);
                     player.User[purse] = (long.Parse(player.User[purse]) - cost).ToString();
                     player.Pets[id] = soul ? (pet.count + 1, pet.buys + 1, pet.diamondBuys) : (pet.count + 1, pet.buys, pet.diamondBuys + 1);
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), PetsBlock(player, id));
+                    var blocks = new List<(string, Dictionary<string, string>[])> { Block("update_user", new Dictionary<string, string>(player.User)), PetsBlock(player, id) };
+                    // A hero whose row is locked by this pet joins the player with it.
+                    int[] unlocked = Table("hero").Where(r => r["locking"] == f["pet_id"] && r["name"] != "NPC").Select(r => int.Parse(r["ID"]))
+                        .Where(h => !player.Heroes.ContainsKey(h)).ToArray();
+                    foreach (int h in unlocked) player.Heroes[h] = new[] { 1, 1, 1, 1, 1 };
+                    if (unlocked.Length > 0) blocks.Add(HeroesBlock(player, unlocked));
+                    return Reply(0, "", blocks.ToArray());
                 }
                 case "Index/Hero/strong":
                 {

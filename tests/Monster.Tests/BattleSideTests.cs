@@ -339,5 +339,35 @@ namespace Monster.Tests
                 Assert.Single(server.Commands, c => c == "Index/Pet/buy");
             }
         }
+
+        [Fact]
+        public void A_hero_the_bought_pet_unlocks_joins_in_the_battle_and_shows_itself()
+        {
+            FreshProgram.Run(NewHero);
+        }
+
+        static void NewHero()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["soul"] = "150";
+                player.User["guide_index"] = ((int)E_Guide.End - 1).ToString();
+                var war = EnterBattle(Game.Login(server));
+                Game.Click(war, "quickBuyBtn");
+                var win = Game.Window("NewHero");
+                Assert.Equal(new[] { 1, 1, 1, 1, 1 }, player.Heroes[20001]);
+                Assert.Equal(20001, Model<HeroModel>.Self.getHeroData(20001).hero_id);
+                Assert.Equal(20001, Controller<HeroAltarCtrl>.Self.newHeroId);
+                var img = win.transform.Find("content/heroImg").GetComponent<Image>();
+                Game.Until(() => img.sprite != null && img.sprite.name.Contains("I20001_n"), "the hero's picture did not show");
+                var close = win.transform.Find("content/btnUp").GetComponent<ClickEvent>();
+                Assert.False(close.enabled);
+                Game.Until(() => close.enabled, "the hero's window stayed shut");
+                Game.Click(win, "content/btnUp");
+                Game.Until(() => UIManager.Self.getUIObj("NewHero") == null, "the hero's window did not close");
+            }
+        }
     }
 }
