@@ -369,5 +369,38 @@ namespace Monster.Tests
                 Game.Until(() => UIManager.Self.getUIObj("NewHero") == null, "the hero's window did not close");
             }
         }
+
+        [Fact]
+        public void The_mission_select_picks_a_reached_level_and_enters_its_battle()
+        {
+            FreshProgram.Run(JoyA);
+        }
+
+        static void JoyA()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["common_level"] = "3";
+                var city = Game.Login(server);
+                Game.Click(city, "patternSelectBtn");
+                Game.Click(Game.Window("PatternSelect"), "joyABtn");
+                var win = Game.Window("JoyA");
+                Assert.Equal("3", Text(win, "bg/item3/index"));
+                Assert.True(win.transform.Find("bg/item3").GetComponent<ClickEvent>().enabled);
+                Assert.False(win.transform.Find("bg/item4").GetComponent<ClickEvent>().enabled);
+                Assert.True(win.transform.Find("bg/item4").GetComponent<ClickEvent>().Isdisable);
+
+                Game.Click(win, "bg/item2");
+                Assert.Equal(2, Controller<JoyACtrl>.Self.MissionIndex);
+                win.transform.Find("bg/missionField").GetComponent<InputField>().text = "9";
+                PlayerLoop.RunFrames(10);
+                Game.Click(win, "bg/enterBtn");
+                Game.Window("WarField", () => Time.timeScale == 1f);
+                Assert.Equal(E_GameMode.BattleRed, GameContext.mode);
+                Assert.Equal(3, Controller<JoyACtrl>.Self.MissionIndex);
+            }
+        }
     }
 }
