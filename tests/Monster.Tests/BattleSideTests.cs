@@ -402,5 +402,42 @@ namespace Monster.Tests
                 Assert.Equal(3, Controller<JoyACtrl>.Self.MissionIndex);
             }
         }
+
+        [Fact]
+        public void The_high_modes_boss_picks_and_rate_are_kept_for_its_battles()
+        {
+            FreshProgram.Run(JoyB);
+        }
+
+        static void JoyB()
+        {
+            using (var server = Game.Start())
+            {
+                var city = Game.Login(server);
+                Game.Click(city, "patternSelectBtn");
+                Game.Click(Game.Window("PatternSelect"), "joyBBtn");
+                var win = Game.Window("JoyB");
+                Transform content = win.transform.Find("bg/scroll/content");
+                Game.Until(() => content.childCount == 1, "the bosses did not show");
+                var boss = content.GetChild(0).gameObject;
+                Assert.Equal("boss1", Text(boss, "name"));
+                Assert.Equal("30", Text(win, "bg/process"));
+
+                Game.Click(boss, "actBtn");
+                Assert.True(Active(boss, "closeBtn"));
+                Assert.False(Active(boss, "actBtn"));
+                win.transform.Find("bg/rateSlider").GetComponent<Slider>().value = 0.5f;
+                Assert.Equal("50%", Text(win, "bg/bossRate"));
+                Assert.Equal("50%", Text(win, "bg/normalRate"));
+                Game.Click(win, "bg/keepBtn");
+                Assert.Equal("修改成功", Tip());
+                Assert.Equal(new[] { 1 }, Model<MonsterCommonModel>.Self.SuperMonsterIdList);
+                Assert.Equal(0.5f, Model<MonsterCommonModel>.Self.HightMonsterRate);
+
+                PlayerLoop.RunFrames(10);
+                Game.Click(boss, "closeBtn");
+                Assert.Empty(Model<MonsterCommonModel>.Self.SuperMonsterIdList);
+            }
+        }
     }
 }

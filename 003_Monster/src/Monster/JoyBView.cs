@@ -36,6 +36,8 @@ namespace Monster{
             _monsterId = conf.monster_id;
             var mosterConf = GameConfigMonsterHeadSettings.Get(conf.monster_id);
             Singleton<GameResManager>.Self.getMonsterIconByName(icon, mosterConf.mode_id);
+            // The buttons' intParam (1 pick, 0 drop) reaches actBoss.
+            actBtn.Get<ClickEvent>().clickAct2 = closeBtn.Get<ClickEvent>().clickAct2 = actBoss;
             if (Controller<JoyBCtrl>.Self.bossList.Contains(_monsterId)) {
                 actBtn.SetActive(false);
                 closeBtn.SetActive(true);
@@ -153,8 +155,8 @@ namespace Monster{
         }
 
         /// <summary>
-        /// Requests one prefab per boss, one per frame, then builds the view. By then each load
-        /// must have reached createItem, because refreshView indexes itemList.
+        /// Requests one prefab per boss, one per frame, then builds the view once each load has
+        /// reached createItem, because refreshView indexes itemList.
         /// </summary>
         IEnumerator loadItem() {
             int index = 0;
@@ -163,6 +165,7 @@ namespace Monster{
                 index++;
                 yield return 1;
             }
+            while (itemList.Count < index) yield return null;
             refreshView();
         }
 		void animCallback(){
