@@ -439,5 +439,33 @@ namespace Monster.Tests
                 Assert.Empty(Model<MonsterCommonModel>.Self.SuperMonsterIdList);
             }
         }
+
+        [Fact]
+        public void A_hero_deployed_from_the_altar_in_the_battle_takes_its_seat_and_a_recalled_one_leaves()
+        {
+            FreshProgram.Run(DeployInBattle);
+        }
+
+        static void DeployInBattle()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                var war = EnterBattle(Game.Login(server));
+                Assert.DoesNotContain(Battle.heroAIList, h => h.HeroId == 20001);
+                Game.Click(war, "heroAltarBtn");
+                var altar = Game.Window("HeroAltar");
+                Game.Click(altar, "info/btnActHero");
+                Game.Until(() => Battle.heroAIList.Exists(h => h.HeroId == 20001), "the deployed hero did not take its seat");
+                Assert.Equal("20001", player.Formation[0]);
+
+                PlayerLoop.RunFrames(10);
+                Game.Click(altar, "info/btninActHero");
+                Game.Until(() => !Battle.heroAIList.Exists(h => h.HeroId == 20001), "the recalled hero stayed");
+                Assert.Equal("0", player.Formation[0]);
+            }
+        }
     }
 }
