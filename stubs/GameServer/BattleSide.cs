@@ -68,9 +68,10 @@ namespace GameServer
             }).ToArray());
         }
 
-        /// <summary>What the login reply adds for the battle side jobs: the player's pets, heroes, formation, battle spend and red packet claims.</summary>
+        /// <summary>What the login reply adds for the battle side jobs: the player's stove, pets, heroes, formation, battle spend and red packet claims.</summary>
         static IEnumerable<(string, Dictionary<string, string>[])> BattleSideLogin(Account p)
         {
+            if (p.Forge["level"] != "0") yield return ForgeBlock(p);
             if (p.Pets.Count > 0) yield return PetsBlock(p);
             if (p.Heroes.Count > 0) yield return HeroesBlock(p);
             yield return FormationBlock(p);

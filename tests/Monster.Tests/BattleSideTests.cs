@@ -72,6 +72,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.Items[401] = 20;
                 var city = Game.Login(server);
+                Game.Until(() => city.transform.Find("stoveBtn/redPoint").gameObject.activeSelf, "the closed stove's red dot did not show");
                 Game.Click(city, "stoveBtn");
                 var win = Game.Window("MonsterStove", () => server.Commands.Contains("Index/Forge/index"));
                 Game.Until(() => Text(win, "bg/currentLv") == "未解锁" && Text(win, "bg/playerResNum") == "20", "the closed stove did not show");
@@ -91,6 +92,7 @@ namespace Monster.Tests
                 Assert.Equal("2", player.Forge["level"]);
                 Assert.Equal(0, player.Items[401]);
                 Game.Until(() => Text(win, "bg/currentLv") == "Lv.2" && Text(win, "bg/playerResNum") == "0", "the stove did not show its new level");
+                Assert.False(city.transform.Find("stoveBtn/redPoint").gameObject.activeSelf);
             }
         }
 
@@ -110,6 +112,8 @@ namespace Monster.Tests
                 player.Forge["durable"] = "100";
                 player.Forge["get_coin_time"] = (System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 86400 - 60).ToString();
                 var city = Game.Login(server);
+                GameObject dot = city.transform.Find("stoveBtn/redPoint").gameObject;
+                Game.Until(() => dot.activeSelf, "the stove's red dot did not show the gold due");
                 Game.Click(city, "stoveBtn");
                 var win = Game.Window("MonsterStove", () => server.Commands.Contains("Index/Forge/index"));
                 Game.Until(() => Text(win, "bg/outPut/currentNum") == "2000", "the stove did not show its gold");
@@ -127,6 +131,7 @@ namespace Monster.Tests
                 Game.Click(win, "bg/activeBg/getBtn");
                 Assert.Equal("金币生产时间未结束，请在时间结束后领取金币", Tip());
                 Assert.Single(server.Commands, c => c == "Index/Forge/getreward");
+                Assert.False(dot.activeSelf);
             }
         }
 

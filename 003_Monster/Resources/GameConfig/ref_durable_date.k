@@ -1,2 +1,2 @@
 key	long_value	mine_maxlvl	value	time	stone
-1	1	10	100	3600	1
+1	1	10	100	86400	1
