@@ -18,8 +18,8 @@ namespace GameServer
         public readonly Dictionary<int, int[]> Heroes = new Dictionary<int, int[]>();
         /// <summary>The hero ids on the four seats of the formation ("0": empty).</summary>
         public readonly string[] Formation = { "0", "0", "0", "0" };
-        /// <summary>Gold spent killing monsters, not yet taken by a battle red packet; red packets claimed so far.</summary>
-        public long KillSpend, RedPacketsClaimed;
+        /// <summary>The battle spend (Spent) that red packets have taken; red packets claimed so far.</summary>
+        public long RedPacketSpend, RedPacketsClaimed;
         /// <summary>The battle bet's pot, and the bet drop items (501-509) collected in battles.</summary>
         public long BetPool;
         public readonly SortedSet<int> BetDrops = new SortedSet<int>();
@@ -75,13 +75,13 @@ namespace GameServer
             if (p.Pets.Count > 0) yield return PetsBlock(p);
             if (p.Heroes.Count > 0) yield return HeroesBlock(p);
             yield return FormationBlock(p);
-            if (p.KillSpend > 0) yield return KillInfoBlock(p);
+            if (p.Spent > p.RedPacketSpend) yield return KillInfoBlock(p);
             if (p.RedPacketsClaimed > 0) yield return Block("USER_COMMON_REDPACK_SWAP_COUNT", new Dictionary<string, string> { ["id"] = p.Id });
         }
 
         static (string, Dictionary<string, string>[]) KillInfoBlock(Account p)
         {
-            return Block("UPDATE_USER_COMMON_KILL_INFO", new Dictionary<string, string> { ["id"] = p.Id, ["user_id"] = p.Id, ["kill_spend"] = p.KillSpend.ToString() });
+            return Block("UPDATE_USER_COMMON_KILL_INFO", new Dictionary<string, string> { ["id"] = p.Id, ["user_id"] = p.Id, ["kill_spend"] = (p.Spent - p.RedPacketSpend).ToString() });
         }
 
         static readonly Random draws = new Random();
@@ -214,9 +214,9 @@ namespace GameServer
                     var row = Table("gold_redpack").FirstOrDefault(r => r["ID"] == f["red_id"]);
                     if (row == null) return Reply(1, "no such red packet");
                     long cost = long.Parse(row[player.RedPacketsClaimed > 0 ? "gold_cost" : "gold_cost_frist"]);
-                    if (player.KillSpend < cost) return Reply(1, "not reached");
+                    if (player.Spent - player.RedPacketSpend < cost) return Reply(1, "not reached");
                     string count = Draw(row["redpack_num"], row["weight"]);
-                    player.KillSpend -= cost;
+                    player.RedPacketSpend += cost;
                     player.RedPacketsClaimed++;
                     player.User["red_gold"] = (long.Parse(player.User["red_gold"]) + long.Parse(count)).ToString();
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), KillInfoBlock(player),

@@ -231,7 +231,7 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.KillSpend = 600;
+                player.Spent = 600;
                 var city = Game.Login(server);
                 Game.Click(city, "warRedPacketBtn");
                 var win = Game.Window("WarRedPacket");
@@ -242,7 +242,7 @@ namespace Monster.Tests
 
                 Game.Click(win, "bg/red1");
                 Game.Until(() => player.RedPacketsClaimed == 1, "the red packet was not claimed");
-                Assert.Equal(100, player.KillSpend);
+                Assert.Equal(500, player.RedPacketSpend);
                 var reward = Game.Window("ResultReward");
                 Game.Until(() => Active(reward, "bg/icons/item0"), "the reward did not show");
                 Assert.Equal(Functions.convertRedPacketNum2RmbNumStr(long.Parse(player.User["red_gold"])), Text(reward, "bg/icons/item0/num"));
@@ -262,7 +262,7 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.KillSpend = 600;
+                player.Spent = 600;
                 var city = Game.Login(server);
                 Game.Click(city, "warRedPacketBtn");
                 Game.Click(Game.Window("WarRedPacket"), "bg/turntableBtn");
@@ -470,6 +470,31 @@ namespace Monster.Tests
                 Game.Click(altar, "info/btninActHero");
                 Game.Until(() => !Battle.heroAIList.Exists(h => h.HeroId == 20001), "the recalled hero stayed");
                 Assert.Equal("0", player.Formation[0]);
+            }
+        }
+
+        [Fact]
+        public void In_the_battle_the_red_packets_fill_from_the_battles_spend_and_one_is_claimed_over_the_field()
+        {
+            FreshProgram.Run(WarRedPacketInBattle);
+        }
+
+        static void WarRedPacketInBattle()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Spent = 600;
+                var war = EnterBattle(Game.Login(server));
+                Game.Click(war, "warRedPacketBtn");
+                var win = Game.Window("WarRedPacket");
+                Assert.Equal("点击领取", Text(win, "bg/red1/tip"));
+                Game.Click(win, "bg/red1");
+                Game.Until(() => player.RedPacketsClaimed == 1, "the red packet was not claimed");
+                Game.Window("ResultReward");
+                Assert.Equal(E_GameMode.Battle, GameContext.mode);
+                Assert.True(UIManager.Self.getUIObj("WarField").activeSelf);
             }
         }
     }
