@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
 using FrameWork;
@@ -17,6 +18,12 @@ namespace Monster.Tests
         public void A_token_the_server_no_longer_takes_asks_to_log_in_again_and_the_confirm_goes_back_to_login()
         {
             FreshProgram.Run(Relogin);
+        }
+
+        [Fact]
+        public void At_the_server_s_midnight_the_game_logs_in_again_by_itself_and_stays_in_the_main_city()
+        {
+            FreshProgram.Run(MidnightRelogin);
         }
 
         [Fact]
@@ -277,8 +284,15 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 City(server);
+                var log = new System.IO.StringWriter();
+                System.IO.TextWriter stderr = System.Console.Error;
+                System.Console.SetError(log);
                 server.Dispose();
-                var confirm = Game.Window("PopCancle");
+                GameObject confirm;
+                try { confirm = Game.Window("PopCancle"); }
+                finally { System.Console.SetError(stderr); }
+                Assert.Equal(3, Regex.Matches(log.ToString(), "服务器无响应").Count);
+                Assert.Equal(2, Regex.Matches(log.ToString(), "次重连").Count);
                 Assert.Equal("您的网络可能不顺畅，建议稍后再继续", Desc(confirm));
                 Assert.False(Boot.I.isReady);
                 Assert.False(Boot.I.transform.Find("Canvas/netMask").gameObject.activeSelf);
@@ -416,6 +430,20 @@ namespace Monster.Tests
         static GameLoginView LoginView()
         {
             return Object.FindObjectOfType<GameLoginView>();
+        }
+
+        static void MidnightRelogin()
+        {
+            using (var server = Game.Start())
+            {
+                server.ClockOffset = System.DateTime.Today.AddSeconds(-3) - System.DateTime.Now;
+                var city = Game.Login(server);
+                float loggedIn = Time.time;
+                Game.Until(() => server.Commands.FindAll(c => c == "Index/User/login").Count == 2, "no login after midnight");
+                Assert.InRange(Time.time - loggedIn, 4f, 7f); // the seconds to midnight, and 2 more
+                Game.Until(() => Boot.I.isReady, "the second login did not finish");
+                Assert.True(city.activeInHierarchy);
+            }
         }
 
         static void Relogin()
