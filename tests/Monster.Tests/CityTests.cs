@@ -1,6 +1,6 @@
-using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using FrameWork;
 using FrameWork.Core;
 using UnityEngine;
