@@ -89,6 +89,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void An_item_used_from_the_bag_in_a_battle_starts_its_boost()
+        {
+            FreshProgram.Run(UseInBattle);
+        }
+
+        [Fact]
         public void Breaking_the_piggy_bank_pays_through_Alipay_and_only_a_paid_order_empties_the_pot_into_gold()
         {
             FreshProgram.Run(PiggyBank);
@@ -151,6 +157,29 @@ namespace Monster.Tests
                 Assert.True(items[302].useBtn.activeSelf);
                 Assert.Equal(1, player.Items[302]);
                 Assert.Equal("5", player.User["diamonds"]);
+            }
+        }
+
+        static void UseInBattle()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Items[301] = 2;
+                var city = Game.Login(server);
+                Game.Click(city, "patternSelectBtn");
+                Game.Click(Game.Window("PatternSelect"), "normalBtn");
+                GameObject war = Game.Window("WarField", () => Time.timeScale == 1f);
+                var items = OpenBag(war);
+
+                Game.Click(items[301].useBtn, "");
+                GameObject boost = war.transform.Find("itemEffect/atk").gameObject;
+                Game.Until(() => boost.activeSelf, "the attack boost shows");
+                Assert.Equal(0.5f, GameConfig.ExtTempItem_ATTACK_RATE);
+                Assert.Equal("使用成功", Tip());
+                Assert.Equal(1, player.Items[301]);
+                Game.Until(() => items[301].nameText.text == "item301 X 1", "the bag counts the item used");
             }
         }
 
