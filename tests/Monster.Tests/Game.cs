@@ -50,8 +50,6 @@ namespace Monster.Tests
             Transform node = path == "" ? root.transform : root.transform.Find(path);
             Assert.True(node != null, "no node " + path + " under " + root.name);
             Until(() => !HttpClient.inModal, "a request never came back");
-            // The game ignores a click while a request is out (HttpClient.inModal), the 5 s ping among them.
-            Until(() => !HttpClient.inModal, "a request stayed out");
             Program.Click(node.gameObject);
         }
 
