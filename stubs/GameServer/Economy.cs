@@ -31,7 +31,7 @@ namespace GameServer
         int nextListing = 1;
 
         /// <summary>Puts a listing of the player's items up for sale (as Index/Auction/add does).</summary>
-        public Dictionary<string, string> List(Account seller, int item, long count, long price, string desc)
+        public Dictionary<string, string> ListForSale(Account seller, int item, long count, long price, string desc)
         {
             int id = nextListing++;
             return Auctions[id] = new Dictionary<string, string> { ["id"] = id.ToString(), ["long_id"] = (100000 + id).ToString(),
@@ -116,7 +116,7 @@ namespace GameServer
                     if (Auctions.Values.Count(r => r["user_id"] == player.Id) >= 5) return Reply(30002, "full");
                     if (count <= 0 || !player.Items.TryGetValue(item, out var n) || n < count) return Reply(20008, "too few");
                     player.Items[item] = n - count;
-                    var listing = List(player, item, count, Num(f["price"]), f["desc"]);
+                    var listing = ListForSale(player, item, count, Num(f["price"]), f["desc"]);
                     return Reply(0, "", ItemBlock(player, new[] { item }), Block("update_user_sale_items", new Dictionary<string, string>(listing)));
                 }
                 case "Index/Auction/pay":

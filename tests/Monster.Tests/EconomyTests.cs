@@ -272,7 +272,7 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 player.User["vip"] = "2";
                 var seller = server.Player("seller");
-                server.List(seller, 302, 2, 1000, "");
+                server.ListForSale(seller, 302, 2, 1000, "");
                 GameObject auction = OpenAuction(Game.Login(server));
                 Transform content = auction.transform.Find("bg/content");
                 Game.Until(() => content.childCount == 1, "the auction lists the sale");
