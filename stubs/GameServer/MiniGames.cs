@@ -24,7 +24,7 @@ namespace GameServer
         /// <summary>The super red packet of each game (E_SuperRedType: 1 chick fruit, 2 super fruit, 3 lucky tree):
         /// the gold spent toward its next box.</summary>
         public readonly long[] SuperRedSpend = new long[4];
-        /// <summary>The win of each God game's last draw ("God") that a special call may multiply.</summary>
+        /// <summary>The win of each God game's last draw ("God", "Honorgod") that a special call may multiply.</summary>
         public readonly Dictionary<string, long> GodWin = new Dictionary<string, long>();
         /// <summary>Yaochi's record (USER_JOYDESTORY_INFO): the last bets and win.</summary>
         public readonly Dictionary<string, string> Yaochi = new Dictionary<string, string>();
@@ -121,11 +121,16 @@ namespace GameServer
                 case "Joydestory/reward_result":
                     return Yaochi(player, Enumerable.Range(1, 5).Select(k => f["item_" + k + "_level"]).ToArray());
                 case "God/betinfo":
+                case "Honorgod/info":
                     return Reply(0, "", GodInfo(player, game));
                 case "God/reward":
+                case "Honorgod/reward":
                     return GodDraw(player, game, f["gold_level"]);
                 case "God/nextreward":
+                case "Honorgod/nextreward":
                     return GodNext(player, game);
+                case "Honorgod/swap_red":
+                    return SwapRed(player, game, f["red_id"], "honour_call_reward", "UPDATE_User_Honor_God_DataRed");
                 case "Fruitsuper/getRedReward":
                     int type = int.Parse(f["type"]), level = int.Parse(f["reward_level"]);
                     string[] tables = { null, "goodluck_chickfriut_reward", "goodluck_superfriut_reward", "goodluck_dtree_redpack_reward" };
@@ -198,27 +203,34 @@ namespace GameServer
         /// <summary>Each God game's tables (bet, cards, powers, special call cards) and message keys (data, first draw,
         /// special call, pool, winners, their bets).</summary>
         static readonly Dictionary<string, string[]> GodTables = new Dictionary<string, string[]> {
-            ["God"] = new[] { "call_bet", "call_icon", "call_power", "call_boss_icon" } };
+            ["God"] = new[] { "call_bet", "call_icon", "call_power", "call_boss_icon" },
+            ["Honorgod"] = new[] { "honour_call_bet", "honour_call_icon", "honour_call_power", "call_boss_icon" } };
         static readonly Dictionary<string, string[]> GodKeys = new Dictionary<string, string[]> {
             ["God"] = new[] { "update_user_god_data", "UPDATE_USER_GOD_FIRST_REWARD_RESULT", "update_user_god_next_reward_result", "update_user_god_bet",
-                "UPDATE_USER_GOD_LIMIT_RANK", "update_user_god_bet_reward_data" } };
+                "UPDATE_USER_GOD_LIMIT_RANK", "update_user_god_bet_reward_data" },
+            ["Honorgod"] = new[] { "UPDATE_USER_HONOR_GOD_DATA", "UPDATE_USER_HONOR_GOD_FIRST_REWARD_RESULT", "UPDATE_USER_HONOR_GOD_NextREWARD_RESULT",
+                "UPDATE_USER_HONOR_GOD_BET", "UPDATE_USER_HONOR_GOD_LIMIT_RANK", "update_user_honor_god_bet_reward_data" } };
+        /// <summary>The cards of a God game's draw (as many as its window turns).</summary>
+        static readonly Dictionary<string, int> GodCards = new Dictionary<string, int> { ["God"] = 9, ["Honorgod"] = 20 };
 
         Dictionary<string, string> GodData(Account a, string game)
         {
             long win = a.GodWin.TryGetValue(game, out long w) ? w : 0;
             return Mine(a, ("all_spend_gold", Spend(a, game)), ("all_reward_gold", a.GameWin.TryGetValue(game, out long g) ? g : 0),
-                ("unreward_gold", win), ("before_win_gold", win));
+                ("unreward_gold", 0), ("before_win_gold", win), ("current_level", 1));
         }
 
         (string, Dictionary<string, string>[])[] GodInfo(Account a, string game)
         {
             long pool;
             lock (accounts) pool = accounts.Values.Sum(x => Spend(x, game));
-            return new[] { Block(GodKeys[game][0], GodData(a, game)),
+            var info = new[] { Block(GodKeys[game][0], GodData(a, game)),
                 Block(GodKeys[game][3], new Dictionary<string, string> { ["id"] = "1", ["name"] = game, ["bet_val"] = pool.ToString() }), Block(GodKeys[game][4]), Block(GodKeys[game][5]) };
+            return game == "God" ? info : new[] { Block("CONFIG_HONOR_GOD_REWARD", Rows("honour_call_reward").Select(ConfigRecord).ToArray()),
+                Block("UPDATE_User_Honor_God_DataRed", Mine(a, ("spend_gold", Spend(a, game)))) }.Concat(info).ToArray();
         }
 
-        /// <summary>A God game's draw: nine cards of its card table; each god card (the first five) pays the bet times
+        /// <summary>A God game's draw: nine or twenty cards of its card table; each god card (the first five) pays the bet times
         /// its power; the win waits for a special call to multiply it.</summary>
         Dictionary<string, object> GodDraw(Account a, string game, string level)
         {
@@ -228,15 +240,16 @@ namespace GameServer
             long cost = Long(bet, "gold_bet");
             if (Long(a.User, "gold") < cost) return Reply(1001, "gold not enough");
             var cards = Rows(t[1]);
-            int[] view = Enumerable.Range(0, 9).Select(i => int.Parse(cards[pick.Next(cards.Count)]["ID"])).ToArray();
-            int[] gods = Enumerable.Range(0, 9).Where(i => view[i] <= 5).ToArray();
+            int[] view = Enumerable.Range(0, GodCards[game]).Select(i => int.Parse(cards[pick.Next(cards.Count)]["ID"])).ToArray();
+            int[] gods = Enumerable.Range(0, view.Length).Where(i => view[i] <= 5).ToArray();
             long win = gods.Sum(i => cost * Long(Row(t[2], view[i].ToString()), "power"));
             a.GameSpend[game] = Spend(a, game) + cost;
             a.GameWin[game] = (a.GameWin.TryGetValue(game, out long won) ? won : 0) + win - cost;
             a.GodWin[game] = win;
             return Reply(0, "", Block("update_user", Gold(a, win - cost)), Block(GodKeys[game][0], GodData(a, game)),
                 Block(GodKeys[game][1], Mine(a, ("view", "[" + string.Join(",", view) + "]"), ("gods_index", "[" + string.Join(",", gods) + "]"),
-                    ("all_reward_view_gold", win), ("view_gold", win), ("spend_gold", cost), ("timer", 0))));
+                    ("all_reward_view_gold", win), ("view_gold", win), ("spend_gold", cost), ("timer", 0))),
+                Block(game == "God" ? GodKeys[game][0] : "UPDATE_User_Honor_God_DataRed", game == "God" ? GodData(a, game) : Mine(a, ("spend_gold", Spend(a, game)))));
         }
 
         /// <summary>A special call: one card of the special call table multiplies the last draw's win by its power
@@ -279,12 +292,13 @@ namespace GameServer
             return Math.Min(3, Rows(table).Count(r => Long(r, "gold_cost") <= a.SuperRedSpend[type]));
         }
 
-        /// <summary>The login answer's blocks of the mini-games: the super red packets and the God record the game windows
+        /// <summary>The login answer's blocks of the mini-games: the super red packets and the God records the game windows
         /// read at open.</summary>
         IEnumerable<(string, Dictionary<string, string>[])> MiniGamesLogin(Account a)
         {
             yield return Block("UPDATE_SUPER_TREE_RED", SuperRed(a, 1), SuperRed(a, 2), SuperRed(a, 3));
             yield return Block(GodKeys["God"][0], GodData(a, "God"));
+            yield return Block(GodKeys["Honorgod"][0], GodData(a, "Honorgod"));
         }
 
         Dictionary<string, string> SuperRed(Account a, int type)

@@ -67,6 +67,12 @@ namespace Monster.Tests
             FreshProgram.Run(TreeRules);
         }
 
+        [Fact]
+        public void The_honour_Gods_title_bar_shows_the_gold_spent_and_claims_a_reached_red_packet()
+        {
+            FreshProgram.Run(HonorGodTitle);
+        }
+
         /// <summary>The game's window, opened from its hub's button, the hub from the main city's.</summary>
         static GameObject Open(GameObject city, string hub, string game)
         {
@@ -288,6 +294,29 @@ namespace Monster.Tests
                 Assert.Equal("50", player.User["gold"]);
                 Assert.True(tree.transform.Find("bottom/startBtn").gameObject.activeSelf);
                 Assert.False(tree.transform.Find("mask").gameObject.activeSelf);
+            }
+        }
+    
+        static void HonorGodTitle()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.GameSpend["Honorgod"] = 15000;
+                var city = Game.Login(server);
+                var god = Open(city, "Honor", "HonorGod");
+                Game.Window("HonorGodInfo");
+                Assert.Equal("box1", Text(UIManager.Self.getUIObj("HonorGodInfo"), "bg/row1/name").text);
+                Assert.Equal("100", Text(god, "bottom/level").text);
+                Game.Until(() => Text(god, "redTit/goldNum").text == Functions.convertLongNum2ShortStr(15000, 6), "the gold spent showed");
+                Assert.True(god.transform.Find("redTit/rank1/effect").gameObject.activeSelf);
+                Assert.False(god.transform.Find("redTit/rank2/effect").gameObject.activeSelf);
+
+                Click(god, "redTit/rank1");
+                Game.Until(() => Text(god, "redTit/goldNum").text == Functions.convertLongNum2ShortStr(5000, 6), "the box's gold was spent");
+                Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
+                Assert.False(god.transform.Find("redTit/rank1/effect").gameObject.activeSelf);
+                Assert.Equal(long.Parse(player.User["red_gold"]), Model<PlayerModel>.Self.Vo.redGold);
             }
         }
     }
