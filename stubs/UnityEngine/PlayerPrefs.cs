@@ -34,7 +34,10 @@ namespace UnityEngine
 
         public static void Save()
         {
-            if (values != null) File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
+            if (values == null) return;
+            string part = FilePath + "." + Guid.NewGuid().ToString("N"); // a reader never sees a file half written
+            File.WriteAllText(part, JsonSerializer.Serialize(values));
+            File.Move(part, FilePath, true);
         }
 
         static void Set<T>(string key, T v) { Values[key] = JsonSerializer.SerializeToElement(v); }

@@ -27,6 +27,13 @@ namespace Monster.Tests
             FreshProgram.Run(ToBattleAndBack);
         }
 
+        /// <summary>Clicks a battle button once no request is in flight (a button takes no click meanwhile).</summary>
+        static void ClickFree(GameObject root, string path)
+        {
+            Game.Until(() => !HttpClient.inModal, "a request stayed in flight");
+            Game.Click(root, path);
+        }
+
         /// <summary>Clicks the mode select's button of a mode and runs until the battle's window is open.</summary>
         static GameObject EnterBattle(GameObject city, string modeBtn)
         {
@@ -48,7 +55,7 @@ namespace Monster.Tests
                 Game.Until(() => server.Commands.Contains("Index/Common/commondata"), "the battle asked no stage data");
                 Assert.Equal("第1关", war.transform.Find("top/commonLevel").GetComponent<Text>().text);
 
-                Game.Click(war, "backBtn");
+                ClickFree(war, "backBtn");
                 city = Game.Window("MainCity", () => Time.timeScale == 1f);
                 Assert.Equal(E_GameMode.MainCity, GameContext.mode);
                 Assert.Null(UIManager.Self.getUIObj("WarField"));
@@ -77,7 +84,7 @@ namespace Monster.Tests
                 Game.Until(() => war.transform.Find("top/soul").GetComponent<Text>().text == "5", "the soul counter did not rise");
                 Assert.Equal(5100, PlayerModel.Self.Vo.Gold);
 
-                Game.Click(war, "backBtn");
+                ClickFree(war, "backBtn");
                 city = Game.Window("MainCity", () => Time.timeScale == 1f);
                 Assert.Contains("Index/Common/reward", server.Commands);
                 Assert.Equal("5100", player.User["gold"]);
@@ -104,20 +111,20 @@ namespace Monster.Tests
                 Assert.Equal("100", rate.text);
                 Assert.Equal("200倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
 
-                Game.Click(war, "weapon/addBtn");
+                ClickFree(war, "weapon/addBtn");
                 Assert.Equal("0", rate.text);
                 PlayerLoop.RunFrames(10);
-                Game.Click(war, "weapon/subBtn");
+                ClickFree(war, "weapon/subBtn");
                 Assert.Equal("100", rate.text);
 
                 GameObject effect = war.transform.Find("warRate/moveBg/effect").gameObject;
                 Game.Until(() => effect.activeSelf, "three kills at 100 did not light the unlock of 200", 60f);
-                Game.Click(war, "warRate/moveBg/unlockBtn");
+                ClickFree(war, "warRate/moveBg/unlockBtn");
                 Game.Until(() => rate.text == "200", "the unlocked level was not taken");
                 Assert.Equal("200", player.User["allow_max_weapon_level"]);
                 Assert.Equal("500倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
                 PlayerLoop.RunFrames(10);
-                Game.Click(war, "weapon/subBtn");
+                ClickFree(war, "weapon/subBtn");
                 Assert.Equal("100", rate.text);
             }
         }
