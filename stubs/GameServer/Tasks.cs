@@ -1,14 +1,211 @@
 // Stand-in for the game server (not rebuilt): the commands of tasks and events (daily tasks, achievements, eggs, wheel, videos).
+using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
 
 namespace GameServer
 {
+    public sealed partial class Account
+    {
+        /// <summary>Claimed tasks: task id and its type (day, honor, new_happy, RED_DAY_JOY...).</summary>
+        public readonly Dictionary<int, string> TasksClaimed = new Dictionary<int, string>();
+        /// <summary>Today's counters as update_user_day_record sends them (kill_amount, win_gold_amount...).</summary>
+        public readonly Dictionary<string, string> DayRecord = new Dictionary<string, string>();
+        /// <summary>The month's counters as UPDATE_TASK_MONTH sends them, and the month's recharge amount.</summary>
+        public readonly Dictionary<string, string> MonthRecord = new Dictionary<string, string>();
+        public long MonthRecharge;
+        /// <summary>The newcomer task record as UPDATE_NEW_PLAYER_TASK_INFO sends it (task_day_index, win_gold...).</summary>
+        public readonly Dictionary<string, string> NewPlayerTask = new Dictionary<string, string>();
+        /// <summary>Activity chests claimed today, by activity value.</summary>
+        public readonly List<int> ActivityClaimed = new List<int>();
+        /// <summary>Videos watched today: play_count (city), play_fight_count (battle), pet_video_count, special_video_count.</summary>
+        public readonly Dictionary<string, int> Videos = new Dictionary<string, int>();
+    }
+
     public sealed partial class Server
     {
+        /// <summary>The HappyJoy levels as UPDATE_RANK_HAPPY_CONFIG sends them: win of the day, places, reward.</summary>
+        public readonly List<(int goldValue, int nums, string reward)> HappyJoyLevels = new List<(int, int, string)>();
+        /// <summary>The broken eggs of all players, newest last: name and reward.</summary>
+        readonly List<(string name, string reward)> eggLog = new List<(string, string)>();
+        readonly Random taskRandom = new Random();
+
+        /// <summary>A settings table of the client (GameConfig/name.k): one row a dictionary by column name.</summary>
+        static List<Dictionary<string, string>> TaskRows(string name)
+        {
+            string dir = AppContext.BaseDirectory;
+            while (dir != null && !Directory.Exists(Path.Combine(dir, "003_Monster", "Resources"))) dir = Path.GetDirectoryName(dir);
+            string[] lines = File.ReadAllLines(Path.Combine(dir, "003_Monster", "Resources", "GameConfig", name + ".k"));
+            string[] cols = lines[0].Split('\t');
+            return lines.Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t'))
+                .Select(c => cols.Select((k, i) => (k, v: i < c.Length ? c[i] : "")).ToDictionary(p => p.k, p => p.v)).ToList();
+        }
+
+        static Dictionary<string, string> TaskRow(string table, string id)
+        {
+            return TaskRows(table).FirstOrDefault(r => (r.ContainsKey("ID") ? r["ID"] : r["key"]) == id);
+        }
+
+        static long Num(Dictionary<string, string> d, string key)
+        {
+            return d.TryGetValue(key, out var v) && long.TryParse(v, out var n) ? n : 0;
+        }
+
+        /// <summary>What the login sends of these jobs beyond the day record, where the player has any: claimed
+        /// tasks, month counters, newcomer tasks and videos.</summary>
+        static IEnumerable<(string, Dictionary<string, string>[])> TasksAtLogin(Account a)
+        {
+            if (a.TasksClaimed.Count > 0) yield return Block("update_user_task_data", a.TasksClaimed.Keys.Select(t => TaskRecord(a, t)).ToArray());
+            if (a.MonthRecord.Count > 0) yield return Block("UPDATE_TASK_MONTH", new Dictionary<string, string>(a.MonthRecord) { ["id"] = a.Id, ["user_id"] = a.Id });
+            if (a.MonthRecharge > 0) yield return Block("update_user_month_recharge_amount", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["moutnAmount"] = a.MonthRecharge.ToString() });
+            if (a.NewPlayerTask.Count > 0) yield return Block("UPDATE_NEW_PLAYER_TASK_INFO", new Dictionary<string, string>(a.NewPlayerTask) { ["id"] = a.Id, ["user_id"] = a.Id });
+            if (a.Videos.Count > 0) yield return Block("UPDATE_USER_VIDEO_INFO", VideoRecord(a));
+        }
+
+        static Dictionary<string, string> DayRecord(Account a)
+        {
+            return new Dictionary<string, string>(a.DayRecord) { ["id"] = a.Id, ["user_id"] = a.Id,
+                ["finish_activity"] = JsonSerializer.Serialize(a.ActivityClaimed.ToDictionary(v => v.ToString(), v => 1)) };
+        }
+
+        static Dictionary<string, string> TaskRecord(Account a, int taskId)
+        {
+            return new Dictionary<string, string> { ["id"] = taskId.ToString(), ["user_id"] = a.Id, ["task_id"] = taskId.ToString(),
+                ["task_type"] = a.TasksClaimed[taskId], ["is_get"] = "1", ["is_finish"] = "1", ["reward_date"] = DateTime.Now.ToString("yyyy-MM-dd") };
+        }
+
+        static Dictionary<string, string> VideoRecord(Account a)
+        {
+            var r = a.Videos.ToDictionary(v => v.Key, v => v.Value.ToString());
+            r["id"] = a.Id; r["user_id"] = a.Id; r["time_key"] = DateTime.Now.ToString("yyyyMMdd");
+            return r;
+        }
+
+        /// <summary>Gives the items of a reward string ("kind,item,count;...") and returns the blocks that show
+        /// them: the player's record and the changed bag items.</summary>
+        static List<(string, Dictionary<string, string>[])> Give(Account a, string reward)
+        {
+            var items = new List<int>();
+            foreach (var part in reward.Split(';', StringSplitOptions.RemoveEmptyEntries))
+                Give(a, int.Parse(part.Split(',')[1]), long.Parse(part.Split(',')[2]), items);
+            return new List<(string, Dictionary<string, string>[])> { UserBlock(a), ItemBlock(a, items) };
+        }
+
+        /// <summary>The table and reward column of each task type the claims name.</summary>
+        static readonly Dictionary<string, (string table, string reward)> TaskTables = new Dictionary<string, (string, string)> {
+            ["day"] = ("task_day", null), ["honor"] = ("task_chengjiu", "reward_item"), ["new_happy"] = ("task_newhappy", null),
+            ["new_reward"] = ("task_newreward", null), ["common"] = ("task_new", null), ["RED_CHEER"] = ("task_recharge", "red_packet"),
+            ["RED_MONTH_JOY"] = ("task_redpacket", "red_packet"), ["RED_DAY_JOY"] = ("task_redpacket_day", "red_packet"),
+            ["RED_MONTH_LUCKY"] = ("task_redpacket_lucky", "red_packet"), ["RED_DAY_LUCKY"] = ("task_redpacket_day_lucky", "red_packet"),
+            ["honor_month"] = ("task_honour_month", "red_packet"), ["honor_day"] = ("task_honour_day", "red_packet"),
+            ["RED_DAY_SHUANGFANG"] = ("task_redsuangfang_day", "red_packet"), ["RED_MONTH_SHUANGFANG"] = ("task_redsuangfang_month", "red_packet"),
+            ["super_day"] = ("task_goodluck_day", "red_packet"), ["super_month"] = ("task_goodluck_month", "red_packet") };
+
         Dictionary<string, object> Tasks(string cmd, Account player, NameValueCollection f)
         {
+            switch (cmd)
+            {
+                case "Index/Task/dofinish":
+                {
+                    if (!TaskTables.TryGetValue(f["task_type"] ?? "", out var t)) return Reply(-2, "unknown task type");
+                    var row = TaskRow(t.table, f["task_id"]);
+                    if (row == null) return Reply(90100, "no such task");
+                    int id = int.Parse(f["task_id"]);
+                    if (player.TasksClaimed.ContainsKey(id)) return Reply(90101, "task reward claimed");
+                    string reward = t.reward != null ? row[t.reward] : row["item1_id"] == "" ? "" : "1," + row["item1_id"] + "," + Item1(player, row)
+                        + (Num(row, "item2_id") > 0 ? ";1," + row["item2_id"] + "," + row["item2_num"] : "");
+                    player.TasksClaimed[id] = f["task_type"];
+                    var blocks = Give(player, reward);
+                    blocks.Add(Block("update_user_task_data", TaskRecord(player, id)));
+                    if (f["task_type"] == "day")
+                    {
+                        player.DayRecord["user_activity_val"] = (Num(player.DayRecord, "user_activity_val") + Num(row, "rewards2")).ToString();
+                        blocks.Add(Block("update_user_day_record", DayRecord(player)));
+                    }
+                    if (f["task_type"] == "new_happy")
+                    {
+                        player.NewPlayerTask["task_day_index"] = (Num(player.NewPlayerTask, "task_day_index") + 1).ToString();
+                        player.NewPlayerTask["finish_time_key"] = DateTime.Now.ToString("yyyyMMdd");
+                        blocks.Add(Block("UPDATE_NEW_PLAYER_TASK_INFO", new Dictionary<string, string>(player.NewPlayerTask) { ["id"] = player.Id, ["user_id"] = player.Id }));
+                    }
+                    return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Task/dayactivityreward":
+                {
+                    var row = TaskRow("task_day_reward", f["activity_val"]);
+                    if (row == null) return Reply(90103, "no such activity reward");
+                    int val = int.Parse(f["activity_val"]);
+                    if (player.ActivityClaimed.Contains(val)) return Reply(90104, "activity reward claimed");
+                    player.ActivityClaimed.Add(val);
+                    var blocks = Give(player, row["reward"]);
+                    blocks.Add(Block("update_user_day_record", DayRecord(player)));
+                    return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Event/egg_break":
+                {
+                    // Hammers 701-703 (copper, silver, gold) break the egg of ShopWheel type 2-4.
+                    int hammer = 699 + int.Parse(f["type"]), num = int.Parse(f["num"]);
+                    long have = player.Items.TryGetValue(hammer, out var h) ? h : 0;
+                    if (have < num) return Reply(1004, "not enough hammers");
+                    player.Items[hammer] = have - num;
+                    var picks = Picks(TaskRows("shop_wheel").First(r => r["type"] == f["type"])["reward2"], num);
+                    lock (eggLog) eggLog.Add((player.User["user_name"], string.Join(";", picks)));
+                    var blocks = Give(player, string.Join(";", picks));
+                    blocks.Add(ItemBlock(player, new[] { hammer }));
+                    blocks.Add(Block("update_user_egg_reward", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                        ["hit"] = "[1]", ["reward"] = JsonSerializer.Serialize(picks) }));
+                    return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Event/turntable":
+                {
+                    // A spin takes a wheel ticket (item 901) and stops on a prize of ShopWheel row 1.
+                    int num = int.Parse(f["num"]);
+                    long have = player.Items.TryGetValue(901, out var t) ? t : 0;
+                    if (have < num) return Reply(1004, "not enough tickets");
+                    player.Items[901] = have - num;
+                    var picks = Picks(TaskRow("shop_wheel", "1")["reward2"], num);
+                    var blocks = Give(player, string.Join(";", picks));
+                    blocks.Add(ItemBlock(player, new[] { 901 }));
+                    blocks.Add(Block("update_user_turntable_reward", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                        ["reward"] = JsonSerializer.Serialize(picks) }));
+                    return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Video/reward":
+                {
+                    // A watched video: type 1 in the city (reward and daily limit of settings 3 and 4), 2 in battle (5 and 6).
+                    bool city = f["type"] == "1";
+                    string count = city ? "play_count" : "play_fight_count";
+                    player.Videos.TryGetValue(count, out int played);
+                    if (played >= Num(TaskRow("config_par", city ? "4" : "6"), "value")) return Reply(1004, "no videos left today");
+                    player.Videos[count] = played + 1;
+                    var blocks = Give(player, TaskRow("config_par", city ? "3" : "5")["value"]);
+                    blocks.Add(Block("UPDATE_USER_VIDEO_INFO", VideoRecord(player)));
+                    return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Event/egg_index":
+                    lock (eggLog)
+                        return Reply(0, "", Block("update_user_egg_log", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                            ["log"] = JsonSerializer.Serialize(eggLog.AsEnumerable().Reverse().Select(e => new Dictionary<string, string> { ["user_name"] = e.name, ["egg_reward"] = e.reward })) }));
+            }
             return null;
+        }
+
+        /// <summary>Picks num entries of a reward list of the settings ("kind,item,count;..."), at random.</summary>
+        List<string> Picks(string rewards, int num)
+        {
+            string[] all = rewards.Split(';');
+            return Enumerable.Range(0, num).Select(_ => all[taskRandom.Next(all.Length)]).ToList();
+        }
+
+        /// <summary>A daily task's first reward: the stage's queue2 times reward_fate, plus item1_num.</summary>
+        static long Item1(Account a, Dictionary<string, string> row)
+        {
+            if (!row.ContainsKey("reward_fate")) return Num(row, "item1_num");
+            var stage = TaskRow("stage_common", Math.Max(1, Num(a.User, "common_level")).ToString());
+            return Num(stage, "queue2") * Num(row, "reward_fate") + Num(row, "item1_num");
         }
     }
 }

@@ -35,7 +35,8 @@ namespace UnityEngine
         public static void Save()
         {
             if (values == null) return;
-            string part = FilePath + "." + Guid.NewGuid().ToString("N"); // a reader never sees a file half written
+            // Written aside and moved in whole, so a run ended while saving leaves the last file as it was.
+            string part = FilePath + "." + Guid.NewGuid().ToString("N");
             File.WriteAllText(part, JsonSerializer.Serialize(values));
             File.Move(part, FilePath, true);
         }
