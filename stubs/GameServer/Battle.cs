@@ -36,8 +36,11 @@ namespace GameServer
                     int nums = int.Parse(stage["nums"]), waves = type == "MONSTER_TYPE_NORMAL" ? 3 : 1, n = 0;
                     string boss = Table("stage_common").FirstOrDefault(r => r["ID"] == player.User["common_level"])?["boss"];
                     for (int wave = 1; wave <= waves; wave++)
-                        for (int s = 1; s <= nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0); s++)
-                            AddMonster(player, type, s > nums ? boss : ids[n++ % ids.Length], wave, s, wave == waves && s == nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0));
+                    {
+                        int count = nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0);
+                        for (int s = 1; s <= count; s++)
+                            AddMonster(player, type, s > nums ? boss : ids[n++ % ids.Length], wave, s, s == count);
+                    }
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(player.User)),
                         Block("UPDATE_GAME_CONFIG_GOLD_WEAPON", Table("gold_weapon").Select(r => new Dictionary<string, string>(r) { ["id"] = r["ID"] }).ToArray()),

@@ -155,6 +155,62 @@ namespace Monster.Tests
             }
         }
 
+        [Fact]
+        public void A_battle_lost_shows_the_result_whose_buttons_try_again_or_account_and_go_back_to_the_city()
+        {
+            FreshProgram.Run(LostBattle);
+        }
+
+        static void LostBattle()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "5000";
+                var war = EnterBattle(Game.Login(server), "normalBtn");
+                var failed = Game.Window("ResultFailed");
+                Assert.True(war.activeSelf);
+
+                Game.Click(failed, "BtnRestart");
+                Game.Until(() => UIManager.Self.getUIObj("ResultFailed") == null, "the result stayed");
+                war = Game.Window("WarField", () => Time.timeScale == 1f && Battle.monsterAIList.Count > 0);
+                Assert.Equal(E_GameMode.Battle, GameContext.mode);
+
+                failed = Game.Window("ResultFailed");
+                Game.Click(failed, "backBtn");
+                var info = Game.Window("ResultInfo");
+                Assert.Equal("0张", info.transform.Find("bg/num").GetComponent<Text>().text);
+                Game.Click(info, "backBtn");
+                Game.Window("MainCity", () => Time.timeScale == 1f);
+                Assert.Equal(E_GameMode.MainCity, GameContext.mode);
+            }
+        }
+
+        [Fact]
+        public void The_last_wave_and_its_boss_killed_pass_the_stage_and_the_next_one_starts()
+        {
+            FreshProgram.Run(PassStage);
+        }
+
+        static void PassStage()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "50000";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Heroes[20002] = new[] { 1, 1, 1, 1, 1 };
+                player.Formation[0] = "20001";
+                player.Formation[1] = "20002";
+                var war = EnterBattle(Game.Login(server), "normalBtn");
+
+                Game.Until(() => server.Commands.Contains("Index/Common/passcommon"), "the stage did not pass", 120f);
+                Game.Until(() => war.transform.Find("top/commonLevel").GetComponent<Text>().text == "第2关", "the next stage did not start");
+                Assert.Equal("2", player.User["common_level"]);
+                Assert.Contains("Index/Common/reward", server.Commands);
+                Assert.Equal(2, server.Commands.FindAll(c => c == "Index/Common/commondata").Count);
+            }
+        }
+
         static void ModeSelectAndHubs()
         {
             using (var server = Game.Start())
