@@ -1,4 +1,5 @@
-// Stand-in for the game server (not rebuilt): the commands of the battle (mode select, battle data, kills, weapon level, results, guide).
+// Stand-in for the game server (not rebuilt): the commands of the battle (mode select, battle data, kills, weapon level, results, guide:
+// its steps and the newbie reward).
 // A stage's monsters are made from the client's stage tables (stage_monster row 1 normal, 2 high, 3 red: its
 // queue1 ids in turn, nums of them a wave; stage_common's boss at the end of the last normal wave), each
 // kill pays as the client counts it: drop_bet per weapon level, less the weapon level spent; dead_gold souls.
@@ -68,6 +69,16 @@ namespace GameServer
                 case "Index/Common/passcommon":
                     player.User["common_level"] = (int.Parse(player.User["common_level"]) + 1).ToString();
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));
+                case "Index/User/new_player_reward":
+                    // Once: the gold of the config row newRewardMax (12).
+                    if (player.User.TryGetValue("player_reward", out var got) && got != "0") return Reply(1004, "taken");
+                    string reward = Table("config").First(r => r["ID"] == "12")["value"];
+                    player.User["player_reward"] = reward;
+                    player.User["gold"] = (long.Parse(player.User["gold"]) + long.Parse(reward)).ToString();
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));
+                case "Index/User/changeGuide":
+                    player.User["guide_index"] = f["guide_index"];
+                    return Reply(0, "");
             }
             return null;
         }

@@ -211,6 +211,38 @@ namespace Monster.Tests
             }
         }
 
+        [Fact]
+        public void A_new_player_is_guided_to_the_treasure_whose_click_pays_the_newbie_reward_and_the_guide_goes_on()
+        {
+            FreshProgram.Run(CityGuide);
+        }
+
+        static void CityGuide()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "100";
+                GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
+                Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
+                GameContext.bootConfig.ignoreGuide = false; // the login scene's switch of the guide
+                Program.Click(loginBtn);
+                var city = Game.Window("MainCity", () => Time.timeScale == 1f);
+
+                Game.Until(() => GameObject.Find("MainCity/treasure/guide101(Clone)") != null, "the city guide did not point at the treasure");
+                Assert.Equal("点击宝箱领取新手奖励", GameObject.Find("MainCity/treasure/guide101(Clone)/dialog/Text").GetComponent<Text>().text);
+                Game.Click(city, "treasure");
+                var reward = Game.Window("ResultReward");
+                Assert.Equal("2100", player.User["gold"]);
+                Assert.Equal("2100", city.GetComponent<MainCityView>().coins.text);
+                Assert.Null(city.transform.Find("treasure"));
+                PlayerLoop.RunFrames(10);
+                Game.Click(reward, "");
+                Game.Until(() => GameObject.Find("MainCity/redpacket/guide102(Clone)") != null , "the guide did not go on to its next step");
+                Assert.Equal(E_CityGuide.GuideRed, (E_CityGuide)GamePlayerPrefs.GetInt("CityGuide", 0));
+            }
+        }
+
         static void ModeSelectAndHubs()
         {
             using (var server = Game.Start())
