@@ -243,6 +243,33 @@ namespace Monster.Tests
             }
         }
 
+        [Fact]
+        public void The_high_and_red_modes_ask_their_own_monsters_and_fill_the_field_from_the_random_seats()
+        {
+            FreshProgram.Run(HighAndRed);
+        }
+
+        static void HighAndRed()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "20000";
+                player.User["common_level"] = "5";
+                var city = Game.Login(server);
+                foreach (var mode in new[] { ("hightBtn", E_GameMode.BattleHight, "Index/Common/commondata_hight", "爽翻模式"), ("redBtn", E_GameMode.BattleRed, "Index/Common/commondata_red", "无尽模式") })
+                {
+                    var war = EnterBattle(city, mode.Item1);
+                    Assert.Equal(mode.Item2, GameContext.mode);
+                    Assert.Equal(mode.Item4, war.transform.Find("top/gateName").GetComponent<Text>().text);
+                    Game.Until(() => server.Commands.Contains(mode.Item3), "the mode asked no monsters of its own");
+                    Game.Until(() => Battle.monsterAIList.Count > 0 && Battle.monsterAIList[0].isOnBattle(), "no monster came");
+                    ClickFree(war, "backBtn");
+                    city = Game.Window("MainCity", () => Time.timeScale == 1f);
+                }
+            }
+        }
+
         static void ModeSelectAndHubs()
         {
             using (var server = Game.Start())
