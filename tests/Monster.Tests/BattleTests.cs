@@ -270,6 +270,41 @@ namespace Monster.Tests
             }
         }
 
+        [Fact]
+        public void The_guide_can_be_skipped_from_its_skip_button_after_a_confirm_and_a_close_keeps_it()
+        {
+            FreshProgram.Run(SkipGuide);
+        }
+
+        static void SkipGuide()
+        {
+            using (var server = Game.Start())
+            {
+                GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
+                Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
+                GameContext.bootConfig.ignoreGuide = false;
+                Program.Click(loginBtn);
+                Game.Window("MainCity", () => Time.timeScale == 1f);
+                Game.Until(() => GameObject.Find("MainCity/treasure/guide101(Clone)/skipBtn(Clone)") != null, "the guide showed no skip button");
+
+                Program.Click(GameObject.Find("MainCity/treasure/guide101(Clone)/skipBtn(Clone)"));
+                Game.Until(() => GameObject.Find("skipDialog(Clone)") != null, "the skip dialog did not open");
+                Program.Click(GameObject.Find("skipDialog(Clone)/bg/closeBtn"));
+                Game.Until(() => GameObject.Find("skipDialog(Clone)") == null, "the dialog did not close");
+                Assert.DoesNotContain("Index/User/changeGuide", server.Commands);
+
+                PlayerLoop.RunFrames(10);
+                Program.Click(GameObject.Find("MainCity/treasure/guide101(Clone)/skipBtn(Clone)"));
+                Game.Until(() => GameObject.Find("skipDialog(Clone)") != null, "the skip dialog did not open again");
+                Program.Click(GameObject.Find("skipDialog(Clone)/bg/confirmBtn"));
+                Game.Until(() => server.Commands.Contains("Index/User/changeGuide"), "the skip was not told to the server");
+                Assert.Equal("11", server.Player(Game.Account).User["guide_index"]);
+                GameObject tip = null;
+                Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip showed");
+                Assert.Equal("成功跳过所有引导，所有按钮都开放点击", tip.transform.Find("bg/tips").GetComponent<Text>().text);
+            }
+        }
+
         static void ModeSelectAndHubs()
         {
             using (var server = Game.Start())

@@ -13,7 +13,7 @@ ID	name	path	anim	delay	repeatNum	skipPosX	skipPosY	isModal	tip
 12			guide		1				
 13			guide		1				
 14			guide		1				
-101		MainCity/treasure	guide		1				点击宝箱领取新手奖励
+101		MainCity/treasure	guide		1	200	-300		点击宝箱领取新手奖励
 102		MainCity/redpacket	guide		1				红包可以兑换现金
 103			guide		1				去玩水果机
 104			guide		1				进入战斗
