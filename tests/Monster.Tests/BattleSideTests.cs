@@ -72,6 +72,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.Items[401] = 20;
                 var city = Game.Login(server);
+                Game.Until(() => city.transform.Find("stoveBtn/redPoint").gameObject.activeSelf, "the closed stove's red dot did not show");
                 Game.Click(city, "stoveBtn");
                 var win = Game.Window("MonsterStove", () => server.Commands.Contains("Index/Forge/index"));
                 Game.Until(() => Text(win, "bg/currentLv") == "未解锁" && Text(win, "bg/playerResNum") == "20", "the closed stove did not show");
@@ -91,6 +92,7 @@ namespace Monster.Tests
                 Assert.Equal("2", player.Forge["level"]);
                 Assert.Equal(0, player.Items[401]);
                 Game.Until(() => Text(win, "bg/currentLv") == "Lv.2" && Text(win, "bg/playerResNum") == "0", "the stove did not show its new level");
+                Assert.False(city.transform.Find("stoveBtn/redPoint").gameObject.activeSelf);
             }
         }
 
@@ -110,6 +112,8 @@ namespace Monster.Tests
                 player.Forge["durable"] = "100";
                 player.Forge["get_coin_time"] = (System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 86400 - 60).ToString();
                 var city = Game.Login(server);
+                GameObject dot = city.transform.Find("stoveBtn/redPoint").gameObject;
+                Game.Until(() => dot.activeSelf, "the stove's red dot did not show the gold due");
                 Game.Click(city, "stoveBtn");
                 var win = Game.Window("MonsterStove", () => server.Commands.Contains("Index/Forge/index"));
                 Game.Until(() => Text(win, "bg/outPut/currentNum") == "2000", "the stove did not show its gold");
@@ -127,6 +131,7 @@ namespace Monster.Tests
                 Game.Click(win, "bg/activeBg/getBtn");
                 Assert.Equal("金币生产时间未结束，请在时间结束后领取金币", Tip());
                 Assert.Single(server.Commands, c => c == "Index/Forge/getreward");
+                Assert.False(dot.activeSelf);
             }
         }
 
@@ -226,7 +231,7 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.KillSpend = 600;
+                player.Spent = 600;
                 var city = Game.Login(server);
                 Game.Click(city, "warRedPacketBtn");
                 var win = Game.Window("WarRedPacket");
@@ -237,7 +242,7 @@ namespace Monster.Tests
 
                 Game.Click(win, "bg/red1");
                 Game.Until(() => player.RedPacketsClaimed == 1, "the red packet was not claimed");
-                Assert.Equal(100, player.KillSpend);
+                Assert.Equal(500, player.RedPacketSpend);
                 var reward = Game.Window("ResultReward");
                 Game.Until(() => Active(reward, "bg/icons/item0"), "the reward did not show");
                 Assert.Equal(Functions.convertRedPacketNum2RmbNumStr(long.Parse(player.User["red_gold"])), Text(reward, "bg/icons/item0/num"));
@@ -257,7 +262,7 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.KillSpend = 600;
+                player.Spent = 600;
                 var city = Game.Login(server);
                 Game.Click(city, "warRedPacketBtn");
                 Game.Click(Game.Window("WarRedPacket"), "bg/turntableBtn");
@@ -337,6 +342,159 @@ namespace Monster.Tests
                 Game.Click(war, "quickBuyBtn");
                 Assert.Equal("零件不足", Tip());
                 Assert.Single(server.Commands, c => c == "Index/Pet/buy");
+            }
+        }
+
+        [Fact]
+        public void A_hero_the_bought_pet_unlocks_joins_in_the_battle_and_shows_itself()
+        {
+            FreshProgram.Run(NewHero);
+        }
+
+        static void NewHero()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["soul"] = "150";
+                player.User["guide_index"] = ((int)E_Guide.End - 1).ToString();
+                var war = EnterBattle(Game.Login(server));
+                Game.Click(war, "quickBuyBtn");
+                var win = Game.Window("NewHero");
+                Assert.Equal(new[] { 1, 1, 1, 1, 1 }, player.Heroes[20001]);
+                Assert.Equal(20001, Model<HeroModel>.Self.getHeroData(20001).hero_id);
+                Assert.Equal(20001, Controller<HeroAltarCtrl>.Self.newHeroId);
+                var img = win.transform.Find("content/heroImg").GetComponent<Image>();
+                Game.Until(() => img.sprite != null && img.sprite.name.Contains("I20001_n"), "the hero's picture did not show");
+                var close = win.transform.Find("content/btnUp").GetComponent<ClickEvent>();
+                Assert.False(close.enabled);
+                Game.Until(() => close.enabled, "the hero's window stayed shut");
+                Game.Click(win, "content/btnUp");
+                Game.Until(() => UIManager.Self.getUIObj("NewHero") == null, "the hero's window did not close");
+            }
+        }
+
+        [Fact]
+        public void The_mission_select_picks_a_reached_level_and_enters_its_battle()
+        {
+            FreshProgram.Run(JoyA);
+        }
+
+        static void JoyA()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["common_level"] = "3";
+                var city = Game.Login(server);
+                Game.Click(city, "patternSelectBtn");
+                Game.Click(Game.Window("PatternSelect"), "joyABtn");
+                var win = Game.Window("JoyA");
+                Assert.Equal("3", Text(win, "bg/item3/index"));
+                Assert.True(win.transform.Find("bg/item3").GetComponent<ClickEvent>().enabled);
+                Assert.False(win.transform.Find("bg/item4").GetComponent<ClickEvent>().enabled);
+                Assert.True(win.transform.Find("bg/item4").GetComponent<ClickEvent>().Isdisable);
+
+                Game.Click(win, "bg/item2");
+                Assert.Equal(2, Controller<JoyACtrl>.Self.MissionIndex);
+                win.transform.Find("bg/missionField").GetComponent<InputField>().text = "9";
+                PlayerLoop.RunFrames(10);
+                Game.Click(win, "bg/enterBtn");
+                Game.Window("WarField", () => Time.timeScale == 1f);
+                Assert.Equal(E_GameMode.BattleRed, GameContext.mode);
+                Assert.Equal(3, Controller<JoyACtrl>.Self.MissionIndex);
+            }
+        }
+
+        [Fact]
+        public void The_high_modes_boss_picks_and_rate_are_kept_for_its_battles()
+        {
+            FreshProgram.Run(JoyB);
+        }
+
+        static void JoyB()
+        {
+            using (var server = Game.Start())
+            {
+                var city = Game.Login(server);
+                Game.Click(city, "patternSelectBtn");
+                Game.Click(Game.Window("PatternSelect"), "joyBBtn");
+                var win = Game.Window("JoyB");
+                Transform content = win.transform.Find("bg/scroll/content");
+                Game.Until(() => content.childCount == 1, "the bosses did not show");
+                var boss = content.GetChild(0).gameObject;
+                Assert.Equal("boss1", Text(boss, "name"));
+                Assert.Equal("30", Text(win, "bg/process"));
+
+                Game.Click(boss, "actBtn");
+                Assert.True(Active(boss, "closeBtn"));
+                Assert.False(Active(boss, "actBtn"));
+                win.transform.Find("bg/rateSlider").GetComponent<Slider>().value = 0.5f;
+                Assert.Equal("50%", Text(win, "bg/bossRate"));
+                Assert.Equal("50%", Text(win, "bg/normalRate"));
+                Game.Click(win, "bg/keepBtn");
+                Assert.Equal("修改成功", Tip());
+                Assert.Equal(new[] { 1 }, Model<MonsterCommonModel>.Self.SuperMonsterIdList);
+                Assert.Equal(0.5f, Model<MonsterCommonModel>.Self.HightMonsterRate);
+
+                PlayerLoop.RunFrames(10);
+                Game.Click(boss, "closeBtn");
+                Assert.Empty(Model<MonsterCommonModel>.Self.SuperMonsterIdList);
+            }
+        }
+
+        [Fact]
+        public void A_hero_deployed_from_the_altar_in_the_battle_takes_its_seat_and_a_recalled_one_leaves()
+        {
+            FreshProgram.Run(DeployInBattle);
+        }
+
+        static void DeployInBattle()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                var war = EnterBattle(Game.Login(server));
+                Assert.DoesNotContain(Battle.heroAIList, h => h.HeroId == 20001);
+                Game.Click(war, "heroAltarBtn");
+                var altar = Game.Window("HeroAltar");
+                Game.Click(altar, "info/btnActHero");
+                Game.Until(() => Battle.heroAIList.Exists(h => h.HeroId == 20001), "the deployed hero did not take its seat");
+                Assert.Equal("20001", player.Formation[0]);
+
+                PlayerLoop.RunFrames(10);
+                Game.Click(altar, "info/btninActHero");
+                Game.Until(() => !Battle.heroAIList.Exists(h => h.HeroId == 20001), "the recalled hero stayed");
+                Assert.Equal("0", player.Formation[0]);
+            }
+        }
+
+        [Fact]
+        public void In_the_battle_the_red_packets_fill_from_the_battles_spend_and_one_is_claimed_over_the_field()
+        {
+            FreshProgram.Run(WarRedPacketInBattle);
+        }
+
+        static void WarRedPacketInBattle()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Spent = 600;
+                var war = EnterBattle(Game.Login(server));
+                Game.Click(war, "warRedPacketBtn");
+                var win = Game.Window("WarRedPacket");
+                Assert.Equal("点击领取", Text(win, "bg/red1/tip"));
+                Game.Click(win, "bg/red1");
+                Game.Until(() => player.RedPacketsClaimed == 1, "the red packet was not claimed");
+                Game.Window("ResultReward");
+                Assert.Equal(E_GameMode.Battle, GameContext.mode);
+                Assert.True(UIManager.Self.getUIObj("WarField").activeSelf);
             }
         }
     }
