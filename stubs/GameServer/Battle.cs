@@ -12,8 +12,6 @@ namespace GameServer
     {
         /// <summary>The monsters of the battle in play by id, as UPDATE_COMMON_MONSTER sends them.</summary>
         public readonly Dictionary<string, Dictionary<string, string>> Monsters = new Dictionary<string, Dictionary<string, string>>();
-        /// <summary>The heroes on the battle's seats 1-4 (0: empty), as update_user_hero_fromat sends them.</summary>
-        public readonly int[] Seats = new int[4];
         public int MonsterCount;
         /// <summary>The gold the battle's kills spent, which unlocks weapon levels (UPDATE_USER_COMMON_RCD_INFO).</summary>
         public long Spent;
@@ -77,28 +75,6 @@ namespace GameServer
         }
 
         /// <summary>The heroes on the seats, as update_user_heros sends them.</summary>
-        /// <summary>The login answer's blocks of the battle: the heroes on the seats and their formation.</summary>
-        static IEnumerable<(string, Dictionary<string, string>[])> BattleLogin(Account a)
-        {
-            yield return Block("update_user_heros", SeatHeroes(a));
-            yield return Block("update_user_hero_fromat", SeatFormat(a));
-        }
-
-        static Dictionary<string, string>[] SeatHeroes(Account player)
-        {
-            return player.Seats.Where(h => h != 0).Select(h => new Dictionary<string, string> {
-                ["id"] = h.ToString(), ["user_id"] = player.Id, ["hero_id"] = h.ToString(), ["level"] = "1",
-                ["gun_level"] = "1", ["head_level"] = "1", ["cloth_level"] = "1", ["finger_level"] = "1" }).ToArray();
-        }
-
-        /// <summary>The seats' heroes, as update_user_hero_fromat sends them.</summary>
-        static Dictionary<string, string> SeatFormat(Account player)
-        {
-            var format = new Dictionary<string, string> { ["user_id"] = player.Id };
-            for (int i = 0; i < 4; i++) format["seat" + (i + 1)] = player.Seats[i].ToString();
-            return format;
-        }
-
         static void AddMonster(Account player, string type, string monsterId, int wave, int second, bool last)
         {
             var row = Table("monster").First(r => r["ID"] == monsterId);

@@ -16,6 +16,16 @@ namespace GameServer
         /// <summary>The eggs of each tree ("Tree", "Treelucky") by bet level, and the eggs opened.</summary>
         public readonly Dictionary<string, int[]> Eggs = new Dictionary<string, int[]>();
         public readonly List<Dictionary<string, string>> EggRecords = new List<Dictionary<string, string>>();
+        /// <summary>The gold won in each mini-game (its win less its bets).</summary>
+        public readonly Dictionary<string, long> GameWin = new Dictionary<string, long>();
+        /// <summary>The lucky tree's recharge bonus: today's recharge (paid only by a test's own call), the rewards claimed.</summary>
+        public int DayRecharge;
+        public readonly List<string> RechargeClaimed = new List<string>();
+        /// <summary>The super red packet of each game (E_SuperRedType: 1 chick fruit, 2 super fruit, 3 lucky tree):
+        /// the gold spent toward its next box.</summary>
+        public readonly long[] SuperRedSpend = new long[4];
+        /// <summary>Yaochi's record (USER_JOYDESTORY_INFO): the last bets and win.</summary>
+        public readonly Dictionary<string, string> Yaochi = new Dictionary<string, string>();
     }
 
     public sealed partial class Server
@@ -84,11 +94,134 @@ namespace GameServer
                 case "Tree/info":
                     return Reply(0, "", TreeInfo(player, game, "dtree_redpack_reward", "CONFIG_TREE_REWARD", "UPDATE_USER_TREE_INFO", "UPDATE_User_TREE_DATARED", "USER_EGG_REWARD_RECORD"));
                 case "Tree/reward_result":
-                    return TreeSpin(player, game, f["level_id"], "dtree_chip", "dtree_weight", "UPDATE_USER_TREE_INFO", "USER_EGG_REWARD_RECORD", "USER_TREE_REWARD_RESULT", "UPDATE_User_TREE_DATARED");
+                    return TreeSpin(player, game, f["level_id"], "dtree_chip", "dtree_weight", "UPDATE_USER_TREE_INFO", "USER_EGG_REWARD_RECORD", "USER_TREE_REWARD_RESULT",
+                        bet => Block("UPDATE_User_TREE_DATARED", Mine(player, ("spend_gold", Spend(player, game)))));
                 case "Tree/swap_red":
                     return SwapRed(player, game, f["red_id"], "dtree_redpack_reward", "UPDATE_User_TREE_DATARED");
+                case "Treelucky/reward_result":
+                    return TreeSpin(player, game, f["level_id"], "goodluck_dtree_chip", "goodluck_dtree_weight", "UPDATE_LUCKY_TREE_INFO", "LUCKY_EGG_REWARD_RECORD", "LUCKY_TREE_REWARD_RESULT",
+                        bet => { player.SuperRedSpend[3] += bet; return Block("UPDATE_SUPER_TREE_RED", SuperRed(player, 3)); });
+                case "Treelucky/betinfo":
+                    long pool;
+                    lock (accounts) pool = accounts.Values.Sum(x => Spend(x, game));
+                    return Reply(0, "", Block("UPDATE_LUCKY_TREE_BET", new Dictionary<string, string> { ["id"] = "1", ["name"] = game, ["bet_val"] = pool.ToString() }),
+                        Block("UPDATE_LUCKY_TREE_BET_RANK"));
+                case "Treelucky/getRechargeInfo":
+                    return Reply(0, "", Block("UPDATE_LUCKY_TREE_RECHARGE", Recharge(player)));
+                case "Treelucky/getReward":
+                    string id = f["reward_id"];
+                    var reward = Row("goodluck_dtree_recharge", id);
+                    if (reward == null || player.RechargeClaimed.Contains(id) || !Finished(player, reward)) return Reply(-2, "bonus not reached");
+                    player.RechargeClaimed.Add(id);
+                    return Reply(0, "", Block("update_user", RedGold(player, Long(reward, "reward"))), Block("UPDATE_LUCKY_TREE_RECHARGE", Recharge(player)));
+                case "Joydestory/info":
+                    return Reply(0, "", YaochiInfo(player));
+                case "Joydestory/reward_result":
+                    return Yaochi(player, Enumerable.Range(1, 5).Select(k => f["item_" + k + "_level"]).ToArray());
+                case "Fruitsuper/getRedReward":
+                    int type = int.Parse(f["type"]), level = int.Parse(f["reward_level"]);
+                    string[] tables = { null, "goodluck_chickfriut_reward", "goodluck_superfriut_reward", "goodluck_dtree_redpack_reward" };
+                    if (type < 1 || type > 3 || level < 1 || level > SuperRedLevel(player, type, tables[type])) return Reply(-2, "box not full");
+                    var box = Rows(tables[type])[level - 1];
+                    player.SuperRedSpend[type] = 0;
+                    return Reply(0, "", Block("update_user", RedGold(player, Weighted(box["reward"], box["weight"]))), Block("UPDATE_SUPER_TREE_RED", SuperRed(player, type)));
             }
             return null;
+        }
+
+        (string, Dictionary<string, string>[])[] YaochiInfo(Account a)
+        {
+            long pool;
+            lock (accounts) pool = accounts.Values.Sum(x => Spend(x, "Joydestory"));
+            if (!a.Yaochi.ContainsKey("id")) foreach (var kv in Mine(a)) a.Yaochi[kv.Key] = kv.Value;
+            return new[] { Block("USER_JOYDESTORY_INFO", new Dictionary<string, string>(a.Yaochi)),
+                Block("UPDATE_JOY_DESTORY_BET", new Dictionary<string, string> { ["id"] = "1", ["name"] = "Joydestory", ["bet_val"] = pool.ToString() }),
+                Block("UPDATE_USER_JOY_DESTORY_BET_REWARD_DATA") };
+        }
+
+        /// <summary>Yaochi: a bet of xiao_chip for each of the five pieces; an 8x8 board of xiao_weight's pieces;
+        /// each group of three or more alike (side by side) pays its piece's bet times the power of its size.</summary>
+        Dictionary<string, object> Yaochi(Account a, string[] levels)
+        {
+            var chips = levels.Select(l => Row("xiao_chip", l)).ToArray();
+            if (chips.Any(c => c == null)) return Reply(-2, "no such bet");
+            long[] bets = chips.Select(c => Long(c, "gold_bet")).ToArray();
+            if (bets.Sum() == 0 || Long(a.User, "gold") < bets.Sum()) return Reply(1001, "gold not enough");
+            var pieces = Rows("xiao_weight");
+            int[] board = Enumerable.Range(0, 64).Select(i => int.Parse(pieces[pick.Next(pieces.Count)]["ID"])).ToArray();
+            var seen = new bool[64];
+            var groups = new List<string>();
+            var rewards = new List<string>();
+            long win = 0;
+            for (int i = 0; i < 64; i++)
+            {
+                if (seen[i]) continue;
+                var group = new List<int>();
+                var open = new Stack<int>(new[] { i });
+                seen[i] = true;
+                while (open.Count > 0)
+                {
+                    int c = open.Pop();
+                    group.Add(c);
+                    foreach (int n in new[] { c - 8, c + 8, c % 8 > 0 ? c - 1 : -1, c % 8 < 7 ? c + 1 : -1 })
+                        if (n >= 0 && n < 64 && !seen[n] && board[n] == board[i]) { seen[n] = true; open.Push(n); }
+                }
+                if (group.Count < 3) continue;
+                var piece = pieces.First(r => r["ID"] == board[i].ToString());
+                long gold = (long)(bets[(board[i] - 1) % 5] * float.Parse(piece["power" + Math.Min(group.Count, 8)]));
+                win += gold;
+                rewards.Add("\"" + rewards.Count + "\":{\"item_id\":" + board[i] + ",\"line_count\":" + group.Count + ",\"reward_gold\":" + gold + ",\"bet_rate\":0}");
+                groups.Add("[" + string.Join(",", group.Select((c, o) => "{\"row_index\":" + c / 8 + ",\"col_index\":" + c % 8 + ",\"order_id\":" + o
+                    + ",\"item_id\":" + board[c] + ",\"row_col\":\"" + c / 8 + "_" + c % 8 + "\"}")) + "]");
+            }
+            a.GameSpend["Joydestory"] = Spend(a, "Joydestory") + bets.Sum();
+            a.GameWin["Joydestory"] = (a.GameWin.TryGetValue("Joydestory", out long won) ? won : 0) + win - bets.Sum();
+            YaochiInfo(a);
+            for (int k = 0; k < 5; k++) a.Yaochi["item_" + (k + 1) + "_level"] = levels[k];
+            a.Yaochi["all_view_reward_gold"] = win.ToString();
+            a.Yaochi["all_of_spend"] = Spend(a, "Joydestory").ToString();
+            return Reply(0, "", Block("update_user", Gold(a, win - bets.Sum())), YaochiInfo(a)[0],
+                Block("USER_JOYDESTORY_RESULT", Mine(a, ("id", 1),
+                    ("init_items", "[" + string.Join(",", Enumerable.Range(0, 8).Select(r => "[" + string.Join(",", board.Skip(r * 8).Take(8)) + "]")) + "]"),
+                    ("destory_items", "[" + string.Join(",", groups) + "]"), ("before_destory_move_items", "[]"),
+                    ("rewards", "{" + string.Join(",", rewards) + "}"))));
+        }
+
+        static Dictionary<string, string> RedGold(Account a, long add)
+        {
+            a.User["red_gold"] = (Long(a.User, "red_gold") + add).ToString();
+            return new Dictionary<string, string> { ["id"] = a.Id, ["red_gold"] = a.User["red_gold"] };
+        }
+
+        bool Finished(Account a, Dictionary<string, string> row)
+        {
+            return a.DayRecharge >= Long(row, "recharge") && (a.GameWin.TryGetValue("Treelucky", out long w) ? w : 0) >= Long(row, "win_gold");
+        }
+
+        Dictionary<string, string> Recharge(Account a)
+        {
+            return Mine(a, ("win_gold", a.GameWin.TryGetValue("Treelucky", out long w) ? w : 0), ("day_recharge", a.DayRecharge),
+                ("reward_ids", string.Join(",", a.RechargeClaimed)),
+                ("finish_ids", string.Join(",", Rows("goodluck_dtree_recharge").Where(r => Finished(a, r)).Select(r => r["ID"]))));
+        }
+
+        /// <summary>The boxes a super red packet has filled: the reward rows whose gold_cost the gold spent reaches.</summary>
+        int SuperRedLevel(Account a, int type, string table)
+        {
+            return Math.Min(3, Rows(table).Count(r => Long(r, "gold_cost") <= a.SuperRedSpend[type]));
+        }
+
+        /// <summary>The login answer's blocks of the mini-games: the super red packets the game windows read at open.</summary>
+        IEnumerable<(string, Dictionary<string, string>[])> MiniGamesLogin(Account a)
+        {
+            yield return Block("UPDATE_SUPER_TREE_RED", SuperRed(a, 1), SuperRed(a, 2), SuperRed(a, 3));
+        }
+
+        Dictionary<string, string> SuperRed(Account a, int type)
+        {
+            string[] tables = { null, "goodluck_chickfriut_reward", "goodluck_superfriut_reward", "goodluck_dtree_redpack_reward" };
+            return new Dictionary<string, string> { ["id"] = type.ToString(), ["type"] = type.ToString(),
+                ["spend_gold"] = a.SuperRedSpend[type].ToString(), ["reward_level"] = SuperRedLevel(a, type, tables[type]).ToString() };
         }
 
         (string, Dictionary<string, string>[])[] TreeInfo(Account a, string game, string rewardTable, params string[] keys)
@@ -112,7 +245,7 @@ namespace GameServer
         /// the bet times its power for that count; each hammer (106) adds an egg of the bet level, and the third
         /// opens it for the bet times a power of dtree_egg_weight.</summary>
         Dictionary<string, object> TreeSpin(Account a, string game, string level, string chipTable, string weightTable,
-            string infoKey, string eggKey, string resultKey, string redKey)
+            string infoKey, string eggKey, string resultKey, Func<long, (string, Dictionary<string, string>[])> spent)
         {
             var chip = Row(chipTable, level);
             if (chip == null) return Reply(-2, "no bet level " + level);
@@ -141,9 +274,10 @@ namespace GameServer
                 a.EggRecords.Add(record);
                 blocks.Add(Block(eggKey, record));
             }
+            a.GameWin[game] = (a.GameWin.TryGetValue(game, out long won) ? won : 0) + viewGold + eggGold - bet;
             blocks.Insert(0, Block("update_user", Gold(a, viewGold + eggGold - bet)));
             blocks.Add(Block(infoKey, Eggs(a, game)));
-            if (redKey != null) blocks.Add(Block(redKey, Mine(a, ("spend_gold", Spend(a, game)))));
+            blocks.Add(spent(bet));
             blocks.Add(Block(resultKey, Mine(a, ("view", "[" + string.Join(",", view) + "]"),
                 ("info", "[{\"item_id\":" + most.Key + ",\"count\":" + most.Count() + ",\"reward_timer\":" + rate + ",\"view_gold\":" + viewGold + "}]"),
                 ("normal_view_gold", viewGold), ("all_view_gold", viewGold + eggGold), ("six_count", view.Count(v => v == 106)),
