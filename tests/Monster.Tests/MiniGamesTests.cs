@@ -39,6 +39,7 @@ namespace Monster.Tests
         static void Tap(GameObject root, string path)
         {
             var button = root.transform.Find(path).GetComponent<ClickEvent>();
+            Game.Until(() => !HttpClient.inModal, "a request stayed out");
             button.OnPointerDown(new PointerEventData(null));
             PlayerLoop.RunFrames(1);
             button.OnPointerUp(new PointerEventData(null));
@@ -48,9 +49,25 @@ namespace Monster.Tests
         static void Hold(GameObject root, string path)
         {
             var button = root.transform.Find(path).GetComponent<ClickEvent>();
+            Game.Until(() => !HttpClient.inModal, "a request stayed out");
             button.OnPointerDown(new PointerEventData(null));
             PlayerLoop.RunFrames(20);
             button.OnPointerUp(new PointerEventData(null));
+        }
+
+        /// <summary>The game's window, opened from its hub's button, the hub from the main city's.</summary>
+        static GameObject Open(GameObject city, string hub, string game)
+        {
+            Click(city, hub.ToLower() + "Btn");
+            Click(Game.Window(hub), game + "Btn");
+            return Game.Window(game);
+        }
+
+        /// <summary>A click once no request is out (ClickEvent ignores clicks while one is).</summary>
+        static void Click(GameObject root, string path)
+        {
+            Game.Until(() => !HttpClient.inModal, "a request stayed out");
+            Game.Click(root, path);
         }
 
         static Text Text(GameObject root, string path) { return root.transform.Find(path).GetComponent<Text>(); }
@@ -62,14 +79,13 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
-                Game.Click(city, "magicTreeBtn");
-                var tree = Game.Window("MagicTree");
+                var tree = Open(city, "Joy", "MagicTree");
                 Game.Until(() => server.Commands.Contains("Index/Tree/info"), "the tree asked for its info");
                 Game.Window("MagicTreeInfo");
                 Assert.Equal("box1", Text(UIManager.Self.getUIObj("MagicTreeInfo"), "bg/row1/name").text);
                 Assert.Equal("100", Text(tree, "bottom/betNum").text);
 
-                Game.Click(tree, "bottom/betUpBtn");
+                Click(tree, "bottom/betUpBtn");
                 Assert.Equal("200", Text(tree, "bottom/betNum").text);
                 Tap(tree, "bottom/startBtn");
                 Game.Until(() => server.Commands.Contains("Index/Tree/reward_result"), "the spin was asked for");
@@ -78,7 +94,7 @@ namespace Monster.Tests
                 Game.Until(() => !mask.activeSelf, "the spin ended");
                 Assert.True(tree.transform.Find("result/item5").gameObject.activeSelf);
                 var effect = tree.transform.Find("effects").Cast<Transform>().FirstOrDefault(e => e.gameObject.activeSelf);
-                if (effect != null) Game.Click(effect.gameObject, "closeBtn");
+                if (effect != null) Click(effect.gameObject, "closeBtn");
 
                 long gold = long.Parse(player.User["gold"]);
                 Assert.NotEqual(5000, gold);
@@ -99,8 +115,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
-                Game.Click(city, "luckyTreeBtn");
-                var tree = Game.Window("LuckyMagicTree");
+                var tree = Open(city, "Lucky", "LuckyMagicTree");
                 PlayerLoop.RunFrames(1);
                 Assert.Equal("100", Text(tree, "bottom/betNum").text);
                 Assert.Equal("100局", Text(tree, "superRed/remainNum").text);
@@ -109,7 +124,7 @@ namespace Monster.Tests
                 Game.Until(() => server.Commands.Count(c => c == "Index/Treelucky/reward_result") == 2, "auto play spun again");
                 Game.Until(() => tree.GetComponentsInChildren<GameEffectComponent>().Any(), "the second spin's reward showed");
                 Assert.True(tree.transform.Find("bottom/cancelAutoBtn").gameObject.activeSelf);
-                Game.Click(tree, "bottom/cancelAutoBtn");
+                Click(tree, "bottom/cancelAutoBtn");
                 var mask = tree.transform.Find("mask").gameObject;
                 Game.Until(() => !mask.activeSelf && !tree.GetComponentsInChildren<GameEffectComponent>().Any(), "the last spin ended");
                 PlayerLoop.RunFrames(30);
@@ -123,14 +138,14 @@ namespace Monster.Tests
 
                 player.DayRecharge = 6;
                 player.GameWin["Treelucky"] = 10000;
-                Game.Click(tree, "top/chargeBtn");
+                Click(tree, "top/chargeBtn");
                 var charge = Game.Window("LuckyTreeCharge");
                 Assert.Equal("6", Text(charge, "bg/recharge").text);
                 Assert.Equal("累计充值6元激活", Text(charge, "bg/page1/ti/name").text);
                 var first = charge.transform.Find("bg/page1/fr/item0");
                 Assert.True(first.Find("Btn2").gameObject.activeSelf);
                 Assert.False(charge.transform.Find("bg/page1/fr/item1/Btn2").gameObject.activeSelf);
-                Game.Click(first.gameObject, "Btn2");
+                Click(first.gameObject, "Btn2");
                 Game.Until(() => first.Find("Btn3").gameObject.activeSelf, "the claimed row shows claimed");
                 Assert.Equal("10", player.User["red_gold"]);
                 Assert.Equal(new[] { "1" }, player.RechargeClaimed);
@@ -144,20 +159,19 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.SuperRedSpend[3] = 10000;
                 var city = Game.Login(server);
-                Game.Click(city, "luckyTreeBtn");
-                var tree = Game.Window("LuckyMagicTree");
+                var tree = Open(city, "Lucky", "LuckyMagicTree");
                 var box = tree.transform.Find("superRed/redPacket");
                 Assert.False(box.gameObject.activeSelf);
-                Game.Click(tree, "superRed");
+                Click(tree, "superRed");
                 Assert.True(box.gameObject.activeSelf);
                 Assert.Equal("0.5—2", Text(box.gameObject, "box1/range").text);
                 Assert.True(box.Find("box1/effect").gameObject.activeSelf);
                 Assert.False(box.Find("box2/effect").gameObject.activeSelf);
 
-                Game.Click(box.gameObject, "box1");
+                Click(box.gameObject, "box1");
                 var open = Game.Window("SuperRedOpen");
                 Assert.Equal("随机获得0.5-2奖券", Text(open, "bg/tip2").text);
-                Game.Click(open, "bg/BtnConfirm");
+                Click(open, "bg/BtnConfirm");
                 Game.Until(() => server.Commands.Contains("Index/Fruitsuper/getRedReward"), "the box was claimed");
                 Game.Until(() => !box.Find("box1/effect").gameObject.activeSelf, "the box starts again");
                 Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
@@ -173,12 +187,11 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
-                Game.Click(city, "yaochiBtn");
-                var pool = Game.Window("YaochiShengyan");
+                var pool = Open(city, "Joy", "YaochiShengyan");
                 PlayerLoop.RunFrames(10);
                 Assert.Equal("50", Text(pool, "bottom/allBet").text);
-                Game.Click(pool, "bottom/allUpBtn");
-                Game.Click(pool, "bottom/bet5/downBtn");
+                Click(pool, "bottom/allUpBtn");
+                Click(pool, "bottom/bet5/downBtn");
                 Assert.Equal("20", Text(pool, "bottom/bet1/num").text);
                 Assert.Equal("10", Text(pool, "bottom/bet5/num").text);
                 Assert.Equal("90", Text(pool, "bottom/allBet").text);
