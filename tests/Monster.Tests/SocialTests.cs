@@ -10,7 +10,7 @@ namespace Monster.Tests
     public class SocialTests
     {
         [Fact]
-        public void The_profile_renames_for_gold_after_the_confirm_and_keeps_a_new_signature()
+        public void The_profile_renames_for_gold_after_the_confirm_keeps_a_new_signature_and_copies_the_id_and_contacts()
         {
             FreshProgram.Run(Profile);
         }
@@ -132,6 +132,13 @@ namespace Monster.Tests
 
                 Game.Click(info, "bg/copyIdBtn");
                 Assert.Equal(Text(info, "bg/id"), UniClipboard.GetText());
+
+                Game.Click(info, "bg/contactBtn");
+                GameObject contact = Game.Window("WeChatAccount");
+                Assert.Equal("mp_account", Text(contact, "bg/mid/Account1/name"));
+                Assert.Equal("10000", Text(contact, "bg/mid/Account2/name"));
+                Game.Click(contact, "bg/mid/Account2/copyBtn");
+                Assert.Equal("10000", UniClipboard.GetText());
             }
         }
 

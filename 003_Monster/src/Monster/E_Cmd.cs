@@ -126,7 +126,7 @@ namespace Monster
         MAGICTREE_START = 181,
         MultiSync = 182,
         OPEN_FRUIT_GUIDE_PAGE = 183,
-        openContact = 185,
+        openContact = refreshEffect, // PlayerInfoView fills the WeChatAccount window when it opens
         openModule = 186,
         openRedDot = 187,
         pageSelected = 188,
