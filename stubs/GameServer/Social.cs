@@ -13,6 +13,9 @@ namespace GameServer
         public string SmsPhone, SmsCode;
         /// <summary>The player's value on each leaderboard (by its type: joy_day, super_week...) this period and
         /// the last; the rich board ranks the gold held.</summary>
+        /// <summary>The players this one invited, and how many invites a spin of the invite wheel has not used yet.</summary>
+        public readonly List<Account> Invited = new List<Account>();
+        public int InvitesUnspent;
         /// <summary>How many of the server's chat lines the player was sent.</summary>
         public int TalksSeen;
         /// <summary>The player's mails as update_user_mail sends them.</summary>
@@ -22,7 +25,7 @@ namespace GameServer
 
     public sealed partial class Server
     {
-        const int ErrorItemNotEnough = 20008;
+        const int ErrorItemNotEnough = 20008, ErrorConditionNotEnough = 1004;
         static readonly Random random = new Random();
 
         /// <summary>A column of a row of the client's settings table (GameConfig/&lt;file&gt;.k), by the row's first column.</summary>
@@ -38,6 +41,27 @@ namespace GameServer
         int nextMail = 1;
         /// <summary>The chat lines (update_talk_msg records), in order; each player gets the ones it has not seen.</summary>
         readonly List<Dictionary<string, string>> talks = new List<Dictionary<string, string>>();
+
+        /// <summary>The invite wheel's wins, newest last (user_name, reward).</summary>
+        readonly List<Dictionary<string, string>> spreadLog = new List<Dictionary<string, string>>();
+
+        /// <summary>A new player came through the player's invite (the install's parent id).</summary>
+        public void Invite(Account inviter, Account invitee)
+        {
+            lock (accounts) { inviter.Invited.Add(invitee); inviter.InvitesUnspent++; }
+        }
+
+        (string, Dictionary<string, string>[]) InviteStatus(Account player, string reward = "")
+        {
+            return Block("update_user_invite_status", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                ["spread_cnt"] = player.InvitesUnspent.ToString(), ["spread_total"] = player.Invited.Count.ToString(), ["reward_str"] = reward });
+        }
+
+        (string, Dictionary<string, string>[]) SpreadLog()
+        {
+            return Block("update_user_invite_reward_log", new Dictionary<string, string> { ["id"] = "1",
+                ["log"] = System.Text.Json.JsonSerializer.Serialize(spreadLog) });
+        }
 
         /// <summary>A system line (talk_type 1) on the chat.</summary>
         public void Announce(string msg)
@@ -116,6 +140,27 @@ namespace GameServer
                     player.Items[1101]--;
                     Talk(player, f["msg"]);
                     return Reply(0, "", ItemBlock(player, new[] { 1101 }), NewTalks(player));
+                case "Index/Share/share_info":
+                    return Reply(0, "", Block("UPDATE_SHARE_DATA", new Dictionary<string, string> { ["id"] = player.Id, ["title"] = user["user_name"],
+                        ["content"] = user.GetValueOrDefault("mark", ""), ["titleurl"] = Url + "invite/" + player.Id, ["imageurl"] = "",
+                        ["share_url"] = Url + "invite/" + player.Id, ["qr_image_url"] = "" }));
+                case "Index/Invite/spread_list":
+                    return Reply(0, "", Block("update_user_invite_share", player.Invited.Select(a => new Dictionary<string, string> { ["id"] = a.Id,
+                        ["user_id"] = player.Id, ["invite_uid"] = a.Id, ["task_finish"] = "1", ["user_name"] = a.User["user_name"], ["vip"] = a.User["vip"],
+                        ["avatar"] = a.User["avatar"], ["avatar_border"] = a.User["avatar_border"], ["head_url"] = a.User["head_url"] }).ToArray()),
+                        InviteStatus(player), SpreadLog());
+                case "Index/Invite/spread_reward":
+                {
+                    // A spin takes three invites and wins one of the wheel's prizes (share row 1, reward2).
+                    if (player.InvitesUnspent < 3) return Reply(ErrorConditionNotEnough, "three invites needed");
+                    player.InvitesUnspent -= 3;
+                    var prizes = Setting("share", "1", "reward2").Split(';');
+                    string prize = prizes[random.Next(prizes.Length)];
+                    var r = prize.Split(',');
+                    user[Resources[r[1]]] = (long.Parse(user[Resources[r[1]]]) + long.Parse(r[2])).ToString();
+                    spreadLog.Add(new Dictionary<string, string> { ["user_name"] = user["user_name"], ["reward"] = prize });
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)), InviteStatus(player, prize), SpreadLog());
+                }
                 case "Index/Mail/Read":
                 {
                     var read = player.Mails.Where(m => m["id"] == f["mail_ids"]).ToArray();

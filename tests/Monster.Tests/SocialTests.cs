@@ -81,6 +81,18 @@ namespace Monster.Tests
             FreshProgram.Run(EmptyChat);
         }
 
+        [Fact]
+        public void Invites_show_on_the_wheel_three_spin_it_for_a_prize_and_the_share_gets_the_link_the_server_made()
+        {
+            FreshProgram.Run(Invites);
+        }
+
+        [Fact]
+        public void The_invite_wheel_with_fewer_than_three_invites_says_so_and_sends_nothing()
+        {
+            FreshProgram.Run(TooFewInvites);
+        }
+
         static string Text(GameObject win, string path) { return win.transform.Find(path).GetComponent<Text>().text; }
 
         /// <summary>The text of the short tip showing, or null.</summary>
@@ -408,6 +420,53 @@ namespace Monster.Tests
                 Pause();
                 Assert.Null(UIManager.Self.getUIObj("PopCancle"));
                 Assert.DoesNotContain("Index/Talk/send", server.Commands);
+            }
+        }
+
+        static void Invites()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                foreach (string friend in new[] { "f1", "f2", "f3" }) server.Invite(me, server.Player(friend));
+                GameObject city = Game.Login(server);
+                Game.Click(city, "generalizeBtn");
+                GameObject win = Game.Window("Generalize");
+                Game.Until(() => Text(win, "bg/inviteNum") == "3", "the invites did not show");
+                Assert.True(win.transform.Find("bg/friends/friend3/success").gameObject.activeSelf);
+                string link = server.Url + "invite/" + me.Id;
+                Game.Until(() => Model<ShareModel>.Self.Vo.share_url == link, "the share data did not come");
+
+                Game.Click(win, "bg/shareWxBtn");
+                var shared = Assert.Single(cn.sharesdk.unity3d.ShareSDK.Shared);
+                Assert.Equal(link, shared["url"]);
+                Assert.Equal(Game.Account, shared["title"]);
+
+                Game.Click(win, "bg/table/actionBtn");
+                Game.Until(() => Text(win, "bg/inviteNum") == "0", "the wheel did not spin");
+                Assert.NotEqual("0", me.User["gold"]);
+                Game.Until(() => Enumerable.Range(1, 3).Any(i => Text(win, "bg/names/name" + i + "/t1") == Game.Account), "the winner did not roll by");
+
+                Game.Click(win, "bg/shareFriendsBtn");
+                GameObject share = Game.Window("ShareFriends");
+                Assert.Equal(link, Text(share, "bg/mid/Image4/link"));
+                Assert.NotNull(share.transform.Find("bg/mid/Image3/icon").GetComponent<Image>().sprite);
+                Game.Click(share, "bg/copyLinkBtn");
+                Assert.Equal(link, UniClipboard.GetText());
+            }
+        }
+
+        static void TooFewInvites()
+        {
+            using (var server = Game.Start())
+            {
+                server.Invite(server.Player(Game.Account), server.Player("f1"));
+                Game.Click(Game.Login(server), "generalizeBtn");
+                GameObject win = Game.Window("Generalize");
+                Game.Until(() => Text(win, "bg/inviteNum") == "1", "the invite did not show");
+                Game.Click(win, "bg/table/actionBtn");
+                Game.Until(() => Tip() == "需要邀请三个好友才能转动转盘获取奖券", "no tip of too few invites");
+                Assert.DoesNotContain("Index/Invite/spread_reward", server.Commands);
             }
         }
 

@@ -29,7 +29,6 @@ namespace Monster
 		public void toShare(cn.sharesdk.unity3d.PlatformType type)
 		{
 			GameConfig.sharesdk.shareToFriend(Vo.title,Vo.content,Vo.share_url,type,Vo.titleurl,Vo.imageurl);
-			GameConfig.sharesdk.shareToFriend(Vo.title,Vo.content,Vo.share_url,type,Vo.titleurl,Vo.imageurl);
 		}
 		
 		public void toShareQQ()
