@@ -13,6 +13,9 @@ namespace GameServer
         public string SmsPhone, SmsCode;
         /// <summary>The player's value on each leaderboard (by its type: joy_day, super_week...) this period and
         /// the last; the rich board ranks the gold held.</summary>
+        /// <summary>The player's biggest win in a slot game (by its path: Fruit, Fruitsuper, Fruitgoodlucky) today and
+        /// in the last settled day, for the collection ranks.</summary>
+        public readonly Dictionary<string, long> ChickBest = new Dictionary<string, long>(), ChickBefore = new Dictionary<string, long>();
         /// <summary>The players this one invited, and how many invites a spin of the invite wheel has not used yet.</summary>
         public readonly List<Account> Invited = new List<Account>();
         public int InvitesUnspent;
@@ -35,7 +38,7 @@ namespace GameServer
             while (!Directory.Exists(Path.Combine(d.FullName, "003_Monster"))) d = d.Parent;
             string[] lines = File.ReadAllLines(Path.Combine(d.FullName, "003_Monster", "Resources", "GameConfig", file + ".k"));
             int col = Array.IndexOf(lines[0].Split('\t'), column);
-            return lines.Select(l => l.Split('\t')).First(r => r[0] == id)[col];
+            return lines.Select(l => l.Split('\t')).FirstOrDefault(r => r[0] == id)?[col];
         }
 
         int nextMail = 1;
@@ -182,6 +185,12 @@ namespace GameServer
                 case "Index/Mail/delete":
                     player.Mails.RemoveAll(m => (f["mail_id"] == "0" || m["id"] == f["mail_id"]) && m["is_get"] == "1");
                     return Reply(0, "");
+                case "Index/Fruit/chickFruitRank":
+                    return ChickRank(player, "Fruit", "USER_CHICK_FRUIT_BEFORE_RANK", "USER_CHICK_FRUIT_RANK_SELF");
+                case "Index/Fruitsuper/chickFruitRank":
+                    return ChickRank(player, "Fruitsuper", "UPDATE_SUPER_CHICK_FRUIT_BEFORE_RANK", "UPDATE_SUPER_FRUIT_RANK_SELF");
+                case "Index/Fruitgoodlucky/chickFruitRank":
+                    return ChickRank(player, "Fruitgoodlucky", "GOOD_LUCKY_CHICK_FRUIT_BEFORE_RANK", "GOOD_LUCKY_CHICK_FRUIT_RANK_SELF");
                 case "Index/Rank/index":
                 {
                     string type = f["type"] ?? "";
@@ -193,6 +202,26 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary>A collection rank: the last settled day's biggest wins, highest first, each with the reward of its
+        /// place (the rank_play_day row, the last one past its end), and the player's own biggest win today.</summary>
+        Dictionary<string, object> ChickRank(Account player, string game, string key, string selfKey)
+        {
+            DateTime yesterday = DateTime.Today.AddDays(-1);
+            string day = yesterday.ToString("yyyy-MM-dd"), timeKey = new DateTimeOffset(yesterday).ToUnixTimeSeconds().ToString();
+            var rows = accounts.Values.Where(a => a.ChickBefore.GetValueOrDefault(game) > 0).OrderByDescending(a => a.ChickBefore[game]).Select((a, i) =>
+            {
+                string[] reward = (Setting("rank_play_day", (i + 1).ToString(), "item_reward") ?? Setting("rank_play_day", "3", "item_reward")).Split(',');
+                return new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["max_win_gold"] = a.ChickBefore[game].ToString(),
+                    ["time_key"] = timeKey, ["date_time"] = day, ["rank"] = (i + 1).ToString(), ["user_name"] = a.User["user_name"],
+                    ["avatar"] = a.User["avatar"], ["avatar_border"] = a.User["avatar_border"], ["vip"] = a.User["vip"], ["head_url"] = a.User["head_url"],
+                    ["sign"] = "1", ["game_type"] = game, ["reward_item"] = reward[1], ["reward_item_num"] = reward[2] };
+            }).ToArray();
+            long best = player.ChickBest.GetValueOrDefault(game);
+            var self = new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id, ["val"] = best.ToString(),
+                ["max_win_gold"] = best.ToString(), ["date_time"] = DateTime.Today.ToString("yyyy-MM-dd") };
+            return Reply(0, "", Block(key, rows), Block(selfKey, self));
         }
 
         /// <summary>The players with a value above 0, highest first, as the rank records the client reads.</summary>

@@ -93,6 +93,12 @@ namespace Monster.Tests
             FreshProgram.Run(TooFewInvites);
         }
 
+        [Fact]
+        public void The_collection_ranks_show_the_days_biggest_wins_and_the_players_own()
+        {
+            FreshProgram.Run(CollectionRanks);
+        }
+
         static string Text(GameObject win, string path) { return win.transform.Find(path).GetComponent<Text>().text; }
 
         /// <summary>The text of the short tip showing, or null.</summary>
@@ -467,6 +473,57 @@ namespace Monster.Tests
                 Game.Click(win, "bg/table/actionBtn");
                 Game.Until(() => Tip() == "需要邀请三个好友才能转动转盘获取奖券", "no tip of too few invites");
                 Assert.DoesNotContain("Index/Invite/spread_reward", server.Commands);
+            }
+        }
+
+        static void CollectionRanks()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                var rival = server.Player("rival");
+                me.ChickBest["Fruit"] = 300;
+                me.ChickBefore["Fruit"] = 800;
+                rival.ChickBefore["Fruit"] = 1200;
+                rival.ChickBefore["Fruitsuper"] = 5000;
+                rival.ChickBefore["Fruitgoodlucky"] = 700;
+                GameObject city = Game.Login(server);
+
+                Game.Click(city, "fruitChijiBtn");
+                GameObject front = Game.Window("FruitChiji");
+                Assert.Equal("300", Text(front, "bg/maxCoins"));
+                Game.Click(front, "bg/rankBtn");
+                GameObject rank = Game.Window("RankChiji");
+                Transform rows = rank.transform.Find("bg/scroll/content");
+                Game.Until(() => rows.childCount == 2, "the rank did not fill");
+                Assert.Equal(new[] { "rival", Game.Account }, Names(rows));
+                Assert.Equal("2", Text(rank, "bg/my/rank"));
+                Assert.Equal("800", Text(rank, "bg/my/value"));
+                Game.Click(rank, "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("RankChiji") == null, "the rank did not close");
+                Pause();
+                Game.Click(front, "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("FruitChiji") == null, "the front did not close");
+
+                Game.Click(city, "superChijiBtn");
+                Game.Click(Game.Window("SuperFruitChiji"), "bg/rankBtn");
+                GameObject super = Game.Window("SuperRankChiji");
+                Assert.Equal("rival", Text(super, "bg/first/item1/name"));
+                Assert.False(super.transform.Find("bg/first/item2").gameObject.activeSelf);
+                Assert.False(super.transform.Find("bg/second").gameObject.activeSelf);
+                Game.Click(super, "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("SuperRankChiji") == null, "the super rank did not close");
+                Pause();
+                Game.Click(Game.Window("SuperFruitChiji"), "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("SuperFruitChiji") == null, "the super front did not close");
+
+                Game.Click(city, "normalChijiBtn");
+                Game.Click(Game.Window("NormalChiji"), "bg/rankBtn");
+                Transform normal = Game.Window("RankNormalChiji").transform.Find("bg/scroll/content");
+                Game.Until(() => normal.childCount == 1, "the normal rank did not fill");
+                Assert.Equal(new[] { "rival" }, Names(normal));
+                Assert.Equal(new[] { "Index/Fruit/chickFruitRank", "Index/Fruitsuper/chickFruitRank", "Index/Fruitgoodlucky/chickFruitRank" },
+                    server.Commands.Where(c => c.EndsWith("chickFruitRank")));
             }
         }
 
