@@ -16,6 +16,9 @@ namespace GameServer
         /// <summary>The player's biggest win in a slot game (by its path: Fruit, Fruitsuper, Fruitgoodlucky) today and
         /// in the last settled day, for the collection ranks.</summary>
         public readonly Dictionary<string, long> ChickBest = new Dictionary<string, long>(), ChickBefore = new Dictionary<string, long>();
+        /// <summary>The player's spend in the super fund this period, and the last period's spend and payout.</summary>
+        public long FundSpend;
+        public (long spend, long got) FundBefore;
         /// <summary>The players this one invited, and how many invites a spin of the invite wheel has not used yet.</summary>
         public readonly List<Account> Invited = new List<Account>();
         public int InvitesUnspent;
@@ -191,6 +194,24 @@ namespace GameServer
                     return ChickRank(player, "Fruitsuper", "UPDATE_SUPER_CHICK_FRUIT_BEFORE_RANK", "UPDATE_SUPER_FRUIT_RANK_SELF");
                 case "Index/Fruitgoodlucky/chickFruitRank":
                     return ChickRank(player, "Fruitgoodlucky", "GOOD_LUCKY_CHICK_FRUIT_BEFORE_RANK", "GOOD_LUCKY_CHICK_FRUIT_RANK_SELF");
+                case "Index/Fruitsuper/superFundRank":
+                {
+                    // The pool is this period's spend; each spender's share of it is the spend's part of the whole.
+                    long pool = accounts.Values.Sum(a => a.FundSpend);
+                    var rows = accounts.Values.Where(a => a.FundSpend > 0).OrderByDescending(a => a.FundSpend).Select((a, i) => new Dictionary<string, string> {
+                        ["id"] = a.Id, ["user_id"] = a.Id, ["rank"] = (i + 1).ToString(), ["all_spend_gold"] = a.FundSpend.ToString(),
+                        ["get_coin_rate"] = ((double)a.FundSpend / pool).ToString(System.Globalization.CultureInfo.InvariantCulture),
+                        ["user_name"] = a.User["user_name"], ["vip"] = a.User["vip"], ["avatar"] = a.User["avatar"],
+                        ["avatar_border"] = a.User["avatar_border"], ["head_url"] = a.User["head_url"] }).ToArray();
+                    return Reply(0, "", Block("SUPER_FUND_RANK", rows),
+                        Block("SUPER_FUND_RANK_SELF", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id, ["all_spend_gold"] = player.FundSpend.ToString() }),
+                        Block("SUPER_FUND_NUM", new Dictionary<string, string> { ["id"] = "1", ["name"] = "super_fund", ["bet_val"] = pool.ToString() }));
+                }
+                case "Index/Fruitsuper/beforeFundRank":
+                    return Reply(0, "", Block("SUPER_FUND_BEFORE_RANK", accounts.Values.Where(a => a.FundBefore.spend > 0)
+                        .OrderByDescending(a => a.FundBefore.spend).Select((a, i) => new Dictionary<string, string> {
+                            ["id"] = a.Id, ["user_id"] = a.Id, ["rank"] = (i + 1).ToString(), ["user_name"] = a.User["user_name"], ["vip"] = a.User["vip"],
+                            ["all_spend_gold"] = a.FundBefore.spend.ToString(), ["get_coin_num"] = a.FundBefore.got.ToString() }).ToArray()));
                 case "Index/Rank/index":
                 {
                     string type = f["type"] ?? "";

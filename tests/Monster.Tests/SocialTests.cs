@@ -99,6 +99,12 @@ namespace Monster.Tests
             FreshProgram.Run(CollectionRanks);
         }
 
+        [Fact]
+        public void The_super_fund_shows_the_pool_its_spenders_shares_and_the_last_payout()
+        {
+            FreshProgram.Run(SuperFund);
+        }
+
         static string Text(GameObject win, string path) { return win.transform.Find(path).GetComponent<Text>().text; }
 
         /// <summary>The text of the short tip showing, or null.</summary>
@@ -524,6 +530,32 @@ namespace Monster.Tests
                 Assert.Equal(new[] { "rival" }, Names(normal));
                 Assert.Equal(new[] { "Index/Fruit/chickFruitRank", "Index/Fruitsuper/chickFruitRank", "Index/Fruitgoodlucky/chickFruitRank" },
                     server.Commands.Where(c => c.EndsWith("chickFruitRank")));
+            }
+        }
+
+        static void SuperFund()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                var rival = server.Player("rival");
+                me.FundSpend = 1000;
+                rival.FundSpend = 3000;
+                rival.FundBefore = (2000, 9000);
+                Game.Click(Game.Login(server), "superFundBtn");
+                GameObject win = Game.Window("LuckyJiJin");
+                Assert.Equal("4000", Text(win, "bg/totalFund"));
+                Transform rows = win.transform.Find("bg/scroll/content");
+                Game.Until(() => rows.childCount == 2, "the spenders did not show");
+                Assert.Equal(new[] { "rival", Game.Account }, Names(rows));
+                Assert.Equal("75%", Text(rows.GetChild(0).gameObject, "rate"));
+                Assert.Equal("2", Text(win, "bg/my/rank"));
+
+                Game.Click(win, "bg/lastBtn");
+                Transform last = Game.Window("LuckyJiJinRank").transform.Find("bg/content");
+                Game.Until(() => last.childCount == 1, "the last period did not show");
+                Assert.Equal(new[] { "rival" }, Names(last));
+                Assert.Equal("第1名", Text(last.GetChild(0).gameObject, "rank"));
             }
         }
 
