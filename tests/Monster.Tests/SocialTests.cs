@@ -465,6 +465,12 @@ namespace Monster.Tests
                 Assert.NotNull(share.transform.Find("bg/mid/Image3/icon").GetComponent<Image>().sprite);
                 Game.Click(share, "bg/copyLinkBtn");
                 Assert.Equal(link, UniClipboard.GetText());
+                Game.Click(share, "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("ShareFriends") == null, "the share window did not close");
+
+                Game.Click(win, "bg/shareGiftBtn");
+                GameObject gift = Game.Window("ShareGift");
+                Assert.Equal("100", Text(gift, "bg/item1/num"));
             }
         }
 
