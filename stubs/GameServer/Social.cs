@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.IO;
 using System.Linq;
 
 namespace GameServer
@@ -11,8 +10,6 @@ namespace GameServer
     {
         /// <summary>The phone a code was last sent to, and that code.</summary>
         public string SmsPhone, SmsCode;
-        /// <summary>The player's value on each leaderboard (by its type: joy_day, super_week...) this period and
-        /// the last; the rich board ranks the gold held.</summary>
         /// <summary>The player's biggest win in a slot game (by its path: Fruit, Fruitsuper, Fruitgoodlucky) today and
         /// in the last settled day, for the collection ranks.</summary>
         public readonly Dictionary<string, long> ChickBest = new Dictionary<string, long>(), ChickBefore = new Dictionary<string, long>();
@@ -26,6 +23,8 @@ namespace GameServer
         public int TalksSeen;
         /// <summary>The player's mails as update_user_mail sends them.</summary>
         public readonly List<Dictionary<string, string>> Mails = new List<Dictionary<string, string>>();
+        /// <summary>The player's value on each leaderboard (by its type: joy_day, super_week...) this period and
+        /// the last; the rich board ranks the gold held.</summary>
         public readonly Dictionary<string, long> RankValues = new Dictionary<string, long>(), RankBefore = new Dictionary<string, long>();
     }
 
@@ -33,16 +32,6 @@ namespace GameServer
     {
         const int ErrorItemNotEnough = 20008, ErrorConditionNotEnough = 1004;
         static readonly Random random = new Random();
-
-        /// <summary>A column of a row of the client's settings table (GameConfig/&lt;file&gt;.k), by the row's first column.</summary>
-        static string Setting(string file, string id, string column)
-        {
-            var d = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(d.FullName, "003_Monster"))) d = d.Parent;
-            string[] lines = File.ReadAllLines(Path.Combine(d.FullName, "003_Monster", "Resources", "GameConfig", file + ".k"));
-            int col = Array.IndexOf(lines[0].Split('\t'), column);
-            return lines.Select(l => l.Split('\t')).FirstOrDefault(r => r[0] == id)?[col];
-        }
 
         int nextMail = 1;
         /// <summary>The chat lines (update_talk_msg records), in order; each player gets the ones it has not seen.</summary>
@@ -100,11 +89,8 @@ namespace GameServer
                     ["mail_type"] = "1", ["is_read"] = "0", ["rewards"] = rewards, ["is_get"] = "0", ["create_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
         }
 
-        /// <summary>The player record's resource of an item id (gold, soul, diamonds, red packets).</summary>
-        static readonly Dictionary<string, string> Resources = new Dictionary<string, string> { ["101"] = "gold", ["102"] = "soul", ["103"] = "diamonds", ["112"] = "red_gold" };
-
-        /// <summary>Adds gold (item 101) to the player.</summary>
-        static void AddGold(Account player, long n) { player.User["gold"] = (long.Parse(player.User["gold"]) + n).ToString(); }
+        /// <summary>The reward of binding a phone or the real name: config 10's gold.</summary>
+        static string VerifyReward() { return "1,101," + EconomyRow("config", "10")["value"]; }
 
         Dictionary<string, object> Social(string cmd, Account player, NameValueCollection f)
         {
@@ -133,13 +119,11 @@ namespace GameServer
                     if (player.SmsCode == null || f["code"] != player.SmsCode) return Reply(90404, "sms code wrong");
                     user["sms_verify"] = "1";
                     user["phone"] = player.SmsPhone;
-                    AddGold(player, long.Parse(Setting("config", "10", "value")));
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)));
+                    return Granted(player, VerifyReward(), 1);
                 case "Index/Setting/verifyIdcard":
                     user["real_name"] = f["name"];
                     user["id_number"] = f["id"];
-                    AddGold(player, long.Parse(Setting("config", "10", "value")));
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)));
+                    return Granted(player, VerifyReward(), 1);
                 case "Index/Talk/send":
                     // A line costs one horn (item 1101).
                     if (player.Items.GetValueOrDefault(1101) < 1) return Reply(ErrorItemNotEnough, "no horn");
@@ -160,12 +144,10 @@ namespace GameServer
                     // A spin takes three invites and wins one of the wheel's prizes (share row 1, reward2).
                     if (player.InvitesUnspent < 3) return Reply(ErrorConditionNotEnough, "three invites needed");
                     player.InvitesUnspent -= 3;
-                    var prizes = Setting("share", "1", "reward2").Split(';');
+                    var prizes = EconomyRows("share").First(r => r["key"] == "1")["reward2"].Split(';');
                     string prize = prizes[random.Next(prizes.Length)];
-                    var r = prize.Split(',');
-                    user[Resources[r[1]]] = (long.Parse(user[Resources[r[1]]]) + long.Parse(r[2])).ToString();
                     spreadLog.Add(new Dictionary<string, string> { ["user_name"] = user["user_name"], ["reward"] = prize });
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)), InviteStatus(player, prize), SpreadLog());
+                    return Granted(player, prize, 1, InviteStatus(player, prize), SpreadLog());
                 }
                 case "Index/Mail/Read":
                 {
@@ -176,13 +158,8 @@ namespace GameServer
                 case "Index/Mail/Getreward":
                 {
                     var claimed = player.Mails.Where(m => (f["mail_id"] == "0" || m["id"] == f["mail_id"]) && m["is_get"] == "0").ToArray();
-                    foreach (var m in claimed)
-                    {
-                        foreach (var r in m["rewards"].Split(';', StringSplitOptions.RemoveEmptyEntries).Select(r => r.Split(',')))
-                            user[Resources[r[1]]] = (long.Parse(user[Resources[r[1]]]) + long.Parse(r[2])).ToString();
-                        m["is_get"] = m["is_read"] = "1";
-                    }
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)),
+                    foreach (var m in claimed) m["is_get"] = m["is_read"] = "1";
+                    return Granted(player, string.Join(";", claimed.Select(m => m["rewards"])), 1,
                         Block("update_user_mail", claimed.Select(m => new Dictionary<string, string>(m)).ToArray()));
                 }
                 case "Index/Mail/delete":
@@ -233,7 +210,8 @@ namespace GameServer
             string day = yesterday.ToString("yyyy-MM-dd"), timeKey = new DateTimeOffset(yesterday).ToUnixTimeSeconds().ToString();
             var rows = accounts.Values.Where(a => a.ChickBefore.GetValueOrDefault(game) > 0).OrderByDescending(a => a.ChickBefore[game]).Select((a, i) =>
             {
-                string[] reward = (Setting("rank_play_day", (i + 1).ToString(), "item_reward") ?? Setting("rank_play_day", "3", "item_reward")).Split(',');
+                var rewards = EconomyRows("rank_play_day");
+                string[] reward = rewards[Math.Min(i, rewards.Count - 1)]["item_reward"].Split(',');
                 return new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["max_win_gold"] = a.ChickBefore[game].ToString(),
                     ["time_key"] = timeKey, ["date_time"] = day, ["rank"] = (i + 1).ToString(), ["user_name"] = a.User["user_name"],
                     ["avatar"] = a.User["avatar"], ["avatar_border"] = a.User["avatar_border"], ["vip"] = a.User["vip"], ["head_url"] = a.User["head_url"],
