@@ -64,6 +64,12 @@ namespace Monster.Tests
             FreshProgram.Run(VideoRefused);
         }
 
+        [Fact]
+        public void A_red_packet_task_of_the_months_recharge_is_claimed_and_the_tabs_show_the_other_tables()
+        {
+            FreshProgram.Run(RedPacketTask);
+        }
+
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
         static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
         {
@@ -319,6 +325,34 @@ namespace Monster.Tests
                 Game.Click(win, "bg/viewBtn");
                 Assert.Equal("今日视频赚金已经售罄", Tip());
                 Assert.Equal(1, Sent(server, "Index/Video/reward"));
+            }
+        }
+    
+        static void RedPacketTask()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.MonthRecharge = 6;
+                player.DayRecord["win_gold_amount"] = "15000";
+                GameObject city = Game.Login(server);
+                var rows = Open<RedPacketTaskItem>(city, "redPacketTaskBtn", "RedPacketTask", 2);
+                GameObject win = Game.Window("RedPacketTask");
+                Assert.True(win.transform.Find("bg/chargeTitle").gameObject.activeSelf);
+                RedPacketTaskItem six = rows.Single(r => r.getBtn.GetComponent<ClickEvent>().intParam == 7100);
+                Assert.False(rows.Single(r => r != six).getBtn.activeSelf);
+
+                Program.Click(six.getBtn);
+                Reward(0);
+                Assert.Equal("RED_CHEER", player.TasksClaimed[7100]);
+                Assert.Equal("10", player.User["red_gold"]);
+                Game.Until(() => win.GetComponentsInChildren<RedPacketTaskItem>().Any(r => r.getBtn.GetComponent<ClickEvent>().intParam == 7100
+                    && Text(r.getBtn.transform, "Text") == "已领取"), "the claim did not show");
+                CloseReward();
+
+                Game.Click(win, "bg/tabs/dayJoyTab");
+                Game.Until(() => win.GetComponentsInChildren<RedPacketTaskItem>().Any(r => r.processText.text == "15000/20000"), "the day's win did not show");
+                Assert.True(win.transform.Find("bg/dayTit").gameObject.activeSelf);
             }
         }
     }
