@@ -27,8 +27,10 @@ namespace GameServer
 
     public sealed partial class Server
     {
-        /// <summary>The HappyJoy levels as UPDATE_RANK_HAPPY_CONFIG sends them: win of the day, places, reward.</summary>
-        public readonly List<(int goldValue, int nums, string reward)> HappyJoyLevels = new List<(int, int, string)>();
+        /// <summary>The server's HappyJoy levels as UPDATE_RANK_HAPPY_CONFIG sends them: the day's win to reach, the
+        /// places, the red packet.</summary>
+        public readonly List<(int goldValue, int nums, string reward)> HappyJoyLevels = new List<(int, int, string)> {
+            (10000, 10, "1,112,100"), (100000, 5, "1,112,1000") };
         /// <summary>The broken eggs of all players, newest last: name and reward.</summary>
         readonly List<(string name, string reward)> eggLog = new List<(string, string)>();
         readonly Random taskRandom = new Random();
@@ -184,6 +186,19 @@ namespace GameServer
                     var blocks = Give(player, TaskRow("config_par", city ? "3" : "5")["value"]);
                     blocks.Add(Block("UPDATE_USER_VIDEO_INFO", VideoRecord(player)));
                     return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Happy/rank":
+                {
+                    // The players whose win of the day reached a level, most first, as many as its places.
+                    string today = DateTime.Now.ToString("yyyy-MM-dd");
+                    var config = HappyJoyLevels.Select((l, i) => new Dictionary<string, string> { ["id"] = (i + 1).ToString(), ["ID"] = (i + 1).ToString(),
+                        ["gold_value"] = l.goldValue.ToString(), ["nums"] = l.nums.ToString(), ["item_reward"] = l.reward, ["des"] = "" });
+                    var ranks = HappyJoyLevels.SelectMany((l, i) => accounts.Values.Where(a => Num(a.DayRecord, "win_gold_amount") >= l.goldValue)
+                        .OrderByDescending(a => Num(a.DayRecord, "win_gold_amount")).Take(l.nums)
+                        .Select((a, r) => new Dictionary<string, string> { ["id"] = ((i + 1) * 1000000 + int.Parse(a.Id)).ToString(), ["user_id"] = a.Id,
+                            ["open_date"] = today, ["level_type"] = l.goldValue.ToString(), ["rank"] = (r + 1).ToString(), ["is_send_reward"] = "0",
+                            ["user_name"] = a.User["user_name"], ["avatar"] = a.User["avatar"], ["head_url"] = a.User["head_url"], ["avatar_border"] = a.User["avatar_border"] }));
+                    return Reply(0, "", Block("UPDATE_RANK_HAPPY_CONFIG", config.ToArray()), Block("UPDATE_SUPER_HIGHT_RANK", ranks.ToArray()));
                 }
                 case "Index/Event/egg_index":
                     lock (eggLog)

@@ -70,6 +70,12 @@ namespace Monster.Tests
             FreshProgram.Run(RedPacketTask);
         }
 
+        [Fact]
+        public void HappyJoy_shows_the_players_whose_win_of_the_day_reached_the_chosen_level()
+        {
+            FreshProgram.Run(HappyJoy);
+        }
+
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
         static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
         {
@@ -353,6 +359,31 @@ namespace Monster.Tests
                 Game.Click(win, "bg/tabs/dayJoyTab");
                 Game.Until(() => win.GetComponentsInChildren<RedPacketTaskItem>().Any(r => r.processText.text == "15000/20000"), "the day's win did not show");
                 Assert.True(win.transform.Find("bg/dayTit").gameObject.activeSelf);
+            }
+        }
+    
+        static void HappyJoy()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player("player2").DayRecord["win_gold_amount"] = "200000";
+                server.Player(Game.Account).DayRecord["win_gold_amount"] = "50000";
+                GameObject city = Game.Login(server);
+                Game.Click(city, "happyJoyBtn");
+                GameObject win = Game.Window("HappyJoy");
+                var view = win.GetComponent<HappyJoyView>();
+                Game.Until(() => view.achievementNum.text == "2/10", "the first level's players did not show");
+                Assert.Equal("2", view.myRank.text);
+                Assert.Equal("1万", view.goldNumTexts[0].text);
+                Transform content = view.content;
+                Game.Until(() => content.GetComponentsInChildren<HappyJoyIconView>().Select(p => p.nameText.text)
+                    .SequenceEqual(new[] { "player2", "player1" }), "the players did not show in rank order");
+
+                Game.Click(win, "bg/level2Btn");
+                Game.Until(() => view.achievementNum.text == "1/5", "the second level did not show");
+                Assert.Equal("未上榜", view.myRank.text);
+                Game.Click(win, "bg/beforeBtn");
+                Game.Until(() => view.achievementNum.text == "0/5", "yesterday's list was not empty");
             }
         }
     }
