@@ -11,7 +11,7 @@ namespace Monster.Tests
     public class TasksTests
     {
         [Fact]
-        public void A_finished_daily_task_is_claimed_and_its_reward_and_points_show()
+        public void A_finished_daily_task_is_claimed_and_its_reward_and_points_show_and_an_unfinished_one_goes_to_its_module()
         {
             FreshProgram.Run(DailyTaskClaim);
         }
@@ -134,6 +134,10 @@ namespace Monster.Tests
                 Assert.Equal("10", Game.Window("DailyTask").GetComponent<DailyTaskView>().currentRewardNum.text);
                 Assert.Equal("day", player.TasksClaimed[1001]);
                 Assert.Equal("200", player.User["gold"]);
+                CloseReward();
+
+                Program.Click(kill.goBtn);
+                Game.Window("HeroAltar");
             }
         }
     
