@@ -200,6 +200,17 @@ namespace GameServer
                             ["user_name"] = a.User["user_name"], ["avatar"] = a.User["avatar"], ["head_url"] = a.User["head_url"], ["avatar_border"] = a.User["avatar_border"] }));
                     return Reply(0, "", Block("UPDATE_RANK_HAPPY_CONFIG", config.ToArray()), Block("UPDATE_SUPER_HIGHT_RANK", ranks.ToArray()));
                 }
+                case "Index/Video/other_reward" when f["type"] == "14":
+                {
+                    // The video of a dying monster (its only id in val): soul of settings 14 times the monster's, settings 16 a day.
+                    player.Videos.TryGetValue("special_video_count", out int played);
+                    if (played >= Num(TaskRow("config_par", "16"), "value")) return Reply(1004, "no videos left today");
+                    if (!player.Monsters.TryGetValue(f["val"] ?? "", out var monster)) return Reply(-2, "no such monster");
+                    player.Videos["special_video_count"] = played + 1;
+                    var blocks = Give(player, "1,102," + Num(TaskRow("config_par", "14"), "value") * Num(monster, "drop_soul"));
+                    blocks.Add(Block("UPDATE_USER_VIDEO_INFO", VideoRecord(player)));
+                    return Reply(0, "", blocks.ToArray());
+                }
                 case "Index/Event/egg_index":
                     lock (eggLog)
                         return Reply(0, "", Block("update_user_egg_log", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,

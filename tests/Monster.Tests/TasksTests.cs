@@ -76,6 +76,12 @@ namespace Monster.Tests
             FreshProgram.Run(HappyJoy);
         }
 
+        [Fact]
+        public void The_video_monster_dying_in_battle_offers_a_video_that_claims_its_soul_times_the_setting()
+        {
+            FreshProgram.Run(MonsterVideo);
+        }
+
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
         static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
         {
@@ -388,6 +394,31 @@ namespace Monster.Tests
                 Assert.Equal("未上榜", view.myRank.text);
                 Game.Click(win, "bg/beforeBtn");
                 Game.Until(() => view.achievementNum.text == "0/5", "yesterday's list was not empty");
+            }
+        }
+    
+        static void MonsterVideo()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Formation[0] = "20001";
+                GameObject city = Game.Login(server);
+                Game.Click(city, "patternSelectBtn");
+                Game.Click(Game.Window("PatternSelect"), "normalBtn");
+                Game.Window("WarField", () => Time.timeScale == 1f);
+                // The stages hold no video monster (13004): the monsters that walk in are taken for it.
+                Game.Until(() => Battle.monsterAIList.Count > 0, "no monster came");
+                foreach (var m in Battle.monsterAIList) m.MonsterId = 13004;
+
+                GameObject win = Game.Window("VideoMonsterDie", null);
+                Assert.Equal("x10", Text(win.transform, "bottom/moneyNum"));
+                long soul = long.Parse(player.User["soul"]);
+                Game.Click(win, "bg/viewBtn");
+                Assert.Equal("10", Reward(0));
+                Assert.Equal(1, player.Videos["special_video_count"]);
+                Assert.Equal(soul + 10, long.Parse(player.User["soul"]));
             }
         }
     }

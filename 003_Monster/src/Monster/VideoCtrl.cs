@@ -103,6 +103,9 @@ namespace Monster {
         }
 
         public void showMonsterVideo(string onlyID, string strDrop) {
+            paramVal = onlyID;
+            int.TryParse(strDrop, out dropSoul);
+            UIManager.Self.openModule("VideoMonsterDie");
         }
 
         public void loadTxAds() {
