@@ -82,6 +82,12 @@ namespace Monster.Tests
             FreshProgram.Run(MonsterVideo);
         }
 
+        [Fact]
+        public void The_spend_tasks_open_from_the_red_packet_tasks_and_a_finished_one_is_claimed()
+        {
+            FreshProgram.Run(RedPacketTaskHappy);
+        }
+
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
         static T[] Open<T>(GameObject from, string button, string window, int rows) where T : UnityEngine.Component
         {
@@ -419,6 +425,26 @@ namespace Monster.Tests
                 Assert.Equal("10", Reward(0));
                 Assert.Equal(1, player.Videos["special_video_count"]);
                 Assert.Equal(soul + 10, long.Parse(player.User["soul"]));
+            }
+        }
+    
+        static void RedPacketTaskHappy()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.DayRecord["shuangfang_spend"] = "12000";
+                GameObject city = Game.Login(server);
+                Open<RedPacketTaskItem>(city, "redPacketTaskBtn", "RedPacketTask", 2);
+                var rows = Open<RedPacketTaskItem>(Game.Window("RedPacketTask"), "bg/happyBtn", "RedPacketTaskHappy", 2);
+                GameObject win = Game.Window("RedPacketTaskHappy");
+                Assert.Equal("0y", Text(win.transform, "bg/dayNum"));
+                RedPacketTaskItem done = rows.Single(r => r.processText.text == "10000/10000");
+
+                Program.Click(done.getBtn);
+                Reward(0);
+                Assert.Equal("RED_DAY_SHUANGFANG", player.TasksClaimed[6500]);
+                Assert.Equal("10", player.User["red_gold"]);
             }
         }
     }
