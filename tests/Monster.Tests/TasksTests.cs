@@ -400,6 +400,10 @@ namespace Monster.Tests
                 Assert.Equal("未上榜", view.myRank.text);
                 Game.Click(win, "bg/beforeBtn");
                 Game.Until(() => view.achievementNum.text == "0/5", "yesterday's list was not empty");
+
+                Game.Click(win, "bg/infoBtn");
+                Transform rules = Game.Window("HappyJoyInfo").transform;
+                Assert.Equal(new[] { "10.0万", "5", "10张" }, new[] { "t1", "t2", "t3" }.Select(t => Text(rules, "bg/row2/" + t)));
             }
         }
     
