@@ -1,4 +1,5 @@
-// Stand-in for the game server (not rebuilt): the commands of tasks and events (daily tasks, achievements, eggs, wheel, videos).
+// Stand-in for the game server (not rebuilt): the commands of tasks and events (daily, achievement, newcomer and red-packet
+// tasks, golden eggs, the lucky wheel, HappyJoy, rewarded videos). Rewards and prizes come from the client's settings rows.
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -99,7 +100,7 @@ namespace GameServer
         /// <summary>The table and reward column of each task type the claims name.</summary>
         static readonly Dictionary<string, (string table, string reward)> TaskTables = new Dictionary<string, (string, string)> {
             ["day"] = ("task_day", null), ["honor"] = ("task_chengjiu", "reward_item"), ["new_happy"] = ("task_newhappy", null),
-            ["new_reward"] = ("task_newreward", null), ["common"] = ("task_new", null), ["RED_CHEER"] = ("task_recharge", "red_packet"),
+            ["new_reward"] = ("task_newreward", "reward"), ["common"] = ("task_new", null), ["RED_CHEER"] = ("task_recharge", "red_packet"),
             ["RED_MONTH_JOY"] = ("task_redpacket", "red_packet"), ["RED_DAY_JOY"] = ("task_redpacket_day", "red_packet"),
             ["RED_MONTH_LUCKY"] = ("task_redpacket_lucky", "red_packet"), ["RED_DAY_LUCKY"] = ("task_redpacket_day_lucky", "red_packet"),
             ["honor_month"] = ("task_honour_month", "red_packet"), ["honor_day"] = ("task_honour_day", "red_packet"),
