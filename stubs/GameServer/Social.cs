@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.IO;
 using System.Linq;
 
 namespace GameServer
@@ -11,33 +10,53 @@ namespace GameServer
     {
         /// <summary>The phone a code was last sent to, and that code.</summary>
         public string SmsPhone, SmsCode;
-        /// <summary>The player's value on each leaderboard (by its type: joy_day, super_week...) this period and
-        /// the last; the rich board ranks the gold held.</summary>
+        /// <summary>The player's biggest win in a slot game (by its path: Fruit, Fruitsuper, Fruitgoodlucky) today and
+        /// in the last settled day, for the collection ranks.</summary>
+        public readonly Dictionary<string, long> ChickBest = new Dictionary<string, long>(), ChickBefore = new Dictionary<string, long>();
+        /// <summary>The player's spend in the super fund this period, and the last period's spend and payout.</summary>
+        public long FundSpend;
+        public (long spend, long got) FundBefore;
+        /// <summary>The players this one invited, and how many invites a spin of the invite wheel has not used yet.</summary>
+        public readonly List<Account> Invited = new List<Account>();
+        public int InvitesUnspent;
         /// <summary>How many of the server's chat lines the player was sent.</summary>
         public int TalksSeen;
         /// <summary>The player's mails as update_user_mail sends them.</summary>
         public readonly List<Dictionary<string, string>> Mails = new List<Dictionary<string, string>>();
+        /// <summary>The player's value on each leaderboard (by its type: joy_day, super_week...) this period and
+        /// the last; the rich board ranks the gold held.</summary>
         public readonly Dictionary<string, long> RankValues = new Dictionary<string, long>(), RankBefore = new Dictionary<string, long>();
     }
 
     public sealed partial class Server
     {
-        const int ErrorItemNotEnough = 20008;
+        const int ErrorItemNotEnough = 20008, ErrorConditionNotEnough = 1004;
         static readonly Random random = new Random();
-
-        /// <summary>A column of a row of the client's settings table (GameConfig/&lt;file&gt;.k), by the row's first column.</summary>
-        static string Setting(string file, string id, string column)
-        {
-            var d = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(d.FullName, "003_Monster"))) d = d.Parent;
-            string[] lines = File.ReadAllLines(Path.Combine(d.FullName, "003_Monster", "Resources", "GameConfig", file + ".k"));
-            int col = Array.IndexOf(lines[0].Split('\t'), column);
-            return lines.Select(l => l.Split('\t')).First(r => r[0] == id)[col];
-        }
 
         int nextMail = 1;
         /// <summary>The chat lines (update_talk_msg records), in order; each player gets the ones it has not seen.</summary>
         readonly List<Dictionary<string, string>> talks = new List<Dictionary<string, string>>();
+
+        /// <summary>The invite wheel's wins, newest last (user_name, reward).</summary>
+        readonly List<Dictionary<string, string>> spreadLog = new List<Dictionary<string, string>>();
+
+        /// <summary>A new player came through the player's invite (the install's parent id).</summary>
+        public void Invite(Account inviter, Account invitee)
+        {
+            lock (accounts) { inviter.Invited.Add(invitee); inviter.InvitesUnspent++; }
+        }
+
+        (string, Dictionary<string, string>[]) InviteStatus(Account player, string reward = "")
+        {
+            return Block("update_user_invite_status", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
+                ["spread_cnt"] = player.InvitesUnspent.ToString(), ["spread_total"] = player.Invited.Count.ToString(), ["reward_str"] = reward });
+        }
+
+        (string, Dictionary<string, string>[]) SpreadLog()
+        {
+            return Block("update_user_invite_reward_log", new Dictionary<string, string> { ["id"] = "1",
+                ["log"] = System.Text.Json.JsonSerializer.Serialize(spreadLog) });
+        }
 
         /// <summary>A system line (talk_type 1) on the chat.</summary>
         public void Announce(string msg)
@@ -70,11 +89,8 @@ namespace GameServer
                     ["mail_type"] = "1", ["is_read"] = "0", ["rewards"] = rewards, ["is_get"] = "0", ["create_time"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") });
         }
 
-        /// <summary>The player record's resource of an item id (gold, soul, diamonds, red packets).</summary>
-        static readonly Dictionary<string, string> Resources = new Dictionary<string, string> { ["101"] = "gold", ["102"] = "soul", ["103"] = "diamonds", ["112"] = "red_gold" };
-
-        /// <summary>Adds gold (item 101) to the player.</summary>
-        static void AddGold(Account player, long n) { player.User["gold"] = (long.Parse(player.User["gold"]) + n).ToString(); }
+        /// <summary>The reward of binding a phone or the real name: config 10's gold.</summary>
+        static string VerifyReward() { return "1,101," + EconomyRow("config", "10")["value"]; }
 
         Dictionary<string, object> Social(string cmd, Account player, NameValueCollection f)
         {
@@ -103,19 +119,36 @@ namespace GameServer
                     if (player.SmsCode == null || f["code"] != player.SmsCode) return Reply(90404, "sms code wrong");
                     user["sms_verify"] = "1";
                     user["phone"] = player.SmsPhone;
-                    AddGold(player, long.Parse(Setting("config", "10", "value")));
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)));
+                    return Granted(player, VerifyReward(), 1);
                 case "Index/Setting/verifyIdcard":
                     user["real_name"] = f["name"];
                     user["id_number"] = f["id"];
-                    AddGold(player, long.Parse(Setting("config", "10", "value")));
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)));
+                    return Granted(player, VerifyReward(), 1);
                 case "Index/Talk/send":
                     // A line costs one horn (item 1101).
                     if (player.Items.GetValueOrDefault(1101) < 1) return Reply(ErrorItemNotEnough, "no horn");
                     player.Items[1101]--;
                     Talk(player, f["msg"]);
                     return Reply(0, "", ItemBlock(player, new[] { 1101 }), NewTalks(player));
+                case "Index/Share/share_info":
+                    return Reply(0, "", Block("UPDATE_SHARE_DATA", new Dictionary<string, string> { ["id"] = player.Id, ["title"] = user["user_name"],
+                        ["content"] = user.GetValueOrDefault("mark", ""), ["titleurl"] = Url + "invite/" + player.Id, ["imageurl"] = "",
+                        ["share_url"] = Url + "invite/" + player.Id, ["qr_image_url"] = "" }));
+                case "Index/Invite/spread_list":
+                    return Reply(0, "", Block("update_user_invite_share", player.Invited.Select(a => new Dictionary<string, string> { ["id"] = a.Id,
+                        ["user_id"] = player.Id, ["invite_uid"] = a.Id, ["task_finish"] = "1", ["user_name"] = a.User["user_name"], ["vip"] = a.User["vip"],
+                        ["avatar"] = a.User["avatar"], ["avatar_border"] = a.User["avatar_border"], ["head_url"] = a.User["head_url"] }).ToArray()),
+                        InviteStatus(player), SpreadLog());
+                case "Index/Invite/spread_reward":
+                {
+                    // A spin takes three invites and wins one of the wheel's prizes (share row 1, reward2).
+                    if (player.InvitesUnspent < 3) return Reply(ErrorConditionNotEnough, "three invites needed");
+                    player.InvitesUnspent -= 3;
+                    var prizes = EconomyRows("share").First(r => r["key"] == "1")["reward2"].Split(';');
+                    string prize = prizes[random.Next(prizes.Length)];
+                    spreadLog.Add(new Dictionary<string, string> { ["user_name"] = user["user_name"], ["reward"] = prize });
+                    return Granted(player, prize, 1, InviteStatus(player, prize), SpreadLog());
+                }
                 case "Index/Mail/Read":
                 {
                     var read = player.Mails.Where(m => m["id"] == f["mail_ids"]).ToArray();
@@ -125,18 +158,37 @@ namespace GameServer
                 case "Index/Mail/Getreward":
                 {
                     var claimed = player.Mails.Where(m => (f["mail_id"] == "0" || m["id"] == f["mail_id"]) && m["is_get"] == "0").ToArray();
-                    foreach (var m in claimed)
-                    {
-                        foreach (var r in m["rewards"].Split(';', StringSplitOptions.RemoveEmptyEntries).Select(r => r.Split(',')))
-                            user[Resources[r[1]]] = (long.Parse(user[Resources[r[1]]]) + long.Parse(r[2])).ToString();
-                        m["is_get"] = m["is_read"] = "1";
-                    }
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(user)),
+                    foreach (var m in claimed) m["is_get"] = m["is_read"] = "1";
+                    return Granted(player, string.Join(";", claimed.Select(m => m["rewards"])), 1,
                         Block("update_user_mail", claimed.Select(m => new Dictionary<string, string>(m)).ToArray()));
                 }
                 case "Index/Mail/delete":
                     player.Mails.RemoveAll(m => (f["mail_id"] == "0" || m["id"] == f["mail_id"]) && m["is_get"] == "1");
                     return Reply(0, "");
+                case "Index/Fruit/chickFruitRank":
+                    return ChickRank(player, "Fruit", "USER_CHICK_FRUIT_BEFORE_RANK", "USER_CHICK_FRUIT_RANK_SELF");
+                case "Index/Fruitsuper/chickFruitRank":
+                    return ChickRank(player, "Fruitsuper", "UPDATE_SUPER_CHICK_FRUIT_BEFORE_RANK", "UPDATE_SUPER_FRUIT_RANK_SELF");
+                case "Index/Fruitgoodlucky/chickFruitRank":
+                    return ChickRank(player, "Fruitgoodlucky", "GOOD_LUCKY_CHICK_FRUIT_BEFORE_RANK", "GOOD_LUCKY_CHICK_FRUIT_RANK_SELF");
+                case "Index/Fruitsuper/superFundRank":
+                {
+                    // The pool is this period's spend; each spender's share of it is the spend's part of the whole.
+                    long pool = accounts.Values.Sum(a => a.FundSpend);
+                    var rows = accounts.Values.Where(a => a.FundSpend > 0).OrderByDescending(a => a.FundSpend).Select((a, i) => new Dictionary<string, string> {
+                        ["id"] = a.Id, ["user_id"] = a.Id, ["rank"] = (i + 1).ToString(), ["all_spend_gold"] = a.FundSpend.ToString(),
+                        ["get_coin_rate"] = ((double)a.FundSpend / pool).ToString(System.Globalization.CultureInfo.InvariantCulture),
+                        ["user_name"] = a.User["user_name"], ["vip"] = a.User["vip"], ["avatar"] = a.User["avatar"],
+                        ["avatar_border"] = a.User["avatar_border"], ["head_url"] = a.User["head_url"] }).ToArray();
+                    return Reply(0, "", Block("SUPER_FUND_RANK", rows),
+                        Block("SUPER_FUND_RANK_SELF", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id, ["all_spend_gold"] = player.FundSpend.ToString() }),
+                        Block("SUPER_FUND_NUM", new Dictionary<string, string> { ["id"] = "1", ["name"] = "super_fund", ["bet_val"] = pool.ToString() }));
+                }
+                case "Index/Fruitsuper/beforeFundRank":
+                    return Reply(0, "", Block("SUPER_FUND_BEFORE_RANK", accounts.Values.Where(a => a.FundBefore.spend > 0)
+                        .OrderByDescending(a => a.FundBefore.spend).Select((a, i) => new Dictionary<string, string> {
+                            ["id"] = a.Id, ["user_id"] = a.Id, ["rank"] = (i + 1).ToString(), ["user_name"] = a.User["user_name"], ["vip"] = a.User["vip"],
+                            ["all_spend_gold"] = a.FundBefore.spend.ToString(), ["get_coin_num"] = a.FundBefore.got.ToString() }).ToArray()));
                 case "Index/Rank/index":
                 {
                     string type = f["type"] ?? "";
@@ -148,6 +200,27 @@ namespace GameServer
                 }
             }
             return null;
+        }
+
+        /// <summary>A collection rank: the last settled day's biggest wins, highest first, each with the reward of its
+        /// place (the rank_play_day row, the last one past its end), and the player's own biggest win today.</summary>
+        Dictionary<string, object> ChickRank(Account player, string game, string key, string selfKey)
+        {
+            DateTime yesterday = DateTime.Today.AddDays(-1);
+            string day = yesterday.ToString("yyyy-MM-dd"), timeKey = new DateTimeOffset(yesterday).ToUnixTimeSeconds().ToString();
+            var rows = accounts.Values.Where(a => a.ChickBefore.GetValueOrDefault(game) > 0).OrderByDescending(a => a.ChickBefore[game]).Select((a, i) =>
+            {
+                var rewards = EconomyRows("rank_play_day");
+                string[] reward = rewards[Math.Min(i, rewards.Count - 1)]["item_reward"].Split(',');
+                return new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["max_win_gold"] = a.ChickBefore[game].ToString(),
+                    ["time_key"] = timeKey, ["date_time"] = day, ["rank"] = (i + 1).ToString(), ["user_name"] = a.User["user_name"],
+                    ["avatar"] = a.User["avatar"], ["avatar_border"] = a.User["avatar_border"], ["vip"] = a.User["vip"], ["head_url"] = a.User["head_url"],
+                    ["sign"] = "1", ["game_type"] = game, ["reward_item"] = reward[1], ["reward_item_num"] = reward[2] };
+            }).ToArray();
+            long best = player.ChickBest.GetValueOrDefault(game);
+            var self = new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id, ["val"] = best.ToString(),
+                ["max_win_gold"] = best.ToString(), ["date_time"] = DateTime.Today.ToString("yyyy-MM-dd") };
+            return Reply(0, "", Block(key, rows), Block(selfKey, self));
         }
 
         /// <summary>The players with a value above 0, highest first, as the rank records the client reads.</summary>

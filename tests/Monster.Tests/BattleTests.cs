@@ -27,6 +27,13 @@ namespace Monster.Tests
             FreshProgram.Run(ToBattleAndBack);
         }
 
+        /// <summary>Clicks a battle button once no request is in flight (a button takes no click meanwhile).</summary>
+        static void ClickFree(GameObject root, string path)
+        {
+            Game.Until(() => !HttpClient.inModal, "a request stayed in flight");
+            Game.Click(root, path);
+        }
+
         /// <summary>Clicks the mode select's button of a mode and runs until the battle's window is open.</summary>
         static GameObject EnterBattle(GameObject city, string modeBtn)
         {
@@ -48,7 +55,7 @@ namespace Monster.Tests
                 Game.Until(() => server.Commands.Contains("Index/Common/commondata"), "the battle asked no stage data");
                 Assert.Equal("第1关", war.transform.Find("top/commonLevel").GetComponent<Text>().text);
 
-                Game.Click(war, "backBtn");
+                ClickFree(war, "backBtn");
                 city = Game.Window("MainCity", () => Time.timeScale == 1f);
                 Assert.Equal(E_GameMode.MainCity, GameContext.mode);
                 Assert.Null(UIManager.Self.getUIObj("WarField"));
@@ -78,7 +85,7 @@ namespace Monster.Tests
                 Game.Until(() => war.transform.Find("top/soul").GetComponent<Text>().text == "5", "the soul counter did not rise");
                 Assert.Equal(5100, PlayerModel.Self.Vo.Gold);
 
-                Game.Click(war, "backBtn");
+                ClickFree(war, "backBtn");
                 city = Game.Window("MainCity", () => Time.timeScale == 1f);
                 Assert.Contains("Index/Common/reward", server.Commands);
                 Assert.Equal("5100", player.User["gold"]);
@@ -106,20 +113,20 @@ namespace Monster.Tests
                 Assert.Equal("100", rate.text);
                 Assert.Equal("200倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
 
-                Game.Click(war, "weapon/addBtn");
+                ClickFree(war, "weapon/addBtn");
                 Assert.Equal("0", rate.text);
                 PlayerLoop.RunFrames(10);
-                Game.Click(war, "weapon/subBtn");
+                ClickFree(war, "weapon/subBtn");
                 Assert.Equal("100", rate.text);
 
                 GameObject effect = war.transform.Find("warRate/moveBg/effect").gameObject;
                 Game.Until(() => effect.activeSelf, "three kills at 100 did not light the unlock of 200", 60f);
-                Game.Click(war, "warRate/moveBg/unlockBtn");
+                ClickFree(war, "warRate/moveBg/unlockBtn");
                 Game.Until(() => rate.text == "200", "the unlocked level was not taken");
                 Assert.Equal("200", player.User["allow_max_weapon_level"]);
                 Assert.Equal("500倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
                 PlayerLoop.RunFrames(10);
-                Game.Click(war, "weapon/subBtn");
+                ClickFree(war, "weapon/subBtn");
                 Assert.Equal("100", rate.text);
             }
         }
@@ -145,6 +152,156 @@ namespace Monster.Tests
                 Assert.Equal("1000倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
                 Assert.False(war.transform.Find("warRate/moveBg/effect").gameObject.activeSelf);
                 Assert.False(war.transform.Find("warRate/moveBg/unlockBtn").GetComponent<ClickEvent>().enabled);
+            }
+        }
+
+        [Fact]
+        public void A_battle_lost_shows_the_result_whose_buttons_try_again_or_account_and_go_back_to_the_city()
+        {
+            FreshProgram.Run(LostBattle);
+        }
+
+        static void LostBattle()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "5000";
+                var war = EnterBattle(Game.Login(server), "normalBtn");
+                var failed = Game.Window("ResultFailed");
+                Assert.True(war.activeSelf);
+
+                Game.Click(failed, "BtnRestart");
+                Game.Until(() => UIManager.Self.getUIObj("ResultFailed") == null, "the result stayed");
+                war = Game.Window("WarField", () => Time.timeScale == 1f && Battle.monsterAIList.Count > 0);
+                Assert.Equal(E_GameMode.Battle, GameContext.mode);
+
+                failed = Game.Window("ResultFailed");
+                Game.Click(failed, "backBtn");
+                var info = Game.Window("ResultInfo");
+                Assert.Equal("0张", info.transform.Find("bg/num").GetComponent<Text>().text);
+                Game.Click(info, "backBtn");
+                Game.Window("MainCity", () => Time.timeScale == 1f);
+                Assert.Equal(E_GameMode.MainCity, GameContext.mode);
+            }
+        }
+
+        [Fact]
+        public void The_last_wave_and_its_boss_killed_pass_the_stage_and_the_next_one_starts()
+        {
+            FreshProgram.Run(PassStage);
+        }
+
+        static void PassStage()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "50000";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Heroes[20002] = new[] { 1, 1, 1, 1, 1 };
+                player.Formation[0] = "20001";
+                player.Formation[1] = "20002";
+                var war = EnterBattle(Game.Login(server), "normalBtn");
+
+                Game.Until(() => server.Commands.Contains("Index/Common/passcommon"), "the stage did not pass", 120f);
+                Game.Until(() => war.transform.Find("top/commonLevel").GetComponent<Text>().text == "第2关", "the next stage did not start");
+                Assert.Equal("2", player.User["common_level"]);
+                Assert.Contains("Index/Common/reward", server.Commands);
+                Assert.Equal(2, server.Commands.FindAll(c => c == "Index/Common/commondata").Count);
+            }
+        }
+
+        [Fact]
+        public void A_new_player_is_guided_to_the_treasure_whose_click_pays_the_newbie_reward_and_the_guide_goes_on()
+        {
+            FreshProgram.Run(CityGuide);
+        }
+
+        static void CityGuide()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "100";
+                GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
+                Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
+                GameContext.bootConfig.ignoreGuide = false; // the login scene's switch of the guide
+                Program.Click(loginBtn);
+                var city = Game.Window("MainCity", () => Time.timeScale == 1f);
+
+                Game.Until(() => GameObject.Find("MainCity/treasure/guide101(Clone)") != null, "the city guide did not point at the treasure");
+                Assert.Equal("点击宝箱领取新手奖励", GameObject.Find("MainCity/treasure/guide101(Clone)/dialog/Text").GetComponent<Text>().text);
+                Game.Click(city, "treasure");
+                var reward = Game.Window("ResultReward");
+                Assert.Equal("2100", player.User["gold"]);
+                Assert.Equal("2100", city.GetComponent<MainCityView>().coins.text);
+                Assert.Null(city.transform.Find("treasure"));
+                PlayerLoop.RunFrames(10);
+                Game.Click(reward, "");
+                Game.Until(() => GameObject.Find("MainCity/redpacket/guide102(Clone)") != null , "the guide did not go on to its next step");
+                Assert.Equal(E_CityGuide.GuideRed, (E_CityGuide)GamePlayerPrefs.GetInt("CityGuide", 0));
+            }
+        }
+
+        [Fact]
+        public void The_high_and_red_modes_ask_their_own_monsters_and_fill_the_field_from_the_random_seats()
+        {
+            FreshProgram.Run(HighAndRed);
+        }
+
+        static void HighAndRed()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "20000";
+                player.User["common_level"] = "5";
+                var city = Game.Login(server);
+                foreach (var mode in new[] { ("hightBtn", E_GameMode.BattleHight, "Index/Common/commondata_hight", "爽翻模式"), ("redBtn", E_GameMode.BattleRed, "Index/Common/commondata_red", "无尽模式") })
+                {
+                    var war = EnterBattle(city, mode.Item1);
+                    Assert.Equal(mode.Item2, GameContext.mode);
+                    Assert.Equal(mode.Item4, war.transform.Find("top/gateName").GetComponent<Text>().text);
+                    Game.Until(() => server.Commands.Contains(mode.Item3), "the mode asked no monsters of its own");
+                    Game.Until(() => Battle.monsterAIList.Count > 0 && Battle.monsterAIList[0].isOnBattle(), "no monster came");
+                    ClickFree(war, "backBtn");
+                    city = Game.Window("MainCity", () => Time.timeScale == 1f);
+                }
+            }
+        }
+
+        [Fact]
+        public void The_guide_can_be_skipped_from_its_skip_button_after_a_confirm_and_a_close_keeps_it()
+        {
+            FreshProgram.Run(SkipGuide);
+        }
+
+        static void SkipGuide()
+        {
+            using (var server = Game.Start())
+            {
+                GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
+                Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
+                GameContext.bootConfig.ignoreGuide = false;
+                Program.Click(loginBtn);
+                Game.Window("MainCity", () => Time.timeScale == 1f);
+                Game.Until(() => GameObject.Find("MainCity/treasure/guide101(Clone)/skipBtn(Clone)") != null, "the guide showed no skip button");
+
+                Program.Click(GameObject.Find("MainCity/treasure/guide101(Clone)/skipBtn(Clone)"));
+                Game.Until(() => GameObject.Find("skipDialog(Clone)") != null, "the skip dialog did not open");
+                Program.Click(GameObject.Find("skipDialog(Clone)/bg/closeBtn"));
+                Game.Until(() => GameObject.Find("skipDialog(Clone)") == null, "the dialog did not close");
+                Assert.DoesNotContain("Index/User/changeGuide", server.Commands);
+
+                PlayerLoop.RunFrames(10);
+                Program.Click(GameObject.Find("MainCity/treasure/guide101(Clone)/skipBtn(Clone)"));
+                Game.Until(() => GameObject.Find("skipDialog(Clone)") != null, "the skip dialog did not open again");
+                Program.Click(GameObject.Find("skipDialog(Clone)/bg/confirmBtn"));
+                Game.Until(() => server.Commands.Contains("Index/User/changeGuide"), "the skip was not told to the server");
+                Assert.Equal("11", server.Player(Game.Account).User["guide_index"]);
+                GameObject tip = null;
+                Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip showed");
+                Assert.Equal("成功跳过所有引导，所有按钮都开放点击", tip.transform.Find("bg/tips").GetComponent<Text>().text);
             }
         }
 

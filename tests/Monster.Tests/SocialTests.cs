@@ -10,7 +10,7 @@ namespace Monster.Tests
     public class SocialTests
     {
         [Fact]
-        public void The_profile_renames_for_gold_after_the_confirm_and_keeps_a_new_signature()
+        public void The_profile_renames_for_gold_after_the_confirm_keeps_a_new_signature_and_copies_the_id_and_contacts()
         {
             FreshProgram.Run(Profile);
         }
@@ -81,6 +81,30 @@ namespace Monster.Tests
             FreshProgram.Run(EmptyChat);
         }
 
+        [Fact]
+        public void Invites_show_on_the_wheel_three_spin_it_for_a_prize_and_the_share_gets_the_link_the_server_made()
+        {
+            FreshProgram.Run(Invites);
+        }
+
+        [Fact]
+        public void The_invite_wheel_with_fewer_than_three_invites_says_so_and_sends_nothing()
+        {
+            FreshProgram.Run(TooFewInvites);
+        }
+
+        [Fact]
+        public void The_collection_ranks_show_the_days_biggest_wins_and_the_players_own()
+        {
+            FreshProgram.Run(CollectionRanks);
+        }
+
+        [Fact]
+        public void The_super_fund_shows_the_pool_its_spenders_shares_and_the_last_payout()
+        {
+            FreshProgram.Run(SuperFund);
+        }
+
         static string Text(GameObject win, string path) { return win.transform.Find(path).GetComponent<Text>().text; }
 
         /// <summary>The text of the short tip showing, or null.</summary>
@@ -132,6 +156,13 @@ namespace Monster.Tests
 
                 Game.Click(info, "bg/copyIdBtn");
                 Assert.Equal(Text(info, "bg/id"), UniClipboard.GetText());
+
+                Game.Click(info, "bg/contactBtn");
+                GameObject contact = Game.Window("WeChatAccount");
+                Assert.Equal("mp_account", Text(contact, "bg/mid/Account1/name"));
+                Assert.Equal("10000", Text(contact, "bg/mid/Account2/name"));
+                Game.Click(contact, "bg/mid/Account2/copyBtn");
+                Assert.Equal("10000", UniClipboard.GetText());
             }
         }
 
@@ -401,6 +432,136 @@ namespace Monster.Tests
                 Pause();
                 Assert.Null(UIManager.Self.getUIObj("PopCancle"));
                 Assert.DoesNotContain("Index/Talk/send", server.Commands);
+            }
+        }
+
+        static void Invites()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                foreach (string friend in new[] { "f1", "f2", "f3" }) server.Invite(me, server.Player(friend));
+                GameObject city = Game.Login(server);
+                Game.Click(city, "generalizeBtn");
+                GameObject win = Game.Window("Generalize");
+                Game.Until(() => Text(win, "bg/inviteNum") == "3", "the invites did not show");
+                Assert.True(win.transform.Find("bg/friends/friend3/success").gameObject.activeSelf);
+                string link = server.Url + "invite/" + me.Id;
+                Game.Until(() => Model<ShareModel>.Self.Vo.share_url == link, "the share data did not come");
+
+                Game.Click(win, "bg/shareWxBtn");
+                var shared = Assert.Single(cn.sharesdk.unity3d.ShareSDK.Shared);
+                Assert.Equal(link, shared["url"]);
+                Assert.Equal(Game.Account, shared["title"]);
+
+                Game.Click(win, "bg/table/actionBtn");
+                Game.Until(() => Text(win, "bg/inviteNum") == "0", "the wheel did not spin");
+                Assert.NotEqual("0", me.User["gold"]);
+                Game.Until(() => Enumerable.Range(1, 3).Any(i => Text(win, "bg/names/name" + i + "/t1") == Game.Account), "the winner did not roll by");
+
+                Game.Click(win, "bg/shareFriendsBtn");
+                GameObject share = Game.Window("ShareFriends");
+                Assert.Equal(link, Text(share, "bg/mid/Image4/link"));
+                Assert.NotNull(share.transform.Find("bg/mid/Image3/icon").GetComponent<Image>().sprite);
+                Game.Click(share, "bg/copyLinkBtn");
+                Assert.Equal(link, UniClipboard.GetText());
+                Game.Click(share, "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("ShareFriends") == null, "the share window did not close");
+
+                Game.Click(win, "bg/shareGiftBtn");
+                GameObject gift = Game.Window("ShareGift");
+                Assert.Equal("100", Text(gift, "bg/item1/num"));
+            }
+        }
+
+        static void TooFewInvites()
+        {
+            using (var server = Game.Start())
+            {
+                server.Invite(server.Player(Game.Account), server.Player("f1"));
+                Game.Click(Game.Login(server), "generalizeBtn");
+                GameObject win = Game.Window("Generalize");
+                Game.Until(() => Text(win, "bg/inviteNum") == "1", "the invite did not show");
+                Game.Click(win, "bg/table/actionBtn");
+                Game.Until(() => Tip() == "需要邀请三个好友才能转动转盘获取奖券", "no tip of too few invites");
+                Assert.DoesNotContain("Index/Invite/spread_reward", server.Commands);
+            }
+        }
+
+        static void CollectionRanks()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                var rival = server.Player("rival");
+                me.ChickBest["Fruit"] = 300;
+                me.ChickBefore["Fruit"] = 800;
+                rival.ChickBefore["Fruit"] = 1200;
+                rival.ChickBefore["Fruitsuper"] = 5000;
+                rival.ChickBefore["Fruitgoodlucky"] = 700;
+                GameObject city = Game.Login(server);
+
+                Game.Click(city, "fruitChijiBtn");
+                GameObject front = Game.Window("FruitChiji");
+                Assert.Equal("300", Text(front, "bg/maxCoins"));
+                Game.Click(front, "bg/rankBtn");
+                GameObject rank = Game.Window("RankChiji");
+                Transform rows = rank.transform.Find("bg/scroll/content");
+                Game.Until(() => rows.childCount == 2, "the rank did not fill");
+                Assert.Equal(new[] { "rival", Game.Account }, Names(rows));
+                Assert.Equal("2", Text(rank, "bg/my/rank"));
+                Assert.Equal("800", Text(rank, "bg/my/value"));
+                Game.Click(rank, "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("RankChiji") == null, "the rank did not close");
+                Pause();
+                Game.Click(front, "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("FruitChiji") == null, "the front did not close");
+
+                Game.Click(city, "superChijiBtn");
+                Game.Click(Game.Window("SuperFruitChiji"), "bg/rankBtn");
+                GameObject super = Game.Window("SuperRankChiji");
+                Assert.Equal("rival", Text(super, "bg/first/item1/name"));
+                Assert.False(super.transform.Find("bg/first/item2").gameObject.activeSelf);
+                Assert.False(super.transform.Find("bg/second").gameObject.activeSelf);
+                Game.Click(super, "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("SuperRankChiji") == null, "the super rank did not close");
+                Pause();
+                Game.Click(Game.Window("SuperFruitChiji"), "bg/closeBtn");
+                Game.Until(() => UIManager.Self.getUIObj("SuperFruitChiji") == null, "the super front did not close");
+
+                Game.Click(city, "normalChijiBtn");
+                Game.Click(Game.Window("NormalChiji"), "bg/rankBtn");
+                Transform normal = Game.Window("RankNormalChiji").transform.Find("bg/scroll/content");
+                Game.Until(() => normal.childCount == 1, "the normal rank did not fill");
+                Assert.Equal(new[] { "rival" }, Names(normal));
+                Assert.Equal(new[] { "Index/Fruit/chickFruitRank", "Index/Fruitsuper/chickFruitRank", "Index/Fruitgoodlucky/chickFruitRank" },
+                    server.Commands.Where(c => c.EndsWith("chickFruitRank")));
+            }
+        }
+
+        static void SuperFund()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                var rival = server.Player("rival");
+                me.FundSpend = 1000;
+                rival.FundSpend = 3000;
+                rival.FundBefore = (2000, 9000);
+                Game.Click(Game.Login(server), "superFundBtn");
+                GameObject win = Game.Window("LuckyJiJin");
+                Assert.Equal("4000", Text(win, "bg/totalFund"));
+                Transform rows = win.transform.Find("bg/scroll/content");
+                Game.Until(() => rows.childCount == 2, "the spenders did not show");
+                Assert.Equal(new[] { "rival", Game.Account }, Names(rows));
+                Assert.Equal("75%", Text(rows.GetChild(0).gameObject, "rate"));
+                Assert.Equal("2", Text(win, "bg/my/rank"));
+
+                Game.Click(win, "bg/lastBtn");
+                Transform last = Game.Window("LuckyJiJinRank").transform.Find("bg/content");
+                Game.Until(() => last.childCount == 1, "the last period did not show");
+                Assert.Equal(new[] { "rival" }, Names(last));
+                Assert.Equal("第1名", Text(last.GetChild(0).gameObject, "rank"));
             }
         }
 
