@@ -366,12 +366,15 @@ namespace Monster.Tests
             return list.GetComponentsInChildren<GetRewardItem>().ToDictionary(i => i.GetComponent<ClickEvent>().intParam, i => i.gameObject);
         }
 
-        /// <summary>Confirms one of a good in the confirm window, once it shows today's counts.</summary>
-        static void Exchange(GameObject card)
+        /// <summary>Confirms a count of a good in the confirm window (raised with +, then one -), once it shows today's counts.</summary>
+        static void Exchange(GameObject card, int count = 1)
         {
             Game.Click(card, "");
             GameObject confirm = Game.Window("GetRewardConfirm");
             Game.Until(() => Label(confirm, "bg/todayLast").text != "", "the confirm window shows today's stock");
+            for (int i = 0; i < count; i++) Game.Click(confirm, "bg/addBtn");
+            Game.Click(confirm, "bg/minusBtn");
+            Assert.Equal(count.ToString(), Label(confirm, "bg/getCount").text);
             Game.Click(confirm, "bg/btnConfirm");
         }
 
@@ -387,14 +390,14 @@ namespace Monster.Tests
                 var coins = OpenExchange(city, 2, "coinPage", 1);
                 Assert.Equal("1张", coins[8201].GetComponent<GetRewardItem>().needNum.text);
                 Assert.Equal("VIP0 总兑换不限", coins[8201].GetComponent<GetRewardItem>().desc.text);
-                Exchange(coins[8201]);
+                Exchange(coins[8201], 2);
                 GameObject popup = Game.Window("ResultReward");
                 Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the gold");
-                Assert.Equal("1000", Label(popup, "bg/icons/item0/num").text);
-                Assert.Equal("1000", player.User["gold"]);
-                Assert.Equal("400", player.User["red_gold"]);
+                Assert.Equal("2000", Label(popup, "bg/icons/item0/num").text);
+                Assert.Equal("2000", player.User["gold"]);
+                Assert.Equal("300", player.User["red_gold"]);
                 GameObject confirm = UIManager.Self.getUIObj("GetRewardConfirm");
-                Game.Until(() => Label(confirm, "bg/alreadyGet").text == "1/3" && Label(confirm, "bg/todayLast").text == "9", "the counts show the exchange");
+                Game.Until(() => Label(confirm, "bg/alreadyGet").text == "2/3" && Label(confirm, "bg/todayLast").text == "8", "the counts show the exchange");
 
                 Game.Click(popup, "");
                 Game.Click(confirm, "bg/closeBtn");
@@ -404,7 +407,7 @@ namespace Monster.Tests
                 Exchange(reds.GetComponentsInChildren<GetRewardItem>().First(i => i.GetComponent<ClickEvent>().intParam == 8101).gameObject);
                 GameObject paid = Game.Window("ChargeRedSuccess");
                 Assert.Equal("关注微信公众号“" + AppSettings.GameConfigConfigParSettings.Get(1).value + "”即可领取红包", Label(paid, "bg/bottom/content").text);
-                Assert.Equal("300", player.User["red_gold"]);
+                Assert.Equal("200", player.User["red_gold"]);
 
                 Game.Click(paid.transform.Find("bg/closeBtn").gameObject, "");
                 Game.Click(exchange, "bg/infoTab");

@@ -32,7 +32,7 @@ namespace UnityEngine.UI
 
     public class Button : Selectable, IPointerClickHandler
     {
-        public class ButtonClickedEvent : UnityEvent { }
+        [System.Serializable] public class ButtonClickedEvent : UnityEvent { }
 
         [SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 
@@ -46,7 +46,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable, IPointerClickHandler
     {
-        public class ToggleEvent : UnityEvent<bool> { }
+        [System.Serializable] public class ToggleEvent : UnityEvent<bool> { }
 
         [SerializeField] bool m_IsOn;
         [SerializeField] ToggleGroup m_Group;
@@ -102,7 +102,7 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public class SliderEvent : UnityEvent<float> { }
+        [System.Serializable] public class SliderEvent : UnityEvent<float> { }
 
         [SerializeField] float m_MinValue;
         [SerializeField] float m_MaxValue = 1f;
@@ -129,7 +129,7 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        public class ScrollEvent : UnityEvent<float> { }
+        [System.Serializable] public class ScrollEvent : UnityEvent<float> { }
 
         [SerializeField] float m_Value;
         [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
