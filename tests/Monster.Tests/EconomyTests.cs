@@ -59,6 +59,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_listing_of_ones_own_opens_its_detail_where_buying_it_is_refused()
+        {
+            FreshProgram.Run(AuctionListingDetail);
+        }
+
+        [Fact]
         public void The_sell_window_opens_only_for_VIP7()
         {
             FreshProgram.Run(AuctionRefusals);
@@ -299,7 +305,7 @@ namespace Monster.Tests
         {
             Game.Click(OpenAuction(city), "bg/myAuctionBtn");
             GameObject mine = Game.Window("MyAuction");
-            Game.Until(() => mine.transform.Find("bg/mid/item1/upItemBtn").gameObject.activeSelf, "the empty slots offer to sell");
+            Game.Until(() => !mine.transform.Find("bg/mid/item1/show").gameObject.activeSelf, "the empty slots offer to sell");
             Game.Click(mine, "bg/mid/item1/upItemBtn");
             return (mine, UIManager.Self.getUIObj("shangjiashangpin"));
         }
@@ -336,7 +342,32 @@ namespace Monster.Tests
                 Game.Click(slot.downBtn.gameObject, "");
                 Game.Click(Game.Window("PopCancle"), "bg/confirmBtn");
                 Game.Until(() => server.Auctions.Count == 0 && player.Items[301] == 3, "the listing is taken down");
-                Assert.True(slot.upItemBtn.activeSelf);
+                Assert.False(slot.showItem.activeSelf);
+            }
+        }
+
+        static void AuctionListingDetail()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["vip"] = "2";
+                server.ListForSale(player, 302, 2, 1000, "");
+                Game.Click(OpenAuction(Game.Login(server)), "bg/myAuctionBtn");
+                GameObject mine = Game.Window("MyAuction");
+                Game.Until(() => Label(mine, "bg/mid/item1/show/orderPrice").text == "1000", "the listing shows in the first slot");
+                Game.Click(mine, "bg/mid/item1");
+                AuctionItemView detail = Game.Window("shangpinxiangqing").GetComponent<AuctionItemView>();
+                Game.Until(() => detail.orderPrice.text == "1000", "the detail shows the listing");
+                Assert.Equal("2", detail.itemCount.text);
+                Assert.Equal(player.User["user_name"], detail.seller.text);
+
+                Game.Click(detail.buyBtn.gameObject, "");
+                Assert.Equal("不能购买自己上架的物品，自己物品只能下架处理", Label(Game.Window("PopWindow"), "bg/desc").text);
+                Assert.DoesNotContain("Index/Auction/pay", server.Commands);
+                Assert.Single(server.Auctions);
+                Assert.Equal("5000", player.User["gold"]);
             }
         }
 
