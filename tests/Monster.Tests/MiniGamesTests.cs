@@ -62,6 +62,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_God_summon_win_played_by_hand_calls_on_the_card_picked_and_keeps_the_gold()
+        {
+            FreshProgram.Run(GodByHand);
+        }
+
+        [Fact]
         public void A_spin_with_too_little_gold_is_refused_before_it_is_asked_and_a_reached_rank_box_pays_once()
         {
             FreshProgram.Run(TreeRules);
@@ -268,6 +274,36 @@ namespace Monster.Tests
             }
         }
     
+        static void GodByHand()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                var god = Open(city, "Joy", "God1Green");
+                Click(god, "bottom/skipBtn");
+                Assert.True(god.transform.Find("bottom/skipMark").gameObject.activeSelf);
+                Assert.Equal(1, PlayerPrefs.GetInt("God1Ctrl_isSkipAnim"));
+
+                Tap(god, "bottom/startBtn");
+                GodSpecialCallView call = null;
+                Game.Until(() => (call = god.GetComponentInChildren<GodSpecialCallView>()) != null, "the special call opened on a win");
+                long win = Model<UserGodFirstRewardResultModel>.Self.Vo.all_reward_view_gold;
+                Assert.Equal(win.ToString(), Text(call.gameObject, "gold").text);
+                Assert.DoesNotContain("Index/God/nextreward", server.Commands);
+
+                Click(call.gameObject, "card2");
+                Game.Until(() => server.Commands.Contains("Index/God/nextreward"), "the card picked was called on");
+                Game.Until(() => god.GetComponentsInChildren<GameEffectComponent>().Any(), "the called win showed");
+                Assert.False(call.gameObject.activeSelf);
+                var next = Model<UserGodNextRewardModel>.Self.Vo;
+                Assert.Equal(win, next.all_normal_gold);
+                Assert.Equal(5000 - 100 + next.all_reward_view_gold, long.Parse(player.User["gold"]));
+                Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
+            }
+        }
+
         static void TreeRules()
         {
             using (var server = Game.Start())
