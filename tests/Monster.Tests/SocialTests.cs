@@ -22,7 +22,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void A_name_the_word_list_refuses_keeps_the_old_name_and_sends_nothing()
+        public void A_name_the_word_list_refuses_or_too_little_gold_keeps_the_old_name_and_sends_nothing()
         {
             FreshProgram.Run(RefusedName);
         }
@@ -103,6 +103,12 @@ namespace Monster.Tests
         public void The_super_fund_shows_the_pool_its_spenders_shares_and_the_last_payout()
         {
             FreshProgram.Run(SuperFund);
+        }
+
+        [Fact]
+        public void All_mail_is_claimed_at_once_and_the_claimed_deleted_at_once()
+        {
+            FreshProgram.Run(AllMail);
         }
 
         static string Text(GameObject win, string path) { return win.transform.Find(path).GetComponent<Text>().text; }
@@ -565,21 +571,53 @@ namespace Monster.Tests
             }
         }
 
+        static void AllMail()
+        {
+            using (var server = Game.Start())
+            {
+                var me = server.Player(Game.Account);
+                server.Mail(me, "One", "a", "1,101,100");
+                server.Mail(me, "Two", "b", "1,101,200");
+                Game.Click(Game.Login(server), "mailBtn");
+                GameObject win = Game.Window("Mail");
+                Transform list = win.transform.Find("bg/list/content");
+                Game.Until(() => list.childCount == 2, "the mails did not show");
+
+                Game.Click(win, "bg/getAllBtn");
+                CloseReward("300");
+                Assert.Equal("300", me.User["gold"]);
+                Assert.All(me.Mails, m => Assert.Equal("1", m["is_get"]));
+
+                Game.Click(win, "bg/deleteAllBtn");
+                Game.Until(() => me.Mails.Count == 0, "the mails were not deleted");
+                Game.Until(() => list.childCount == 0, "the deleted mails still show");
+            }
+        }
+
         static void RefusedName()
         {
             using (var server = Game.Start())
             {
-                server.Player(Game.Account).User["gold"] = "150000";
+                server.Player(Game.Account).User["gold"] = "90000";
                 GameObject city = Game.Login(server);
                 Game.Click(city, "playerInfoBtn");
                 GameObject info = Game.Window("PlayerInfo");
                 Game.Click(info, "bg/changeNameBtn");
-                info.transform.Find("bg/nameField").GetComponent<InputField>().text = "the fuck";
+                Type(info, "bg/nameField", "the fuck");
                 Game.Click(info, "bg/keepNameBtn");
 
                 Game.Until(() => Tip() == "修改名字包含非法字符，修改失败", "no tip of the refused name");
                 Assert.Equal(Game.Account, Text(info, "bg/name"));
                 Assert.Null(UIManager.Self.getUIObj("PopCancle"));
+
+                Pause();
+                Game.Click(info, "bg/changeNameBtn");
+                Type(info, "bg/nameField", "Hunter");
+                Pause();
+                Game.Click(info, "bg/keepNameBtn");
+                Confirm();
+                Game.Until(() => Tip() == "金币不足，改名失败!", "no tip of too little gold");
+                Game.Until(() => Text(info, "bg/name") == Game.Account, "the old name did not come back");
                 Assert.DoesNotContain("Index/User/rename", server.Commands);
             }
         }
