@@ -1,4 +1,5 @@
-// Stand-in for the game server (not rebuilt): the commands of the battle (mode select, battle data, kills, weapon level, results, guide).
+// Stand-in for the game server (not rebuilt): the commands of the battle (mode select, battle data, kills, weapon level, results, guide:
+// its steps and the newbie reward).
 // A stage's monsters are made from the client's stage tables (stage_monster row 1 normal, 2 high, 3 red: its
 // queue1 ids in turn, nums of them a wave; stage_common's boss at the end of the last normal wave), each
 // kill pays as the client counts it: drop_bet per weapon level, less the weapon level spent; dead_gold souls.
@@ -36,8 +37,11 @@ namespace GameServer
                     int nums = int.Parse(stage["nums"]), waves = type == "MONSTER_TYPE_NORMAL" ? 3 : 1, n = 0;
                     string boss = Table("stage_common").FirstOrDefault(r => r["ID"] == player.User["common_level"])?["boss"];
                     for (int wave = 1; wave <= waves; wave++)
-                        for (int s = 1; s <= nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0); s++)
-                            AddMonster(player, type, s > nums ? boss : ids[n++ % ids.Length], wave, s, wave == waves && s == nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0));
+                    {
+                        int count = nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0);
+                        for (int s = 1; s <= count; s++)
+                            AddMonster(player, type, s > nums ? boss : ids[n++ % ids.Length], wave, s, s == count);
+                    }
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(player.User)),
                         Block("UPDATE_GAME_CONFIG_GOLD_WEAPON", Table("gold_weapon").Select(r => new Dictionary<string, string>(r) { ["id"] = r["ID"] }).ToArray()),
@@ -65,6 +69,16 @@ namespace GameServer
                 case "Index/Common/passcommon":
                     player.User["common_level"] = (int.Parse(player.User["common_level"]) + 1).ToString();
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));
+                case "Index/User/new_player_reward":
+                    // Once: the gold of the config row newRewardMax (12).
+                    if (player.User.TryGetValue("player_reward", out var got) && got != "0") return Reply(1004, "taken");
+                    string reward = Table("config").First(r => r["ID"] == "12")["value"];
+                    player.User["player_reward"] = reward;
+                    player.User["gold"] = (long.Parse(player.User["gold"]) + long.Parse(reward)).ToString();
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));
+                case "Index/User/changeGuide":
+                    player.User["guide_index"] = f["guide_index"];
+                    return Reply(0, "");
             }
             return null;
         }

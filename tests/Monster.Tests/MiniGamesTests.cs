@@ -55,6 +55,18 @@ namespace Monster.Tests
             button.OnPointerUp(new PointerEventData(null));
         }
 
+        [Fact]
+        public void The_God_summon_turns_the_cards_on_auto_calls_on_a_win_and_keeps_the_gold()
+        {
+            FreshProgram.Run(God);
+        }
+
+        [Fact]
+        public void A_spin_with_too_little_gold_is_refused_before_it_is_asked_and_a_reached_rank_box_pays_once()
+        {
+            FreshProgram.Run(TreeRules);
+        }
+
         /// <summary>The game's window, opened from its hub's button, the hub from the main city's.</summary>
         static GameObject Open(GameObject city, string hub, string game)
         {
@@ -205,6 +217,77 @@ namespace Monster.Tests
                 Assert.Equal("2", player.Yaochi["item_5_level"]);
                 Game.Until(() => Text(pool, "bottom/win").text == win.ToString(), "the last group flew to the list");
                 Assert.Equal(Model<YaochiResultModel>.Self.resultList[0].init_items, Model<YaochiModel>.Self.lastResult);
+            }
+        }
+    
+        static void God()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                var god = Open(city, "Joy", "God1Green");
+                PlayerLoop.RunFrames(1);
+                Assert.Equal("100", Text(god, "bottom/lineLv").text);
+                Click(god, "bottom/lineUpBtn");
+                Assert.Equal("200", Text(god, "bottom/lineLv").text);
+
+                Hold(god, "bottom/startBtn");
+                Game.Until(() => server.Commands.Count(c => c == "Index/God/reward") == 2, "auto play drew again");
+                Game.Until(() => god.GetComponentsInChildren<GameEffectComponent>().Any(), "the second draw's reward showed");
+                Click(god, "bottom/autoBtn");
+                var mask = god.transform.Find("mask").gameObject;
+                Game.Until(() => !mask.activeSelf && !god.GetComponentsInChildren<GameEffectComponent>().Any(), "the last draw ended");
+                PlayerLoop.RunFrames(30);
+                Assert.Equal(2, server.Commands.Count(c => c == "Index/God/reward"));
+                Assert.True(god.transform.Find("bottom/startBtn").gameObject.activeSelf);
+                var draw = Model<UserGodFirstRewardResultModel>.Self.Vo;
+                Assert.Equal(9, draw.view.Count);
+                Assert.Equal(draw.view.Count(v => v <= 5), draw.gods_index.Count);
+                Assert.Equal(draw.all_reward_view_gold > 0, server.Commands.Contains("Index/God/nextreward"));
+                Assert.Equal(400, player.GameSpend["God"]);
+                Assert.Equal(5000 + player.GameWin["God"], long.Parse(player.User["gold"]));
+                Game.Until(() => Text(god, "bottom/gold").text == player.User["gold"], "the gold shows what the server kept");
+
+                Click(god, "top/poolBtn");
+                var pool = Game.Window("GodBetInfo");
+                Game.Until(() => Text(pool, "bg/pool").text == "400", "the pool showed the bets");
+                Assert.False(pool.transform.Find("bg/top").gameObject.activeSelf);
+                Click(pool, "bg/closeBtn");
+                Click(god, "top/infoBtn");
+                var info = Game.Window("GodInfo");
+                PlayerLoop.RunFrames(1);
+                Assert.Equal("2", Text(info, "bg/rate2").text);
+            }
+        }
+    
+        static void TreeRules()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "50";
+                player.GameSpend["Tree"] = 15000;
+                var city = Game.Login(server);
+                var tree = Open(city, "Joy", "MagicTree");
+                Game.Until(() => Text(tree, "top/goldNum").text == Functions.convertLongNum2ShortStr(15000, 6), "the gold spent showed");
+                Assert.True(tree.transform.Find("top/rank1/effect").gameObject.activeSelf);
+                Assert.False(tree.transform.Find("top/rank2/effect").gameObject.activeSelf);
+                Assert.False(tree.transform.Find("top/rank2").GetComponent<ClickEvent>().enabled);
+
+                Click(tree, "top/rank1");
+                Game.Until(() => Text(tree, "top/goldNum").text == Functions.convertLongNum2ShortStr(5000, 6), "the box's gold was spent");
+                Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
+                Assert.False(tree.transform.Find("top/rank1/effect").gameObject.activeSelf);
+                Assert.Equal(long.Parse(player.User["red_gold"]), Model<PlayerModel>.Self.Vo.redGold);
+
+                Tap(tree, "bottom/startBtn");
+                Game.Window("Save");
+                Assert.DoesNotContain("Index/Tree/reward_result", server.Commands);
+                Assert.Equal("50", player.User["gold"]);
+                Assert.True(tree.transform.Find("bottom/startBtn").gameObject.activeSelf);
+                Assert.False(tree.transform.Find("mask").gameObject.activeSelf);
             }
         }
     }
