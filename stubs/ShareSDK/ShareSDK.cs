@@ -45,7 +45,7 @@ namespace cn.sharesdk.unity3d
         {
             int reqID = ++lastReqID;
             data = data ?? new Hashtable();
-            if (state == ResponseState.Fail) data["msg"] = "not authorized";
+            if (state == ResponseState.Fail && !data.ContainsKey("msg")) data["msg"] = "not authorized";
             if (handler != null) handler(reqID, state, type, data);
             return reqID;
         }
@@ -54,7 +54,7 @@ namespace cn.sharesdk.unity3d
         public int GetUserInfo(PlatformType type) { return Answer(showUserHandler, ResponseState.Fail, type); }
         public int ShowShareContentEditor(PlatformType type, ShareContent content)
         {
-            if (FailShares) return Answer(shareHandler, ResponseState.Fail, type);
+            if (FailShares) return Answer(shareHandler, ResponseState.Fail, type, new Hashtable { ["msg"] = "share failed" });
             var shared = new Hashtable(content.content) { ["platform"] = type };
             Shared.Add(shared);
             return Answer(shareHandler, ResponseState.Success, type, new Hashtable(shared));
