@@ -276,6 +276,31 @@ namespace Monster.Tests
             FreshProgram.Run(SkipGuide);
         }
 
+        [Fact]
+        public void A_new_player_s_first_battle_is_guided_from_its_first_step()
+        {
+            FreshProgram.Run(GuidedBattle);
+        }
+
+        static void GuidedBattle()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "5000";
+                GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
+                Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
+                GameContext.bootConfig.ignoreGuide = false;
+                Program.Click(loginBtn);
+                EnterBattle(Game.Window("MainCity", () => Time.timeScale == 1f), "normalBtn");
+
+                GameObject step = null;
+                Game.Until(() => (step = GameObject.Find("WarField/Stage/PetField/SeatTable/guide1(Clone)")) != null, "the battle guide did not show its first step");
+                Assert.Equal("拖动宠物合成更强的宠物", step.transform.Find("dialog/Text").GetComponent<Text>().text);
+                Assert.Equal(E_Guide.MergePet, GuideMgr.Self.CurGuide);
+                Assert.Null(GameObject.Find("MainCity/treasure"));
+            }
+        }
+
         static void SkipGuide()
         {
             using (var server = Game.Start())

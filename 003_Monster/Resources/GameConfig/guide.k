@@ -1,5 +1,5 @@
 ID	name	path	anim	delay	repeatNum	skipPosX	skipPosY	isModal	tip
-1			guide		1				
+1		WarField/Stage/PetField/SeatTable	guide		1				拖动宠物合成更强的宠物
 2			guide		1				
 3			guide		1				
 4			guide		1				
