@@ -11,7 +11,7 @@ namespace Monster.Tests
     public class TasksTests
     {
         [Fact]
-        public void A_finished_daily_task_is_claimed_and_its_reward_and_points_show()
+        public void A_finished_daily_task_is_claimed_and_its_reward_and_points_show_and_an_unfinished_one_goes_to_its_module()
         {
             FreshProgram.Run(DailyTaskClaim);
         }
@@ -62,6 +62,30 @@ namespace Monster.Tests
         public void A_video_that_fails_to_load_or_past_the_days_limit_claims_nothing()
         {
             FreshProgram.Run(VideoRefused);
+        }
+
+        [Fact]
+        public void A_red_packet_task_of_the_months_recharge_is_claimed_and_the_tabs_show_the_other_tables()
+        {
+            FreshProgram.Run(RedPacketTask);
+        }
+
+        [Fact]
+        public void HappyJoy_shows_the_players_whose_win_of_the_day_reached_the_chosen_level()
+        {
+            FreshProgram.Run(HappyJoy);
+        }
+
+        [Fact]
+        public void The_video_monster_dying_in_battle_offers_a_video_that_claims_its_soul_times_the_setting()
+        {
+            FreshProgram.Run(MonsterVideo);
+        }
+
+        [Fact]
+        public void The_spend_tasks_open_from_the_red_packet_tasks_and_a_finished_one_is_claimed()
+        {
+            FreshProgram.Run(RedPacketTaskHappy);
         }
 
         /// <summary>Opens a window from the main city's button and waits until its rows of type T are loaded.</summary>
@@ -122,6 +146,10 @@ namespace Monster.Tests
                 Assert.Equal("10", Game.Window("DailyTask").GetComponent<DailyTaskView>().currentRewardNum.text);
                 Assert.Equal("day", player.TasksClaimed[1001]);
                 Assert.Equal("200", player.User["gold"]);
+                CloseReward();
+
+                Program.Click(kill.goBtn);
+                Game.Window("HeroAltar");
             }
         }
     
@@ -319,6 +347,108 @@ namespace Monster.Tests
                 Game.Click(win, "bg/viewBtn");
                 Assert.Equal("今日视频赚金已经售罄", Tip());
                 Assert.Equal(1, Sent(server, "Index/Video/reward"));
+            }
+        }
+    
+        static void RedPacketTask()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.MonthRecharge = 6;
+                player.DayRecord["win_gold_amount"] = "15000";
+                GameObject city = Game.Login(server);
+                var rows = Open<RedPacketTaskItem>(city, "redPacketTaskBtn", "RedPacketTask", 2);
+                GameObject win = Game.Window("RedPacketTask");
+                Assert.True(win.transform.Find("bg/chargeTitle").gameObject.activeSelf);
+                RedPacketTaskItem six = rows.Single(r => r.getBtn.GetComponent<ClickEvent>().intParam == 7100);
+                Assert.False(rows.Single(r => r != six).getBtn.activeSelf);
+
+                Program.Click(six.getBtn);
+                Reward(0);
+                Assert.Equal("RED_CHEER", player.TasksClaimed[7100]);
+                Assert.Equal("10", player.User["red_gold"]);
+                Game.Until(() => win.GetComponentsInChildren<RedPacketTaskItem>().Any(r => r.getBtn.GetComponent<ClickEvent>().intParam == 7100
+                    && Text(r.getBtn.transform, "Text") == "已领取"), "the claim did not show");
+                CloseReward();
+
+                Game.Click(win, "bg/tabs/dayJoyTab");
+                Game.Until(() => win.GetComponentsInChildren<RedPacketTaskItem>().Any(r => r.processText.text == "15000/20000"), "the day's win did not show");
+                Assert.True(win.transform.Find("bg/dayTit").gameObject.activeSelf);
+            }
+        }
+    
+        static void HappyJoy()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player("player2").DayRecord["win_gold_amount"] = "200000";
+                server.Player(Game.Account).DayRecord["win_gold_amount"] = "50000";
+                GameObject city = Game.Login(server);
+                Game.Click(city, "happyJoyBtn");
+                GameObject win = Game.Window("HappyJoy");
+                var view = win.GetComponent<HappyJoyView>();
+                Game.Until(() => view.achievementNum.text == "2/10", "the first level's players did not show");
+                Assert.Equal("2", view.myRank.text);
+                Assert.Equal("1万", view.goldNumTexts[0].text);
+                Transform content = view.content;
+                Game.Until(() => content.GetComponentsInChildren<HappyJoyIconView>().Select(p => p.nameText.text)
+                    .SequenceEqual(new[] { "player2", "player1" }), "the players did not show in rank order");
+
+                Game.Click(win, "bg/level2Btn");
+                Game.Until(() => view.achievementNum.text == "1/5", "the second level did not show");
+                Assert.Equal("未上榜", view.myRank.text);
+                Game.Click(win, "bg/beforeBtn");
+                Game.Until(() => view.achievementNum.text == "0/5", "yesterday's list was not empty");
+
+                Game.Click(win, "bg/infoBtn");
+                Transform rules = Game.Window("HappyJoyInfo").transform;
+                Assert.Equal(new[] { "10.0万", "5", "10张" }, new[] { "t1", "t2", "t3" }.Select(t => Text(rules, "bg/row2/" + t)));
+            }
+        }
+    
+        static void MonsterVideo()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Formation[0] = "20001";
+                GameObject city = Game.Login(server);
+                Game.Click(city, "patternSelectBtn");
+                Game.Click(Game.Window("PatternSelect"), "normalBtn");
+                Game.Window("WarField", () => Time.timeScale == 1f);
+                // The stages hold no video monster (13004): the monsters that walk in are taken for it.
+                Game.Until(() => Battle.monsterAIList.Count > 0, "no monster came");
+                foreach (var m in Battle.monsterAIList) m.MonsterId = 13004;
+
+                GameObject win = Game.Window("VideoMonsterDie", null);
+                Assert.Equal("x10", Text(win.transform, "bottom/moneyNum"));
+                long soul = long.Parse(player.User["soul"]);
+                Game.Click(win, "bg/viewBtn");
+                Assert.Equal("10", Reward(0));
+                Assert.Equal(1, player.Videos["special_video_count"]);
+                Assert.Equal(soul + 10, long.Parse(player.User["soul"]));
+            }
+        }
+    
+        static void RedPacketTaskHappy()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.DayRecord["shuangfang_spend"] = "12000";
+                GameObject city = Game.Login(server);
+                Open<RedPacketTaskItem>(city, "redPacketTaskBtn", "RedPacketTask", 2);
+                var rows = Open<RedPacketTaskItem>(Game.Window("RedPacketTask"), "bg/happyBtn", "RedPacketTaskHappy", 2);
+                GameObject win = Game.Window("RedPacketTaskHappy");
+                Assert.Equal("0y", Text(win.transform, "bg/dayNum"));
+                RedPacketTaskItem done = rows.Single(r => r.processText.text == "10000/10000");
+
+                Program.Click(done.getBtn);
+                Reward(0);
+                Assert.Equal("RED_DAY_SHUANGFANG", player.TasksClaimed[6500]);
+                Assert.Equal("10", player.User["red_gold"]);
             }
         }
     }
