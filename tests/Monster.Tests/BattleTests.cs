@@ -330,6 +330,33 @@ namespace Monster.Tests
             }
         }
 
+        [Fact]
+        public void A_hero_s_skill_seat_lights_when_ready_and_its_click_casts_the_skill_and_starts_its_cool_down()
+        {
+            FreshProgram.Run(HeroSkill);
+        }
+
+        static void HeroSkill()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Formation[0] = "20001";
+                var war = EnterBattle(Game.Login(server), "normalBtn");
+                Transform seat = war.transform.Find("skills/skill1");
+                Game.Until(() => seat.Find("Fx_mrfz_ui_anniu2(Clone)") != null, "the ready skill did not light its seat");
+                Assert.Equal("", seat.Find("cdText").GetComponent<Text>().text);
+
+                Monster.Core.HeroAI hero = null;
+                Game.Until(() => (hero = Battle.heroAIList.Find(h => !h.IsNpc)) != null && hero.CurrentStatus == Monster.Core.BaseAI.STATUS_ATTACK, "the hero met no monster");
+                ClickFree(war, "skills/skill1");
+                Game.Until(() => seat.Find("cdText").GetComponent<Text>().text == "9", "the skill's cool-down did not show");
+                Assert.False(seat.Find("Fx_mrfz_ui_anniu2(Clone)").gameObject.activeSelf);
+            }
+        }
+
         static void ModeSelectAndHubs()
         {
             using (var server = Game.Start())
