@@ -111,7 +111,13 @@ namespace UnityEngine
         }
         public T[] GetComponents<T>() { return _components.Where(c => c is T && !c._destroyed).Cast<T>().ToArray(); }
         public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        /// <summary>As in Unity, the object's own components are found even when it is inactive; the active
+        /// check is for its children.</summary>
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            T own = GetComponents<T>().FirstOrDefault();
+            return own != null ? own : GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        }
         public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {

@@ -68,6 +68,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_honour_God_draw_flies_its_gods_to_their_seats_and_offers_the_special_call_on_a_win()
+        {
+            FreshProgram.Run(HonorGodDraw);
+        }
+
+        [Fact]
         public void A_spin_with_too_little_gold_is_refused_before_it_is_asked_and_a_reached_rank_box_pays_once()
         {
             FreshProgram.Run(TreeRules);
@@ -300,6 +306,26 @@ namespace Monster.Tests
                 var next = Model<UserGodNextRewardModel>.Self.Vo;
                 Assert.Equal(win, next.all_normal_gold);
                 Assert.Equal(5000 - 100 + next.all_reward_view_gold, long.Parse(player.User["gold"]));
+                Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
+            }
+        }
+
+        static void HonorGodDraw()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                var god = Open(city, "Honor", "HonorGod");
+                Tap(god, "bottom/startBtn");
+                Game.Until(() => server.Commands.Contains("Index/Honorgod/reward"), "the draw was asked for");
+                var reward = god.transform.Find("rewardView").gameObject;
+                Game.Until(() => reward.activeSelf, "the gods flew to their seats and the win was offered");
+                long win = Model<UserHonorGodFirstRewardResultModel>.Self.Vo.all_reward_view_gold;
+                Assert.True(win > 0);
+                Assert.Equal(win.ToString(), Text(reward, "gold").text);
+                Assert.Equal(5000 - 100 + win, long.Parse(player.User["gold"]));
                 Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
             }
         }
