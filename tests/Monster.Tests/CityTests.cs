@@ -68,7 +68,7 @@ namespace Monster.Tests
                 Game.Until(() => info.text == "今晚维护两小时", "the first notice did not show");
                 var titles = board.GetComponentsInChildren<ClickEvent>().Where(e => e.cmd == E_Cmd.showNoticeContent && e.gameObject.activeSelf).ToList();
                 Assert.Equal(new[] { "停服维护", "新活动" }, titles.Select(t => t.GetComponentInChildren<Text>().text));
-                Tap(titles[1].gameObject);
+                Game.Click(titles[1].gameObject, "");
                 Assert.Equal("砸蛋活动开启\n快来参加", info.text);
             }
         }
@@ -126,7 +126,7 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var city = City(server);
-                Tap(city, "shopBtn");
+                Game.Click(city, "shopBtn");
                 var shop = Game.Window("Shop");
                 ClickItemInfo item = null;
                 Game.Until(() => (item = shop.GetComponentsInChildren<ClickItemInfo>().FirstOrDefault(i => i.itemId > 0)) != null, "the shop shows no item");
@@ -168,26 +168,26 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var city = City(server);
-                Tap(city, "copyIdBtn");
+                Game.Click(city, "copyIdBtn");
                 GameObject tip = null;
                 Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip");
                 Assert.Equal("成功复制微信公众号名称", tip.transform.Find("bg/tips").GetComponent<Text>().text);
                 Assert.Equal(AppSettings.GameConfigConfigParSettings.Get(1).value, UniClipboard.GetText());
 
-                Tap(city, "settingBtn");
+                Game.Click(city, "settingBtn");
                 Game.Window("GameSetting");
                 string answered = null;
                 UIManager.Self.popConfirm("金币不足", "金币不足请前往充值", () => answered = "ok", () => answered = "cancel");
                 var confirm = Game.Window("PopCancle");
                 Assert.Equal("PopCancle", UIManager.Self.CurWin);
-                Tap(confirm, "bg/closeBtn");
+                Game.Click(confirm, "bg/closeBtn");
                 Closed("PopCancle");
                 Assert.Equal("cancel", answered);
                 Assert.Equal("GameSetting", UIManager.Self.CurWin);
 
                 Wait(0.3f);
                 UIManager.Self.popConfirm("金币不足", "金币不足请前往充值", () => answered = "ok", () => answered = "cancel");
-                Tap(Game.Window("PopCancle"), "bg/confirmBtn");
+                Game.Click(Game.Window("PopCancle"), "bg/confirmBtn");
                 Closed("PopCancle");
                 Assert.Equal("ok", answered);
                 Assert.NotNull(UIManager.Self.getUIObj("GameSetting"));
@@ -207,7 +207,7 @@ namespace Monster.Tests
                 ErrorMsg.dealErrMsg(ErrorMsg.ERROR_SYS_MAINTAIN, "Index/Shop/buy");
                 var win = Game.Window("PopWindow");
                 Assert.Equal("服务器维护中，稍后重试", Desc(win));
-                Tap(win, "bg/confirmBtn");
+                Game.Click(win, "bg/confirmBtn");
                 Closed("PopWindow");
 
                 ErrorMsg.dealErrMsg(424242, "Index/Shop/buy");
@@ -263,11 +263,11 @@ namespace Monster.Tests
                 var city = City(server);
                 GameObject dot = city.transform.Find("dailyTaskDot/redPoint").gameObject;
                 Game.Until(() => dot.activeSelf, "no red dot for the login task");
-                Tap(city, "dailyTaskBtn");
+                Game.Click(city, "dailyTaskBtn");
                 var win = Game.Window("DailyTask");
                 DailyTaskItem login = null;
                 Game.Until(() => (login = win.GetComponentsInChildren<DailyTaskItem>().FirstOrDefault(r => r.Id == 1001)) != null, "no login task");
-                Tap(login.getBtn);
+                Game.Click(login.getBtn, "");
                 Game.Until(() => server.Player(Game.Account).TasksClaimed.ContainsKey(1001), "the claim did not reach the server");
                 Game.Until(() => !dot.activeSelf, "the red dot stayed after the claim");
             }
@@ -345,21 +345,21 @@ namespace Monster.Tests
                 Returning(server);
                 var city = Game.Login(server);
                 var board = Game.Window("Notice");
-                Tap(city, "settingBtn");
+                Game.Click(city, "settingBtn");
                 Wait(0.5f);
                 Assert.Null(UIManager.Self.getUIObj("GameSetting"));
 
                 // The events come in the order of their login_showing: the eggs (1) before the holiday sale (4).
-                Tap(board, "bg/closeBtn");
+                Game.Click(board, "bg/closeBtn");
                 var egg = Game.Window("BreakEgg");
                 Assert.Null(UIManager.Self.getUIObj("Notice"));
                 Assert.Null(UIManager.Self.getUIObj("HolidaySale"));
-                Tap(egg, "bg/closeBtn");
-                Tap(Game.Window("HolidaySale"), "bg/closeBtn");
+                Game.Click(egg, "bg/closeBtn");
+                Game.Click(Game.Window("HolidaySale"), "bg/closeBtn");
                 Closed("HolidaySale");
                 Wait(0.5f);
                 Assert.Null(UIManager.Self.getUIObj("TurnTable"));
-                Tap(city, "settingBtn");
+                Game.Click(city, "settingBtn");
                 Game.Window("GameSetting");
             }
         }
@@ -377,7 +377,7 @@ namespace Monster.Tests
         {
             Returning(server);
             var city = Game.Login(server);
-            Tap(Game.Window("Notice"), "bg/closeBtn");
+            Game.Click(Game.Window("Notice"), "bg/closeBtn");
             Game.Until(() => UIManager.Self.getUIObj("Notice") == null, "the notice board did not close");
             return city;
         }
@@ -387,37 +387,30 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var city = City(server);
-                Tap(city, "settingBtn");
+                Game.Click(city, "settingBtn");
                 var win = Game.Window("GameSetting");
                 win.transform.Find("bg/music").GetComponent<Slider>().value = 0.3f;
                 Assert.Equal(0.3f, AudioManager.Self.BgSource.volume);
-                Tap(win, "bg/shadow");
+                Game.Click(win, "bg/shadow");
                 Assert.Equal("关闭", win.transform.Find("bg/shadow/desc").GetComponent<Text>().text);
                 Assert.True(SettingCtrl.Self.offShadow);
-                Tap(win, "bg/confirmBtn");
+                Game.Click(win, "bg/confirmBtn");
                 Game.Until(() => UIManager.Self.getUIObj("GameSetting") == null, "save did not close the settings");
                 Assert.Equal(0.3f, PlayerPrefs.GetFloat("music"));
                 Assert.Equal(0f, PlayerPrefs.GetFloat("shadow"));
 
                 Wait(0.3f);
-                Tap(city, "settingBtn");
+                Game.Click(city, "settingBtn");
                 win = Game.Window("GameSetting");
                 var music = win.transform.Find("bg/music").GetComponent<Slider>();
                 Assert.Equal(0.3f, music.value);
                 music.value = 0.9f;
                 Assert.Equal(0.9f, AudioManager.Self.musicVolume);
-                Tap(win, "bg/cancleBtn");
+                Game.Click(win, "bg/cancleBtn");
                 Game.Until(() => UIManager.Self.getUIObj("GameSetting") == null, "cancel did not close the settings");
                 Assert.Equal(0.3f, AudioManager.Self.musicVolume);
                 Assert.Equal(0.3f, PlayerPrefs.GetFloat("music"));
             }
-        }
-
-        /// <summary>A click once no request is on its way (ClickEvent takes no click meanwhile; the ping goes every 5 s).</summary>
-        static void Tap(GameObject root, string path = "")
-        {
-            Game.Until(() => !HttpClient.inModal, "a request did not come back");
-            Game.Click(root, path);
         }
 
         /// <summary>Lets game time pass, as between two clicks of a user (a button takes no second click within 0.2 s).</summary>
@@ -456,12 +449,12 @@ namespace Monster.Tests
                 GameObject confirm = Game.Window("PopCancle");
                 Assert.Equal("登录凭证失效，请联系客服", confirm.transform.Find("bg/desc").GetComponent<Text>().text);
                 Assert.False(Boot.I.isReady);
-                Tap(confirm, "bg/confirmBtn");
+                Game.Click(confirm, "bg/confirmBtn");
 
                 GameLoginView login = null;
                 Game.Until(() => (login = LoginView()) != null && login.loginBtn.activeInHierarchy, "the login view did not show again");
                 Assert.True(first == null, "the main city was left");
-                Tap(login.loginBtn);
+                Game.Click(login.loginBtn, "");
                 var city = Game.Window("MainCity");
                 Assert.Equal(2, server.Commands.FindAll(c => c == "Index/User/login").Count);
                 Assert.Equal("signed-in-elsewhere", HttpClient.token);

@@ -113,12 +113,6 @@ namespace Monster.Tests
         }
 
         /// <summary>The text of UIManager's short message, once it shows.</summary>
-        static string Tip()
-        {
-            GameObject tip = null;
-            Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "a tip shows");
-            return Label(tip, "bg/tips").text;
-        }
 
         static Text Label(GameObject root, string path) { return root.transform.Find(path).GetComponent<Text>(); }
 
@@ -183,7 +177,7 @@ namespace Monster.Tests
                 GameObject boost = war.transform.Find("itemEffect/atk").gameObject;
                 Game.Until(() => boost.activeSelf, "the attack boost shows");
                 Assert.Equal(0.5f, GameConfig.ExtTempItem_ATTACK_RATE);
-                Assert.Equal("使用成功", Tip());
+                Assert.Equal("使用成功", Game.Tip());
                 Assert.Equal(1, player.Items[301]);
                 Game.Until(() => items[301].nameText.text == "item301 X 1", "the bag counts the item used");
             }
@@ -202,7 +196,7 @@ namespace Monster.Tests
                 Game.Click(items[301].useBtn, "");
                 Assert.Equal("在战场上才能使用物品", Label(Game.Window("PopWindow"), "bg/desc").text);
                 Game.Click(items[302].buyBtn, "");
-                Assert.Equal("石油不足，可以前往商店购买", Tip());
+                Assert.Equal("石油不足，可以前往商店购买", Game.Tip());
                 Assert.DoesNotContain(server.Commands.Skip(sent), c => c.StartsWith("Index/Shop/"));
                 Assert.Equal(2, player.Items[301]);
             }
@@ -233,7 +227,7 @@ namespace Monster.Tests
                 Game.Until(() => UIManager.Self.getUIObj("ResultReward") == null, "the popup closes");
                 int sent = server.Commands.Count;
                 Game.Click(card, "bg/normal/getBtn");
-                Assert.Equal("您已经领取过今天的奖励", Tip());
+                Assert.Equal("您已经领取过今天的奖励", Game.Tip());
                 Assert.DoesNotContain(server.Commands.Skip(sent), c => c == "Index/Event/yk_reward");
             }
         }
@@ -324,7 +318,7 @@ namespace Monster.Tests
                 // A price under the setting's floor is refused before a request.
                 Label(sell, "bg/price").text = "50";
                 Game.Click(sell, "bg/sellBtn");
-                Assert.Equal("售卖物品售价不能低于100", Tip());
+                Assert.Equal("售卖物品售价不能低于100", Game.Tip());
                 Assert.DoesNotContain("Index/Auction/add", server.Commands);
                 Label(sell, "bg/price").text = "500";
                 Game.Click(sell, "bg/addBtn");
@@ -459,7 +453,7 @@ namespace Monster.Tests
                 player.User["vip"] = "1";
                 var reds = OpenExchange(Game.Login(server), 1, "redPage", 2);
                 Game.Click(reds[8102], "");
-                Assert.Equal("该红包需要VIP3才能兑换", Tip());
+                Assert.Equal("该红包需要VIP3才能兑换", Game.Tip());
                 Exchange(reds[8101]);
                 Assert.Equal("尚未绑定手机，请绑定", Label(Game.Window("PopCancle"), "bg/desc").text);
                 Assert.DoesNotContain("Index/redpack/swap", server.Commands);
@@ -661,7 +655,7 @@ namespace Monster.Tests
                 Game.Until(() => content.childCount == 1, "the diamond page shows its good");
                 int sent = server.Commands.Count(c => c == "Index/Shop/Pay");
                 Game.Click(content.GetComponentInChildren<ShopItem>().buyBtn, "");
-                Assert.Equal("石油不足，可以前往商店购买", Tip());
+                Assert.Equal("石油不足，可以前往商店购买", Game.Tip());
                 Assert.Equal(sent, server.Commands.Count(c => c == "Index/Shop/Pay"));
             }
         }

@@ -53,6 +53,14 @@ namespace Monster.Tests
             Program.Click(node.gameObject);
         }
 
+        /// <summary>The text of the tip the game pops (UIManager.popTip), once one shows.</summary>
+        public static string Tip()
+        {
+            GameObject tip = null;
+            Until(() => (tip = GameObject.Find("PopTip")) != null && tip.activeInHierarchy, "no tip showed");
+            return tip.transform.Find("bg/tips").GetComponent<UnityEngine.UI.Text>().text;
+        }
+
         /// <summary>Runs frames until the condition holds, failing the test if it never does.</summary>
         public static void Until(Func<bool> condition, string what, float seconds = 30f)
         {

@@ -116,12 +116,6 @@ namespace Monster.Tests
         }
 
         /// <summary>The text of the short tip UIManager.popTip shows, once it shows.</summary>
-        static string Tip()
-        {
-            GameObject tip = null;
-            Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip showed");
-            return Text(tip.transform, "bg/tips");
-        }
 
         static int Sent(GameServer.Server server, string cmd) { lock (server) return server.Commands.Count(c => c == cmd); }
 
@@ -180,7 +174,7 @@ namespace Monster.Tests
                 CloseReward();
 
                 Program.Click(rows.Single(r => r.Id == 1001).getBtn);
-                Assert.Equal("奖励已领取", Tip());
+                Assert.Equal("奖励已领取", Game.Tip());
                 Assert.Equal(2, Sent(server, "Index/Task/dofinish"));
             }
         }
@@ -244,7 +238,7 @@ namespace Monster.Tests
                 CloseReward();
 
                 Program.Click(view.getBtn);
-                Assert.Equal("一天只能领取一次", Tip());
+                Assert.Equal("一天只能领取一次", Game.Tip());
                 Assert.Equal(1, Sent(server, "Index/Task/dofinish"));
             }
         }
@@ -263,7 +257,7 @@ namespace Monster.Tests
                 Assert.Equal("4000", Text(view.rewardItems[3].transform, "num"));
 
                 Game.Click(win, "bg/breakTenBtn");
-                Assert.Equal("所需的锤子数量不足", Tip());
+                Assert.Equal("所需的锤子数量不足", Game.Tip());
                 Assert.Equal(0, Sent(server, "Index/Event/egg_break"));
 
                 Game.Click(win, "bg/breakOneBtn");
@@ -296,7 +290,7 @@ namespace Monster.Tests
                 Assert.Equal("300", Text(view.rewardList[2].transform, "bg/num"));
 
                 Game.Click(win, "bg/tenTimeBtn");
-                Assert.Equal("背包中物品数量不足", Tip());
+                Assert.Equal("背包中物品数量不足", Game.Tip());
                 Assert.Equal(0, Sent(server, "Index/Event/turntable"));
 
                 Game.Click(win, "bg/oneTimeBtn");
@@ -337,7 +331,7 @@ namespace Monster.Tests
                 GameObject win = Game.Window("VideoMoney");
                 ByteDance.Union.AdNative.FailRewardVideos = true;
                 Game.Click(win, "bg/viewBtn");
-                Assert.Equal("视频加载出错，暂无可用视频", Tip());
+                Assert.Equal("视频加载出错，暂无可用视频", Game.Tip());
                 Assert.Equal(0, Sent(server, "Index/Video/reward"));
 
                 ByteDance.Union.AdNative.FailRewardVideos = false;
@@ -345,7 +339,7 @@ namespace Monster.Tests
                 Reward(0);
                 CloseReward();
                 Game.Click(win, "bg/viewBtn");
-                Assert.Equal("今日视频赚金已经售罄", Tip());
+                Assert.Equal("今日视频赚金已经售罄", Game.Tip());
                 Assert.Equal(1, Sent(server, "Index/Video/reward"));
             }
         }
