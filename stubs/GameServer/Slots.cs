@@ -3,7 +3,8 @@
 // free spins remain), picks each of the 15 cells at random from the game's power rows, pays each of the first
 // line_count lines of the line rows whose first symbols repeat (gold_bet x power<n> of that symbol's row),
 // and adds rate1 % of the stake to the game's pool. HonorFruit's and Fruit3Green's stakes also count toward
-// their rank red packets (info, swap_red {red_id}: the reward rows, as the mini-games' trees).
+// their rank red packets (info, swap_red {red_id}: the reward rows, as the mini-games' trees); Fruit4Green's and
+// Fruit5Green's fill their super red packets (as the lucky tree's).
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -42,6 +43,8 @@ namespace GameServer
             public string Bet, Line, Power, Data, Reward, Pool, PoolWinners;
             /// <summary>The rank red packets: the player's spend toward them and their rows (HonorFruit, Fruit3Green).</summary>
             public string Red, RedRows, RedConfig;
+            /// <summary>The super red packet the stakes fill (E_SuperRedType: 1 Fruitgoodlucky, 2 Fruitsuper), else 0.</summary>
+            public int SuperRed;
         }
 
         static readonly Dictionary<string, SlotGame> SlotGamesByPath = new Dictionary<string, SlotGame>
@@ -59,10 +62,10 @@ namespace GameServer
                 Red = "UPDATE_User_Lucky_Fruit_DataRed", RedRows = "lucy_friut_reward", RedConfig = "CONFIG_LUCKY_FRUIT_REWARD" },
             ["Fruitgoodlucky"] = new SlotGame { Bet = "goodluck_chickfriut_bet", Line = "goodluck_chickfriut_line", Power = "goodluck_chickfriut_power",
                 Data = "UPDATE_GOOD_LUCKY_DATA", Reward = "UPDATE_GOOD_LUCKY_REWARD_DATA",
-                Pool = "UPDATE_GOOD_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_GOOD_LUCKY_BET_REWARD_DATA" },
+                Pool = "UPDATE_GOOD_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_GOOD_LUCKY_BET_REWARD_DATA", SuperRed = 1 },
             ["Fruitsuper"] = new SlotGame { Bet = "goodluck_superfriut_bet", Line = "goodluck_superfriut_line", Power = "goodluck_superfriut_power",
                 Data = "UPDATE_SUPER_LUCKY_DATA", Reward = "UPDATE_SUPER_LUCKY_REWARD_DATA",
-                Pool = "UPDATE_SUPER_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_SUPER_LUCKY_BET_REWARD_DATA" },
+                Pool = "UPDATE_SUPER_LUCKY_FRUIT_BET", PoolWinners = "UPDATE_SUPER_LUCKY_BET_REWARD_DATA", SuperRed = 2 },
         };
 
         /// <summary>Picks the reels; a test may seed it.</summary>
@@ -140,6 +143,11 @@ namespace GameServer
                 Block("update_user_day_record", new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
                     ["win_gold_amount"] = player.SlotWinToday.ToString() }) };
             if (game.Red != null) blocks.Add(SlotRedBlock(game, path, player, state));
+            if (game.SuperRed > 0)
+            {
+                player.SuperRedSpend[game.SuperRed] += cost;
+                blocks.Add(Block("UPDATE_SUPER_TREE_RED", SuperRed(player, game.SuperRed)));
+            }
             return Reply(0, "", blocks.ToArray());
         }
 

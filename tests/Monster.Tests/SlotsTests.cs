@@ -48,6 +48,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void Fruit4Greens_stakes_fill_its_super_red_packet_whose_full_box_opens_and_pays()
+        {
+            FreshProgram.Run(Fruit4GreenSuperRed);
+        }
+
+        [Fact]
         public void HonorFruits_title_bar_shows_the_spend_toward_the_rank_red_packets_and_claims_one_reached()
         {
             FreshProgram.Run(HonorFruitRankRed);
@@ -105,6 +111,36 @@ namespace Monster.Tests
                 Program.Click(effect.closeBtn.gameObject);
             }
             Game.Until(() => !mask.activeSelf, "the game stayed locked after the spin");
+        }
+
+        static void Fruit4GreenSuperRed()
+        {
+            using (var server = Game.Start())
+            {
+                var account = server.Player(Game.Account);
+                account.User["gold"] = "100000";
+                account.SuperRedSpend[1] = 9500;
+                var city = Game.Login(server);
+                var win = Open(Open(city, "luckyBtn", "Lucky"), "Fruit4GreenBtn", "Fruit4Green");
+                var box = win.transform.Find("superRed/redPacket/box1");
+                Tap(win, "superRed");
+                Assert.False(box.Find("effect").gameObject.activeSelf);
+
+                var mask = win.GetComponent<Fruit4View>().mask;
+                Press(win, "base/normalBtn");
+                Game.Until(() => mask.activeSelf, "the spin did not start");
+                CloseResult(win, mask);
+                Assert.Equal(10400, account.SuperRedSpend[1]);
+                Game.Until(() => box.Find("effect").gameObject.activeSelf, "the first box filled");
+                Tap(box.gameObject, "");
+                var open = Game.Window("SuperRedOpen");
+                Tap(open, "bg/BtnConfirm");
+                Game.Until(() => server.Commands.Contains("Index/Fruitsuper/getRedReward"), "the box was claimed");
+                Game.Until(() => !box.Find("effect").gameObject.activeSelf, "the box starts again");
+                Assert.Contains(account.User["red_gold"], new[] { "50", "100", "200" });
+                Assert.Equal(0, account.SuperRedSpend[1]);
+                Assert.Equal(long.Parse(account.User["red_gold"]), Model<PlayerModel>.Self.Vo.redGold);
+            }
         }
 
         static void Fruit1GreenSpin()
