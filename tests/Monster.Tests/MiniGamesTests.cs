@@ -235,6 +235,9 @@ namespace Monster.Tests
                 Assert.Equal("2", player.Yaochi["item_5_level"]);
                 Game.Until(() => Text(pool, "bottom/win").text == win.ToString(), "the last group flew to the list");
                 Assert.Equal(Model<YaochiResultModel>.Self.resultList[0].init_items, Model<YaochiModel>.Self.lastResult);
+                Click(pool, "skipBtn");
+                Assert.True(pool.transform.Find("skipAnim").gameObject.activeSelf);
+                Assert.Equal(1, PlayerPrefs.GetInt("YaochiModel_skipAnim"));
             }
         }
     
