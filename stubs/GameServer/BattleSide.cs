@@ -174,6 +174,27 @@ namespace GameServer
                     if (unlocked.Length > 0) blocks.Add(HeroesBlock(player, unlocked));
                     return Reply(0, "", blocks.ToArray());
                 }
+                case "Index/Pet/merge":
+                {
+                    // Two equal pets become one of the row's next_id.
+                    int id = int.Parse(f["pet_id"]), next = int.Parse(Table("pet").First(r => r["Id"] == f["pet_id"])["next_id"]);
+                    player.Pets.TryGetValue(id, out var pet);
+                    if (pet.count < 2 || next == 0) return Reply(1, "nothing to merge");
+                    player.Pets[id] = (pet.count - 2, pet.buys, pet.diamondBuys);
+                    player.Pets.TryGetValue(next, out var to);
+                    player.Pets[next] = (to.count + 1, to.buys, to.diamondBuys);
+                    return Reply(0, "", PetsBlock(player, id, next));
+                }
+                case "Index/Pet/sale":
+                {
+                    // A sold pet pays back its row's first price in soul.
+                    int id = int.Parse(f["pet_id"]);
+                    player.Pets.TryGetValue(id, out var pet);
+                    if (pet.count < 1) return Reply(1, "no such pet");
+                    player.Pets[id] = (pet.count - 1, pet.buys, pet.diamondBuys);
+                    player.User["soul"] = (long.Parse(player.User["soul"]) + long.Parse(Table("pet").First(r => r["Id"] == f["pet_id"])["price"])).ToString();
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), PetsBlock(player, id));
+                }
                 case "Index/Hero/strong":
                 {
                     int id = int.Parse(f["hero_id"]), to = int.Parse(f["last_level"]);

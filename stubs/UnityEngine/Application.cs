@@ -59,10 +59,15 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>The pointer: there is no device, so the host (or a test) sets where it is and which buttons are held.</summary>
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        static readonly bool[] buttons = new bool[3];
+        public static Vector3 mousePosition { get; set; }
         public static bool multiTouchEnabled { get; set; } = true;
+        public static bool GetMouseButton(int button) { return buttons[button]; }
+        /// <summary>Not the engine's: the host presses or releases a mouse button.</summary>
+        public static void SetMouseButton(int button, bool down) { buttons[button] = down; }
     }
 
     public enum CursorMode { Auto, ForceSoftware }

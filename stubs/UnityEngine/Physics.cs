@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's physics: colliders and rigidbodies hold what is set. There is no
-// physics world, so a ray hits nothing; triggers fire: each fixed step, a trigger collider and another
+// physics world: a ray hits the enabled colliders of active objects whose boxes (as below) it enters, nearest
+// first; triggers fire: each fixed step, a trigger collider and another
 // collider, one of them with a rigidbody, send OnTriggerEnter/OnTriggerExit when their boxes (position
 // plus center, the collider's extents; no rotation or scale) start or stop overlapping.
 using System;
@@ -57,12 +58,39 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
+        public float distance { get; internal set; }
     }
 
     public static class Physics
     {
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) { return new RaycastHit[0]; }
-        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
+        {
+            var hits = new System.Collections.Generic.List<RaycastHit>();
+            foreach (var go in GameObject.AllLive())
+                if (go.activeInHierarchy)
+                    foreach (var c in go._components)
+                        if (c is Collider col && col.enabled && Enters(ray, col.transform.position + col.Center, col.Extents, out float t) && t <= maxDistance)
+                            hits.Add(new RaycastHit { collider = col, point = ray.origin + ray.direction * t, distance = t });
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return hits.ToArray();
+        }
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance) { return RaycastAll(new Ray(origin, direction), maxDistance); }
+
+        /// <summary>Where along the ray it enters the box (0 when it starts inside), if it does.</summary>
+        static bool Enters(Ray ray, Vector3 center, Vector3 extents, out float t)
+        {
+            float near = 0f, far = float.MaxValue;
+            for (int i = 0; i < 3; i++)
+            {
+                float lo = center[i] - extents[i] - ray.origin[i], hi = center[i] + extents[i] - ray.origin[i], d = ray.direction[i];
+                if (Math.Abs(d) < 1e-6f) { if (lo > 0 || hi < 0) { t = 0; return false; } continue; }
+                float a = lo / d, b = hi / d;
+                near = Math.Max(near, Math.Min(a, b));
+                far = Math.Min(far, Math.Max(a, b));
+            }
+            t = near;
+            return near <= far;
+        }
 
         static readonly System.Collections.Generic.HashSet<(Collider, Collider)> touching = new System.Collections.Generic.HashSet<(Collider, Collider)>();
 

@@ -497,5 +497,50 @@ namespace Monster.Tests
                 Assert.True(UIManager.Self.getUIObj("WarField").activeSelf);
             }
         }
-    }
+    
+        /// <summary>A finger's drag on the battle field, as the pointer: down over one world point, over to the other, up there.</summary>
+        static void Drag(Vector3 from, Vector3 to)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(from);
+            Input.SetMouseButton(0, true);
+            PlayerLoop.RunFrames(1);
+            Input.mousePosition = Camera.main.WorldToScreenPoint(to);
+            PlayerLoop.RunFrames(1);
+            Input.SetMouseButton(0, false);
+            PlayerLoop.RunFrames(1);
+        }
+
+        [Fact]
+        public void In_the_battle_two_equal_pets_dragged_together_merge_and_one_dragged_to_the_recycle_spot_is_sold()
+        {
+            FreshProgram.Run(PetFieldMergeAndSell);
+        }
+
+        static void PetFieldMergeAndSell()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["soul"] = "0";
+                player.Pets[1] = (3, 3, 0);
+                var battle = EnterBattle(Game.Login(server));
+                var field = battle.GetComponentInChildren<PetField>().getPetAiList();
+                Game.Until(() => field.Count == 3, "the pets did not take their seats");
+                Transform seat1 = field[1].transform, seat2 = field[2].transform;
+
+                Drag(seat1.position, seat2.position);
+                Game.Until(() => field.Count == 2 && field.ContainsKey(2) && field[2].PetID == 2, "the pets did not merge");
+                Assert.Equal((1, 3, 0), player.Pets[1]);
+                Assert.Equal((1, 0, 0), player.Pets[2]);
+                Assert.Equal("2", PetsFormatModel.Self.getPetFormat()["2"]);
+
+                Drag(field[2].transform.position, battle.transform.Find("Stage/PetField/RetriveColl").position);
+                Game.Until(() => Text(battle, "top/soul") == "200", "the sold pet's soul did not show");
+                Assert.False(field.ContainsKey(2));
+                Assert.Equal((0, 0, 0), player.Pets[2]);
+                Assert.Equal("200", player.User["soul"]);
+                Assert.Equal(new[] { "Index/Pet/merge", "Index/Pet/sale" }, server.Commands.Where(c => c.StartsWith("Index/Pet/")));
+            }
+        }
+}
 }
