@@ -97,7 +97,8 @@ namespace GameServer
                 ["id"] = id, ["only_id"] = id, ["monster_id"] = monsterId, ["common_type"] = type, ["level"] = player.User["common_level"],
                 ["child_level"] = wave.ToString(), ["second"] = second.ToString(), ["is_child_level_last"] = last ? "1" : "0",
                 ["base_drop_gold"] = row["gold"], ["drop_timer"] = row["drop_bet"], ["base_consume_gold"] = "1",
-                ["drop_soul"] = row["dead_gold"] == "" ? "0" : row["dead_gold"], ["kowing"] = row["kowning"] == "" ? "0" : row["kowning"], ["all_tax_par"] = "0" };
+                ["drop_soul"] = row["dead_gold"] == "" ? "0" : row["dead_gold"], ["kowing"] = row["kowning"] == "" ? "0" : row["kowning"], ["all_tax_par"] = "0",
+                ["game_result"] = MiniGameResult(row["kowning"]) };
         }
 
         static IEnumerable<(string, long)> Kills(string list)

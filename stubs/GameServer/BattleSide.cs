@@ -39,6 +39,14 @@ namespace GameServer
         }
 
 
+        /// <summary>The mini-game a monster carries to its death: six cards of gold_fangpai (kowing 605), three reels of gold_laohu (403).</summary>
+        static string MiniGameResult(string kowing)
+        {
+            var rows = kowing == "605" ? Table("gold_fangpai") : kowing == "403" ? Table("gold_laohu") : null;
+            if (rows == null) return "";
+            lock (draws) return string.Join(",", Enumerable.Range(0, kowing == "605" ? 6 : 3).Select(_ => rows[draws.Next(rows.Count)]["ID"]));
+        }
+
         static (string, Dictionary<string, string>[]) Items(Account p, params int[] ids) { return ItemBlock(p, ids); }
 
         static bool Take(Account p, int item, long count)

@@ -31,10 +31,10 @@ namespace Monster.Tests
         }
 
         /// <summary>Enters a normal battle from the main city as the battle's tests do: mode select, then its button.</summary>
-        static GameObject EnterBattle(GameObject city)
+        static GameObject EnterBattle(GameObject city, string modeBtn = "normalBtn")
         {
             Game.Click(city, "patternSelectBtn");
-            Game.Click(Game.Window("PatternSelect"), "normalBtn");
+            Game.Click(Game.Window("PatternSelect"), modeBtn);
             return Game.Window("WarField", () => Time.timeScale == 1f);
         }
 
@@ -540,6 +540,66 @@ namespace Monster.Tests
                 Assert.Equal((0, 0, 0), player.Pets[2]);
                 Assert.Equal("200", player.User["soul"]);
                 Assert.Equal(new[] { "Index/Pet/merge", "Index/Pet/sale" }, server.Commands.Where(c => c.StartsWith("Index/Pet/")));
+            }
+        }
+
+        /// <summary>Enters a mode's battle with a hero on the field, at the level the high and red modes ask, until its first kill opens a mini-game.</summary>
+        static GameObject MiniGameOfFirstKill(GameServer.Server server, string modeBtn, string window)
+        {
+            var player = server.Player(Game.Account);
+            player.User["gold"] = "20000";
+            player.User["common_level"] = "5";
+            player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+            player.Formation[0] = "20001";
+            EnterBattle(Game.Login(server), modeBtn);
+            Game.Until(() => UIManager.Self.getUIObj(window) != null, "the kill opened no " + window, 60f);
+            return UIManager.Self.getUIObj(window);
+        }
+
+        [Fact]
+        public void In_the_high_mode_a_card_monsters_death_flips_the_six_cards_of_its_result_and_pays()
+        {
+            FreshProgram.Run(JoyC);
+        }
+
+        static void JoyC()
+        {
+            using (var server = Game.Start())
+            {
+                var win = MiniGameOfFirstKill(server, "hightBtn", "JoyC");
+                string[] cards = Model<MonsterCommonModel>.Self.MINIGAME_RESULT.Split(',');
+                Assert.Equal(6, cards.Length);
+                Assert.All(cards, c => Assert.NotNull(AppSettings.GameConfigGoldFangpaiSettings.Get(int.Parse(c))));
+                Game.Until(() => Active(win, "bg/rewardEffect"), "the cards did not finish");
+                for (int i = 0; i < 6; i++)
+                    if (cards[i] == "101") Assert.True(Active(win, "bg/card" + (i + 1) + "/egg"));
+                    else Assert.Equal(cards[i] == "102" ? "x2" : "+" + cards[i], Text(win, "bg/card" + (i + 1) + "/desc"));
+                Assert.Equal(Model<MonsterCommonModel>.Self.REWARD_VIEW_GOLD.ToString(), Text(win, "bg/rewardEffect/gold"));
+                Game.Until(() => UIManager.Self.getUIObj("JoyC") == null, "the cards did not close");
+                Assert.Contains("Index/Common/reward", server.Commands);
+            }
+        }
+
+        [Fact]
+        public void In_the_red_mode_a_slot_monsters_death_spins_the_reels_to_its_result_and_pays()
+        {
+            FreshProgram.Run(JoyD);
+        }
+
+        static void JoyD()
+        {
+            using (var server = Game.Start())
+            {
+                var win = MiniGameOfFirstKill(server, "redBtn", "JoyD");
+                string[] reels = Model<MonsterCommonModel>.Self.MINIGAME_RESULT.Split(',');
+                Assert.Equal(3, reels.Length);
+                Assert.All(reels, c => Assert.NotNull(AppSettings.GameConfigGoldLaohuSettings.Get(int.Parse(c))));
+                Game.Until(() => Active(win, "bg/rewardEffect"), "the reels did not stop");
+                for (int i = 0; i < 3; i++)
+                    Assert.Equal("item" + reels[i] + "(Clone)", win.transform.Find("bg/col" + (i + 1)).GetComponent<TigerCol>().ItemList[6].name);
+                Assert.Equal(Model<MonsterCommonModel>.Self.REWARD_VIEW_GOLD.ToString(), Text(win, "bg/rewardEffect/gold"));
+                Game.Until(() => UIManager.Self.getUIObj("JoyD") == null, "the reels did not close");
+                Assert.Contains("Index/Common/reward", server.Commands);
             }
         }
 }

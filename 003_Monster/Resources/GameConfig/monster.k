@@ -2,4 +2,6 @@ ID	name	mode_id	mode_power	is_gold_drop	kowning	type	type2	gold	npc_atk	speed	sp
 11001		monster_11001	1			1		10	1	1000	100	1	1	1		5	1	2			Art/Effect/fx_wb/effect/fx_guaiwu_die				1		1							
 11002		monster_11002	1			1		10	1	1000	100	1	1	1		5	1	2			Art/Effect/fx_wb/effect/fx_guaiwu_die				1		1							
 11003		monster_11003	1			2		10	1	1000	100	1	1	1		5	1	2			Art/Effect/fx_wb/effect/fx_guaiwu_die				1		1							
+11004		monster_11001	1		605	1		10	1	1000	100	1	1	1		5	1	2			Art/Effect/fx_wb/effect/fx_guaiwu_die				1		1							
+11005		monster_11001	1		403	1		10	1	1000	100	1	1	1		5	1	2			Art/Effect/fx_wb/effect/fx_guaiwu_die				1		1							
 13004		monster_11001	1			1		10	1	1000	100	1	1	1		5	1	2			Art/Effect/fx_wb/effect/fx_guaiwu_die				1		1							
