@@ -276,6 +276,31 @@ namespace Monster.Tests
             FreshProgram.Run(SkipGuide);
         }
 
+        [Fact]
+        public void A_new_player_s_first_battle_is_guided_from_its_first_step()
+        {
+            FreshProgram.Run(GuidedBattle);
+        }
+
+        static void GuidedBattle()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "5000";
+                GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
+                Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
+                GameContext.bootConfig.ignoreGuide = false;
+                Program.Click(loginBtn);
+                EnterBattle(Game.Window("MainCity", () => Time.timeScale == 1f), "normalBtn");
+
+                GameObject step = null;
+                Game.Until(() => (step = GameObject.Find("WarField/Stage/PetField/SeatTable/guide1(Clone)")) != null, "the battle guide did not show its first step");
+                Assert.Equal("拖动宠物合成更强的宠物", step.transform.Find("dialog/Text").GetComponent<Text>().text);
+                Assert.Equal(E_Guide.MergePet, GuideMgr.Self.CurGuide);
+                Assert.Null(GameObject.Find("MainCity/treasure"));
+            }
+        }
+
         static void SkipGuide()
         {
             using (var server = Game.Start())
@@ -302,6 +327,33 @@ namespace Monster.Tests
                 GameObject tip = null;
                 Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip showed");
                 Assert.Equal("成功跳过所有引导，所有按钮都开放点击", tip.transform.Find("bg/tips").GetComponent<Text>().text);
+            }
+        }
+
+        [Fact]
+        public void A_hero_s_skill_seat_lights_when_ready_and_its_click_casts_the_skill_and_starts_its_cool_down()
+        {
+            FreshProgram.Run(HeroSkill);
+        }
+
+        static void HeroSkill()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Formation[0] = "20001";
+                var war = EnterBattle(Game.Login(server), "normalBtn");
+                Transform seat = war.transform.Find("skills/skill1");
+                Game.Until(() => seat.Find("Fx_mrfz_ui_anniu2(Clone)") != null, "the ready skill did not light its seat");
+                Assert.Equal("", seat.Find("cdText").GetComponent<Text>().text);
+
+                Monster.Core.HeroAI hero = null;
+                Game.Until(() => (hero = Battle.heroAIList.Find(h => !h.IsNpc)) != null && hero.CurrentStatus == Monster.Core.BaseAI.STATUS_ATTACK, "the hero met no monster");
+                ClickFree(war, "skills/skill1");
+                Game.Until(() => seat.Find("cdText").GetComponent<Text>().text == "9", "the skill's cool-down did not show");
+                Assert.False(seat.Find("Fx_mrfz_ui_anniu2(Clone)").gameObject.activeSelf);
             }
         }
 
