@@ -39,6 +39,14 @@ namespace GameServer
         }
 
 
+        /// <summary>The mini-game a monster carries to its death: six cards of gold_fangpai (kowing 605), three reels of gold_laohu (403).</summary>
+        static string MiniGameResult(string kowing)
+        {
+            var rows = kowing == "605" ? Table("gold_fangpai") : kowing == "403" ? Table("gold_laohu") : null;
+            if (rows == null) return "";
+            lock (draws) return string.Join(",", Enumerable.Range(0, kowing == "605" ? 6 : 3).Select(_ => rows[draws.Next(rows.Count)]["ID"]));
+        }
+
         static (string, Dictionary<string, string>[]) Items(Account p, params int[] ids) { return ItemBlock(p, ids); }
 
         static bool Take(Account p, int item, long count)
@@ -173,6 +181,27 @@ namespace GameServer
                     foreach (int h in unlocked) player.Heroes[h] = new[] { 1, 1, 1, 1, 1 };
                     if (unlocked.Length > 0) blocks.Add(HeroesBlock(player, unlocked));
                     return Reply(0, "", blocks.ToArray());
+                }
+                case "Index/Pet/merge":
+                {
+                    // Two equal pets become one of the row's next_id.
+                    int id = int.Parse(f["pet_id"]), next = int.Parse(Table("pet").First(r => r["Id"] == f["pet_id"])["next_id"]);
+                    player.Pets.TryGetValue(id, out var pet);
+                    if (pet.count < 2 || next == 0) return Reply(1, "nothing to merge");
+                    player.Pets[id] = (pet.count - 2, pet.buys, pet.diamondBuys);
+                    player.Pets.TryGetValue(next, out var to);
+                    player.Pets[next] = (to.count + 1, to.buys, to.diamondBuys);
+                    return Reply(0, "", PetsBlock(player, id, next));
+                }
+                case "Index/Pet/sale":
+                {
+                    // A sold pet pays back its row's first price in soul.
+                    int id = int.Parse(f["pet_id"]);
+                    player.Pets.TryGetValue(id, out var pet);
+                    if (pet.count < 1) return Reply(1, "no such pet");
+                    player.Pets[id] = (pet.count - 1, pet.buys, pet.diamondBuys);
+                    player.User["soul"] = (long.Parse(player.User["soul"]) + long.Parse(Table("pet").First(r => r["Id"] == f["pet_id"])["price"])).ToString();
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), PetsBlock(player, id));
                 }
                 case "Index/Hero/strong":
                 {
