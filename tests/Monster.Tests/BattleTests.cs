@@ -132,6 +132,41 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_battle_s_task_charge_and_weapon_rate_slide_ins_move_out_and_back_on_their_buttons()
+        {
+            FreshProgram.Run(SlideIns);
+        }
+
+        static void SlideIns()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "5000";
+                var war = EnterBattle(Game.Login(server), "normalBtn");
+                Transform task = war.transform.Find("warTask"), rate = war.transform.Find("warRate/moveBg");
+                GameObject bottom = war.transform.Find("warCharge/bottom").gameObject;
+                Assert.Equal(-800f, task.localPosition.x);
+                Assert.False(bottom.activeSelf);
+
+                ClickFree(war, "warTask/moveBtn");
+                ClickFree(war, "warRate/moveBg/moveBtn");
+                ClickFree(war, "warCharge/moveBtn");
+                Assert.True(bottom.activeSelf);
+                Assert.True(bottom.transform.Find("firstChargeBtn").gameObject.activeSelf);
+                Game.Until(() => task.localPosition.x == -500f && rate.localPosition.y == 120f, "the slide-ins did not move out");
+                Assert.False(rate.Find("unlockBtn").gameObject.activeSelf);
+
+                PlayerLoop.RunFrames(5);
+                ClickFree(war, "warTask/moveBtn");
+                ClickFree(war, "warRate/moveBg/moveBtn");
+                ClickFree(war, "warCharge/moveBtn");
+                Assert.False(bottom.activeSelf);
+                Game.Until(() => task.localPosition.x == -800f && rate.localPosition.y == 0f, "the slide-ins did not move back");
+                Assert.True(rate.Find("unlockBtn").gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
         public void A_VIP_level_reached_unlocks_its_weapon_level_and_a_level_not_yet_spent_for_stays_locked()
         {
             FreshProgram.Run(VipWeaponLevel);
