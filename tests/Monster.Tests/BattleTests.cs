@@ -336,6 +336,40 @@ namespace Monster.Tests
             }
         }
 
+        [Fact]
+        public void A_player_left_in_the_guided_battle_resumes_at_its_step_which_times_out_to_the_hero_altar_the_only_module_it_opens()
+        {
+            FreshProgram.Run(GuidedBattleResumed);
+        }
+
+        static void GuidedBattleResumed()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["guide_index"] = "2";
+                GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
+                Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
+                GameContext.bootConfig.ignoreGuide = false;
+                Program.Click(loginBtn);
+                var war = Game.Window("WarField", () => Time.timeScale == 1f);
+
+                Assert.Equal(E_GameMode.Battle, GameContext.mode);
+                Game.Until(() => GameObject.Find("WarField/top/guide3(Clone)") != null, "the guide did not resume at its step");
+                Game.Until(() => GameObject.Find("WarField/guide4(Clone)") != null, "the timed step did not go on to the hero altar");
+                Assert.Equal(E_Guide.OpenHero, GuideMgr.Self.CurGuide);
+                Assert.Equal("3", player.User["guide_index"]);
+                Assert.Null(GameObject.Find("WarField/top/guide3(Clone)"));
+
+                ClickFree(war, "bagBtn");
+                PlayerLoop.RunFrames(10);
+                Assert.Null(UIManager.Self.getUIObj("Bag"));
+                ClickFree(war, "heroAltarBtn");
+                Game.Window("HeroAltar");
+            }
+        }
+
         static void SkipGuide()
         {
             using (var server = Game.Start())
