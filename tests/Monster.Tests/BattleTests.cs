@@ -132,6 +132,41 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_battle_s_task_charge_and_weapon_rate_slide_ins_move_out_and_back_on_their_buttons()
+        {
+            FreshProgram.Run(SlideIns);
+        }
+
+        static void SlideIns()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "5000";
+                var war = EnterBattle(Game.Login(server), "normalBtn");
+                Transform task = war.transform.Find("warTask"), rate = war.transform.Find("warRate/moveBg");
+                GameObject bottom = war.transform.Find("warCharge/bottom").gameObject;
+                Assert.Equal(-800f, task.localPosition.x);
+                Assert.False(bottom.activeSelf);
+
+                ClickFree(war, "warTask/moveBtn");
+                ClickFree(war, "warRate/moveBg/moveBtn");
+                ClickFree(war, "warCharge/moveBtn");
+                Assert.True(bottom.activeSelf);
+                Assert.True(bottom.transform.Find("firstChargeBtn").gameObject.activeSelf);
+                Game.Until(() => task.localPosition.x == -500f && rate.localPosition.y == 120f, "the slide-ins did not move out");
+                Assert.False(rate.Find("unlockBtn").gameObject.activeSelf);
+
+                PlayerLoop.RunFrames(5);
+                ClickFree(war, "warTask/moveBtn");
+                ClickFree(war, "warRate/moveBg/moveBtn");
+                ClickFree(war, "warCharge/moveBtn");
+                Assert.False(bottom.activeSelf);
+                Game.Until(() => task.localPosition.x == -800f && rate.localPosition.y == 0f, "the slide-ins did not move back");
+                Assert.True(rate.Find("unlockBtn").gameObject.activeSelf);
+            }
+        }
+
+        [Fact]
         public void A_VIP_level_reached_unlocks_its_weapon_level_and_a_level_not_yet_spent_for_stays_locked()
         {
             FreshProgram.Run(VipWeaponLevel);
@@ -298,6 +333,40 @@ namespace Monster.Tests
                 Assert.Equal("拖动宠物合成更强的宠物", step.transform.Find("dialog/Text").GetComponent<Text>().text);
                 Assert.Equal(E_Guide.MergePet, GuideMgr.Self.CurGuide);
                 Assert.Null(GameObject.Find("MainCity/treasure"));
+            }
+        }
+
+        [Fact]
+        public void A_player_left_in_the_guided_battle_resumes_at_its_step_which_times_out_to_the_hero_altar_the_only_module_it_opens()
+        {
+            FreshProgram.Run(GuidedBattleResumed);
+        }
+
+        static void GuidedBattleResumed()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.User["guide_index"] = "2";
+                GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
+                Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
+                GameContext.bootConfig.ignoreGuide = false;
+                Program.Click(loginBtn);
+                var war = Game.Window("WarField", () => Time.timeScale == 1f);
+
+                Assert.Equal(E_GameMode.Battle, GameContext.mode);
+                Game.Until(() => GameObject.Find("WarField/top/guide3(Clone)") != null, "the guide did not resume at its step");
+                Game.Until(() => GameObject.Find("WarField/guide4(Clone)") != null, "the timed step did not go on to the hero altar");
+                Assert.Equal(E_Guide.OpenHero, GuideMgr.Self.CurGuide);
+                Assert.Equal("3", player.User["guide_index"]);
+                Assert.Null(GameObject.Find("WarField/top/guide3(Clone)"));
+
+                ClickFree(war, "bagBtn");
+                PlayerLoop.RunFrames(10);
+                Assert.Null(UIManager.Self.getUIObj("Bag"));
+                ClickFree(war, "heroAltarBtn");
+                Game.Window("HeroAltar");
             }
         }
 
