@@ -312,7 +312,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void A_new_player_s_first_battle_is_guided_from_its_first_step()
+        public void A_new_player_s_first_battle_is_guided_from_merging_pets_to_selling_one_and_on()
         {
             FreshProgram.Run(GuidedBattle);
         }
@@ -321,19 +321,42 @@ namespace Monster.Tests
         {
             using (var server = Game.Start())
             {
-                server.Player(Game.Account).User["gold"] = "5000";
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                player.Pets[1] = (3, 3, 0);
                 GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
                 Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
                 GameContext.bootConfig.ignoreGuide = false;
                 Program.Click(loginBtn);
-                EnterBattle(Game.Window("MainCity", () => Time.timeScale == 1f), "normalBtn");
+                var war = EnterBattle(Game.Window("MainCity", () => Time.timeScale == 1f), "normalBtn");
 
                 GameObject step = null;
                 Game.Until(() => (step = GameObject.Find("WarField/Stage/PetField/SeatTable/guide1(Clone)")) != null, "the battle guide did not show its first step");
                 Assert.Equal("拖动宠物合成更强的宠物", step.transform.Find("dialog/Text").GetComponent<Text>().text);
                 Assert.Equal(E_Guide.MergePet, GuideMgr.Self.CurGuide);
                 Assert.Null(GameObject.Find("MainCity/treasure"));
+
+                var field = war.GetComponentInChildren<PetField>().getPetAiList();
+                Game.Until(() => field.Count == 3, "the pets did not take their seats");
+                Drag(field[1].transform.position, field[2].transform.position);
+                Game.Until(() => GameObject.Find("WarField/Stage/PetField/retrive/guide2(Clone)") != null, "the merge did not lead to the sale step");
+                Assert.Equal("1", player.User["guide_index"]);
+                Drag(field[2].transform.position, war.transform.Find("Stage/PetField/RetriveColl").position);
+                Game.Until(() => GameObject.Find("WarField/top/guide3(Clone)") != null, "the sale did not lead to the next step");
+                Assert.Equal("2", player.User["guide_index"]);
             }
+        }
+
+        /// <summary>A finger's drag on the battle field, as the pointer: down over one world point, over to the other, up there.</summary>
+        static void Drag(Vector3 from, Vector3 to)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(from);
+            Input.SetMouseButton(0, true);
+            PlayerLoop.RunFrames(1);
+            Input.mousePosition = Camera.main.WorldToScreenPoint(to);
+            PlayerLoop.RunFrames(1);
+            Input.SetMouseButton(0, false);
+            PlayerLoop.RunFrames(1);
         }
 
         [Fact]

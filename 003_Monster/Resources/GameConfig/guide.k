@@ -1,6 +1,6 @@
 ID	name	path	anim	delay	repeatNum	skipPosX	skipPosY	isModal	tip
 1		WarField/Stage/PetField/SeatTable	guide		1				拖动宠物合成更强的宠物
-2			guide		1				
+2		WarField/Stage/PetField/retrive	guide		1				
 3		WarField/top/coin	guide		201				
 4		WarField/heroAltarBtn	guide		1				
 5			guide		1				
