@@ -1333,6 +1333,12 @@ public class Battle : FrameWork.View
             EventManager.dispatchEvent(20014, monsterAI);
         }
         Monster.MonsterCommonModel.Self.monsterReward(currentBattleType, monsterAI.monsterCommonVo, time, null, 0, false);
+        // A monster carrying a bet drop item drops it on the HUD and claims it for the bet wheel.
+        if (monsterAI.monsterCommonVo.bet_drop_item_normal > 0)
+        {
+            EventManager.dispatchEvent(FrameWork.EventID.GAME_BATTLE_DROP_BET_TEIM, monsterAI);
+            Monster.UserBetCommonDropItemModel.Self.sendReward(monsterAI.monsterCommonVo.only_id, currentBattleType, time);
+        }
 
 
         monsterAI.setStatusDie();

@@ -98,7 +98,7 @@ namespace GameServer
                 ["child_level"] = wave.ToString(), ["second"] = second.ToString(), ["is_child_level_last"] = last ? "1" : "0",
                 ["base_drop_gold"] = row["gold"], ["drop_timer"] = row["drop_bet"], ["base_consume_gold"] = "1",
                 ["drop_soul"] = row["dead_gold"] == "" ? "0" : row["dead_gold"], ["kowing"] = row["kowning"] == "" ? "0" : row["kowning"], ["all_tax_par"] = "0",
-                ["game_result"] = MiniGameResult(row["kowning"]) };
+                ["game_result"] = MiniGameResult(row["kowning"]), ["bet_drop_item_normal"] = row["bet_drop_item_normal"] == "" ? "0" : row["bet_drop_item_normal"] };
         }
 
         static IEnumerable<(string, long)> Kills(string list)

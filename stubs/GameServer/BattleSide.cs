@@ -87,6 +87,12 @@ namespace GameServer
             if (p.RedPacketsClaimed > 0) yield return Block("USER_COMMON_REDPACK_SWAP_COUNT", new Dictionary<string, string> { ["id"] = p.Id });
         }
 
+        static (string, Dictionary<string, string>[]) BetDropBlock(Account p)
+        {
+            return Block("UPDATE_USER_BET_COMMON_DROP_ITEM", new Dictionary<string, string> { ["id"] = p.Id, ["user_id"] = p.Id,
+                ["drop_items"] = "{" + string.Join(",", p.BetDrops.Select(i => "\"" + i + "\":1")) + "}" });
+        }
+
         static (string, Dictionary<string, string>[]) KillInfoBlock(Account p)
         {
             return Block("UPDATE_USER_COMMON_KILL_INFO", new Dictionary<string, string> { ["id"] = p.Id, ["user_id"] = p.Id, ["kill_spend"] = (p.Spent - p.RedPacketSpend).ToString() });
@@ -236,8 +242,14 @@ namespace GameServer
                 case "Index/Common/betinfo":
                     return Reply(0, "",
                         Block("UPDATE_USER_COMMON_BET", new Dictionary<string, string> { ["id"] = player.Id, ["name"] = player.User["user_name"], ["bet_val"] = player.BetPool.ToString() }),
-                        Block("UPDATE_USER_BET_COMMON_DROP_ITEM", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
-                            ["drop_items"] = "{" + string.Join(",", player.BetDrops.Select(i => "\"" + i + "\":1")) + "}" }));
+                        BetDropBlock(player));
+                case "Index/Common/betreward":
+                {
+                    // The killed monster's bet drop item joins the wheel's collection.
+                    if (!player.Monsters.TryGetValue(f["only_id"], out var m) || m["bet_drop_item_normal"] == "0") return Reply(1, "no bet drop");
+                    player.BetDrops.Add(int.Parse(m["bet_drop_item_normal"]));
+                    return Reply(0, "", BetDropBlock(player));
+                }
                 case "Index/Common/redpack":
                 {
                     var row = Table("gold_redpack").FirstOrDefault(r => r["ID"] == f["red_id"]);

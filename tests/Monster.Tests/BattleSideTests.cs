@@ -602,5 +602,28 @@ namespace Monster.Tests
                 Assert.Contains("Index/Common/reward", server.Commands);
             }
         }
+
+        [Fact]
+        public void In_the_red_mode_a_bet_drop_monsters_death_drops_its_item_on_the_field_and_the_wheel_collects_it()
+        {
+            FreshProgram.Run(BetDropItem);
+        }
+
+        static void BetDropItem()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "20000";
+                player.User["common_level"] = "5";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Formation[0] = "20001";
+                var war = EnterBattle(Game.Login(server), "redBtn");
+                Game.Until(() => server.Commands.Contains("Index/Common/betreward"), "no bet drop was claimed", 60f);
+                Game.Until(() => Model<UserBetCommonDropItemModel>.Self.Vo != null && Model<UserBetCommonDropItemModel>.Self.Vo.dropItems.Contains(501), "the wheel did not get the item");
+                Assert.Equal(new[] { 501 }, player.BetDrops);
+                Assert.NotNull(war.transform.Find("labels/betDropItem(Clone)"));
+            }
+        }
 }
 }

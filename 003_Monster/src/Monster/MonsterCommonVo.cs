@@ -62,6 +62,7 @@ namespace Monster
 				base_consume_gold = getInt ("base_consume_gold", 0);
 				only_id = getStr ("only_id", only_id);
 				kowing = getInt ("kowing", 0);
+				bet_drop_item_normal = getInt ("bet_drop_item_normal", 0);
 				level = getInt ("level", 0);
 				child_level = getInt ("child_level", 0);
 				second = getInt ("second", 0);
