@@ -62,6 +62,18 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_God_summon_win_played_by_hand_calls_on_the_card_picked_and_keeps_the_gold()
+        {
+            FreshProgram.Run(GodByHand);
+        }
+
+        [Fact]
+        public void The_honour_God_draw_flies_its_gods_to_their_seats_and_offers_the_special_call_on_a_win()
+        {
+            FreshProgram.Run(HonorGodDraw);
+        }
+
+        [Fact]
         public void A_spin_with_too_little_gold_is_refused_before_it_is_asked_and_a_reached_rank_box_pays_once()
         {
             FreshProgram.Run(TreeRules);
@@ -223,6 +235,9 @@ namespace Monster.Tests
                 Assert.Equal("2", player.Yaochi["item_5_level"]);
                 Game.Until(() => Text(pool, "bottom/win").text == win.ToString(), "the last group flew to the list");
                 Assert.Equal(Model<YaochiResultModel>.Self.resultList[0].init_items, Model<YaochiModel>.Self.lastResult);
+                Click(pool, "skipBtn");
+                Assert.True(pool.transform.Find("skipAnim").gameObject.activeSelf);
+                Assert.Equal(1, PlayerPrefs.GetInt("YaochiModel_skipAnim"));
             }
         }
     
@@ -268,6 +283,56 @@ namespace Monster.Tests
             }
         }
     
+        static void GodByHand()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                var god = Open(city, "Joy", "God1Green");
+                Click(god, "bottom/skipBtn");
+                Assert.True(god.transform.Find("bottom/skipMark").gameObject.activeSelf);
+                Assert.Equal(1, PlayerPrefs.GetInt("God1Ctrl_isSkipAnim"));
+
+                Tap(god, "bottom/startBtn");
+                GodSpecialCallView call = null;
+                Game.Until(() => (call = god.GetComponentInChildren<GodSpecialCallView>()) != null, "the special call opened on a win");
+                long win = Model<UserGodFirstRewardResultModel>.Self.Vo.all_reward_view_gold;
+                Assert.Equal(win.ToString(), Text(call.gameObject, "gold").text);
+                Assert.DoesNotContain("Index/God/nextreward", server.Commands);
+
+                Click(call.gameObject, "card2");
+                Game.Until(() => server.Commands.Contains("Index/God/nextreward"), "the card picked was called on");
+                Game.Until(() => god.GetComponentsInChildren<GameEffectComponent>().Any(), "the called win showed");
+                Assert.False(call.gameObject.activeSelf);
+                var next = Model<UserGodNextRewardModel>.Self.Vo;
+                Assert.Equal(win, next.all_normal_gold);
+                Assert.Equal(5000 - 100 + next.all_reward_view_gold, long.Parse(player.User["gold"]));
+                Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
+            }
+        }
+
+        static void HonorGodDraw()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var city = Game.Login(server);
+                var god = Open(city, "Honor", "HonorGod");
+                Tap(god, "bottom/startBtn");
+                Game.Until(() => server.Commands.Contains("Index/Honorgod/reward"), "the draw was asked for");
+                var reward = god.transform.Find("rewardView").gameObject;
+                Game.Until(() => reward.activeSelf, "the gods flew to their seats and the win was offered");
+                long win = Model<UserHonorGodFirstRewardResultModel>.Self.Vo.all_reward_view_gold;
+                Assert.True(win > 0);
+                Assert.Equal(win.ToString(), Text(reward, "gold").text);
+                Assert.Equal(5000 - 100 + win, long.Parse(player.User["gold"]));
+                Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
+            }
+        }
+
         static void TreeRules()
         {
             using (var server = Game.Start())
