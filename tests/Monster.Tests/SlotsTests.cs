@@ -71,17 +71,11 @@ namespace Monster.Tests
             FreshProgram.Run(Refusals);
         }
 
-        /// <summary>Clicks as the user does once the game takes input (no request waits for its answer).</summary>
-        static void Tap(GameObject root, string path)
-        {
-            Game.Until(() => !HttpClient.inModal, "a request got no answer");
-            Game.Click(root, path);
-        }
 
         /// <summary>Clicks the button that opens a window and runs until it is open, started and its requests answered.</summary>
         static GameObject Open(GameObject from, string button, string window)
         {
-            Tap(from, button);
+            Game.Click(from, button);
             var win = Game.Window(window);
             PlayerLoop.RunFrames(2);
             Game.Until(() => !HttpClient.inModal, "a request of " + window + " got no answer");
@@ -123,7 +117,7 @@ namespace Monster.Tests
                 var city = Game.Login(server);
                 var win = Open(Open(city, "luckyBtn", "Lucky"), "Fruit4GreenBtn", "Fruit4Green");
                 var box = win.transform.Find("superRed/redPacket/box1");
-                Tap(win, "superRed");
+                Game.Click(win, "superRed");
                 Assert.False(box.Find("effect").gameObject.activeSelf);
 
                 var mask = win.GetComponent<Fruit4View>().mask;
@@ -132,9 +126,9 @@ namespace Monster.Tests
                 CloseResult(win, mask);
                 Assert.Equal(10400, account.SuperRedSpend[1]);
                 Game.Until(() => box.Find("effect").gameObject.activeSelf, "the first box filled");
-                Tap(box.gameObject, "");
+                Game.Click(box.gameObject, "");
                 var open = Game.Window("SuperRedOpen");
-                Tap(open, "bg/BtnConfirm");
+                Game.Click(open, "bg/BtnConfirm");
                 Game.Until(() => server.Commands.Contains("Index/Fruitsuper/getRedReward"), "the box was claimed");
                 Game.Until(() => !box.Find("effect").gameObject.activeSelf, "the box starts again");
                 Assert.Contains(account.User["red_gold"], new[] { "50", "100", "200" });
@@ -156,8 +150,8 @@ namespace Monster.Tests
                 Assert.Equal("9", view.baseView.lineCount.text);
                 Assert.Equal("100", view.baseView.lineLv.text);
 
-                Tap(win, "base/lineSubBtn");
-                Tap(win, "base/lvAddBtn");
+                Game.Click(win, "base/lineSubBtn");
+                Game.Click(win, "base/lvAddBtn");
                 Assert.Equal("8", view.baseView.lineCount.text);
                 Assert.Equal("200", view.baseView.lineLv.text);
                 Assert.Equal(8, PlayerPrefs.GetInt("Fruit1Ctrl_fruitLineCount"));
@@ -197,10 +191,10 @@ namespace Monster.Tests
                 // The pay table opens by itself the first time; the player closes it.
                 var info = Game.Window("HonorFruitInfo");
                 Assert.Equal("box1", info.transform.Find("r1/name").GetComponent<Text>().text);
-                Tap(info, "closeBtn");
+                Game.Click(info, "closeBtn");
                 Game.Until(() => info == null, "the pay table did not close");
 
-                Tap(win, "base/lvAddBtn");
+                Game.Click(win, "base/lvAddBtn");
                 Assert.Equal("200", view.baseView.lineLv.text);
                 Press(win, "base/normalBtn");
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
@@ -234,7 +228,7 @@ namespace Monster.Tests
                 var win = Open(city, "fruit3GreenBtn", "Fruit3Green");
                 var view = win.GetComponent<Fruit3View>();
 
-                Tap(win, "base/lineSubBtn");
+                Game.Click(win, "base/lineSubBtn");
                 Assert.Equal("8", view.baseView.lineCount.text);
                 Press(win, "base/normalBtn");
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
@@ -253,7 +247,7 @@ namespace Monster.Tests
 
                 var rule = Open(win, "ruleBtn", "LuckyFruitRule");
                 Assert.Equal("800", rule.GetComponent<LuckyFruitRuleView>().CurrentSpendText.text);
-                Tap(rule, "closeBtn");
+                Game.Click(rule, "closeBtn");
                 var info = Open(win, "infoBtn", "LuckyFruitInfo");
                 Assert.Equal("box2", info.transform.Find("r2/name").GetComponent<Text>().text);
             }
@@ -290,7 +284,7 @@ namespace Monster.Tests
                 var info = Open(win, "infoBtn", "GoodLuckyRewardInfo");
                 Assert.Equal("9", info.transform.Find("betgold").GetComponent<Text>().text);
                 Assert.Equal("300", info.transform.Find("tabs/tab3/Text1").GetComponent<Text>().text);
-                Tap(info, "closeBtn");
+                Game.Click(info, "closeBtn");
                 Assert.True(Open(win, "ruleBtn", "NormalFruitRule").transform.Find("infoPage1").gameObject.activeSelf);
             }
         }
@@ -306,7 +300,7 @@ namespace Monster.Tests
                 var win = Open(Open(city, "luckyBtn", "Lucky"), "Fruit5GreenBtn", "Fruit5Green");
                 var view = win.GetComponent<Fruit5View>();
 
-                Tap(win, "base/lvAddBtn");
+                Game.Click(win, "base/lvAddBtn");
                 Assert.Equal("200", view.baseView.lineLv.text);
                 Press(win, "base/normalBtn");
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
@@ -342,7 +336,7 @@ namespace Monster.Tests
                 Assert.True(rule.transform.Find("infoPage1").gameObject.activeSelf);
                 Assert.Equal("5", rule.transform.Find("infoPage1/row1/t2").GetComponent<Text>().text);
                 Assert.Equal("20", rule.transform.Find("infoPage1/row8/t4").GetComponent<Text>().text);
-                Tap(rule, "closeBtn");
+                Game.Click(rule, "closeBtn");
                 Game.Until(() => rule == null, "the rule window did not close");
 
                 var info = Open(game, "infoBtn", "FruitRewardInfo");
@@ -367,9 +361,9 @@ namespace Monster.Tests
                 Assert.Contains("Index/Honorfruit/info", server.Commands);
                 Assert.Equal("1.2万", tit.Find("goldNum").GetComponent<Text>().text);
                 Assert.False(tit.Find("rank2/effect").gameObject.activeSelf);
-                Tap(Game.Window("HonorFruitInfo"), "closeBtn");
+                Game.Click(Game.Window("HonorFruitInfo"), "closeBtn");
 
-                Tap(win, "redTit/rank1");
+                Game.Click(win, "redTit/rank1");
                 Game.Window("ResultReward");
                 Assert.Contains("Index/Honorfruit/swap_red", server.Commands);
                 Assert.Contains(account.User["red_gold"], new[] { "50", "100", "200" });
@@ -401,7 +395,7 @@ namespace Monster.Tests
                 Game.Until(() => server.Commands.Count(c => c == "Index/Fruit/reward") >= 3, "auto play did not go on");
 
                 Game.Until(() => !HttpClient.inModal && common.autoBtn.activeSelf, "no cancel button");
-                Tap(win, "base/autoBtn");
+                Game.Click(win, "base/autoBtn");
                 Assert.False(Controller<Fruit1Ctrl>.Self.isAuto);
                 CloseResult(win, view.mask);
 
@@ -426,9 +420,9 @@ namespace Monster.Tests
                 var win = Open(Open(city, "joyBtn", "Joy"), "Fruit1GreenBtn", "Fruit1Green");
                 var common = win.GetComponent<Fruit1View>().baseView;
 
-                Tap(win, "base/lvAddBtn");
+                Game.Click(win, "base/lvAddBtn");
                 PlayerLoop.RunFrames(10); // past the button's click cooldown
-                Tap(win, "base/lvAddBtn"); // tier 3 asks VIP 3 (friut_bet), the player has VIP 0
+                Game.Click(win, "base/lvAddBtn"); // tier 3 asks VIP 3 (friut_bet), the player has VIP 0
                 GameObject tip = null;
                 Game.Until(() => (tip = GameObject.Find("PopTip")) != null, "no tip showed");
                 Assert.Equal("需要VIP3才能切换到下个档位", tip.transform.Find("bg/tips").GetComponent<Text>().text);
