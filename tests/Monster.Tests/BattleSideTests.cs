@@ -511,7 +511,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void In_the_battle_two_equal_pets_dragged_together_merge_and_one_dragged_to_the_recycle_spot_is_sold()
+        public void In_the_battle_equal_pets_dragged_together_merge_one_dragged_to_the_recycle_spot_is_sold_one_to_an_empty_seat_moves_and_one_elsewhere_snaps_back()
         {
             FreshProgram.Run(PetFieldMergeAndSell);
         }
@@ -540,6 +540,16 @@ namespace Monster.Tests
                 Assert.Equal((0, 0, 0), player.Pets[2]);
                 Assert.Equal("200", player.User["soul"]);
                 Assert.Equal(new[] { "Index/Pet/merge", "Index/Pet/sale" }, server.Commands.Where(c => c.StartsWith("Index/Pet/")));
+
+                var seats = battle.GetComponentsInChildren<SeatTable>();
+                Drag(field[3].transform.position, seats.Single(t => t.Seat == 1).transform.position);
+                Game.Until(() => field.Count == 1 && field.ContainsKey(1) && field[1].PetID == 1, "the pet did not move to the empty seat");
+                Assert.Equal(new[] { "1", "", "" }, new[] { "1", "2", "3" }.Select(s => PetsFormatModel.Self.getPetFormat()[s]));
+
+                Transform pet = field[1].transform;
+                Drag(pet.position, pet.position + new Vector3(-10, 0, 0));
+                Assert.Equal(seats.Single(t => t.Seat == 1).transform.localPosition, pet.localPosition);
+                Assert.Equal("1", PetsFormatModel.Self.getPetFormat()["1"]);
             }
         }
 
