@@ -30,14 +30,6 @@ namespace Monster.Tests
             button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
         }
 
-        /// <summary>Enters a normal battle from the main city as the battle's tests do: mode select, then its button.</summary>
-        static GameObject EnterBattle(GameObject city, string modeBtn = "normalBtn")
-        {
-            Game.Click(city, "patternSelectBtn");
-            Game.Click(Game.Window("PatternSelect"), modeBtn);
-            return Game.Window("WarField", () => Time.timeScale == 1f);
-        }
-
         [Fact]
         public void The_boss_handbook_lists_the_bosses_of_the_head_table()
         {
@@ -302,7 +294,7 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 player.BetPool = 12345;
                 player.BetDrops.Add(502);
-                var war = EnterBattle(Game.Login(server));
+                var war = Game.EnterBattle(Game.Login(server));
                 Game.Click(war, "betBtn");
                 var win = Game.Window("BattleBetView");
                 Game.Until(() => Text(win, "bg/betValue") == "12345", "the pot did not show");
@@ -329,7 +321,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 player.User["soul"] = "150";
-                var war = EnterBattle(Game.Login(server));
+                var war = Game.EnterBattle(Game.Login(server));
                 Game.Click(war, "quickBuyBtn");
                 Game.Until(() => player.Pets.ContainsKey(1), "the pet was not bought");
                 Assert.Equal("50", player.User["soul"]);
@@ -359,7 +351,7 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 player.User["soul"] = "150";
                 player.User["guide_index"] = ((int)E_Guide.End - 1).ToString();
-                var war = EnterBattle(Game.Login(server));
+                var war = Game.EnterBattle(Game.Login(server));
                 Game.Click(war, "quickBuyBtn");
                 var win = Game.Window("NewHero");
                 Assert.Equal(new[] { 1, 1, 1, 1, 1 }, player.Heroes[20001]);
@@ -458,7 +450,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
-                var war = EnterBattle(Game.Login(server));
+                var war = Game.EnterBattle(Game.Login(server));
                 Assert.DoesNotContain(Battle.heroAIList, h => h.HeroId == 20001);
                 Game.Click(war, "heroAltarBtn");
                 var altar = Game.Window("HeroAltar");
@@ -486,7 +478,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 player.Spent = 600;
-                var war = EnterBattle(Game.Login(server));
+                var war = Game.EnterBattle(Game.Login(server));
                 Game.Click(war, "warRedPacketBtn");
                 var win = Game.Window("WarRedPacket");
                 Assert.Equal("点击领取", Text(win, "bg/red1/tip"));
@@ -523,7 +515,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["soul"] = "0";
                 player.Pets[1] = (3, 3, 0);
-                var battle = EnterBattle(Game.Login(server));
+                var battle = Game.EnterBattle(Game.Login(server));
                 var field = battle.GetComponentInChildren<PetField>().getPetAiList();
                 Game.Until(() => field.Count == 3, "the pets did not take their seats");
                 Transform seat1 = field[1].transform, seat2 = field[2].transform;
@@ -561,7 +553,7 @@ namespace Monster.Tests
             player.User["common_level"] = "5";
             player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
             player.Formation[0] = "20001";
-            EnterBattle(Game.Login(server), modeBtn);
+            Game.EnterBattle(Game.Login(server), modeBtn);
             Game.Until(() => UIManager.Self.getUIObj(window) != null, "the kill opened no " + window, 60f);
             return UIManager.Self.getUIObj(window);
         }
@@ -628,7 +620,7 @@ namespace Monster.Tests
                 player.User["common_level"] = "5";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
-                var war = EnterBattle(Game.Login(server), "redBtn");
+                var war = Game.EnterBattle(Game.Login(server), "redBtn");
                 Game.Until(() => server.Commands.Contains("Index/Common/betreward"), "no bet drop was claimed", 60f);
                 Game.Until(() => Model<UserBetCommonDropItemModel>.Self.Vo != null && Model<UserBetCommonDropItemModel>.Self.Vo.dropItems.Contains(501), "the wheel did not get the item");
                 Assert.Equal(new[] { 501 }, player.BetDrops);

@@ -27,35 +27,20 @@ namespace Monster.Tests
             FreshProgram.Run(ToBattleAndBack);
         }
 
-        /// <summary>Clicks a battle button once no request is in flight (a button takes no click meanwhile).</summary>
-        static void ClickFree(GameObject root, string path)
-        {
-            Game.Until(() => !HttpClient.inModal, "a request stayed in flight");
-            Game.Click(root, path);
-        }
-
-        /// <summary>Clicks the mode select's button of a mode and runs until the battle's window is open.</summary>
-        static GameObject EnterBattle(GameObject city, string modeBtn)
-        {
-            Game.Click(city, "patternSelectBtn");
-            Game.Click(Game.Window("PatternSelect"), modeBtn);
-            return Game.Window("WarField", () => Time.timeScale == 1f);
-        }
-
         static void ToBattleAndBack()
         {
             using (var server = Game.Start())
             {
                 server.Player(Game.Account).User["gold"] = "5000";
                 var city = Game.Login(server);
-                var war = EnterBattle(city, "normalBtn");
+                var war = Game.EnterBattle(city, "normalBtn");
 
                 Assert.Equal(E_GameMode.Battle, GameContext.mode);
                 Assert.Null(UIManager.Self.getUIObj("MainCity"));
                 Game.Until(() => server.Commands.Contains("Index/Common/commondata"), "the battle asked no stage data");
                 Assert.Equal("第1关", war.transform.Find("top/commonLevel").GetComponent<Text>().text);
 
-                ClickFree(war, "backBtn");
+                Game.Click(war, "backBtn");
                 city = Game.Window("MainCity", () => Time.timeScale == 1f);
                 Assert.Equal(E_GameMode.MainCity, GameContext.mode);
                 Assert.Null(UIManager.Self.getUIObj("WarField"));
@@ -77,7 +62,7 @@ namespace Monster.Tests
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
                 var city = Game.Login(server);
-                var war = EnterBattle(city, "normalBtn");
+                var war = Game.EnterBattle(city, "normalBtn");
 
                 Game.Until(() => Battle.monsterAIList.Count > 0, "no monster came");
                 Game.Until(() => server.Commands.Contains("Index/Common/reward_result"), "no monster was killed", 60f);
@@ -85,7 +70,7 @@ namespace Monster.Tests
                 Game.Until(() => war.transform.Find("top/soul").GetComponent<Text>().text == "5", "the soul counter did not rise");
                 Assert.Equal(5100, PlayerModel.Self.Vo.Gold);
 
-                ClickFree(war, "backBtn");
+                Game.Click(war, "backBtn");
                 city = Game.Window("MainCity", () => Time.timeScale == 1f);
                 Assert.Contains("Index/Common/reward", server.Commands);
                 Assert.Equal("5100", player.User["gold"]);
@@ -108,25 +93,25 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
-                var war = EnterBattle(Game.Login(server), "normalBtn");
+                var war = Game.EnterBattle(Game.Login(server), "normalBtn");
                 Text rate = war.transform.Find("weapon/rateNum").GetComponent<Text>();
                 Assert.Equal("100", rate.text);
                 Assert.Equal("200倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
 
-                ClickFree(war, "weapon/addBtn");
+                Game.Click(war, "weapon/addBtn");
                 Assert.Equal("0", rate.text);
                 PlayerLoop.RunFrames(10);
-                ClickFree(war, "weapon/subBtn");
+                Game.Click(war, "weapon/subBtn");
                 Assert.Equal("100", rate.text);
 
                 GameObject effect = war.transform.Find("warRate/moveBg/effect").gameObject;
                 Game.Until(() => effect.activeSelf, "three kills at 100 did not light the unlock of 200", 60f);
-                ClickFree(war, "warRate/moveBg/unlockBtn");
+                Game.Click(war, "warRate/moveBg/unlockBtn");
                 Game.Until(() => rate.text == "200", "the unlocked level was not taken");
                 Assert.Equal("200", player.User["allow_max_weapon_level"]);
                 Assert.Equal("500倍", war.transform.Find("warRate/moveBg/rateNum").GetComponent<Text>().text);
                 PlayerLoop.RunFrames(10);
-                ClickFree(war, "weapon/subBtn");
+                Game.Click(war, "weapon/subBtn");
                 Assert.Equal("100", rate.text);
             }
         }
@@ -142,24 +127,24 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 server.Player(Game.Account).User["gold"] = "5000";
-                var war = EnterBattle(Game.Login(server), "normalBtn");
+                var war = Game.EnterBattle(Game.Login(server), "normalBtn");
                 Transform task = war.transform.Find("warTask"), rate = war.transform.Find("warRate/moveBg");
                 GameObject bottom = war.transform.Find("warCharge/bottom").gameObject;
                 Assert.Equal(-800f, task.localPosition.x);
                 Assert.False(bottom.activeSelf);
 
-                ClickFree(war, "warTask/moveBtn");
-                ClickFree(war, "warRate/moveBg/moveBtn");
-                ClickFree(war, "warCharge/moveBtn");
+                Game.Click(war, "warTask/moveBtn");
+                Game.Click(war, "warRate/moveBg/moveBtn");
+                Game.Click(war, "warCharge/moveBtn");
                 Assert.True(bottom.activeSelf);
                 Assert.True(bottom.transform.Find("firstChargeBtn").gameObject.activeSelf);
                 Game.Until(() => task.localPosition.x == -500f && rate.localPosition.y == 120f, "the slide-ins did not move out");
                 Assert.False(rate.Find("unlockBtn").gameObject.activeSelf);
 
                 PlayerLoop.RunFrames(5);
-                ClickFree(war, "warTask/moveBtn");
-                ClickFree(war, "warRate/moveBg/moveBtn");
-                ClickFree(war, "warCharge/moveBtn");
+                Game.Click(war, "warTask/moveBtn");
+                Game.Click(war, "warRate/moveBg/moveBtn");
+                Game.Click(war, "warCharge/moveBtn");
                 Assert.False(bottom.activeSelf);
                 Game.Until(() => task.localPosition.x == -800f && rate.localPosition.y == 0f, "the slide-ins did not move back");
                 Assert.True(rate.Find("unlockBtn").gameObject.activeSelf);
@@ -180,7 +165,7 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
                 player.User["vip"] = "2";
-                var war = EnterBattle(city, "normalBtn");
+                var war = Game.EnterBattle(city, "normalBtn");
 
                 Game.Until(() => player.User["allow_max_weapon_level"] == "500", "the VIP level did not unlock its weapon level");
                 Game.Until(() => war.transform.Find("weapon/rateNum").GetComponent<Text>().text == "500", "the battle did not take the unlocked level");
@@ -201,7 +186,7 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 server.Player(Game.Account).User["gold"] = "5000";
-                var war = EnterBattle(Game.Login(server), "normalBtn");
+                var war = Game.EnterBattle(Game.Login(server), "normalBtn");
                 var failed = Game.Window("ResultFailed");
                 Assert.True(war.activeSelf);
 
@@ -236,7 +221,7 @@ namespace Monster.Tests
                 player.Heroes[20002] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
                 player.Formation[1] = "20002";
-                var war = EnterBattle(Game.Login(server), "normalBtn");
+                var war = Game.EnterBattle(Game.Login(server), "normalBtn");
 
                 Game.Until(() => server.Commands.Contains("Index/Common/passcommon"), "the stage did not pass", 120f);
                 Game.Until(() => war.transform.Find("top/commonLevel").GetComponent<Text>().text == "第2关", "the next stage did not start");
@@ -294,12 +279,12 @@ namespace Monster.Tests
                 var city = Game.Login(server);
                 foreach (var mode in new[] { ("hightBtn", E_GameMode.BattleHight, "Index/Common/commondata_hight", "爽翻模式"), ("redBtn", E_GameMode.BattleRed, "Index/Common/commondata_red", "无尽模式") })
                 {
-                    var war = EnterBattle(city, mode.Item1);
+                    var war = Game.EnterBattle(city, mode.Item1);
                     Assert.Equal(mode.Item2, GameContext.mode);
                     Assert.Equal(mode.Item4, war.transform.Find("top/gateName").GetComponent<Text>().text);
                     Game.Until(() => server.Commands.Contains(mode.Item3), "the mode asked no monsters of its own");
                     Game.Until(() => Battle.monsterAIList.Count > 0 && Battle.monsterAIList[0].isOnBattle(), "no monster came");
-                    ClickFree(war, "backBtn");
+                    Game.Click(war, "backBtn");
                     city = Game.Window("MainCity", () => Time.timeScale == 1f);
                 }
             }
@@ -328,7 +313,7 @@ namespace Monster.Tests
                 Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
                 GameContext.bootConfig.ignoreGuide = false;
                 Program.Click(loginBtn);
-                var war = EnterBattle(Game.Window("MainCity", () => Time.timeScale == 1f), "normalBtn");
+                var war = Game.EnterBattle(Game.Window("MainCity", () => Time.timeScale == 1f), "normalBtn");
 
                 GameObject step = null;
                 Game.Until(() => (step = GameObject.Find("WarField/Stage/PetField/SeatTable/guide1(Clone)")) != null, "the battle guide did not show its first step");
@@ -385,10 +370,10 @@ namespace Monster.Tests
                 Assert.Equal("3", player.User["guide_index"]);
                 Assert.Null(GameObject.Find("WarField/top/guide3(Clone)"));
 
-                ClickFree(war, "bagBtn");
+                Game.Click(war, "bagBtn");
                 PlayerLoop.RunFrames(10);
                 Assert.Null(UIManager.Self.getUIObj("Bag"));
-                ClickFree(war, "heroAltarBtn");
+                Game.Click(war, "heroAltarBtn");
                 Game.Window("HeroAltar");
             }
         }
@@ -436,14 +421,14 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
-                var war = EnterBattle(Game.Login(server), "normalBtn");
+                var war = Game.EnterBattle(Game.Login(server), "normalBtn");
                 Transform seat = war.transform.Find("skills/skill1");
                 Game.Until(() => seat.Find("Fx_mrfz_ui_anniu2(Clone)") != null, "the ready skill did not light its seat");
                 Assert.Equal("", seat.Find("cdText").GetComponent<Text>().text);
 
                 Monster.Core.HeroAI hero = null;
                 Game.Until(() => (hero = Battle.heroAIList.Find(h => !h.IsNpc)) != null && hero.CurrentStatus == Monster.Core.BaseAI.STATUS_ATTACK, "the hero met no monster");
-                ClickFree(war, "skills/skill1");
+                Game.Click(war, "skills/skill1");
                 Game.Until(() => seat.Find("cdText").GetComponent<Text>().text == "9", "the skill's cool-down did not show");
                 Assert.False(seat.Find("Fx_mrfz_ui_anniu2(Clone)").gameObject.activeSelf);
             }

@@ -167,10 +167,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 player.Items[301] = 2;
-                var city = Game.Login(server);
-                Game.Click(city, "patternSelectBtn");
-                Game.Click(Game.Window("PatternSelect"), "normalBtn");
-                GameObject war = Game.Window("WarField", () => Time.timeScale == 1f);
+                GameObject war = Game.EnterBattle(Game.Login(server));
                 var items = OpenBag(war);
 
                 Game.Click(items[301].useBtn, "");

@@ -43,6 +43,15 @@ namespace Monster.Tests
             return win;
         }
 
+        /// <summary>Enters a battle from the main city: the mode select, then the mode's button; runs until the
+        /// battle is open and the loading has let time run again.</summary>
+        public static GameObject EnterBattle(GameObject city, string modeBtn = "normalBtn")
+        {
+            Click(city, "patternSelectBtn");
+            Click(Window("PatternSelect"), modeBtn);
+            return Window("WarField", () => Time.timeScale == 1f);
+        }
+
         /// <summary>Clicks the node at a path under a window, as the event system would, once no request is
         /// in flight (ClickEvent ignores clicks meanwhile, and the ping goes every few seconds).</summary>
         public static void Click(GameObject root, string path)

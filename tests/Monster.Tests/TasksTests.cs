@@ -408,10 +408,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
-                GameObject city = Game.Login(server);
-                Game.Click(city, "patternSelectBtn");
-                Game.Click(Game.Window("PatternSelect"), "normalBtn");
-                Game.Window("WarField", () => Time.timeScale == 1f);
+                Game.EnterBattle(Game.Login(server));
                 // The stages hold no video monster (13004): the monsters that walk in are taken for it.
                 Game.Until(() => Battle.monsterAIList.Count > 0, "no monster came");
                 foreach (var m in Battle.monsterAIList) m.MonsterId = 13004;
