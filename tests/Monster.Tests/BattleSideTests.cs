@@ -21,15 +21,6 @@ namespace Monster.Tests
             return Text(tip, "bg/tips");
         }
 
-        /// <summary>A short press on a long-press button: down, a few frames, up, as the event system sends them.</summary>
-        static void Press(GameObject win, string path)
-        {
-            var button = win.transform.Find(path).GetComponent<ClickEvent>();
-            button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
-            PlayerLoop.RunFrames(2);
-            button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
-        }
-
         [Fact]
         public void The_boss_handbook_lists_the_bosses_of_the_head_table()
         {
@@ -187,7 +178,7 @@ namespace Monster.Tests
                 Assert.True(Active(win, "info/btnActHero"));
                 Assert.False(Active(win, "heroes/hero2/lv"));
 
-                Press(win, "info/upHeroBtn");
+                Game.Press(win, "info/upHeroBtn", 2);
                 Game.Until(() => server.Commands.Contains("Index/Hero/strong") && player.User["soul"] == "50", "the level was not kept");
                 Assert.Equal(2, player.Heroes[20001][0]);
                 Game.Until(() => Text(win, "heroes/hero1/lv") == "Lv.2", "the new level did not show");
@@ -196,7 +187,7 @@ namespace Monster.Tests
 
                 Game.Click(win, "equipTab");
                 Assert.Equal("15", Text(win, "upEquipPage/all"));
-                Press(win, "upEquipPage/upEquipBtn");
+                Game.Press(win, "upEquipPage/upEquipBtn", 2);
                 Game.Until(() => player.Heroes[20001][1] == 2, "the gun level was not kept");
                 Assert.Equal(5, player.Items[201]);
                 Game.Until(() => Text(win, "upEquipPage/equip1/lv") == "2", "the gun level did not show");

@@ -52,6 +52,17 @@ namespace Monster.Tests
             return Window("WarField", () => Time.timeScale == 1f);
         }
 
+        /// <summary>Presses a button as the event system sends it (down, frames later up), once no request is in
+        /// flight: a few frames make a tap, enough frames a long press.</summary>
+        public static void Press(GameObject root, string path, int frames)
+        {
+            var button = root.transform.Find(path).GetComponent<ClickEvent>();
+            Until(() => !HttpClient.inModal, "a request never came back");
+            button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            PlayerLoop.RunFrames(frames);
+            button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+        }
+
         /// <summary>Clicks the node at a path under a window, as the event system would, once no request is
         /// in flight (ClickEvent ignores clicks meanwhile, and the ping goes every few seconds).</summary>
         public static void Click(GameObject root, string path)

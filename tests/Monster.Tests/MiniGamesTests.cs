@@ -35,26 +35,6 @@ namespace Monster.Tests
             FreshProgram.Run(Yaochi);
         }
 
-        /// <summary>A tap on a button held for auto play: pressed, a frame, released.</summary>
-        static void Tap(GameObject root, string path)
-        {
-            var button = root.transform.Find(path).GetComponent<ClickEvent>();
-            Game.Until(() => !HttpClient.inModal, "a request stayed out");
-            button.OnPointerDown(new PointerEventData(null));
-            PlayerLoop.RunFrames(1);
-            button.OnPointerUp(new PointerEventData(null));
-        }
-
-        /// <summary>Holds a button until its long press fires.</summary>
-        static void Hold(GameObject root, string path)
-        {
-            var button = root.transform.Find(path).GetComponent<ClickEvent>();
-            Game.Until(() => !HttpClient.inModal, "a request stayed out");
-            button.OnPointerDown(new PointerEventData(null));
-            PlayerLoop.RunFrames(20);
-            button.OnPointerUp(new PointerEventData(null));
-        }
-
         [Fact]
         public void The_God_summon_turns_the_cards_on_auto_calls_on_a_win_and_keeps_the_gold()
         {
@@ -117,7 +97,7 @@ namespace Monster.Tests
 
                 Click(tree, "bottom/betUpBtn");
                 Assert.Equal("200", Text(tree, "bottom/betNum").text);
-                Tap(tree, "bottom/startBtn");
+                Game.Press(tree, "bottom/startBtn", 1);
                 Game.Until(() => server.Commands.Contains("Index/Tree/reward_result"), "the spin was asked for");
                 var mask = tree.transform.Find("mask").gameObject;
                 Game.Until(() => mask.activeSelf, "the spin showed");
@@ -150,7 +130,7 @@ namespace Monster.Tests
                 Assert.Equal("100", Text(tree, "bottom/betNum").text);
                 Assert.Equal("100局", Text(tree, "superRed/remainNum").text);
 
-                Hold(tree, "bottom/startBtn");
+                Game.Press(tree, "bottom/startBtn", 20);
                 Game.Until(() => server.Commands.Count(c => c == "Index/Treelucky/reward_result") == 2, "auto play spun again");
                 Game.Until(() => tree.GetComponentsInChildren<GameEffectComponent>().Any(), "the second spin's reward showed");
                 Assert.True(tree.transform.Find("bottom/cancelAutoBtn").gameObject.activeSelf);
@@ -227,7 +207,7 @@ namespace Monster.Tests
                 Assert.Equal("90", Text(pool, "bottom/allBet").text);
                 Assert.Equal(2, PlayerPrefs.GetInt("YaochiModel_bet5Lv"));
 
-                Tap(pool, "bottom/startBtn");
+                Game.Press(pool, "bottom/startBtn", 1);
                 Game.Until(() => pool.GetComponentsInChildren<GameEffectComponent>().Any(), "the reward showed", 120);
                 long win = long.Parse(player.Yaochi["all_view_reward_gold"]);
                 Assert.Equal(5000 - 90 + win, long.Parse(player.User["gold"]));
@@ -254,7 +234,7 @@ namespace Monster.Tests
                 Click(god, "bottom/lineUpBtn");
                 Assert.Equal("200", Text(god, "bottom/lineLv").text);
 
-                Hold(god, "bottom/startBtn");
+                Game.Press(god, "bottom/startBtn", 20);
                 Game.Until(() => server.Commands.Count(c => c == "Index/God/reward") == 2, "auto play drew again");
                 Game.Until(() => god.GetComponentsInChildren<GameEffectComponent>().Any(), "the second draw's reward showed");
                 Click(god, "bottom/autoBtn");
@@ -295,7 +275,7 @@ namespace Monster.Tests
                 Assert.True(god.transform.Find("bottom/skipMark").gameObject.activeSelf);
                 Assert.Equal(1, PlayerPrefs.GetInt("God1Ctrl_isSkipAnim"));
 
-                Tap(god, "bottom/startBtn");
+                Game.Press(god, "bottom/startBtn", 1);
                 GodSpecialCallView call = null;
                 Game.Until(() => (call = god.GetComponentInChildren<GodSpecialCallView>()) != null, "the special call opened on a win");
                 long win = Model<UserGodFirstRewardResultModel>.Self.Vo.all_reward_view_gold;
@@ -321,7 +301,7 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
                 var god = Open(city, "Honor", "HonorGod");
-                Tap(god, "bottom/startBtn");
+                Game.Press(god, "bottom/startBtn", 1);
                 Game.Until(() => server.Commands.Contains("Index/Honorgod/reward"), "the draw was asked for");
                 var reward = god.transform.Find("rewardView").gameObject;
                 Game.Until(() => reward.activeSelf, "the gods flew to their seats and the win was offered");
@@ -353,7 +333,7 @@ namespace Monster.Tests
                 Assert.False(tree.transform.Find("top/rank1/effect").gameObject.activeSelf);
                 Assert.Equal(long.Parse(player.User["red_gold"]), Model<PlayerModel>.Self.Vo.redGold);
 
-                Tap(tree, "bottom/startBtn");
+                Game.Press(tree, "bottom/startBtn", 1);
                 Game.Window("Save");
                 Assert.DoesNotContain("Index/Tree/reward_result", server.Commands);
                 Assert.Equal("50", player.User["gold"]);

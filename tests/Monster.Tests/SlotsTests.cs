@@ -82,16 +82,6 @@ namespace Monster.Tests
             return win;
         }
 
-        /// <summary>A short press on a long-press start button: down, a few frames, up.</summary>
-        static void Press(GameObject win, string path)
-        {
-            var start = win.transform.Find(path).GetComponent<ClickEvent>();
-            Game.Until(() => !HttpClient.inModal, "a request got no answer");
-            start.OnPointerDown(new PointerEventData(null));
-            PlayerLoop.RunFrames(3);
-            start.OnPointerUp(new PointerEventData(null));
-        }
-
         /// <summary>Runs until the spin's result popup shows, closes it as the user does (or lets it close itself),
         /// and runs until the game takes input again.</summary>
         static void CloseResult(GameObject win, GameObject mask)
@@ -121,7 +111,7 @@ namespace Monster.Tests
                 Assert.False(box.Find("effect").gameObject.activeSelf);
 
                 var mask = win.GetComponent<Fruit4View>().mask;
-                Press(win, "base/normalBtn");
+                Game.Press(win, "base/normalBtn", 3);
                 Game.Until(() => mask.activeSelf, "the spin did not start");
                 CloseResult(win, mask);
                 Assert.Equal(10400, account.SuperRedSpend[1]);
@@ -156,7 +146,7 @@ namespace Monster.Tests
                 Assert.Equal("200", view.baseView.lineLv.text);
                 Assert.Equal(8, PlayerPrefs.GetInt("Fruit1Ctrl_fruitLineCount"));
 
-                Press(win, "base/normalBtn");
+                Game.Press(win, "base/normalBtn", 3);
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
                 Assert.Single(server.Commands, c => c == "Index/Fruit/reward"); // one view answers the press
                 CloseResult(win, view.mask);
@@ -196,7 +186,7 @@ namespace Monster.Tests
 
                 Game.Click(win, "base/lvAddBtn");
                 Assert.Equal("200", view.baseView.lineLv.text);
-                Press(win, "base/normalBtn");
+                Game.Press(win, "base/normalBtn", 3);
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
                 Game.Until(() => server.Commands.Contains("Index/Honorfruit/reward"), "no spin asked");
                 CloseResult(win, view.mask);
@@ -230,7 +220,7 @@ namespace Monster.Tests
 
                 Game.Click(win, "base/lineSubBtn");
                 Assert.Equal("8", view.baseView.lineCount.text);
-                Press(win, "base/normalBtn");
+                Game.Press(win, "base/normalBtn", 3);
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
                 Assert.Contains("Index/Luckyfruit/reward", server.Commands);
                 CloseResult(win, view.mask);
@@ -264,7 +254,7 @@ namespace Monster.Tests
                 var win = Open(Open(city, "luckyBtn", "Lucky"), "Fruit4GreenBtn", "Fruit4Green");
                 var view = win.GetComponent<Fruit4View>();
 
-                Press(win, "base/normalBtn");
+                Game.Press(win, "base/normalBtn", 3);
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
                 Assert.Contains("Index/Fruitgoodlucky/reward", server.Commands);
                 CloseResult(win, view.mask);
@@ -302,7 +292,7 @@ namespace Monster.Tests
 
                 Game.Click(win, "base/lvAddBtn");
                 Assert.Equal("200", view.baseView.lineLv.text);
-                Press(win, "base/normalBtn");
+                Game.Press(win, "base/normalBtn", 3);
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
                 Assert.Contains("Index/Fruitsuper/reward", server.Commands);
                 CloseResult(win, view.mask);
@@ -429,7 +419,7 @@ namespace Monster.Tests
                 Assert.Equal("200", common.lineLv.text);
                 Assert.Equal(2, PlayerPrefs.GetInt("Fruit1Ctrl_fruitLineLv"));
 
-                Press(win, "base/normalBtn");
+                Game.Press(win, "base/normalBtn", 3);
                 var pop = Game.Window("PopCancle");
                 Assert.Equal("金币不足请前往充值", pop.GetComponent<PopWindowView>().popDesc.text);
                 PlayerLoop.RunFrames(10);
