@@ -357,6 +357,8 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "5000";
                 player.User["guide_index"] = "2";
+                player.User["soul"] = "250";
+                player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 GameObject loginBtn = Program.LoginScene(server.Url, Game.Account).loginBtn;
                 Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
                 GameContext.bootConfig.ignoreGuide = false;
@@ -374,7 +376,31 @@ namespace Monster.Tests
                 PlayerLoop.RunFrames(10);
                 Assert.Null(UIManager.Self.getUIObj("Bag"));
                 Game.Click(war, "heroAltarBtn");
-                Game.Window("HeroAltar");
+                var altar = Game.Window("HeroAltar");
+                Game.Until(() => GameObject.Find("HeroAltar/info/guide5(Clone)") != null, "opening the altar did not lead to the deploy step");
+                Game.Until(() => player.User["guide_index"] == "4", "the server did not keep the end of opening the altar step");
+                Game.Click(altar, "info/btnActHero");
+                Game.Until(() => GameObject.Find("HeroAltar/info/guide6(Clone)") != null, "deploying did not lead to the level step");
+                Game.Until(() => player.User["guide_index"] == "5" && player.Formation[0] == "20001", "the server did not keep the deploy and the end of its step");
+                Game.Press(altar, "info/upHeroBtn", 2);
+                Game.Until(() => GameObject.Find("HeroAltar/guide7(Clone)") != null, "the level did not lead to the close step");
+                Game.Until(() => player.User["guide_index"] == "6" && player.Heroes[20001][0] == 2, "the server did not keep the level and the end of its step");
+                Game.Click(altar, "closeBtn");
+                Game.Until(() => player.User["guide_index"] == "7", "closing the altar did not end its step");
+                Assert.Equal(E_Guide.BuyPet, GuideMgr.Self.CurGuide);
+                Assert.Null(UIManager.Self.getUIObj("HeroAltar"));
+
+                GameObject buyStep = null;
+                Game.Until(() => (buyStep = GameObject.Find("WarField/guide8(Clone)")) != null, "the pet purchase step did not show");
+                Game.Click(war, "quickBuyBtn");
+                Game.Until(() => player.Pets.ContainsKey(1), "the pet was not bought");
+                Game.Click(buyStep, "");
+                Game.Until(() => GameObject.Find("WarField/guide9(Clone)") != null, "the purchase did not lead to the red packet step");
+                Game.Until(() => player.User["guide_index"] == "8", "the server did not keep the end of the purchase step");
+                Game.Click(war, "warRedPacketBtn");
+                Game.Window("WarRedPacket");
+                Game.Until(() => player.User["guide_index"] == "9", "the server did not keep the end of the red packet step");
+                Assert.Equal(E_Guide.RewardRed, GuideMgr.Self.CurGuide);
             }
         }
 

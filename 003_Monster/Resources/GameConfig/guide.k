@@ -3,11 +3,11 @@ ID	name	path	anim	delay	repeatNum	skipPosX	skipPosY	isModal	tip
 2		WarField/Stage/PetField/retrive	guide		1				
 3		WarField/top/coin	guide		201				
 4		WarField/heroAltarBtn	guide		1				
-5			guide		1				
-6			guide		1				
-7			guide		1				
-8			guide		1				
-9			guide		1				
+5		HeroAltar/info/btnActHero	guide		1				
+6		HeroAltar/info/upHeroBtn	guide		1				
+7		HeroAltar/closeBtn	guide		1				
+8		WarField/quickBuyBtn	guide		1				
+9		WarField/warRedPacketBtn	guide		1				
 10			guide		1				
 11			guide		1				
 12			guide		1				
