@@ -345,7 +345,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void A_player_left_in_the_guided_battle_resumes_at_its_step_which_times_out_to_the_hero_altar_the_only_module_it_opens()
+        public void A_player_left_in_the_guided_battle_resumes_at_its_step_and_is_guided_through_the_hero_altar_a_pet_purchase_to_the_red_packets()
         {
             FreshProgram.Run(GuidedBattleResumed);
         }

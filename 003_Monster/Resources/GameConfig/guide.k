@@ -8,8 +8,8 @@ ID	name	path	anim	delay	repeatNum	skipPosX	skipPosY	isModal	tip
 7		HeroAltar/closeBtn	guide		1				
 8		WarField/quickBuyBtn	guide		1				
 9		WarField/warRedPacketBtn	guide		1				
-10			guide		1				
-11			guide		1				
+10		WarField/warRedPacketBtn	guide		1				
+11		WarField/warRedPacketBtn	guide		1				
 12			guide		1				
 13			guide		1				
 14			guide		1				
