@@ -68,4 +68,8 @@ public class QPaySDK : MonoBehaviour
 		FrameWork.Model<ShopModel> .Self.sendId(0);
 	}
 
+	public void txAdsCallback(string result){
+		FrameWork.Core.EventManager.dispatchEvent(GameEvent.VIEW_TX_VIDEO, int.Parse(result));
+	}
+
 }

@@ -57,10 +57,14 @@ namespace GameServer
             return d.TryGetValue(key, out var v) && long.TryParse(v, out var n) ? n : 0;
         }
 
-        /// <summary>What the login sends of these jobs beyond the day record, where the player has any: claimed
-        /// tasks, month counters, newcomer tasks and videos.</summary>
-        static IEnumerable<(string, Dictionary<string, string>[])> TasksAtLogin(Account a)
+        /// <summary>The system settings the login pushes (rows of config_par: video rewards, limits, ad weights), by id.</summary>
+        public readonly Dictionary<string, string> SysConfig = TaskRows("config_par").ToDictionary(r => r["ID"], r => r["value"]);
+
+        /// <summary>What the login sends of these jobs beyond the day record: the system settings, and where the player
+        /// has any, claimed tasks, month counters, newcomer tasks and videos.</summary>
+        IEnumerable<(string, Dictionary<string, string>[])> TasksAtLogin(Account a)
         {
+            yield return Block("UPDATE_GAME_SYS_CONFIG", SysConfig.Select(c => new Dictionary<string, string> { ["id"] = c.Key, ["value"] = c.Value, ["desc"] = "" }).ToArray());
             if (a.TasksClaimed.Count > 0) yield return Block("update_user_task_data", a.TasksClaimed.Keys.Select(t => TaskRecord(a, t)).ToArray());
             if (a.MonthRecord.Count > 0) yield return Block("UPDATE_TASK_MONTH", new Dictionary<string, string>(a.MonthRecord) { ["id"] = a.Id, ["user_id"] = a.Id });
             if (a.MonthRecharge > 0) yield return Block("update_user_month_recharge_amount", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["moutnAmount"] = a.MonthRecharge.ToString() });
@@ -182,9 +186,9 @@ namespace GameServer
                     bool city = f["type"] == "1";
                     string count = city ? "play_count" : "play_fight_count";
                     player.Videos.TryGetValue(count, out int played);
-                    if (played >= Num(TaskRow("config_par", city ? "4" : "6"), "value")) return Reply(1004, "no videos left today");
+                    if (played >= long.Parse(SysConfig[city ? "4" : "6"])) return Reply(1004, "no videos left today");
                     player.Videos[count] = played + 1;
-                    var blocks = Give(player, TaskRow("config_par", city ? "3" : "5")["value"]);
+                    var blocks = Give(player, SysConfig[city ? "3" : "5"]);
                     blocks.Add(Block("UPDATE_USER_VIDEO_INFO", VideoRecord(player)));
                     return Reply(0, "", blocks.ToArray());
                 }
@@ -201,14 +205,26 @@ namespace GameServer
                             ["user_name"] = a.User["user_name"], ["avatar"] = a.User["avatar"], ["head_url"] = a.User["head_url"], ["avatar_border"] = a.User["avatar_border"] }));
                     return Reply(0, "", Block("UPDATE_RANK_HAPPY_CONFIG", config.ToArray()), Block("UPDATE_SUPER_HIGHT_RANK", ranks.ToArray()));
                 }
+                case "Index/Video/other_reward" when f["type"] == "11":
+                {
+                    // The video offered for a merge into a new pet (val "0"). The stand-in's own rule: red packets as many as the
+                    // level of the player's highest pet, which becomes reward_unlock_pet_id, so merges up to it offer no video.
+                    var pet = Table("pet").LastOrDefault(r => player.Pets.TryGetValue(int.Parse(r["Id"]), out var p) && p.count > 0);
+                    player.Videos.TryGetValue("reward_unlock_pet_id", out int unlocked);
+                    if (pet == null || int.Parse(pet["Id"]) <= unlocked) return Reply(1004, "no new pet");
+                    player.Videos["reward_unlock_pet_id"] = int.Parse(pet["Id"]);
+                    var blocks = Give(player, "1,112," + pet["pet_lvl"]);
+                    blocks.Add(Block("UPDATE_USER_VIDEO_INFO", VideoRecord(player)));
+                    return Reply(0, "", blocks.ToArray());
+                }
                 case "Index/Video/other_reward" when f["type"] == "14":
                 {
                     // The video of a dying monster (its only id in val): soul of settings 14 times the monster's, settings 16 a day.
                     player.Videos.TryGetValue("special_video_count", out int played);
-                    if (played >= Num(TaskRow("config_par", "16"), "value")) return Reply(1004, "no videos left today");
+                    if (played >= long.Parse(SysConfig["16"])) return Reply(1004, "no videos left today");
                     if (!player.Monsters.TryGetValue(f["val"] ?? "", out var monster)) return Reply(-2, "no such monster");
                     player.Videos["special_video_count"] = played + 1;
-                    var blocks = Give(player, "1,102," + Num(TaskRow("config_par", "14"), "value") * Num(monster, "drop_soul"));
+                    var blocks = Give(player, "1,102," + long.Parse(SysConfig["14"]) * Num(monster, "drop_soul"));
                     blocks.Add(Block("UPDATE_USER_VIDEO_INFO", VideoRecord(player)));
                     return Reply(0, "", blocks.ToArray());
                 }

@@ -481,18 +481,6 @@ namespace Monster.Tests
             }
         }
     
-        /// <summary>A finger's drag on the battle field, as the pointer: down over one world point, over to the other, up there.</summary>
-        static void Drag(Vector3 from, Vector3 to)
-        {
-            Input.mousePosition = Camera.main.WorldToScreenPoint(from);
-            Input.SetMouseButton(0, true);
-            PlayerLoop.RunFrames(1);
-            Input.mousePosition = Camera.main.WorldToScreenPoint(to);
-            PlayerLoop.RunFrames(1);
-            Input.SetMouseButton(0, false);
-            PlayerLoop.RunFrames(1);
-        }
-
         [Fact]
         public void In_the_battle_equal_pets_dragged_together_merge_one_dragged_to_the_recycle_spot_is_sold_one_to_an_empty_seat_moves_and_one_elsewhere_snaps_back()
         {
@@ -511,13 +499,13 @@ namespace Monster.Tests
                 Game.Until(() => field.Count == 3, "the pets did not take their seats");
                 Transform seat1 = field[1].transform, seat2 = field[2].transform;
 
-                Drag(seat1.position, seat2.position);
+                Game.Drag(seat1.position, seat2.position);
                 Game.Until(() => field.Count == 2 && field.ContainsKey(2) && field[2].PetID == 2, "the pets did not merge");
                 Assert.Equal((1, 3, 0), player.Pets[1]);
                 Assert.Equal((1, 0, 0), player.Pets[2]);
                 Assert.Equal("2", PetsFormatModel.Self.getPetFormat()["2"]);
 
-                Drag(field[2].transform.position, battle.transform.Find("Stage/PetField/RetriveColl").position);
+                Game.Drag(field[2].transform.position, battle.transform.Find("Stage/PetField/RetriveColl").position);
                 Game.Until(() => Text(battle, "top/soul") == "200", "the sold pet's soul did not show");
                 Assert.False(field.ContainsKey(2));
                 Assert.Equal((0, 0, 0), player.Pets[2]);
@@ -525,12 +513,12 @@ namespace Monster.Tests
                 Assert.Equal(new[] { "Index/Pet/merge", "Index/Pet/sale" }, server.Commands.Where(c => c.StartsWith("Index/Pet/")));
 
                 var seats = battle.GetComponentsInChildren<SeatTable>();
-                Drag(field[3].transform.position, seats.Single(t => t.Seat == 1).transform.position);
+                Game.Drag(field[3].transform.position, seats.Single(t => t.Seat == 1).transform.position);
                 Game.Until(() => field.Count == 1 && field.ContainsKey(1) && field[1].PetID == 1, "the pet did not move to the empty seat");
                 Assert.Equal(new[] { "1", "", "" }, new[] { "1", "2", "3" }.Select(s => PetsFormatModel.Self.getPetFormat()[s]));
 
                 Transform pet = field[1].transform;
-                Drag(pet.position, pet.position + new Vector3(-10, 0, 0));
+                Game.Drag(pet.position, pet.position + new Vector3(-10, 0, 0));
                 Assert.Equal(seats.Single(t => t.Seat == 1).transform.localPosition, pet.localPosition);
                 Assert.Equal("1", PetsFormatModel.Self.getPetFormat()["1"]);
             }

@@ -63,6 +63,18 @@ namespace Monster.Tests
             button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
         }
 
+        /// <summary>A finger's drag on the battle field, as the pointer: down over one world point, over to the other, up there.</summary>
+        public static void Drag(Vector3 from, Vector3 to)
+        {
+            Input.mousePosition = Camera.main.WorldToScreenPoint(from);
+            Input.SetMouseButton(0, true);
+            PlayerLoop.RunFrames(1);
+            Input.mousePosition = Camera.main.WorldToScreenPoint(to);
+            PlayerLoop.RunFrames(1);
+            Input.SetMouseButton(0, false);
+            PlayerLoop.RunFrames(1);
+        }
+
         /// <summary>Clicks the node at a path under a window, as the event system would, once no request is
         /// in flight (ClickEvent ignores clicks meanwhile, and the ping goes every few seconds).</summary>
         public static void Click(GameObject root, string path)

@@ -65,6 +65,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_video_of_the_network_the_ad_weights_pick_claims_its_reward_when_its_helper_answers_watched_and_nothing_on_an_error()
+        {
+            FreshProgram.Run(TxVideo);
+        }
+
+        [Fact]
         public void A_red_packet_task_of_the_months_recharge_is_claimed_and_the_tabs_show_the_other_tables()
         {
             FreshProgram.Run(RedPacketTask);
@@ -80,6 +86,12 @@ namespace Monster.Tests
         public void The_video_monster_dying_in_battle_offers_a_video_that_claims_its_soul_times_the_setting()
         {
             FreshProgram.Run(MonsterVideo);
+        }
+
+        [Fact]
+        public void A_merge_into_a_new_pet_of_the_settings_level_offers_a_video_that_claims_red_packets()
+        {
+            FreshProgram.Run(MergeVideo);
         }
 
         [Fact]
@@ -344,6 +356,27 @@ namespace Monster.Tests
             }
         }
     
+        static void TxVideo()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                server.SysConfig["17"] = "0,10000";
+                GameObject city = Game.Login(server);
+                Game.Click(city, "videoMoneyBtn");
+                GameObject win = Game.Window("VideoMoney");
+                Tencent.TxAds.FailVideos = true;
+                Game.Click(win, "bg/viewBtn");
+                Assert.Equal("视频加载出错，请稍候再试", Game.Tip());
+                Assert.Equal(0, Sent(server, "Index/Video/reward"));
+
+                Tencent.TxAds.FailVideos = false;
+                Game.Click(win, "bg/viewBtn");
+                Assert.Equal("1000", Reward(0));
+                Assert.Equal(1, player.Videos["play_count"]);
+            }
+        }
+
         static void RedPacketTask()
         {
             using (var server = Game.Start())
@@ -423,6 +456,24 @@ namespace Monster.Tests
             }
         }
     
+        static void MergeVideo()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.Pets[3] = (2, 2, 0);
+                var field = Game.EnterBattle(Game.Login(server)).GetComponentInChildren<PetField>().getPetAiList();
+                Game.Until(() => field.Count == 2, "the pets did not take their seats");
+                Game.Drag(field[1].transform.position, field[2].transform.position);
+
+                Game.Click(Game.Window("VideoPet"), "bg/viewBtn");
+                Assert.Equal("0.04张", Reward(0));
+                Assert.Equal("4", player.User["red_gold"]);
+                Assert.Equal(4, player.Videos["reward_unlock_pet_id"]);
+                Assert.Equal(4, VideoModel.Self.Vo.unlockPetId);
+            }
+        }
+
         static void RedPacketTaskHappy()
         {
             using (var server = Game.Start())

@@ -89,7 +89,10 @@ namespace Monster {
             }
             return t;
         }        
-        public void showMergeVideo(GameConfigPetSetting conf) {            
+        public void showMergeVideo(GameConfigPetSetting conf) {
+            if (conf.pet_lvl >= Model<GameSysConfigModel>.Self.AdsMergePetLv.NumVal) {
+                UIManager.Self.openModule(GameConst.UI_ADS_MERGE_PET);
+            }
         }
 
         public void createPetAdsRate() {
