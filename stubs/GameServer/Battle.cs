@@ -14,7 +14,8 @@ namespace GameServer
         /// <summary>The monsters of the battle in play by id, as UPDATE_COMMON_MONSTER sends them.</summary>
         public readonly Dictionary<string, Dictionary<string, string>> Monsters = new Dictionary<string, Dictionary<string, string>>();
         public int MonsterCount;
-        /// <summary>The gold the battle's kills spent, which unlocks weapon levels (UPDATE_USER_COMMON_RCD_INFO).</summary>
+        /// <summary>The gold the battle's kills spent, which unlocks weapon levels (UPDATE_USER_COMMON_RCD_INFO) and, less
+        /// what red packets took, fills the red packets (UPDATE_USER_COMMON_KILL_INFO): both come with each settlement.</summary>
         public long Spent;
     }
 
@@ -45,7 +46,7 @@ namespace GameServer
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(player.User)),
                         Block("UPDATE_GAME_CONFIG_GOLD_WEAPON", Table("gold_weapon").Select(r => new Dictionary<string, string>(r) { ["id"] = r["ID"] }).ToArray()),
-                        SpendRecord(player),
+                        SpendRecord(player), KillInfoBlock(player),
                         Block("UPDATE_COMMON_MONSTER", player.Monsters.Values.Select(m => new Dictionary<string, string>(m)).ToArray()));
                 case "Index/Common/reward_result":
                     // Each kill "only_id:weapon_level" comes back with the reward it makes.
@@ -58,14 +59,14 @@ namespace GameServer
                     return Reply(0, "", Block("UPDATE_COMMON_MONSTER", results.ToArray()));
                 case "Index/Common/reward":
                     Settle(player, f["only_ids"]);
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player));
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player), KillInfoBlock(player));
                 case "Index/Common/unlock_weapon_level":
                     // A level unlocks once the kills have spent its lock_gold (a VIP level's weapon_power: at once).
                     Settle(player, f["kill_monster_ids"]);
                     var weapon = Table("gold_weapon").FirstOrDefault(r => r["ID"] == f["unlock_weapon_level"]);
                     if (weapon == null || f["kill_monster_ids"] != null && long.Parse(weapon["lock_gold"]) > player.Spent) return Reply(1004, "not yet");
                     player.User["allow_max_weapon_level"] = weapon["ID"];
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player));
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player), KillInfoBlock(player));
                 case "Index/Common/passcommon":
                     player.User["common_level"] = (int.Parse(player.User["common_level"]) + 1).ToString();
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));

@@ -345,7 +345,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void A_player_left_in_the_guided_battle_resumes_at_its_step_and_is_guided_through_the_hero_altar_a_pet_purchase_to_the_red_packets()
+        public void A_player_left_in_the_guided_battle_resumes_at_its_step_and_is_guided_through_the_hero_altar_a_pet_purchase_and_the_red_packets_to_its_end()
         {
             FreshProgram.Run(GuidedBattleResumed);
         }
@@ -398,9 +398,39 @@ namespace Monster.Tests
                 Game.Until(() => GameObject.Find("WarField/guide9(Clone)") != null, "the purchase did not lead to the red packet step");
                 Game.Until(() => player.User["guide_index"] == "8", "the server did not keep the end of the purchase step");
                 Game.Click(war, "warRedPacketBtn");
-                Game.Window("WarRedPacket");
+                var packets = Game.Window("WarRedPacket");
                 Game.Until(() => player.User["guide_index"] == "9", "the server did not keep the end of the red packet step");
                 Assert.Equal(E_Guide.RewardRed, GuideMgr.Self.CurGuide);
+                Game.Click(packets, "bg/closeBtn");
+
+                GameObject rewardStep = null;
+                Game.Until(() => (rewardStep = GameObject.Find("WarField/guide10(Clone)")) != null, "the kills' spend reaching the first red packet did not show its step", 60f);
+                Game.Click(rewardStep, "");
+                Game.Until(() => player.User["guide_index"] == "10", "the server did not keep the end of the red packet reward step");
+                Assert.Equal(E_Guide.GetRed, GuideMgr.Self.CurGuide);
+
+                Game.Until(() => GameObject.Find("WarField/guide11(Clone)") != null, "the red packet claim step did not show");
+                Game.Click(war, "warRedPacketBtn");
+                packets = Game.Window("WarRedPacket");
+                Assert.Equal("点击领取", packets.transform.Find("bg/red1/tip").GetComponent<Text>().text);
+                Game.Click(packets, "bg/red1");
+                var reward = Game.Window("ResultReward");
+                Assert.Equal(1, player.RedPacketsClaimed);
+                PlayerLoop.RunFrames(10);
+                Game.Click(reward, "");
+                Game.Until(() => UIManager.Self.CurWin == "WarRedPacket", "the reward did not close");
+                Game.Click(packets, "bg/closeBtn");
+                Game.Until(() => player.User["guide_index"] == "11", "closing the red packets did not end the claim step");
+
+                Game.Until(() => GameObject.Find("WarField/skills/guide12(Clone)") != null, "the skill step did not show");
+                Game.Click(war, "skills/skill1");
+                GameObject lastStep = null;
+                Game.Until(() => (lastStep = GameObject.Find("WarField/weapon/guide13(Clone)")) != null, "the skill did not lead to the last step");
+                Assert.Equal("12", player.User["guide_index"]);
+                Game.Click(lastStep, "");
+                Game.Until(() => player.User["guide_index"] == "13", "the server did not keep the end of the guide");
+                Assert.True(GuideMgr.Self.IsFinishGuide);
+                Assert.Null(GameObject.Find("WarField/weapon/guide13(Clone)"));
             }
         }
 

@@ -10,8 +10,8 @@ ID	name	path	anim	delay	repeatNum	skipPosX	skipPosY	isModal	tip
 9		WarField/warRedPacketBtn	guide		1				
 10		WarField/warRedPacketBtn	guide		1				
 11		WarField/warRedPacketBtn	guide		1				
-12			guide		1				
-13			guide		1				
+12		WarField/skills/skill1	guide		1				
+13		WarField/weapon/addBtn	guide		1				
 14			guide		1				
 101		MainCity/treasure	guide		1	200	-300		点击宝箱领取新手奖励
 102		MainCity/redpacket	guide		1				红包可以兑换现金

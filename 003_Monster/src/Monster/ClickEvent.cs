@@ -280,10 +280,10 @@ namespace Monster
                     }
                     // During the modal part of the city guide, only the module the current guide
                     // step points at may open: HeroAltar for OpenHero and WarRedPacket for
-                    // OpenRed.
+                    // OpenRed and GetRed (whose packet WarRedPacketView unlocks).
                     if (Singleton<GuideMgr>.Self.BeforeModalGuide && Singleton<GuideMgr>.Self.EndCityGuide)
                     {
-                        if (Singleton<GuideMgr>.Self.CurGuide != E_Guide.OpenHero && Singleton<GuideMgr>.Self.CurGuide != E_Guide.OpenRed)
+                        if (Singleton<GuideMgr>.Self.CurGuide != E_Guide.OpenHero && Singleton<GuideMgr>.Self.CurGuide != E_Guide.OpenRed && Singleton<GuideMgr>.Self.CurGuide != E_Guide.GetRed)
                         {
                             return;
                         }
@@ -293,7 +293,7 @@ namespace Monster
                             {
                                 return;
                             }
-                            else if (Singleton<GuideMgr>.Self.CurGuide == E_Guide.OpenRed && strParam != "WarRedPacket")
+                            else if (Singleton<GuideMgr>.Self.CurGuide != E_Guide.OpenHero && strParam != "WarRedPacket")
                             {
                                 return;
                             }
