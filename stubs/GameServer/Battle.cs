@@ -25,13 +25,14 @@ namespace GameServer
         {
             if (!player.User.ContainsKey("common_level")) player.User["common_level"] = "1";
             if (!player.User.ContainsKey("allow_max_weapon_level")) player.User["allow_max_weapon_level"] = "100";
+            // The battle's requests (a pet bought, a hero raised, a red packet...) carry the kills not yet settled.
+            if (f["kill_monster_ids"] != null) Settle(player, f["kill_monster_ids"]);
             switch (cmd)
             {
                 case "Index/Common/commondata":
                 case "Index/Common/commondata_hight":
                 case "Index/Common/commondata_red":
                     string type = cmd.EndsWith("_red") ? "MONSTER_TYPE_RED" : cmd.EndsWith("_hight") ? "MONSTER_TYPE_HIGHT" : "MONSTER_TYPE_NORMAL";
-                    if (f["kill_monster_ids"] != null) Settle(player, f["kill_monster_ids"]);
                     player.Monsters.Clear();
                     var stage = Table("stage_monster")[type == "MONSTER_TYPE_NORMAL" ? 0 : type == "MONSTER_TYPE_HIGHT" ? 1 : 2];
                     string[] ids = stage["queue1"].Split(',');
@@ -62,7 +63,6 @@ namespace GameServer
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player), KillInfoBlock(player));
                 case "Index/Common/unlock_weapon_level":
                     // A level unlocks once the kills have spent its lock_gold (a VIP level's weapon_power: at once).
-                    Settle(player, f["kill_monster_ids"]);
                     var weapon = Table("gold_weapon").FirstOrDefault(r => r["ID"] == f["unlock_weapon_level"]);
                     if (weapon == null || f["kill_monster_ids"] != null && long.Parse(weapon["lock_gold"]) > player.Spent) return Reply(1004, "not yet");
                     player.User["allow_max_weapon_level"] = weapon["ID"];

@@ -241,8 +241,10 @@ namespace GameServer
         /// <summary>Counts one buy of the row under cnt_type; "day" or "total" when a limit of the row is reached.</summary>
         static string CountBuy(Account a, string type, Dictionary<string, string> row)
         {
-            if (!a.Counts.TryGetValue(type, out var c)) a.Counts[type] = c = new long[] { 0, 0, Now() };
-            if (Now() >= c[2] + 24 * 3600) { c[0] = 0; c[2] = Now(); }
+            // The day's count runs from the day's midnight (the client counts 24 hours from entry_time).
+            long midnight = Now() / 86400 * 86400;
+            if (!a.Counts.TryGetValue(type, out var c)) a.Counts[type] = c = new long[] { 0, 0, midnight };
+            if (Now() >= c[2] + 24 * 3600) { c[0] = 0; c[2] = midnight; }
             if (Num(row["total_time"]) > 0 && c[1] >= Num(row["total_time"])) return "total";
             if (Num(row["day_buying_time"]) > 0 && c[0] >= Num(row["day_buying_time"])) return "day";
             c[0]++; c[1]++;

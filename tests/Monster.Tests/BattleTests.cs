@@ -323,25 +323,13 @@ namespace Monster.Tests
 
                 var field = war.GetComponentInChildren<PetField>().getPetAiList();
                 Game.Until(() => field.Count == 3, "the pets did not take their seats");
-                Drag(field[1].transform.position, field[2].transform.position);
+                Game.Drag(field[1].transform.position, field[2].transform.position);
                 Game.Until(() => GameObject.Find("WarField/Stage/PetField/retrive/guide2(Clone)") != null, "the merge did not lead to the sale step");
                 Assert.Equal("1", player.User["guide_index"]);
-                Drag(field[2].transform.position, war.transform.Find("Stage/PetField/RetriveColl").position);
+                Game.Drag(field[2].transform.position, war.transform.Find("Stage/PetField/RetriveColl").position);
                 Game.Until(() => GameObject.Find("WarField/top/guide3(Clone)") != null, "the sale did not lead to the next step");
                 Assert.Equal("2", player.User["guide_index"]);
             }
-        }
-
-        /// <summary>A finger's drag on the battle field, as the pointer: down over one world point, over to the other, up there.</summary>
-        static void Drag(Vector3 from, Vector3 to)
-        {
-            Input.mousePosition = Camera.main.WorldToScreenPoint(from);
-            Input.SetMouseButton(0, true);
-            PlayerLoop.RunFrames(1);
-            Input.mousePosition = Camera.main.WorldToScreenPoint(to);
-            PlayerLoop.RunFrames(1);
-            Input.SetMouseButton(0, false);
-            PlayerLoop.RunFrames(1);
         }
 
         [Fact]
@@ -430,7 +418,7 @@ namespace Monster.Tests
                 Game.Click(lastStep, "");
                 Game.Until(() => player.User["guide_index"] == "13", "the server did not keep the end of the guide");
                 Assert.True(GuideMgr.Self.IsFinishGuide);
-                Assert.Null(GameObject.Find("WarField/weapon/guide13(Clone)"));
+                Game.Until(() => GameObject.Find("WarField/weapon/guide13(Clone)") == null, "the last step did not go");
             }
         }
 
