@@ -34,10 +34,10 @@ namespace GameServer
                 case "Index/Common/commondata_red":
                     string type = cmd.EndsWith("_red") ? "MONSTER_TYPE_RED" : cmd.EndsWith("_hight") ? "MONSTER_TYPE_HIGHT" : "MONSTER_TYPE_NORMAL";
                     player.Monsters.Clear();
-                    var stage = Table("stage_monster")[type == "MONSTER_TYPE_NORMAL" ? 0 : type == "MONSTER_TYPE_HIGHT" ? 1 : 2];
+                    var stage = Rows("stage_monster")[type == "MONSTER_TYPE_NORMAL" ? 0 : type == "MONSTER_TYPE_HIGHT" ? 1 : 2];
                     string[] ids = stage["queue1"].Split(',');
                     int nums = int.Parse(stage["nums"]), waves = type == "MONSTER_TYPE_NORMAL" ? 3 : 1, n = 0;
-                    string boss = Table("stage_common").FirstOrDefault(r => r["ID"] == player.User["common_level"])?["boss"];
+                    string boss = Rows("stage_common").FirstOrDefault(r => r["ID"] == player.User["common_level"])?["boss"];
                     for (int wave = 1; wave <= waves; wave++)
                     {
                         int count = nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0);
@@ -46,7 +46,7 @@ namespace GameServer
                     }
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(player.User)),
-                        Block("UPDATE_GAME_CONFIG_GOLD_WEAPON", Table("gold_weapon").Select(r => new Dictionary<string, string>(r) { ["id"] = r["ID"] }).ToArray()),
+                        Block("UPDATE_GAME_CONFIG_GOLD_WEAPON", Rows("gold_weapon").Select(r => new Dictionary<string, string>(r) { ["id"] = r["ID"] }).ToArray()),
                         SpendRecord(player), KillInfoBlock(player),
                         Block("UPDATE_COMMON_MONSTER", player.Monsters.Values.Select(m => new Dictionary<string, string>(m)).ToArray()));
                 case "Index/Common/reward_result":
@@ -63,7 +63,7 @@ namespace GameServer
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player), KillInfoBlock(player));
                 case "Index/Common/unlock_weapon_level":
                     // A level unlocks once the kills have spent its lock_gold (a VIP level's weapon_power: at once).
-                    var weapon = Table("gold_weapon").FirstOrDefault(r => r["ID"] == f["unlock_weapon_level"]);
+                    var weapon = Rows("gold_weapon").FirstOrDefault(r => r["ID"] == f["unlock_weapon_level"]);
                     if (weapon == null || f["kill_monster_ids"] != null && long.Parse(weapon["lock_gold"]) > player.Spent) return Reply(1004, "not yet");
                     player.User["allow_max_weapon_level"] = weapon["ID"];
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player), KillInfoBlock(player));
@@ -73,7 +73,7 @@ namespace GameServer
                 case "Index/User/new_player_reward":
                     // Once: the gold of the config row newRewardMax (12).
                     if (player.User.TryGetValue("player_reward", out var got) && got != "0") return Reply(1004, "taken");
-                    string reward = Table("config").First(r => r["ID"] == "12")["value"];
+                    string reward = Rows("config").First(r => r["ID"] == "12")["value"];
                     player.User["player_reward"] = reward;
                     player.User["gold"] = (long.Parse(player.User["gold"]) + long.Parse(reward)).ToString();
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)));
@@ -92,7 +92,7 @@ namespace GameServer
         /// <summary>The heroes on the seats, as update_user_heros sends them.</summary>
         static void AddMonster(Account player, string type, string monsterId, int wave, int second, bool last)
         {
-            var row = Table("monster").First(r => r["ID"] == monsterId);
+            var row = Rows("monster").First(r => r["ID"] == monsterId);
             string id = (++player.MonsterCount).ToString();
             player.Monsters[id] = new Dictionary<string, string> {
                 ["id"] = id, ["only_id"] = id, ["monster_id"] = monsterId, ["common_type"] = type, ["level"] = player.User["common_level"],

@@ -27,22 +27,12 @@ namespace GameServer
 
     public sealed partial class Server
     {
-        /// <summary>The rows of a client settings table (GameConfig/&lt;name&gt;.k), each a column → cell map.</summary>
-        static List<Dictionary<string, string>> Table(string name)
-        {
-            string dir = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(dir, "003_Monster"))) dir = Path.GetDirectoryName(dir);
-            string[] lines = File.ReadAllLines(Path.Combine(dir, "003_Monster", "Resources", "GameConfig", name + ".k"));
-            string[] head = lines[0].Split('\t');
-            return lines.Skip(1).Where(l => l.Trim() != "").Select(l => l.Split('\t'))
-                .Select(c => head.Select((h, i) => (h, i)).ToDictionary(x => x.h, x => x.i < c.Length ? c[x.i] : "")).ToList();
-        }
 
 
         /// <summary>The mini-game a monster carries to its death: six cards of gold_fangpai (kowing 605), three reels of gold_laohu (403).</summary>
         static string MiniGameResult(string kowing)
         {
-            var rows = kowing == "605" ? Table("gold_fangpai") : kowing == "403" ? Table("gold_laohu") : null;
+            var rows = kowing == "605" ? Rows("gold_fangpai") : kowing == "403" ? Rows("gold_laohu") : null;
             if (rows == null) return "";
             lock (draws) return string.Join(",", Enumerable.Range(0, kowing == "605" ? 6 : 3).Select(_ => rows[draws.Next(rows.Count)]["ID"]));
         }
@@ -148,7 +138,7 @@ namespace GameServer
                 case "Index/Forge/open":
                     if (player.Forge["level"] != "0" || !Take(player, 401, 10)) return Reply(1, "cannot open");
                     player.Forge["level"] = "1";
-                    player.Forge["durable"] = Table("ref_durable_date")[0]["value"];
+                    player.Forge["durable"] = Rows("ref_durable_date")[0]["value"];
                     player.Forge["get_coin_time"] = Now().ToString();
                     return Reply(0, "", ForgeBlock(player), Items(player, 401));
                 case "Index/Forge/up":
@@ -160,7 +150,7 @@ namespace GameServer
                     else
                     {
                         if (!Take(player, 402, 1)) return Reply(1, "not enough items");
-                        player.Forge["durable"] = Table("ref_durable_date")[0]["value"];
+                        player.Forge["durable"] = Rows("ref_durable_date")[0]["value"];
                     }
                     return Reply(0, "", ForgeBlock(player), Items(player, 401, 402));
                 case "Index/Forge/getreward":
@@ -172,7 +162,7 @@ namespace GameServer
                 case "Index/Pet/buy":
                 {
                     int id = int.Parse(f["pet_id"]);
-                    var row = Table("pet").First(r => r["Id"] == f["pet_id"]);
+                    var row = Rows("pet").First(r => r["Id"] == f["pet_id"]);
                     player.Pets.TryGetValue(id, out var pet);
                     bool soul = f["spend_type"] == "0";
                     string purse = soul ? "soul" : "diamonds";
@@ -182,7 +172,7 @@ namespace GameServer
                     player.Pets[id] = soul ? (pet.count + 1, pet.buys + 1, pet.diamondBuys) : (pet.count + 1, pet.buys, pet.diamondBuys + 1);
                     var blocks = new List<(string, Dictionary<string, string>[])> { Block("update_user", new Dictionary<string, string>(player.User)), PetsBlock(player, id) };
                     // A hero whose row is locked by this pet joins the player with it.
-                    int[] unlocked = Table("hero").Where(r => r["locking"] == f["pet_id"] && r["name"] != "NPC").Select(r => int.Parse(r["ID"]))
+                    int[] unlocked = Rows("hero").Where(r => r["locking"] == f["pet_id"] && r["name"] != "NPC").Select(r => int.Parse(r["ID"]))
                         .Where(h => !player.Heroes.ContainsKey(h)).ToArray();
                     foreach (int h in unlocked) player.Heroes[h] = new[] { 1, 1, 1, 1, 1 };
                     if (unlocked.Length > 0) blocks.Add(HeroesBlock(player, unlocked));
@@ -191,7 +181,7 @@ namespace GameServer
                 case "Index/Pet/merge":
                 {
                     // Two equal pets become one of the row's next_id.
-                    int id = int.Parse(f["pet_id"]), next = int.Parse(Table("pet").First(r => r["Id"] == f["pet_id"])["next_id"]);
+                    int id = int.Parse(f["pet_id"]), next = int.Parse(Rows("pet").First(r => r["Id"] == f["pet_id"])["next_id"]);
                     player.Pets.TryGetValue(id, out var pet);
                     if (pet.count < 2 || next == 0) return Reply(1, "nothing to merge");
                     player.Pets[id] = (pet.count - 2, pet.buys, pet.diamondBuys);
@@ -206,14 +196,14 @@ namespace GameServer
                     player.Pets.TryGetValue(id, out var pet);
                     if (pet.count < 1) return Reply(1, "no such pet");
                     player.Pets[id] = (pet.count - 1, pet.buys, pet.diamondBuys);
-                    player.User["soul"] = (long.Parse(player.User["soul"]) + long.Parse(Table("pet").First(r => r["Id"] == f["pet_id"])["price"])).ToString();
+                    player.User["soul"] = (long.Parse(player.User["soul"]) + long.Parse(Rows("pet").First(r => r["Id"] == f["pet_id"])["price"])).ToString();
                     return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), PetsBlock(player, id));
                 }
                 case "Index/Hero/strong":
                 {
                     int id = int.Parse(f["hero_id"]), to = int.Parse(f["last_level"]);
                     if (!player.Heroes.TryGetValue(id, out int[] hero) || to <= hero[0]) return Reply(1, "no such level");
-                    var row = Table("hero").First(r => r["ID"] == f["hero_id"]);
+                    var row = Rows("hero").First(r => r["ID"] == f["hero_id"]);
                     long cost = 0;
                     for (int lv = hero[0]; lv < to; lv++) cost += RisingPrice(row, "lvl_price", "rate", lv - 1);
                     if (long.Parse(player.User["soul"]) < cost) return Reply(1, "not enough soul");
@@ -226,7 +216,7 @@ namespace GameServer
                     int id = int.Parse(f["hero_id"]), part = int.Parse(f["equip_type"]), to = int.Parse(f["last_level"]);
                     if (!player.Heroes.TryGetValue(id, out int[] hero) || part < 1 || part > 4 || to <= hero[part]) return Reply(1, "no such level");
                     string column = new[] { "gunlvl_stone", "headlvl_stone", "clothlvl_stone", "fingerlvl_stone" }[part - 1];
-                    var rows = Table("eqpt_lvl");
+                    var rows = Rows("eqpt_lvl");
                     long cost = 0;
                     for (int lv = hero[part]; lv < to; lv++) cost += long.Parse(rows.First(r => r["ID"] == lv.ToString())[column]);
                     if (!Take(player, 201, cost)) return Reply(1, "not enough stones");
@@ -252,7 +242,7 @@ namespace GameServer
                 }
                 case "Index/Common/redpack":
                 {
-                    var row = Table("gold_redpack").FirstOrDefault(r => r["ID"] == f["red_id"]);
+                    var row = Rows("gold_redpack").FirstOrDefault(r => r["ID"] == f["red_id"]);
                     if (row == null) return Reply(1, "no such red packet");
                     long cost = long.Parse(row[player.RedPacketsClaimed > 0 ? "gold_cost" : "gold_cost_frist"]);
                     if (player.Spent - player.RedPacketSpend < cost) return Reply(1, "not reached");

@@ -55,7 +55,7 @@ namespace GameServer
             {
                 case "Index/Shop/Pay":
                 {
-                    var row = EconomyRow("shop_recharge", f["product_id"]);
+                    var row = Row("shop_recharge", f["product_id"]);
                     if (row == null) return Reply(20003, "no product");
                     if (!string.IsNullOrEmpty(f["pay_type"]))
                     {
@@ -80,7 +80,7 @@ namespace GameServer
                 }
                 case "Index/Shop/Buy":
                 {
-                    var row = EconomyRow("item_base", f["item_id"]);
+                    var row = Row("item_base", f["item_id"]);
                     if (row == null) return Reply(20006, "no item");
                     long count = Math.Max(1, Num(f["item_count"]));
                     long cost = Num(row["cost_diamond"]) * count;
@@ -97,7 +97,7 @@ namespace GameServer
                 }
                 case "Index/Event/yk_reward":
                 {
-                    var row = EconomyRow("shop_monthcard", f["yk_id"]);
+                    var row = Row("shop_monthcard", f["yk_id"]);
                     if (row == null) return Reply(-2, "no card");
                     string n = row["ID"] == "310001" ? "1" : "2";
                     long today = Today();
@@ -141,13 +141,13 @@ namespace GameServer
                 }
                 case "Index/redpack/amount_info":
                 {
-                    var row = EconomyRow("shop_store", f["redpack_id"]);
+                    var row = Row("shop_store", f["redpack_id"]);
                     if (row == null) return Reply(-2, "no good");
                     return Reply(0, "", SwapBlocks(player, row));
                 }
                 case "Index/redpack/swap":
                 {
-                    var row = EconomyRow("shop_store", f["redpack_id"]);
+                    var row = Row("shop_store", f["redpack_id"]);
                     if (row == null) return Reply(-2, "no good");
                     int id = int.Parse(row["ID"]);
                     long count = Math.Max(1, Num(f["swap_count"])), cost = Num(row["num"]) * count;
@@ -171,9 +171,9 @@ namespace GameServer
                     return Reply(0, "", Block("REDPACK_SWAP_HISTORY", player.SwapHistory.Select(r => new Dictionary<string, string>(r)).ToArray()));
                 case "Index/Event/relief":
                 {
-                    var limit = new Dictionary<string, string> { ["total_time"] = "", ["day_buying_time"] = EconomyRow("config", "3")["value"] };
+                    var limit = new Dictionary<string, string> { ["total_time"] = "", ["day_buying_time"] = Row("config", "3")["value"] };
                     if (CountBuy(player, "relief", limit) != null) return Reply(10009, "relief used up today");
-                    return Granted(player, "1,101," + EconomyRow("config", "1")["value"], 1, Block("update_user_cnt", CountRecord(player, "relief")));
+                    return Granted(player, "1,101," + Row("config", "1")["value"], 1, Block("update_user_cnt", CountRecord(player, "relief")));
                 }
                 case "Index/Shop/Payfinish":
                 {
@@ -182,7 +182,7 @@ namespace GameServer
                     if (order.done) return Reply(20005, "order finished");
                     if (!order.paid) return Reply(20004, "not paid");
                     player.Orders[id] = (order.product, true, true);
-                    var row = EconomyRow("shop_recharge", order.product.ToString());
+                    var row = Row("shop_recharge", order.product.ToString());
                     CountBuy(player, "shop_" + row["ID"], row);
                     var count = Block("update_user_cnt", CountRecord(player, "shop_" + row["ID"]));
                     player.User["vip_exp"] = (Num(player.User.TryGetValue("vip_exp", out var exp) ? exp : "0") + Num(row["money"])).ToString();
@@ -291,30 +291,6 @@ namespace GameServer
             return Block("update_user_item", ids.Distinct().Select(i => new Dictionary<string, string> {
                 ["id"] = (int.Parse(a.Id) * 1000 + i).ToString(), ["user_id"] = a.Id, ["item_id"] = i.ToString(),
                 ["item_count"] = (a.Items.TryGetValue(i, out var n) ? n : 0).ToString() }).ToArray());
-        }
-
-        static readonly Dictionary<string, List<Dictionary<string, string>>> economyTables = new Dictionary<string, List<Dictionary<string, string>>>();
-
-        /// <summary>The rows of a settings table of the client (GameConfig/&lt;name&gt;.k), by column name.</summary>
-        static List<Dictionary<string, string>> EconomyRows(string table)
-        {
-            lock (economyTables)
-            {
-                if (economyTables.TryGetValue(table, out var rows)) return rows;
-                string file = null;
-                for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null && file == null; d = d.Parent)
-                    if (File.Exists(Path.Combine(d.FullName, "003_Monster", "Resources", "GameConfig", table + ".k")))
-                        file = Path.Combine(d.FullName, "003_Monster", "Resources", "GameConfig", table + ".k");
-                var lines = File.ReadAllLines(file).Where(l => l.Trim().Length > 0).ToArray();
-                var names = lines[0].Split('\t');
-                rows = lines.Skip(1).Select(l => { var v = l.Split('\t'); return names.Select((n, i) => (n, i < v.Length ? v[i] : "")).ToDictionary(x => x.n, x => x.Item2); }).ToList();
-                return economyTables[table] = rows;
-            }
-        }
-
-        static Dictionary<string, string> EconomyRow(string table, string id)
-        {
-            return EconomyRows(table).FirstOrDefault(r => r["ID"] == id);
         }
     }
 }

@@ -33,26 +33,6 @@ namespace GameServer
     public sealed partial class Server
     {
         static readonly Random pick = new Random();
-        static string configRoot;
-
-        /// <summary>The rows of a client settings table (GameConfig/name.k), each by its column names.</summary>
-        static List<Dictionary<string, string>> Rows(string table)
-        {
-            if (configRoot == null)
-                for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null && configRoot == null; d = d.Parent)
-                    if (Directory.Exists(Path.Combine(d.FullName, "003_Monster", "Resources", "GameConfig")))
-                        configRoot = Path.Combine(d.FullName, "003_Monster", "Resources", "GameConfig");
-            string[] lines = File.ReadAllLines(Path.Combine(configRoot, table + ".k")).Where(l => l.Trim() != "").ToArray();
-            string[] names = lines[0].Split('\t');
-            return lines.Skip(1).Select(l => l.Split('\t')).Select(v => names.Select((n, i) => (n, i))
-                .ToDictionary(c => c.n, c => c.i < v.Length ? v[c.i] : "")).ToList();
-        }
-
-        static Dictionary<string, string> Row(string table, string id)
-        {
-            return Rows(table).FirstOrDefault(r => r.First().Value == id);
-        }
-
         /// <summary>A config row as the client's config models read it: the row's values, its first column as "id".</summary>
         static Dictionary<string, string> ConfigRecord(Dictionary<string, string> row)
         {

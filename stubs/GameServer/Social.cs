@@ -90,7 +90,7 @@ namespace GameServer
         }
 
         /// <summary>The reward of binding a phone or the real name: config 10's gold.</summary>
-        static string VerifyReward() { return "1,101," + EconomyRow("config", "10")["value"]; }
+        static string VerifyReward() { return "1,101," + Row("config", "10")["value"]; }
 
         Dictionary<string, object> Social(string cmd, Account player, NameValueCollection f)
         {
@@ -144,7 +144,7 @@ namespace GameServer
                     // A spin takes three invites and wins one of the wheel's prizes (share row 1, reward2).
                     if (player.InvitesUnspent < 3) return Reply(ErrorConditionNotEnough, "three invites needed");
                     player.InvitesUnspent -= 3;
-                    var prizes = EconomyRows("share").First(r => r["key"] == "1")["reward2"].Split(';');
+                    var prizes = Rows("share").First(r => r["key"] == "1")["reward2"].Split(';');
                     string prize = prizes[random.Next(prizes.Length)];
                     spreadLog.Add(new Dictionary<string, string> { ["user_name"] = user["user_name"], ["reward"] = prize });
                     return Granted(player, prize, 1, InviteStatus(player, prize), SpreadLog());
@@ -210,7 +210,7 @@ namespace GameServer
             string day = yesterday.ToString("yyyy-MM-dd"), timeKey = new DateTimeOffset(yesterday).ToUnixTimeSeconds().ToString();
             var rows = accounts.Values.Where(a => a.ChickBefore.GetValueOrDefault(game) > 0).OrderByDescending(a => a.ChickBefore[game]).Select((a, i) =>
             {
-                var rewards = EconomyRows("rank_play_day");
+                var rewards = Rows("rank_play_day");
                 string[] reward = rewards[Math.Min(i, rewards.Count - 1)]["item_reward"].Split(',');
                 return new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["max_win_gold"] = a.ChickBefore[game].ToString(),
                     ["time_key"] = timeKey, ["date_time"] = day, ["rank"] = (i + 1).ToString(), ["user_name"] = a.User["user_name"],

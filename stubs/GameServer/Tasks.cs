@@ -36,29 +36,13 @@ namespace GameServer
         readonly List<(string name, string reward)> eggLog = new List<(string, string)>();
         readonly Random taskRandom = new Random();
 
-        /// <summary>A settings table of the client (GameConfig/name.k): one row a dictionary by column name.</summary>
-        static List<Dictionary<string, string>> TaskRows(string name)
-        {
-            string dir = AppContext.BaseDirectory;
-            while (dir != null && !Directory.Exists(Path.Combine(dir, "003_Monster", "Resources"))) dir = Path.GetDirectoryName(dir);
-            string[] lines = File.ReadAllLines(Path.Combine(dir, "003_Monster", "Resources", "GameConfig", name + ".k"));
-            string[] cols = lines[0].Split('\t');
-            return lines.Skip(1).Where(l => l.Length > 0).Select(l => l.Split('\t'))
-                .Select(c => cols.Select((k, i) => (k, v: i < c.Length ? c[i] : "")).ToDictionary(p => p.k, p => p.v)).ToList();
-        }
-
-        static Dictionary<string, string> TaskRow(string table, string id)
-        {
-            return TaskRows(table).FirstOrDefault(r => (r.ContainsKey("ID") ? r["ID"] : r["key"]) == id);
-        }
-
         static long Num(Dictionary<string, string> d, string key)
         {
             return d.TryGetValue(key, out var v) && long.TryParse(v, out var n) ? n : 0;
         }
 
         /// <summary>The system settings the login pushes (rows of config_par: video rewards, limits, ad weights), by id.</summary>
-        public readonly Dictionary<string, string> SysConfig = TaskRows("config_par").ToDictionary(r => r["ID"], r => r["value"]);
+        public readonly Dictionary<string, string> SysConfig = Rows("config_par").ToDictionary(r => r["ID"], r => r["value"]);
 
         /// <summary>What the login sends of these jobs beyond the day record: the system settings, and where the player
         /// has any, claimed tasks, month counters, newcomer tasks and videos.</summary>
@@ -118,7 +102,7 @@ namespace GameServer
                 case "Index/Task/dofinish":
                 {
                     if (!TaskTables.TryGetValue(f["task_type"] ?? "", out var t)) return Reply(-2, "unknown task type");
-                    var row = TaskRow(t.table, f["task_id"]);
+                    var row = Row(t.table, f["task_id"]);
                     if (row == null) return Reply(90100, "no such task");
                     int id = int.Parse(f["task_id"]);
                     if (player.TasksClaimed.ContainsKey(id)) return Reply(90101, "task reward claimed");
@@ -142,7 +126,7 @@ namespace GameServer
                 }
                 case "Index/Task/dayactivityreward":
                 {
-                    var row = TaskRow("task_day_reward", f["activity_val"]);
+                    var row = Row("task_day_reward", f["activity_val"]);
                     if (row == null) return Reply(90103, "no such activity reward");
                     int val = int.Parse(f["activity_val"]);
                     if (player.ActivityClaimed.Contains(val)) return Reply(90104, "activity reward claimed");
@@ -158,7 +142,7 @@ namespace GameServer
                     long have = player.Items.TryGetValue(hammer, out var h) ? h : 0;
                     if (have < num) return Reply(1004, "not enough hammers");
                     player.Items[hammer] = have - num;
-                    var picks = Picks(TaskRows("shop_wheel").First(r => r["type"] == f["type"])["reward2"], num);
+                    var picks = Picks(Rows("shop_wheel").First(r => r["type"] == f["type"])["reward2"], num);
                     lock (eggLog) eggLog.Add((player.User["user_name"], string.Join(";", picks)));
                     var blocks = Give(player, string.Join(";", picks));
                     blocks.Add(ItemBlock(player, new[] { hammer }));
@@ -173,7 +157,7 @@ namespace GameServer
                     long have = player.Items.TryGetValue(901, out var t) ? t : 0;
                     if (have < num) return Reply(1004, "not enough tickets");
                     player.Items[901] = have - num;
-                    var picks = Picks(TaskRow("shop_wheel", "1")["reward2"], num);
+                    var picks = Picks(Row("shop_wheel", "1")["reward2"], num);
                     var blocks = Give(player, string.Join(";", picks));
                     blocks.Add(ItemBlock(player, new[] { 901 }));
                     blocks.Add(Block("update_user_turntable_reward", new Dictionary<string, string> { ["id"] = player.Id, ["user_id"] = player.Id,
@@ -209,7 +193,7 @@ namespace GameServer
                 {
                     // The video offered for a merge into a new pet (val "0"). The stand-in's own rule: red packets as many as the
                     // level of the player's highest pet, which becomes reward_unlock_pet_id, so merges up to it offer no video.
-                    var pet = Table("pet").LastOrDefault(r => player.Pets.TryGetValue(int.Parse(r["Id"]), out var p) && p.count > 0);
+                    var pet = Rows("pet").LastOrDefault(r => player.Pets.TryGetValue(int.Parse(r["Id"]), out var p) && p.count > 0);
                     player.Videos.TryGetValue("reward_unlock_pet_id", out int unlocked);
                     if (pet == null || int.Parse(pet["Id"]) <= unlocked) return Reply(1004, "no new pet");
                     player.Videos["reward_unlock_pet_id"] = int.Parse(pet["Id"]);
@@ -247,7 +231,7 @@ namespace GameServer
         static long Item1(Account a, Dictionary<string, string> row)
         {
             if (!row.ContainsKey("reward_fate")) return Num(row, "item1_num");
-            var stage = TaskRow("stage_common", Math.Max(1, Num(a.User, "common_level")).ToString());
+            var stage = Row("stage_common", Math.Max(1, Num(a.User, "common_level")).ToString());
             return Num(stage, "queue2") * Num(row, "reward_fate") + Num(row, "item1_num");
         }
     }
