@@ -68,16 +68,9 @@ namespace Monster.Tests
         /// <summary>The game's window, opened from its hub's button, the hub from the main city's.</summary>
         static GameObject Open(GameObject city, string hub, string game)
         {
-            Click(city, hub.ToLower() + "Btn");
-            Click(Game.Window(hub), game + "Btn");
+            Game.Click(city, hub.ToLower() + "Btn");
+            Game.Click(Game.Window(hub), game + "Btn");
             return Game.Window(game);
-        }
-
-        /// <summary>A click once no request is out (ClickEvent ignores clicks while one is).</summary>
-        static void Click(GameObject root, string path)
-        {
-            Game.Until(() => !HttpClient.inModal, "a request stayed out");
-            Game.Click(root, path);
         }
 
         static Text Text(GameObject root, string path) { return root.transform.Find(path).GetComponent<Text>(); }
@@ -95,7 +88,7 @@ namespace Monster.Tests
                 Assert.Equal("box1", Text(UIManager.Self.getUIObj("MagicTreeInfo"), "bg/row1/name").text);
                 Assert.Equal("100", Text(tree, "bottom/betNum").text);
 
-                Click(tree, "bottom/betUpBtn");
+                Game.Click(tree, "bottom/betUpBtn");
                 Assert.Equal("200", Text(tree, "bottom/betNum").text);
                 Game.Press(tree, "bottom/startBtn", 1);
                 Game.Until(() => server.Commands.Contains("Index/Tree/reward_result"), "the spin was asked for");
@@ -104,7 +97,7 @@ namespace Monster.Tests
                 Game.Until(() => !mask.activeSelf, "the spin ended");
                 Assert.True(tree.transform.Find("result/item5").gameObject.activeSelf);
                 var effect = tree.transform.Find("effects").Cast<Transform>().FirstOrDefault(e => e.gameObject.activeSelf);
-                if (effect != null) Click(effect.gameObject, "closeBtn");
+                if (effect != null) Game.Click(effect.gameObject, "closeBtn");
 
                 long gold = long.Parse(player.User["gold"]);
                 Assert.NotEqual(5000, gold);
@@ -134,7 +127,7 @@ namespace Monster.Tests
                 Game.Until(() => server.Commands.Count(c => c == "Index/Treelucky/reward_result") == 2, "auto play spun again");
                 Game.Until(() => tree.GetComponentsInChildren<GameEffectComponent>().Any(), "the second spin's reward showed");
                 Assert.True(tree.transform.Find("bottom/cancelAutoBtn").gameObject.activeSelf);
-                Click(tree, "bottom/cancelAutoBtn");
+                Game.Click(tree, "bottom/cancelAutoBtn");
                 var mask = tree.transform.Find("mask").gameObject;
                 Game.Until(() => !mask.activeSelf && !tree.GetComponentsInChildren<GameEffectComponent>().Any(), "the last spin ended");
                 PlayerLoop.RunFrames(30);
@@ -148,14 +141,14 @@ namespace Monster.Tests
 
                 player.DayRecharge = 6;
                 player.GameWin["Treelucky"] = 10000;
-                Click(tree, "top/chargeBtn");
+                Game.Click(tree, "top/chargeBtn");
                 var charge = Game.Window("LuckyTreeCharge");
                 Assert.Equal("6", Text(charge, "bg/recharge").text);
                 Assert.Equal("累计充值6元激活", Text(charge, "bg/page1/ti/name").text);
                 var first = charge.transform.Find("bg/page1/fr/item0");
                 Assert.True(first.Find("Btn2").gameObject.activeSelf);
                 Assert.False(charge.transform.Find("bg/page1/fr/item1/Btn2").gameObject.activeSelf);
-                Click(first.gameObject, "Btn2");
+                Game.Click(first.gameObject, "Btn2");
                 Game.Until(() => first.Find("Btn3").gameObject.activeSelf, "the claimed row shows claimed");
                 Assert.Equal("10", player.User["red_gold"]);
                 Assert.Equal(new[] { "1" }, player.RechargeClaimed);
@@ -172,16 +165,16 @@ namespace Monster.Tests
                 var tree = Open(city, "Lucky", "LuckyMagicTree");
                 var box = tree.transform.Find("superRed/redPacket");
                 Assert.False(box.gameObject.activeSelf);
-                Click(tree, "superRed");
+                Game.Click(tree, "superRed");
                 Assert.True(box.gameObject.activeSelf);
                 Assert.Equal("0.5—2", Text(box.gameObject, "box1/range").text);
                 Assert.True(box.Find("box1/effect").gameObject.activeSelf);
                 Assert.False(box.Find("box2/effect").gameObject.activeSelf);
 
-                Click(box.gameObject, "box1");
+                Game.Click(box.gameObject, "box1");
                 var open = Game.Window("SuperRedOpen");
                 Assert.Equal("随机获得0.5-2奖券", Text(open, "bg/tip2").text);
-                Click(open, "bg/BtnConfirm");
+                Game.Click(open, "bg/BtnConfirm");
                 Game.Until(() => server.Commands.Contains("Index/Fruitsuper/getRedReward"), "the box was claimed");
                 Game.Until(() => !box.Find("box1/effect").gameObject.activeSelf, "the box starts again");
                 Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
@@ -200,8 +193,8 @@ namespace Monster.Tests
                 var pool = Open(city, "Joy", "YaochiShengyan");
                 PlayerLoop.RunFrames(10);
                 Assert.Equal("50", Text(pool, "bottom/allBet").text);
-                Click(pool, "bottom/allUpBtn");
-                Click(pool, "bottom/bet5/downBtn");
+                Game.Click(pool, "bottom/allUpBtn");
+                Game.Click(pool, "bottom/bet5/downBtn");
                 Assert.Equal("20", Text(pool, "bottom/bet1/num").text);
                 Assert.Equal("10", Text(pool, "bottom/bet5/num").text);
                 Assert.Equal("90", Text(pool, "bottom/allBet").text);
@@ -215,7 +208,7 @@ namespace Monster.Tests
                 Assert.Equal("2", player.Yaochi["item_5_level"]);
                 Game.Until(() => Text(pool, "bottom/win").text == win.ToString(), "the last group flew to the list");
                 Assert.Equal(Model<YaochiResultModel>.Self.resultList[0].init_items, Model<YaochiModel>.Self.lastResult);
-                Click(pool, "skipBtn");
+                Game.Click(pool, "skipBtn");
                 Assert.True(pool.transform.Find("skipAnim").gameObject.activeSelf);
                 Assert.Equal(1, PlayerPrefs.GetInt("YaochiModel_skipAnim"));
             }
@@ -231,13 +224,13 @@ namespace Monster.Tests
                 var god = Open(city, "Joy", "God1Green");
                 PlayerLoop.RunFrames(1);
                 Assert.Equal("100", Text(god, "bottom/lineLv").text);
-                Click(god, "bottom/lineUpBtn");
+                Game.Click(god, "bottom/lineUpBtn");
                 Assert.Equal("200", Text(god, "bottom/lineLv").text);
 
                 Game.Press(god, "bottom/startBtn", 20);
                 Game.Until(() => server.Commands.Count(c => c == "Index/God/reward") == 2, "auto play drew again");
                 Game.Until(() => god.GetComponentsInChildren<GameEffectComponent>().Any(), "the second draw's reward showed");
-                Click(god, "bottom/autoBtn");
+                Game.Click(god, "bottom/autoBtn");
                 var mask = god.transform.Find("mask").gameObject;
                 Game.Until(() => !mask.activeSelf && !god.GetComponentsInChildren<GameEffectComponent>().Any(), "the last draw ended");
                 PlayerLoop.RunFrames(30);
@@ -251,12 +244,12 @@ namespace Monster.Tests
                 Assert.Equal(5000 + player.GameWin["God"], long.Parse(player.User["gold"]));
                 Game.Until(() => Text(god, "bottom/gold").text == player.User["gold"], "the gold shows what the server kept");
 
-                Click(god, "top/poolBtn");
+                Game.Click(god, "top/poolBtn");
                 var pool = Game.Window("GodBetInfo");
                 Game.Until(() => Text(pool, "bg/pool").text == "400", "the pool showed the bets");
                 Assert.False(pool.transform.Find("bg/top").gameObject.activeSelf);
-                Click(pool, "bg/closeBtn");
-                Click(god, "top/infoBtn");
+                Game.Click(pool, "bg/closeBtn");
+                Game.Click(god, "top/infoBtn");
                 var info = Game.Window("GodInfo");
                 PlayerLoop.RunFrames(1);
                 Assert.Equal("2", Text(info, "bg/rate2").text);
@@ -271,7 +264,7 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
                 var god = Open(city, "Joy", "God1Green");
-                Click(god, "bottom/skipBtn");
+                Game.Click(god, "bottom/skipBtn");
                 Assert.True(god.transform.Find("bottom/skipMark").gameObject.activeSelf);
                 Assert.Equal(1, PlayerPrefs.GetInt("God1Ctrl_isSkipAnim"));
 
@@ -282,7 +275,7 @@ namespace Monster.Tests
                 Assert.Equal(win.ToString(), Text(call.gameObject, "gold").text);
                 Assert.DoesNotContain("Index/God/nextreward", server.Commands);
 
-                Click(call.gameObject, "card2");
+                Game.Click(call.gameObject, "card2");
                 Game.Until(() => server.Commands.Contains("Index/God/nextreward"), "the card picked was called on");
                 Game.Until(() => god.GetComponentsInChildren<GameEffectComponent>().Any(), "the called win showed");
                 Assert.False(call.gameObject.activeSelf);
@@ -327,7 +320,7 @@ namespace Monster.Tests
                 Assert.False(tree.transform.Find("top/rank2/effect").gameObject.activeSelf);
                 Assert.False(tree.transform.Find("top/rank2").GetComponent<ClickEvent>().enabled);
 
-                Click(tree, "top/rank1");
+                Game.Click(tree, "top/rank1");
                 Game.Until(() => Text(tree, "top/goldNum").text == Functions.convertLongNum2ShortStr(5000, 6), "the box's gold was spent");
                 Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
                 Assert.False(tree.transform.Find("top/rank1/effect").gameObject.activeSelf);
@@ -357,7 +350,7 @@ namespace Monster.Tests
                 Assert.True(god.transform.Find("redTit/rank1/effect").gameObject.activeSelf);
                 Assert.False(god.transform.Find("redTit/rank2/effect").gameObject.activeSelf);
 
-                Click(god, "redTit/rank1");
+                Game.Click(god, "redTit/rank1");
                 Game.Until(() => Text(god, "redTit/goldNum").text == Functions.convertLongNum2ShortStr(5000, 6), "the box's gold was spent");
                 Assert.Contains(player.User["red_gold"], new[] { "50", "100", "200" });
                 Assert.False(god.transform.Find("redTit/rank1/effect").gameObject.activeSelf);
