@@ -107,11 +107,13 @@ public static class Program
         f.SetValue(target, value);
     }
 
-    /// <summary>A click as the event system delivers it: to every click handler on the object hit.</summary>
+    /// <summary>A click as the event system delivers it: to every active, enabled click handler on the
+    /// object hit, when the object is active in the hierarchy.</summary>
     public static void Click(GameObject go)
     {
+        if (!go.activeInHierarchy) return;
         foreach (IPointerClickHandler h in go.GetComponents<IPointerClickHandler>())
-            h.OnPointerClick(new PointerEventData(null));
+            if (!(h is Behaviour b) || b.isActiveAndEnabled) h.OnPointerClick(new PointerEventData(null));
     }
 
     static int Fail(string what)

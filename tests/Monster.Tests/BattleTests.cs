@@ -256,7 +256,7 @@ namespace Monster.Tests
                 Assert.Equal("2100", player.User["gold"]);
                 Assert.Equal("2100", city.GetComponent<MainCityView>().coins.text);
                 Assert.Null(city.transform.Find("treasure"));
-                PlayerLoop.RunFrames(10);
+                Game.Until(() => reward.GetComponent<ClickEvent>().enabled, "the reward's click did not come on");
                 Game.Click(reward, "");
                 Game.Until(() => GameObject.Find("MainCity/redpacket/guide102(Clone)") != null , "the guide did not go on to its next step");
                 Assert.Equal(E_CityGuide.GuideRed, (E_CityGuide)GamePlayerPrefs.GetInt("CityGuide", 0));
@@ -404,7 +404,7 @@ namespace Monster.Tests
                 Game.Click(packets, "bg/red1");
                 var reward = Game.Window("ResultReward");
                 Assert.Equal(1, player.RedPacketsClaimed);
-                PlayerLoop.RunFrames(10);
+                Game.Until(() => reward.GetComponent<ClickEvent>().enabled, "the reward's click did not come on");
                 Game.Click(reward, "");
                 Game.Until(() => UIManager.Self.CurWin == "WarRedPacket", "the reward did not close");
                 Game.Click(packets, "bg/closeBtn");

@@ -52,15 +52,15 @@ namespace Monster.Tests
             return Window("WarField", () => Time.timeScale == 1f);
         }
 
-        /// <summary>Presses a button as the event system sends it (down, frames later up), once no request is in
-        /// flight: a few frames make a tap, enough frames a long press.</summary>
+        /// <summary>Presses a button as the event system sends it (down, frames later up, each only to an active,
+        /// enabled handler), once no request is in flight: a few frames make a tap, enough frames a long press.</summary>
         public static void Press(GameObject root, string path, int frames)
         {
             var button = root.transform.Find(path).GetComponent<ClickEvent>();
             Until(() => !HttpClient.inModal, "a request never came back");
-            button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
+            if (button.isActiveAndEnabled) button.OnPointerDown(new UnityEngine.EventSystems.PointerEventData(null));
             PlayerLoop.RunFrames(frames);
-            button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+            if (button.isActiveAndEnabled) button.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
         }
 
         /// <summary>A finger's drag on the battle field, as the pointer: down over one world point, over to the other, up there.</summary>

@@ -176,6 +176,8 @@ namespace Monster.Tests
         {
             using (var server = Game.Start())
             {
+                // At VIP 0 wearing frame 2 (VIP 1): frame 1 is the one to pick, and frame 2 locks once left.
+                server.Player(Game.Account).User["avatar_border"] = "2";
                 GameObject city = Game.Login(server);
                 Game.Click(city, "playerInfoBtn");
                 Game.Click(Game.Window("PlayerInfo"), "bg/iconBtn");
@@ -192,9 +194,14 @@ namespace Monster.Tests
 
                 Game.Click(win, "bg/frameTab");
                 Transform frames = win.transform.Find("bg/framePage/content");
-                Game.Click(frames.GetChild(1).gameObject, "select");
+                Game.Click(frames.GetChild(0).gameObject, "select");
                 Game.Click(win, "bg/framePage/btnFrame");
-                Game.Until(() => server.Player(Game.Account).User["avatar_border"] == "2", "the frame did not reach the server");
+                Game.Until(() => server.Player(Game.Account).User["avatar_border"] == "1", "the frame did not reach the server");
+                Game.Until(() => Text(win, "bg/framePage/btnFrame/Text") == "使用中", "the frame is not shown in use");
+                Assert.Equal("VIP1开启", Text(frames.GetChild(1).gameObject, "desc"));
+                Game.Click(frames.GetChild(1).gameObject, "select");
+                PlayerLoop.RunFrames(5);
+                Assert.Equal("使用中", Text(win, "bg/framePage/btnFrame/Text"));
             }
         }
 
