@@ -402,8 +402,9 @@ namespace Monster.Tests
                 var me = server.Player(Game.Account);
                 me.User["gold"] = "1000";
                 server.Announce("server opens");
+                server.Announce("gold doubled");
                 GameObject city = Game.Login(server);
-                Game.Until(() => Model<ChatModel>.Self.sysMsgQueue.Count == 1, "the system line did not arrive");
+                Game.Until(() => Model<ChatModel>.Self.sysMsgQueue.Count == 2, "the system lines did not arrive");
                 Game.Click(city, "chatBtn");
                 GameObject win = Game.Window("Chat");
                 Assert.Equal("发送(0)", Text(win, "bg/sendBtn/count"));
@@ -422,8 +423,8 @@ namespace Monster.Tests
                 Assert.Equal(new[] { Game.Account + ": you ****" }, Lines(win, "playerScroll"));
                 Assert.Equal(4, me.Items[1101]);
                 Assert.Equal("发送(4)", Text(win, "bg/sendBtn/count"));
-                Assert.Equal(new[] { "系统: server opens" }, Lines(win, "sysScroll"));
-                Assert.Equal(new[] { "系统: server opens", Game.Account + ": you ****" }, Lines(win, "allScroll"));
+                Assert.Equal(new[] { "系统: gold doubled", "系统: server opens" }, Lines(win, "sysScroll").OrderBy(l => l));
+                Assert.Equal(new[] { "系统: server opens", "系统: gold doubled", Game.Account + ": you ****" }, Lines(win, "allScroll"));
             }
         }
 

@@ -105,9 +105,7 @@ namespace Monster
         }
         /// <summary>
         /// type "1" is a system message and "2" a player message. Every message is built twice,
-        /// once for its own tab and once for the all tab. The chatVo and currentType fields are
-        /// shared by all pending callbacks, so they only match the message if each prefab load
-        /// finishes before the next call.
+        /// once for its own tab and once for the all tab; each load hands its message to its row.
         /// </summary>
         private void updateChatMessage(object type, object data)
         {
@@ -121,25 +119,25 @@ namespace Monster
             {
                 if(chatVo.sender_id == Model<UserModel>.Self.Vo.UserId.ToString())
                 {
-                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemRight", createSysItem);
-                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemRight", createAllItem);
+                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemRight", createSysItem, chatVo);
+                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemRight", createAllItem, chatVo);
                 }else
                 {
-                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemLeft", createSysItem);
-                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemLeft", createAllItem);
+                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemLeft", createSysItem, chatVo);
+                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemLeft", createAllItem, chatVo);
                 }
             }
             if (type.ToString() == "2")
             {
                 if (chatVo.sender_id == Model<UserModel>.Self.Vo.UserId.ToString())
                 {
-                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemRight", createPlayerItem);
-                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemRight", createAllItem);
+                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemRight", createPlayerItem, chatVo);
+                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemRight", createAllItem, chatVo);
                 }
                 else
                 {
-                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemLeft", createPlayerItem);
-                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemLeft", createAllItem);
+                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemLeft", createPlayerItem, chatVo);
+                    Singleton<ResManager>.Self.loadPrefab(@"Prefab/Items/chatItemLeft", createAllItem, chatVo);
                 }
             }
         }
@@ -182,8 +180,9 @@ namespace Monster
         }
 
         #region 条目生成
-        private void createAllItem(GameObject o)
+        private void createAllItem(GameObject o, object vo)
         {
+            chatVo = vo as ChatVo;
             ChatItem chatItem = o.Get<ChatItem>();
             allChatItems.Add(chatItem);
             createAllItemCallback();
@@ -208,8 +207,9 @@ namespace Monster
             }
         }
 
-        private void createPlayerItem(GameObject o)
+        private void createPlayerItem(GameObject o, object vo)
         {
+            chatVo = vo as ChatVo;
             ChatItem chatItem = o.Get<ChatItem>();
             playerItems.Add(chatItem);
             createPlayerItemCallback();
@@ -230,8 +230,9 @@ namespace Monster
             }
         }
 
-        private void createSysItem(GameObject o)
+        private void createSysItem(GameObject o, object vo)
         {
+            chatVo = vo as ChatVo;
             ChatItem chatItem = o.Get<ChatItem>();
             sysItems.Add(chatItem);
             createSysItemCallback();
