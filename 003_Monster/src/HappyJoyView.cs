@@ -55,7 +55,7 @@ public class HappyJoyView : View {
             btnList[i - 1].text = Functions.convertRedPacketNum2RmbNumStr(itemList[0][1]);
             moneyNumTexts[i - 1].text = Functions.convertRedPacketNum2RmbNumStr(itemList[0][1]); 
             goldNumTexts[i - 1].text = Functions.convertLongNum2ShortStr((vo.gold_value),5);
-            List<HappyJoyVo> rankList = Model<HappyJoyModel>.Self.getInfo((vo.gold_value).ToString(), i);
+            List<HappyJoyVo> rankList = Model<HappyJoyModel>.Self.getInfo((vo.gold_value).ToString(), 1);
             if (rankList != null && rankList.Count > 0) {
                 getCountTexts[i-1].text = rankList.Count + "/" + vo.nums;
             }

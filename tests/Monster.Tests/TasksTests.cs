@@ -418,6 +418,7 @@ namespace Monster.Tests
                 Game.Until(() => view.achievementNum.text == "2/10", "the first level's players did not show");
                 Assert.Equal("2", view.myRank.text);
                 Assert.Equal("1万", view.goldNumTexts[0].text);
+                Assert.Equal("1/5", view.getCountTexts[1].text);
                 Transform content = view.content;
                 Game.Until(() => content.GetComponentsInChildren<HappyJoyIconView>().Select(p => p.nameText.text)
                     .SequenceEqual(new[] { "player2", "player1" }), "the players did not show in rank order");
