@@ -158,7 +158,7 @@ public class MonsterStoveModel:Model<MonsterStoveModel>
 		//检查需要扣除的道具数量
 		if (Model<BagModel>.Self.isItemEnough (upDurableCostCount, upDurableItemId)) {
 			sendMsg ("Index/Forge/up", (bool isErr) => {
-				Controller<MonsterStoveCtrl>.Self.MyView.refreshView();
+				sendEvent (E_Cmd.refreshStoveUI);
 			}, "type", "durable");
 		}
 	}

@@ -80,7 +80,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void The_stove_pays_its_output_after_a_day_and_refuses_before()
+        public void The_stove_pays_its_output_after_a_day_and_refuses_before_and_its_durability_is_repaired()
         {
             FreshProgram.Run(StoveCollect);
         }
@@ -92,7 +92,8 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["gold"] = "500";
                 player.Forge["level"] = "1";
-                player.Forge["durable"] = "100";
+                player.Forge["durable"] = "40";
+                player.Items[402] = 1;
                 player.Forge["get_coin_time"] = (System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() - 86400 - 60).ToString();
                 var city = Game.Login(server);
                 GameObject dot = city.transform.Find("stoveBtn/redPoint").gameObject;
@@ -115,6 +116,13 @@ namespace Monster.Tests
                 Assert.Equal("金币生产时间未结束，请在时间结束后领取金币", Tip());
                 Assert.Single(server.Commands, c => c == "Index/Forge/getreward");
                 Assert.False(dot.activeSelf);
+
+                Game.Click(win, "bg/activeBg/upDurableBtn");
+                var repair = Game.Window("StoveUpDurable");
+                Assert.Equal("40/100", Text(repair, "bg/currentDurable"));
+                Game.Click(repair, "bg/upBtn");
+                Game.Until(() => Text(repair, "bg/currentDurable") == "100/100", "the repaired durability did not show");
+                Assert.Equal("100", player.Forge["durable"]);
             }
         }
 
@@ -245,25 +253,34 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.Spent = 600;
+                player.Spent = 3600;
                 var city = Game.Login(server);
                 Game.Click(city, "warRedPacketBtn");
                 Game.Click(Game.Window("WarRedPacket"), "bg/turntableBtn");
                 var win = Game.Window("RedPacketTurntable");
                 Assert.Equal("档位2", Text(win, "bg/tap2/Text"));
                 Assert.Equal(new[] { "1张", "2张", "3张" }, new[] { 1, 2, 3 }.Select(i => Text(win, "bg/slot" + i + "/num")));
-                Assert.Equal("600/500", Text(win, "bg/processText"));
+                Assert.Equal("3600/500", Text(win, "bg/processText"));
 
-                Game.Click(win, "bg/actionBtn");
-                Game.Until(() => player.RedPacketsClaimed == 1, "the spin claimed nothing");
-                Assert.False(win.transform.Find("bg/actionBtn").GetComponent<ClickEvent>().enabled);
-                var reward = Game.Window("ResultReward");
-                Game.Until(() => Active(reward, "bg/icons/item0"), "the reward did not show after the spin");
-                Assert.Equal(Functions.convertRedPacketNum2RmbNumStr(long.Parse(player.User["red_gold"])), Text(reward, "bg/icons/item0/num"));
-                int slot = new[] { "100", "200", "300" }.ToList().IndexOf(player.User["red_gold"]);
-                float z = win.transform.Find("bg/point").localEulerAngles.z;
-                Assert.Equal((360 - slot * 120) % 360, Mathf.Round(z) % 360);
-                Assert.True(win.transform.Find("bg/actionBtn").GetComponent<ClickEvent>().enabled);
+                foreach (string bar in new[] { "3100/1000", "2100/1000", "1100/1000", "100/1000" })
+                {
+                    string red = player.User["red_gold"];
+                    Game.Click(win, "bg/actionBtn");
+                    Game.Until(() => player.User["red_gold"] != red, "the spin claimed nothing");
+                    Assert.False(win.transform.Find("bg/actionBtn").GetComponent<ClickEvent>().enabled);
+                    var reward = Game.Window("ResultReward");
+                    Game.Until(() => Active(reward, "bg/icons/item0"), "the reward did not show after the spin");
+                    Assert.Equal(bar, Text(win, "bg/processText"));
+                    long drawn = long.Parse(player.User["red_gold"]) - long.Parse(red);
+                    Assert.Equal(Functions.convertRedPacketNum2RmbNumStr(drawn), Text(reward, "bg/icons/item0/num"));
+                    int slot = new[] { 100L, 200L, 300L }.ToList().IndexOf(drawn);
+                    float z = win.transform.Find("bg/point").localEulerAngles.z;
+                    Assert.Equal((360 - slot * 120) % 360, Mathf.Round(z) % 360);
+                    Assert.True(win.transform.Find("bg/actionBtn").GetComponent<ClickEvent>().enabled);
+                    Game.Until(() => reward.GetComponent<ClickEvent>().enabled, "the reward popup did not take clicks");
+                    Game.Click(reward, "");
+                    Game.Until(() => reward == null, "the reward popup did not close");
+                }
 
                 Game.Click(win, "bg/tap2");
                 Assert.Equal(new[] { "3张", "5张", "8张" }, new[] { 1, 2, 3 }.Select(i => Text(win, "bg/slot" + i + "/num")));

@@ -95,6 +95,7 @@ namespace Monster
 		{
 			var nums = new List<string> (AppSettings.GameConfigGoldRedpackSettings.Get (RedPacketTurntableCtrl.Self.CurrentTap).redpack_num.Split (','));
 			angle = Mathf.Max (0, nums.IndexOf (RedPacketTurntableModel.Self.Vo.itemCount.ToString ())) * 360 / rewardList.Count;
+			initProcess ();
 			runPlane ();
 		}
 
@@ -102,8 +103,9 @@ namespace Monster
 		{
 			BagModel.Self.Type = E_RecordRes.allItem;
 			// The z value is in full turns for RotateBy. For example, with rotate 6 and angles of
-			// 0, it turns -6.
+			// 0, it turns -6. lastAngle is the rest of the turn from the last stop back to 0.
 			float a = -rotate -angle / 360f - lastAngle / 360f;
+			lastAngle = 360 - angle;
 
 			iTween.RotateBy (point.gameObject, iTween.Hash (
 				"z", a,
