@@ -83,6 +83,11 @@ namespace Monster.Tests
                 Game.Until(() => (tip = GameObject.Find("SystemTip")) != null, "the system message did not show");
                 Assert.Equal("服务器将在十分钟后维护", tip.transform.Find("bg/mask/tips").GetComponent<Text>().text);
                 float shown = Time.time;
+                Game.Until(() => Time.time - shown >= 5f, "the time did not pass");
+                server.SystemMessage("服务器将在十分钟后维护", false);
+                server.SystemMessage("维护推迟", true);
+                Game.Until(() => (tip = GameObject.Find("SystemTip")) != null && tip.transform.Find("bg/mask/tips").GetComponent<Text>().text == "维护推迟", "the new message did not show");
+                shown = Time.time;
                 Game.Until(() => tip == null, "the system message did not go");
                 Assert.True(Time.time - shown >= 10f);
             }

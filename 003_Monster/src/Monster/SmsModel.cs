@@ -14,6 +14,7 @@ namespace Monster
 		private string _msg;
 		private bool _isShow;
 		private GameObject _tipObj;
+		private int _timerId;
 		public SmsModel()
 		{
 		}
@@ -72,7 +73,7 @@ namespace Monster
 			// The text scrolls 1200 units left in 10 seconds at linear speed, and the window
 			// closes when the timer ends.
 			var time = 10f;
-			Timer.create(clearObj, time);
+			_timerId = Timer.create(clearObj, time);
 			var pos = tips.transform.localPosition;
 			pos = new Vector3(pos.x - 1200, pos.y, pos.z);
 			iTween.MoveTo(tips.gameObject,
@@ -86,6 +87,7 @@ namespace Monster
 		/// </summary>
 		private void clearObj()
 		{
+			Timer.cancle(_timerId);
 			if (_tipObj != null)
 			{
 				KEngine.UI.UIModule.Instance.CloseWindow("SystemTip");
