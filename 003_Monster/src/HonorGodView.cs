@@ -452,6 +452,7 @@ public class HonorGodView : View {
         onEvent ((int) E_Cmd.sendKeep, startGame);
         EventManager.addAction ("GAME_HONOR_GOD_CANCLE_AUTO", GAME_GOD_CANCLE_AUTO);
         EventManager.addAction ("HONOR_GOD_FINISH_ALL_ANI", GOD_FINISH_ALL_ANI);
+        onEvent (E_Cmd.AUTO_CLOSE_REWARD_EFFECT, GOD_FINISH_ALL_ANI);
         EventManager.addAction ("GAME_HONOR_GOD_ADD_GOLD_LEVEL_BTN", GAME_GOD_ADD_GOLD_LEVEL_BTN);
         EventManager.addAction ("GAME_HONOR_GOD_SUB_GOLD_LEVEL_BTN", GAME_GOD_SUB_GOLD_LEVEL_BTN);
         EventManager.addAction ("HONOR_GOD_OPEN_LAST_RESULT", GOD_OPEN_LAST_RESULT);
@@ -704,9 +705,9 @@ public class HonorGodView : View {
         }
         // A zero reward shows no panel and ends the round at once.
         if (rewardGold > 0) {
-            // needRemoveEffAni is the same component as currentRewardView, so destroyDicEffAni
-            // later removes that reward view object itself.
-            needRemoveEffAni = currentRewardView.GetComponent<GameEffectComponent>();
+            // needRemoveEffAni is a copy of currentRewardView placed over it, so closing it
+            // (or destroyDicEffAni) removes the copy and the tier's view stays for the next win.
+            needRemoveEffAni = Instantiate(currentRewardView);
             needRemoveEffAni.transform.parent = currentRewardView.transform.parent;
             needRemoveEffAni.transform.localPosition = currentRewardView.transform.localPosition;
             needRemoveEffAni.transform.position = currentRewardView.transform.position;

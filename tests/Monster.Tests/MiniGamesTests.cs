@@ -54,6 +54,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_honour_God_on_auto_draws_again_after_a_called_win_and_unmasks_when_cancelled()
+        {
+            FreshProgram.Run(HonorGodAuto);
+        }
+
+        [Fact]
         public void A_spin_with_too_little_gold_is_refused_before_it_is_asked_and_a_reached_rank_box_pays_once()
         {
             FreshProgram.Run(TreeRules);
@@ -121,7 +127,10 @@ namespace Monster.Tests
                 var tree = Open(city, "Lucky", "LuckyMagicTree");
                 PlayerLoop.RunFrames(1);
                 Assert.Equal("100", Text(tree, "bottom/betNum").text);
-                Assert.Equal("100局", Text(tree, "superRed/remainNum").text);
+                Game.Click(tree, "bottom/betUpBtn");
+                Assert.Equal("200", Text(tree, "bottom/betNum").text);
+                Assert.Equal(2, PlayerPrefs.GetInt("UserMagicTreeModel_currentBetLv1"));
+                Assert.Equal("50局", Text(tree, "superRed/remainNum").text);
 
                 Game.Press(tree, "bottom/startBtn", 20);
                 Game.Until(() => server.Commands.Count(c => c == "Index/Treelucky/reward_result") == 2, "auto play spun again");
@@ -134,10 +143,10 @@ namespace Monster.Tests
                 Assert.True(tree.transform.Find("bottom/startBtn").gameObject.activeSelf);
                 int spins = server.Commands.Count(c => c == "Index/Treelucky/reward_result");
                 Assert.Equal(2, spins);
-                Assert.Equal(100 * spins, player.GameSpend["Treelucky"]);
+                Assert.Equal(200 * spins, player.GameSpend["Treelucky"]);
                 Assert.Equal(5000 + player.GameWin["Treelucky"], long.Parse(player.User["gold"]));
                 Assert.Equal(Model<LuckyTreeResultModel>.Self.Vo.all_view_gold.ToString(), Text(tree, "bottom/win").text);
-                Assert.Equal((100 - spins) + "局", Text(tree, "superRed/remainNum").text);
+                Assert.Equal((50 - spins) + "局", Text(tree, "superRed/remainNum").text);
 
                 player.DayRecharge = 6;
                 player.GameWin["Treelucky"] = 10000;
@@ -303,6 +312,27 @@ namespace Monster.Tests
                 Assert.Equal(win.ToString(), Text(reward, "gold").text);
                 Assert.Equal(5000 - 100 + win, long.Parse(player.User["gold"]));
                 Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
+            }
+        }
+
+        static void HonorGodAuto()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "5000";
+                var god = Open(Game.Login(server), "Honor", "HonorGod");
+                Game.Press(god, "bottom/startBtn", 20);
+                Game.Until(() => god.GetComponentsInChildren<GameEffectComponent>().Any(), "a called win showed");
+                int draws = server.Commands.Count(c => c == "Index/Honorgod/reward");
+                Game.Until(() => server.Commands.Count(c => c == "Index/Honorgod/reward") > draws, "auto play drew again after the win");
+                Game.Until(() => god.GetComponentsInChildren<GameEffectComponent>().Any(), "another called win showed");
+                Game.Click(god, "bottom/autoBtn");
+                draws = server.Commands.Count(c => c == "Index/Honorgod/reward");
+                var mask = god.transform.Find("mask").gameObject;
+                Game.Until(() => !mask.activeSelf && !god.GetComponentsInChildren<GameEffectComponent>().Any(), "the last draw ended");
+                PlayerLoop.RunFrames(30);
+                Assert.Equal(draws, server.Commands.Count(c => c == "Index/Honorgod/reward"));
+                Assert.True(god.transform.Find("bottom/startBtn").gameObject.activeSelf);
             }
         }
 

@@ -22,7 +22,7 @@ namespace Monster
         {
             get 
             {
-                return 1;
+                return _currentBetLv;
             }
             set
             {
@@ -54,7 +54,6 @@ namespace Monster
                     }
                     _currentBetLv = maxlv;
                 }
-                // Saves the value returned by the CurrentBetLv getter, not _currentBetLv.
                 saveCurrentLv2Local();
                 if (Controller<LuckyTreeCtrl>.Self.MyView != null)
                 {
