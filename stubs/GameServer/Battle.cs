@@ -38,16 +38,20 @@ namespace GameServer
                     string[] ids = stage["queue1"].Split(',');
                     int nums = int.Parse(stage["nums"]), waves = type == "MONSTER_TYPE_NORMAL" ? 3 : 1, n = 0;
                     string boss = Rows("stage_common").FirstOrDefault(r => r["ID"] == player.User["common_level"])?["boss"];
+                    // The high mode's boss picks (JoyB): each seat is one of them at the rate (in %) the client sends.
+                    string[] picks = (f["super_monster"] ?? "").Split(',', System.StringSplitOptions.RemoveEmptyEntries).Where(p => Row("monster", p) != null).ToArray();
+                    double.TryParse(f["rate"], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double rate);
                     for (int wave = 1; wave <= waves; wave++)
                     {
                         int count = nums + (wave == 3 && !string.IsNullOrEmpty(boss) ? 1 : 0);
                         for (int s = 1; s <= count; s++)
-                            AddMonster(player, type, s > nums ? boss : ids[n++ % ids.Length], wave, s, s == count);
+                            AddMonster(player, type, s > nums ? boss : picks.Length > 0 && pick.NextDouble() * 100 < rate
+                                ? picks[pick.Next(picks.Length)] : ids[n++ % ids.Length], wave, s, s == count);
                     }
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(player.User)),
                         Block("UPDATE_GAME_CONFIG_GOLD_WEAPON", Rows("gold_weapon").Select(r => new Dictionary<string, string>(r) { ["id"] = r["ID"] }).ToArray()),
-                        SpendRecord(player), KillInfoBlock(player),
+                        SpendRecord(player), KillInfoBlock(player), TaskRecordBlock(player),
                         Block("UPDATE_COMMON_MONSTER", player.Monsters.Values.Select(m => new Dictionary<string, string>(m)).ToArray()));
                 case "Index/Common/reward_result":
                     // Each kill "only_id:weapon_level" comes back with the reward it makes.
@@ -60,7 +64,7 @@ namespace GameServer
                     return Reply(0, "", Block("UPDATE_COMMON_MONSTER", results.ToArray()));
                 case "Index/Common/reward":
                     Settle(player, f["only_ids"]);
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player), KillInfoBlock(player));
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player), KillInfoBlock(player), TaskRecordBlock(player));
                 case "Index/Common/unlock_weapon_level":
                     // A level unlocks once the kills have spent its lock_gold (a VIP level's weapon_power: at once).
                     var weapon = Rows("gold_weapon").FirstOrDefault(r => r["ID"] == f["unlock_weapon_level"]);
@@ -119,6 +123,7 @@ namespace GameServer
                 player.User["gold"] = System.Math.Max(0, gold).ToString();
                 player.User["soul"] = (long.Parse(player.User["soul"]) + long.Parse(m["drop_soul"])).ToString();
                 player.Spent += level * long.Parse(m["base_consume_gold"]);
+                player.TaskRecord["kill_monster_count"] = (Num(player.TaskRecord, "kill_monster_count") + 1).ToString();
             }
         }
     }

@@ -173,7 +173,10 @@ namespace GameServer
                 {
                     var limit = new Dictionary<string, string> { ["total_time"] = "", ["day_buying_time"] = Row("config", "3")["value"] };
                     if (CountBuy(player, "relief", limit) != null) return Reply(10009, "relief used up today");
-                    return Granted(player, "1,101," + Row("config", "1")["value"], 1, Block("update_user_cnt", CountRecord(player, "relief")));
+                    // A holder of a valid month card gets it config 11 times (SaveView, ClickEvent changeName 103).
+                    bool card = new[] { "1", "2" }.Any(n => Num(player.MonthCard.GetValueOrDefault("expire_date" + n)) >= Today());
+                    return Granted(player, "1,101," + Row("config", "1")["value"], card ? Num(Row("config", "11")["value"]) : 1,
+                        Block("update_user_cnt", CountRecord(player, "relief")));
                 }
                 case "Index/Shop/Payfinish":
                 {
@@ -199,11 +202,12 @@ namespace GameServer
             return null;
         }
 
-        /// <summary>What the login pushes of the player's economy: the bag's items, the month cards.</summary>
+        /// <summary>What the login pushes of the player's economy: the bag's items, the month cards, the buy counts.</summary>
         static IEnumerable<(string, Dictionary<string, string>[])> EconomyLogin(Account a)
         {
             if (a.Items.Count > 0) yield return ItemBlock(a, a.Items.Keys);
             if (a.MonthCard.Count > 0) yield return MonthCardBlock(a);
+            if (a.Counts.Count > 0) yield return Block("update_user_cnt", a.Counts.Keys.Select(t => CountRecord(a, t)).ToArray());
         }
 
         static (string, Dictionary<string, string>[]) MonthCardBlock(Account a)

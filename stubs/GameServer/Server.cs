@@ -62,7 +62,7 @@ namespace GameServer
                 a = new Account();
                 string id = (nextId++).ToString();
                 foreach (var kv in new Dictionary<string, string> {
-                    ["id"] = id, ["user_id"] = id, ["platform_uid"] = platformUid, ["user_name"] = platformUid,
+                    ["id"] = id, ["user_id"] = id, ["long_user_id"] = id, ["platform_uid"] = platformUid, ["user_name"] = platformUid,
                     ["token_uuid"] = Guid.NewGuid().ToString("N"), ["level"] = "1", ["exp"] = "0", ["vip"] = "0",
                     ["common_level"] = "1", ["gold"] = "0", ["diamonds"] = "0", ["red_gold"] = "0", ["soul"] = "0", ["piggy_bank"] = "0",
                     ["vip_exp"] = "0", ["piggy_buy"] = "0", ["piggy_date"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"),
@@ -165,7 +165,7 @@ namespace GameServer
                         Block("update_user_mail", a.Mails.Select(m => new Dictionary<string, string>(m)).ToArray()),
                         Block("update_server_time", ServerTime()),
                         Block("update_user_day_record", DayRecord(a)) }
-                        .Concat(EconomyLogin(a)).Concat(TasksAtLogin(a)).Concat(BattleSideLogin(a)).Concat(MiniGamesLogin(a)).ToArray()));
+                        .Concat(EconomyLogin(a)).Concat(TasksAtLogin(a)).Concat(BattleSideLogin(a)).Concat(MiniGamesLogin(a)).Concat(SlotsLogin(a)).ToArray()));
             }
             if (cmd.StartsWith("xiyou/RecordGameData/"))
             {

@@ -131,10 +131,7 @@ namespace GameServer
             string id = player.Id;
             var blocks = new List<(string, Dictionary<string, string>[])> {
                 Block("update_user", new Dictionary<string, string> { ["id"] = id, ["gold"] = gold.ToString() }),
-                Block(game.Data, new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
-                    ["all_spend_gold"] = state.Spent.ToString(), ["all_reward_gold"] = state.Won.ToString(),
-                    ["free_count"] = state.FreeCount.ToString(), ["before_win_gold"] = won.ToString(),
-                    ["before_result_view"] = JsonSerializer.Serialize(view) }),
+                SlotDataBlock(game, id, state),
                 Block(game.Reward, new Dictionary<string, string> { ["id"] = id, ["free_count"] = state.FreeCount.ToString(),
                     ["normal_reward_gold"] = won.ToString(), ["all_view_reward_gold"] = won.ToString(),
                     ["all_real_reward_gold"] = won.ToString(), ["all_spend_gold"] = cost.ToString(),
@@ -149,6 +146,21 @@ namespace GameServer
                 blocks.Add(Block("UPDATE_SUPER_TREE_RED", SuperRed(player, game.SuperRed)));
             }
             return Reply(0, "", blocks.ToArray());
+        }
+
+        /// <summary>The game's record as the player keeps it: spend, wins, free spins left, the last spin's win and reels.</summary>
+        static (string, Dictionary<string, string>[]) SlotDataBlock(SlotGame game, string id, SlotState state)
+        {
+            return Block(game.Data, new Dictionary<string, string> { ["id"] = id, ["user_id"] = id,
+                ["all_spend_gold"] = state.Spent.ToString(), ["all_reward_gold"] = state.Won.ToString(),
+                ["free_count"] = state.FreeCount.ToString(), ["before_win_gold"] = state.LastWin.ToString(),
+                ["before_result_view"] = JsonSerializer.Serialize(state.LastView) });
+        }
+
+        /// <summary>What the login sends of the slot games: the record of each game the player has played.</summary>
+        static IEnumerable<(string, Dictionary<string, string>[])> SlotsLogin(Account a)
+        {
+            return a.SlotGames.Select(g => SlotDataBlock(SlotGamesByPath[g.Key], a.Id, g.Value));
         }
 
         /// <summary>The spend toward the rank red packets (swap_red takes a packet's cost from it) and all the spend.</summary>

@@ -163,7 +163,8 @@ namespace GameServer
                         Block("update_user_mail", claimed.Select(m => new Dictionary<string, string>(m)).ToArray()));
                 }
                 case "Index/Mail/delete":
-                    player.Mails.RemoveAll(m => (f["mail_id"] == "0" || m["id"] == f["mail_id"]) && m["is_get"] == "1");
+                    // What the client counts collected goes: claimed, or with no reward (MailVo.IsGetReadWard).
+                    player.Mails.RemoveAll(m => (f["mail_id"] == "0" || m["id"] == f["mail_id"]) && (m["is_get"] == "1" || m["rewards"] == ""));
                     return Reply(0, "");
                 case "Index/Fruit/chickFruitRank":
                     return ChickRank(player, "Fruit", "USER_CHICK_FRUIT_BEFORE_RANK", "USER_CHICK_FRUIT_RANK_SELF");

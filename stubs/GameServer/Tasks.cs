@@ -20,6 +20,8 @@ namespace GameServer
         public long MonthRecharge;
         /// <summary>The newcomer task record as UPDATE_NEW_PLAYER_TASK_INFO sends it (task_day_index, win_gold...).</summary>
         public readonly Dictionary<string, string> NewPlayerTask = new Dictionary<string, string>();
+        /// <summary>The counters as update_user_task_record sends them (kill_monster_count...).</summary>
+        public readonly Dictionary<string, string> TaskRecord = new Dictionary<string, string>();
         /// <summary>Activity chests claimed today, by activity value.</summary>
         public readonly List<int> ActivityClaimed = new List<int>();
         /// <summary>Videos watched today: play_count (city), play_fight_count (battle), pet_video_count, special_video_count.</summary>
@@ -52,6 +54,7 @@ namespace GameServer
             if (a.TasksClaimed.Count > 0) yield return Block("update_user_task_data", a.TasksClaimed.Keys.Select(t => TaskRecord(a, t)).ToArray());
             if (a.MonthRecord.Count > 0) yield return Block("UPDATE_TASK_MONTH", new Dictionary<string, string>(a.MonthRecord) { ["id"] = a.Id, ["user_id"] = a.Id });
             if (a.MonthRecharge > 0) yield return Block("update_user_month_recharge_amount", new Dictionary<string, string> { ["id"] = a.Id, ["user_id"] = a.Id, ["moutnAmount"] = a.MonthRecharge.ToString() });
+            if (a.TaskRecord.Count > 0) yield return TaskRecordBlock(a);
             if (a.NewPlayerTask.Count > 0) yield return Block("UPDATE_NEW_PLAYER_TASK_INFO", new Dictionary<string, string>(a.NewPlayerTask) { ["id"] = a.Id, ["user_id"] = a.Id });
             if (a.Videos.Count > 0) yield return Block("UPDATE_USER_VIDEO_INFO", VideoRecord(a));
         }
@@ -60,6 +63,11 @@ namespace GameServer
         {
             return new Dictionary<string, string>(a.DayRecord) { ["id"] = a.Id, ["user_id"] = a.Id,
                 ["finish_activity"] = JsonSerializer.Serialize(a.ActivityClaimed.ToDictionary(v => v.ToString(), v => 1)) };
+        }
+
+        static (string, Dictionary<string, string>[]) TaskRecordBlock(Account a)
+        {
+            return Block("update_user_task_record", new Dictionary<string, string>(a.TaskRecord) { ["id"] = a.Id, ["user_id"] = a.Id });
         }
 
         static Dictionary<string, string> TaskRecord(Account a, int taskId)
@@ -106,6 +114,7 @@ namespace GameServer
                     if (row == null) return Reply(90100, "no such task");
                     int id = int.Parse(f["task_id"]);
                     if (player.TasksClaimed.ContainsKey(id)) return Reply(90101, "task reward claimed");
+                    if (!TaskDone(player, f["task_type"], row)) return Reply(90102, "task not finished");
                     string reward = t.reward != null ? row[t.reward] : row["item1_id"] == "" ? "" : "1," + row["item1_id"] + "," + Item1(player, row)
                         + (Num(row, "item2_id") > 0 ? ";1," + row["item2_id"] + "," + row["item2_num"] : "");
                     player.TasksClaimed[id] = f["task_type"];
@@ -218,6 +227,46 @@ namespace GameServer
                             ["log"] = JsonSerializer.Serialize(eggLog.AsEnumerable().Reverse().Select(e => new Dictionary<string, string> { ["user_name"] = e.name, ["egg_reward"] = e.reward })) }));
             }
             return null;
+        }
+
+        /// <summary>The record and field of the count each task type (with its achieve_condition_type, and a kill's target)
+        /// is measured by, as the client reads it (UserTaskModel.getTaskInfo).</summary>
+        static readonly Dictionary<string, string> TaskCounts = new Dictionary<string, string> {
+            ["day 6"] = "day common_pass_c", ["day 4"] = "day strong_count", ["day 5"] = "day uplevel_count", ["day 7 12001"] = "day kill_t1",
+            ["day 7 12005"] = "day kill_t2", ["day 7 12006"] = "day kill_t3", ["day 8"] = "day kill_amount", ["day 9"] = "day item_user_count",
+            ["day 11"] = "day redbag_plate", ["day 12"] = "day buy_pet_count", ["day 15"] = "day win_gold_amount",
+            ["honor 8"] = "task kill_monster_count", ["honor 9"] = "task item_user_count", ["common 8"] = "task kill_monster_count",
+            ["common 23"] = "task kill_monster_common_c", ["new_happy 23"] = "new pass_common_level", ["new_happy 17"] = "new forge_get_count",
+            ["new_happy 15"] = "new win_gold", ["new_happy 30"] = "new invite_count", ["new_happy 31"] = "new lucky_win_gold",
+            ["new_happy 32"] = "new swap_red_count", ["RED_MONTH_JOY"] = "month win_gold_amount", ["RED_DAY_JOY"] = "day win_gold_amount",
+            ["RED_MONTH_LUCKY"] = "month lucky_win_gold_amount", ["RED_DAY_LUCKY"] = "day win_gold_amount_from_lucky",
+            ["honor_month"] = "month honor_win_gold_amount", ["honor_day"] = "day win_gold_amount_from_honor",
+            ["RED_DAY_SHUANGFANG"] = "day shuangfang_spend", ["RED_MONTH_SHUANGFANG"] = "month shuangfang_spend",
+            ["super_day"] = "day spend_gold_from_super", ["super_month"] = "month spend_gold_from_super" };
+
+        /// <summary>Whether a task row is finished as the client shows it, from the records the server sends.</summary>
+        static bool TaskDone(Account a, string type, Dictionary<string, string> row)
+        {
+            string cond = row.GetValueOrDefault("achieve_condition_type", "");
+            string key = string.Join(" ", new[] { type, cond, cond == "7" ? row["achieve_condition_param1s"] : "" }.Where(k => k != ""));
+            var heroes = a.Heroes.Values;
+            long have;
+            switch (key)
+            {
+                case "new_reward": case "day 1": case "day 2": return true; // one of one; the share, which the device keeps
+                case "RED_CHEER": return a.MonthRecharge >= Num(row, "recharge");
+                case "honor 21": have = heroes.Count; break;
+                case "honor 22": have = heroes.Sum(h => h[0]); break;
+                case "honor 23": have = Num(a.User, "common_level"); break;
+                case "honor 24": have = heroes.Sum(h => h[1] + h[2] + h[3] + h[4]); break;
+                case "common 20": have = heroes.Select(h => h[0]).DefaultIfEmpty().Max(); break;
+                default:
+                    if (!TaskCounts.TryGetValue(key, out var at)) return false;
+                    string[] r = at.Split(' ');
+                    have = Num(r[0] == "day" ? a.DayRecord : r[0] == "month" ? a.MonthRecord : r[0] == "task" ? a.TaskRecord : a.NewPlayerTask, r[1]);
+                    break;
+            }
+            return have >= Num(row, row.ContainsKey("total_gold") ? "total_gold" : "achieve_condition_param2s");
         }
 
         /// <summary>Picks num entries of a reward list of the settings ("kind,item,count;..."), at random.</summary>

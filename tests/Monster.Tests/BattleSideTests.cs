@@ -401,6 +401,9 @@ namespace Monster.Tests
         {
             using (var server = Game.Start())
             {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "20000";
+                player.User["common_level"] = "5";
                 var city = Game.Login(server);
                 Game.Click(city, "patternSelectBtn");
                 Game.Click(Game.Window("PatternSelect"), "joyBBtn");
@@ -414,17 +417,26 @@ namespace Monster.Tests
                 Game.Click(boss, "actBtn");
                 Assert.True(Active(boss, "closeBtn"));
                 Assert.False(Active(boss, "actBtn"));
-                win.transform.Find("bg/rateSlider").GetComponent<Slider>().value = 0.5f;
-                Assert.Equal("50%", Text(win, "bg/bossRate"));
-                Assert.Equal("50%", Text(win, "bg/normalRate"));
+                win.transform.Find("bg/rateSlider").GetComponent<Slider>().value = 1f;
+                Assert.Equal("100%", Text(win, "bg/bossRate"));
+                Assert.Equal("0%", Text(win, "bg/normalRate"));
                 Game.Click(win, "bg/keepBtn");
                 Assert.Equal("修改成功", Tip());
-                Assert.Equal(new[] { 1 }, Model<MonsterCommonModel>.Self.SuperMonsterIdList);
-                Assert.Equal(0.5f, Model<MonsterCommonModel>.Self.HightMonsterRate);
+                Assert.Equal(new[] { 11003 }, Model<MonsterCommonModel>.Self.SuperMonsterIdList);
+                Assert.Equal(1f, Model<MonsterCommonModel>.Self.HightMonsterRate);
 
                 PlayerLoop.RunFrames(10);
                 Game.Click(boss, "closeBtn");
                 Assert.Empty(Model<MonsterCommonModel>.Self.SuperMonsterIdList);
+                PlayerLoop.RunFrames(10);
+                Game.Click(boss, "actBtn");
+
+                // The boss kept at 100% makes every monster of the high mode's wave.
+                Game.Click(win, "bg/closeBtn");
+                Game.EnterBattle(Game.Window("MainCity"), "hightBtn");
+                Game.Until(() => Battle.monsterAIList.Count > 0, "no monster came");
+                Assert.All(player.Monsters.Values, m => Assert.Equal("11003", m["monster_id"]));
+                Assert.All(Battle.monsterAIList, m => Assert.Equal(11003, m.MonsterId));
             }
         }
 

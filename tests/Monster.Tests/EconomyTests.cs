@@ -89,6 +89,18 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_month_cards_holder_is_offered_the_relief_times_the_setting_and_gets_it()
+        {
+            FreshProgram.Run(HolderRelief);
+        }
+
+        [Fact]
+        public void Todays_buys_kept_by_the_server_show_after_a_restart()
+        {
+            FreshProgram.Run(KeptCounts);
+        }
+
+        [Fact]
         public void The_packs_and_sales_list_their_goods_from_the_settings_and_a_buy_says_payment_is_not_open()
         {
             FreshProgram.Run(Packs);
@@ -624,6 +636,41 @@ namespace Monster.Tests
                 Assert.Null(UIManager.Self.getUIObj("Save"));
                 Assert.Equal("1300", player.User["gold"]);
                 Assert.Equal(1, player.Counts["relief"][0]);
+            }
+        }
+
+        static void HolderRelief()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "300";
+                player.MonthCard["expire_date1"] = (GameServer.Server.Today() + 10).ToString();
+                ShopItem good = OpenShop(Game.Login(server), "coinPage", 1)[0];
+                Game.Click(good.buyBtn, "");
+                GameObject save = Game.Window("Save");
+                Assert.Equal("2000救济金", Label(save, "bg/coinText").text);
+                Assert.False(save.transform.Find("bg/btnGetMore").gameObject.activeSelf);
+
+                Game.Click(save, "bg/monthCardGet");
+                GameObject popup = Game.Window("ResultReward");
+                Game.Until(() => popup.transform.Find("bg/icons/item0").gameObject.activeSelf, "the popup shows the relief");
+                Assert.Equal("2000", Label(popup, "bg/icons/item0/num").text);
+                Assert.Equal("2300", player.User["gold"]);
+            }
+        }
+
+        static void KeptCounts()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                long midnight = System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400 * 86400;
+                player.Counts["shop_1001"] = new long[] { 1, 1, midnight };
+                player.Counts["shop_300001"] = new long[] { 1, 1, midnight };
+                var city = Game.Login(server);
+                Assert.False(city.transform.Find("firstChargeBtn").gameObject.activeSelf);
+                Assert.Equal("售罄", Label(OpenShop(city, "coinPage", 1)[0].buyBtn, "Image/Num").text);
             }
         }
 

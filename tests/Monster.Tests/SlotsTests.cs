@@ -371,13 +371,17 @@ namespace Monster.Tests
                 account.User["gold"] = "100000";
                 var state = account.Slot("Fruit");
                 state.FreeCount = 2;
+                state.LastWin = 700;
                 var city = Game.Login(server);
                 var win = Open(Open(city, "joyBtn", "Joy"), "Fruit1GreenBtn", "Fruit1Green");
                 var view = win.GetComponent<Fruit1View>();
                 var common = view.baseView;
+                // The free spins and the last win the server keeps show at opening.
+                Assert.Equal("2", common.freeBtn.transform.Find("num").GetComponent<Text>().text);
+                Assert.Equal("700", view.lastWinGoldNum.text);
 
                 Game.Until(() => !HttpClient.inModal, "a request got no answer");
-                win.transform.Find("base/normalBtn").GetComponent<ClickEvent>().OnPointerDown(new PointerEventData(null));
+                win.transform.Find("base/freeBtn").GetComponent<ClickEvent>().OnPointerDown(new PointerEventData(null));
                 Game.Until(() => view.mask.activeSelf, "holding start did not start a spin");
                 Assert.True(Controller<Fruit1Ctrl>.Self.isAuto);
                 Game.Until(() => common.autoFreeBtn.activeSelf && common.autoFreeBtn.transform.Find("num").GetComponent<Text>().text == "1",
@@ -405,7 +409,9 @@ namespace Monster.Tests
         {
             using (var server = Game.Start())
             {
-                server.Player(Game.Account).User["gold"] = "800";
+                server.Player(Game.Account).User["gold"] = "300";
+                // The relief is used up today (config 3): it is not offered.
+                server.Player(Game.Account).Counts["relief"] = new long[] { 3, 3, System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() / 86400 * 86400 };
                 var city = Game.Login(server);
                 var win = Open(Open(city, "joyBtn", "Joy"), "Fruit1GreenBtn", "Fruit1Green");
                 var common = win.GetComponent<Fruit1View>().baseView;
@@ -425,7 +431,7 @@ namespace Monster.Tests
                 PlayerLoop.RunFrames(10);
                 Assert.DoesNotContain("Index/Fruit/reward", server.Commands);
                 Assert.False(Controller<Fruit1Ctrl>.Self.isRuning);
-                Assert.Equal("800", server.Player(Game.Account).User["gold"]);
+                Assert.Equal("300", server.Player(Game.Account).User["gold"]);
             }
         }
     }

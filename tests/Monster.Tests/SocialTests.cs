@@ -160,6 +160,7 @@ namespace Monster.Tests
                 Game.Click(info, "bg/keepSignBtn");
                 Game.Until(() => server.Player(Game.Account).User.TryGetValue("mark", out var m) && m == "hello", "the signature did not reach the server");
 
+                Assert.Equal(server.Player(Game.Account).User["long_user_id"], Text(info, "bg/id"));
                 Game.Click(info, "bg/copyIdBtn");
                 Assert.Equal(Text(info, "bg/id"), UniClipboard.GetText());
 
@@ -367,6 +368,8 @@ namespace Monster.Tests
 
                 Game.Click(Row(list, "Notice"), "");
                 Game.Until(() => Row(list, "Notice").transform.Find("tagRead").gameObject.activeSelf, "the second mail was not read");
+                Game.Click(win, "bg/deleteAllBtn"); // a mail with no reward counts as collected
+                Game.Until(() => me.Mails.Count == 0 && list.childCount == 0, "the mail with no reward was not deleted");
                 Game.Click(win, "bg/closeBtn");
                 Game.Until(() => !dot.activeSelf, "the red dot stayed");
             }

@@ -154,6 +154,9 @@ namespace Monster.Tests
                 Assert.Equal("200", player.User["gold"]);
                 CloseReward();
 
+                FrameWork.Core.EventManager.dispatchEvent((int)E_Cmd.getTaskReward, 1002, "day"); // a claim of the kill task shown 3/10
+                Assert.Equal("任务还未完成！", Game.Tip());
+                Assert.False(player.TasksClaimed.ContainsKey(1002));
                 Program.Click(kill.goBtn);
                 Game.Window("HeroAltar");
             }
@@ -212,11 +215,12 @@ namespace Monster.Tests
             {
                 var player = server.Player(Game.Account);
                 player.User["common_level"] = "5";
+                player.TaskRecord["kill_monster_count"] = "7";
                 GameObject city = Game.Login(server);
                 Game.Click(city, "playerInfoBtn");
                 var rows = Open<AchievementItem>(Game.Window("PlayerInfo"), "achievementBtn", "Achievement", 2);
                 AchievementItem level = rows.Single(r => r._id == 2001), kills = rows.Single(r => r._id == 2002);
-                Assert.Equal("0/100", kills.processText.text);
+                Assert.Equal("7/100", kills.processText.text);
                 Assert.False(kills.btnGet.activeSelf);
                 var view = Game.Window("Achievement").GetComponent<AchievementView>();
                 Assert.Equal("0%", view.atk.text);

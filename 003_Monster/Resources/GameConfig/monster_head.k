@@ -1,2 +1,2 @@
 ID	name	mode_id	gold
-1	boss1	monster_11003	100
+11003	boss1	monster_11003	100

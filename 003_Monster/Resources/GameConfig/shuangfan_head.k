@@ -1,2 +1,2 @@
 ID	name	icon	monster_id	des
-1	boss1	boss_1	1	
+1	boss1	boss_1	11003	

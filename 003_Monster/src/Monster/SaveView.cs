@@ -32,8 +32,8 @@ namespace Monster
             int month_reward = setting.value;
             if (!monthCardValid)
             {
-                // Without a valid card the displayed amount is the base relief times the
-                // multiplier, e.g. 2000 × 2 = 4000.
+                // With a valid card (monthCardValid false) the displayed amount is the base
+                // relief times the multiplier, e.g. 2000 × 2 = 4000.
                 num *= month_reward;
             }
 
