@@ -26,6 +26,8 @@ namespace GameServer
         public readonly long[] SuperRedSpend = new long[4];
         /// <summary>The win of each God game's last draw ("God", "Honorgod") that a special call may multiply.</summary>
         public readonly Dictionary<string, long> GodWin = new Dictionary<string, long>();
+        /// <summary>The bet level of each God game's last draw.</summary>
+        public readonly Dictionary<string, string> GodLevel = new Dictionary<string, string>();
         /// <summary>Yaochi's record (USER_JOYDESTORY_INFO): the last bets and win.</summary>
         public readonly Dictionary<string, string> Yaochi = new Dictionary<string, string>();
     }
@@ -109,6 +111,11 @@ namespace GameServer
                 case "God/nextreward":
                 case "Honorgod/nextreward":
                     return GodNext(player, game);
+                case "God/endreward":
+                case "Honorgod/endreward":
+                    // The win is taken as it is: no special call on it any more.
+                    player.GodWin[game] = 0;
+                    return Reply(0, "", Block(GodKeys[game][0], GodData(player, game)));
                 case "Honorgod/swap_red":
                     return SwapRed(player, game, f["red_id"], "honour_call_reward", "UPDATE_User_Honor_God_DataRed");
                 case "Fruitsuper/getRedReward":
@@ -226,26 +233,33 @@ namespace GameServer
             a.GameSpend[game] = Spend(a, game) + cost;
             a.GameWin[game] = (a.GameWin.TryGetValue(game, out long won) ? won : 0) + win - cost;
             a.GodWin[game] = win;
+            a.GodLevel[game] = level;
             return Reply(0, "", Block("update_user", Gold(a, win - cost)), Block(GodKeys[game][0], GodData(a, game)),
                 Block(GodKeys[game][1], Mine(a, ("view", "[" + string.Join(",", view) + "]"), ("gods_index", "[" + string.Join(",", gods) + "]"),
                     ("all_reward_view_gold", win), ("view_gold", win), ("spend_gold", cost), ("timer", 0))),
                 Block(game == "God" ? GodKeys[game][0] : "UPDATE_User_Honor_God_DataRed", game == "God" ? GodData(a, game) : Mine(a, ("spend_gold", Spend(a, game)))));
         }
 
+        /// <summary>Picks the special call's card; a test may seed it.</summary>
+        public Random CallRandom = new Random();
+
         /// <summary>A special call: one card of the special call table multiplies the last draw's win by its power
-        /// (0 takes it back).</summary>
+        /// (0 takes it back); the power 99999, the jackpot (GameResManager.showGodCardResult), keeps the win and adds
+        /// the pool's share of the draw's bet row (gold_jackpot %, as GodInfo shows it).</summary>
         Dictionary<string, object> GodNext(Account a, string game)
         {
             long win = a.GodWin.TryGetValue(game, out long w) ? w : 0;
             if (win <= 0) return Reply(-2, "no win to call on");
             var cards = Rows(GodTables[game][3]);
-            var card = cards[pick.Next(cards.Count)];
-            long power = Math.Min(Long(card, "power"), 10), total = win * power;
+            var card = cards[CallRandom.Next(cards.Count)];
+            long power = Long(card, "power"), pool = accounts.Values.Sum(x => Spend(x, game));
+            float rate = power == 99999 ? float.Parse(Row(GodTables[game][0], a.GodLevel[game])["gold_jackpot"]) : 0;
+            long jackpot = (long)(pool * rate / 100), total = (power == 99999 ? win : win * power) + jackpot;
             a.GodWin[game] = 0;
             a.GameWin[game] += total - win;
             return Reply(0, "", Block("update_user", Gold(a, total - win)), Block(GodKeys[game][0], GodData(a, game)),
                 Block(GodKeys[game][2], Mine(a, ("reward_item", card["ID"]), ("all_normal_gold", win), ("all_reward_view_gold", total),
-                    ("all_real_reward_gold", total), ("all_bet_gold", 0), ("bet_rate", 0))));
+                    ("all_real_reward_gold", total), ("all_bet_gold", jackpot), ("bet_rate", rate))));
         }
 
         static Dictionary<string, string> RedGold(Account a, long add)

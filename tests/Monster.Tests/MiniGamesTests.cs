@@ -60,6 +60,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_honour_God_win_taken_as_it_is_ends_the_offer_without_a_special_call()
+        {
+            FreshProgram.Run(HonorGodTake);
+        }
+
+        [Fact]
         public void The_honour_Gods_title_bar_shows_the_gold_spent_and_claims_a_reached_red_packet()
         {
             FreshProgram.Run(HonorGodTitle);
@@ -264,6 +270,8 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 var city = Game.Login(server);
                 var god = Open(city, "Joy", "God1Green");
+                // The special call's card is call_boss_icon's row 6, the jackpot.
+                server.CallRandom = new System.Random(Enumerable.Range(0, 100).First(s => new System.Random(s).Next(6) == 5));
                 Game.Click(god, "bottom/skipBtn");
                 Assert.True(god.transform.Find("bottom/skipMark").gameObject.activeSelf);
                 Assert.Equal(1, PlayerPrefs.GetInt("God1Ctrl_isSkipAnim"));
@@ -281,6 +289,7 @@ namespace Monster.Tests
                 Assert.False(call.gameObject.activeSelf);
                 var next = Model<UserGodNextRewardModel>.Self.Vo;
                 Assert.Equal(win, next.all_normal_gold);
+                Assert.Equal((6, 1L, win + 1), (next.reward_item, next.all_bet_gold, next.all_reward_view_gold)); // the pool's 100 x call_bet's 1%
                 Assert.Equal(5000 - 100 + next.all_reward_view_gold, long.Parse(player.User["gold"]));
                 Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
             }
@@ -303,6 +312,24 @@ namespace Monster.Tests
                 Assert.Equal(win.ToString(), Text(reward, "gold").text);
                 Assert.Equal(5000 - 100 + win, long.Parse(player.User["gold"]));
                 Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
+            }
+        }
+
+        static void HonorGodTake()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["gold"] = "5000";
+                var god = Open(Game.Login(server), "Honor", "HonorGod");
+                Game.Press(god, "bottom/startBtn", 1);
+                var reward = god.transform.Find("rewardView").gameObject;
+                Game.Until(() => reward.activeSelf, "the win was offered");
+                PlayerLoop.RunFrames(1); // the offer starts
+                FrameWork.Core.EventManager.dispatchEvent("GAME_HONOR_GOD_GET_REWARD"); // HonorGodRewardView's take: the win as it is
+                Game.Until(() => !reward.activeSelf, "the win taken did not end the offer");
+                Assert.Equal(0, player.GodWin["Honorgod"]);
+                Assert.DoesNotContain("Index/Honorgod/nextreward", server.Commands);
             }
         }
 
