@@ -402,7 +402,7 @@ namespace Monster.Tests
                 win.transform.Find("bg/missionField").GetComponent<InputField>().text = "9";
                 PlayerLoop.RunFrames(10);
                 Game.Click(win, "bg/enterBtn");
-                Game.Window("WarField", () => Time.timeScale == 1f);
+                Game.Loaded("WarField");
                 Assert.Equal(E_GameMode.BattleRed, GameContext.mode);
                 Assert.Equal(3, Controller<JoyACtrl>.Self.MissionIndex);
             }

@@ -41,7 +41,7 @@ namespace Monster.Tests
                 Assert.Equal("第1关", war.transform.Find("top/commonLevel").GetComponent<Text>().text);
 
                 Game.Click(war, "backBtn");
-                city = Game.Window("MainCity", () => Time.timeScale == 1f);
+                city = Game.Loaded("MainCity");
                 Assert.Equal(E_GameMode.MainCity, GameContext.mode);
                 Assert.Null(UIManager.Self.getUIObj("WarField"));
             }
@@ -71,7 +71,7 @@ namespace Monster.Tests
                 Assert.Equal(5100, PlayerModel.Self.Vo.Gold);
 
                 Game.Click(war, "backBtn");
-                city = Game.Window("MainCity", () => Time.timeScale == 1f);
+                city = Game.Loaded("MainCity");
                 Assert.Contains("Index/Common/reward", server.Commands);
                 Assert.Equal("5100", player.User["gold"]);
                 Assert.Equal("5", player.User["soul"]);
@@ -195,7 +195,7 @@ namespace Monster.Tests
 
                 Game.Click(failed, "BtnRestart");
                 Game.Until(() => UIManager.Self.getUIObj("ResultFailed") == null, "the result stayed");
-                war = Game.Window("WarField", () => Time.timeScale == 1f && Battle.monsterAIList.Count > 0);
+                war = Game.Loaded("WarField", () => Battle.monsterAIList.Count > 0);
                 Assert.Equal(E_GameMode.Battle, GameContext.mode);
 
                 failed = Game.Window("ResultFailed");
@@ -203,7 +203,7 @@ namespace Monster.Tests
                 var info = Game.Window("ResultInfo");
                 Assert.Equal("0张", info.transform.Find("bg/num").GetComponent<Text>().text);
                 Game.Click(info, "backBtn");
-                Game.Window("MainCity", () => Time.timeScale == 1f);
+                Game.Loaded("MainCity");
                 Assert.Equal(E_GameMode.MainCity, GameContext.mode);
             }
         }
@@ -250,7 +250,7 @@ namespace Monster.Tests
                 Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
                 GameContext.bootConfig.ignoreGuide = false; // the login scene's switch of the guide
                 Program.Click(loginBtn);
-                var city = Game.Window("MainCity", () => Time.timeScale == 1f);
+                var city = Game.Loaded("MainCity");
 
                 Game.Until(() => GameObject.Find("MainCity/treasure/guide101(Clone)") != null, "the city guide did not point at the treasure");
                 Assert.Equal("点击宝箱领取新手奖励", GameObject.Find("MainCity/treasure/guide101(Clone)/dialog/Text").GetComponent<Text>().text);
@@ -288,7 +288,7 @@ namespace Monster.Tests
                     Game.Until(() => server.Commands.Contains(mode.Item3), "the mode asked no monsters of its own");
                     Game.Until(() => Battle.monsterAIList.Count > 0 && Battle.monsterAIList[0].isOnBattle(), "no monster came");
                     Game.Click(war, "backBtn");
-                    city = Game.Window("MainCity", () => Time.timeScale == 1f);
+                    city = Game.Loaded("MainCity");
                 }
             }
         }
@@ -316,7 +316,7 @@ namespace Monster.Tests
                 Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
                 GameContext.bootConfig.ignoreGuide = false;
                 Program.Click(loginBtn);
-                var war = Game.EnterBattle(Game.Window("MainCity", () => Time.timeScale == 1f), "normalBtn");
+                var war = Game.EnterBattle(Game.Loaded("MainCity"), "normalBtn");
 
                 GameObject step = null;
                 Game.Until(() => (step = GameObject.Find("WarField/Stage/PetField/SeatTable/guide1(Clone)")) != null, "the battle guide did not show its first step");
@@ -354,7 +354,7 @@ namespace Monster.Tests
                 Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
                 GameContext.bootConfig.ignoreGuide = false;
                 Program.Click(loginBtn);
-                var war = Game.Window("WarField", () => Time.timeScale == 1f);
+                var war = Game.Loaded("WarField");
 
                 Assert.Equal(E_GameMode.Battle, GameContext.mode);
                 Game.Until(() => GameObject.Find("WarField/top/guide3(Clone)") != null, "the guide did not resume at its step");
@@ -433,7 +433,7 @@ namespace Monster.Tests
                 Game.Until(() => loginBtn.activeInHierarchy, "the login button did not show");
                 GameContext.bootConfig.ignoreGuide = false;
                 Program.Click(loginBtn);
-                Game.Window("MainCity", () => Time.timeScale == 1f);
+                Game.Loaded("MainCity");
                 Game.Until(() => GameObject.Find("MainCity/treasure/guide101(Clone)/skipBtn(Clone)") != null, "the guide showed no skip button");
 
                 Program.Click(GameObject.Find("MainCity/treasure/guide101(Clone)/skipBtn(Clone)"));

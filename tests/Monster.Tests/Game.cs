@@ -43,13 +43,21 @@ namespace Monster.Tests
             return win;
         }
 
+        /// <summary>Runs until the window is open and the loading that brought it is over: its cover gone and time
+        /// running again (a battle's end restores the time scale while the loading still runs).</summary>
+        public static GameObject Loaded(string name, Func<bool> and = null)
+        {
+            GameObject cover = Boot.I.transform.Find("Canvas/BgRoot").gameObject;
+            return Window(name, () => !cover.activeSelf && Time.timeScale == 1f && (and == null || and()));
+        }
+
         /// <summary>Enters a battle from the main city: the mode select, then the mode's button; runs until the
         /// battle is open and the loading has let time run again.</summary>
         public static GameObject EnterBattle(GameObject city, string modeBtn = "normalBtn")
         {
             Click(city, "patternSelectBtn");
             Click(Window("PatternSelect"), modeBtn);
-            return Window("WarField", () => Time.timeScale == 1f);
+            return Loaded("WarField");
         }
 
         /// <summary>Presses a button as the event system sends it (down, frames later up, each only to an active,
