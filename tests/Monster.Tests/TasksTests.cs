@@ -260,24 +260,34 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.Items[703] = 1;
+                player.Items[703] = 11;
                 GameObject city = Game.Login(server);
                 Open<BreakEggItem>(city, "breakEggBtn", "BreakEgg", 1);
                 GameObject win = Game.Window("BreakEgg");
                 var view = win.GetComponent<BreakEggView>();
-                Assert.Equal("1", view.hummerNum3.text);
+                Assert.Equal("11", view.hummerNum3.text);
                 Assert.Equal("4000", Text(view.rewardItems[3].transform, "num"));
 
                 Game.Click(win, "bg/breakTenBtn");
+                Reward(9);
+                CloseReward();
+                long ten = long.Parse(player.User["gold"]);
+                Game.Click(win, "bg/breakTenBtn");
                 Assert.Equal("所需的锤子数量不足", Game.Tip());
-                Assert.Equal(0, Sent(server, "Index/Event/egg_break"));
+                Assert.Equal(1, Sent(server, "Index/Event/egg_break"));
 
+                var log = new System.IO.StringWriter();
+                System.IO.TextWriter stderr = System.Console.Error;
+                System.Console.SetError(log);
                 Game.Click(win, "bg/breakOneBtn");
-                string won = Reward(0);
+                string won;
+                try { won = Reward(0); }
+                finally { System.Console.SetError(stderr); }
+                Assert.DoesNotContain("Exception", log.ToString());
                 Assert.Contains("1,101," + won, new[] { "1,101,1000", "1,101,2000", "1,101,3000", "1,101,4000" });
                 Assert.Equal("0", view.hummerNum3.text);
                 Assert.Equal(0, player.Items[703]);
-                Assert.Equal(won, player.User["gold"]);
+                Assert.Equal(ten + long.Parse(won), long.Parse(player.User["gold"]));
                 CloseReward();
 
                 Game.Click(win, "bg/closeBtn");
@@ -293,24 +303,28 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.Items[901] = 1;
+                player.Items[901] = 11;
                 GameObject city = Game.Login(server);
                 Open<TurnTableItem>(city, "turnTableBtn", "TurnTable", 1);
                 GameObject win = Game.Window("TurnTable");
                 var view = win.GetComponent<TurnTableView>();
-                Assert.Equal("1", view.itemNum.text);
+                Assert.Equal("11", view.itemNum.text);
                 Assert.Equal("300", Text(view.rewardList[2].transform, "bg/num"));
 
                 Game.Click(win, "bg/tenTimeBtn");
+                Reward(9);
+                CloseReward();
+                long ten = long.Parse(player.User["gold"]);
+                Game.Click(win, "bg/tenTimeBtn");
                 Assert.Equal("背包中物品数量不足", Game.Tip());
-                Assert.Equal(0, Sent(server, "Index/Event/turntable"));
+                Assert.Equal(1, Sent(server, "Index/Event/turntable"));
 
                 Game.Click(win, "bg/oneTimeBtn");
                 long won = long.Parse(Reward(0));
                 Assert.InRange((view.point.localEulerAngles.z + 1f) % 360f - (won / 100 - 1) * 60f, 0f, 2f);
                 Assert.Equal("0", view.itemNum.text);
                 Assert.Equal(0, player.Items[901]);
-                Assert.Equal(won.ToString(), player.User["gold"]);
+                Assert.Equal((ten + won).ToString(), player.User["gold"]);
             }
         }
     

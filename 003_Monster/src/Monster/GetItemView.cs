@@ -81,6 +81,8 @@ namespace Monster
                     }
                     itemList[index].SetActive(true);
                 }
+                // Only the shown slots animate: a hidden slot's tween never runs Awake.
+                anim.items = itemList.FindAll(item => item.activeSelf).ToArray();
                 anim.enabled = true;
                 click.enabled = true;
             }, 2F / 5);
