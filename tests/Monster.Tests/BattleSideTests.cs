@@ -22,7 +22,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void The_boss_handbook_lists_the_bosses_of_the_head_table()
+        public void The_boss_handbook_lists_the_bosses_of_the_head_table_ten_a_page_and_its_arrows_turn_the_pages()
         {
             FreshProgram.Run(BossHandbook);
         }
@@ -35,10 +35,18 @@ namespace Monster.Tests
                 Game.Click(city, "bossHandbookBtn");
                 var win = Game.Window("BossHandbook");
                 Transform content = win.transform.Find("bg/content");
-                Game.Until(() => content.childCount == 1 && content.GetChild(0).Find("name").GetComponent<Text>().text == "boss1", "the boss did not show");
-                Assert.Equal("100", content.GetChild(0).Find("title").GetComponent<Text>().text);
+                Game.Until(() => content.childCount == 11 && Active(win, "bg/rightBtn"), "the bosses did not show");
+                Assert.Equal("boss11", Text(content.GetChild(0).gameObject, "name"));
+                Assert.Equal("1100", Text(content.GetChild(0).gameObject, "title"));
                 Assert.False(Active(win, "bg/leftBtn"));
+                Assert.False(content.GetChild(10).gameObject.activeSelf);
+
+                Game.Click(win, "bg/rightBtn");
+                Assert.Equal("boss1", Text(content.GetChild(10).gameObject, "name"));
+                Assert.True(content.GetChild(10).gameObject.activeSelf && !content.GetChild(9).gameObject.activeSelf);
                 Assert.False(Active(win, "bg/rightBtn"));
+                Game.Click(win, "bg/leftBtn");
+                Assert.True(content.GetChild(0).gameObject.activeSelf && !content.GetChild(10).gameObject.activeSelf);
             }
         }
 
