@@ -176,6 +176,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["soul"] = "150";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Heroes[20002] = new[] { 2, 1, 1, 1, 1 };
                 player.Items[201] = 15;
                 var city = Game.Login(server);
                 Game.Click(city, "heroAltarBtn");
@@ -184,7 +185,6 @@ namespace Monster.Tests
                 Assert.Equal("1", Text(win, "info/lv"));
                 Assert.Equal("100", Text(win, "info/upHeroBg/cost"));
                 Assert.True(Active(win, "info/btnActHero"));
-                Assert.False(Active(win, "heroes/hero2/lv"));
 
                 Game.Press(win, "info/upHeroBtn", 2);
                 Game.Until(() => server.Commands.Contains("Index/Hero/strong") && player.User["soul"] == "50", "the level was not kept");
@@ -208,6 +208,9 @@ namespace Monster.Tests
                 Game.Click(win, "info/btninActHero");
                 Game.Until(() => player.Formation[0] == "0", "the hero was not recalled");
                 Assert.True(Active(win, "info/btnActHero"));
+                Game.Click(win, "heroes/hero2");
+                Game.Until(() => Text(win, "info/name") == "hero20002", "the second hero was not chosen");
+                Assert.Equal("84", Text(win, "info/power"));
             }
         }
 

@@ -1,4 +1,4 @@
 ID	name	icon	is_showing	mode	speed	speed2	atk_type	atk_distance	targe	move	high	effect_hight	locking	skill1	max_lvl	hero_hp	hero_atk	self_effect	self_effect_delay	bullet_effect	bullet_high	bullet_hurt_effect	skill_scale_second	skill_trig_time	skill_trig_hurt_time	skill_effect_self	skill_effect_bullet	skill_effect_hit	skill_type	skill_effect_juqi	hero_atk_rate	hero_atk_value	lvl_price	rate	crit	crit_fate	crit_hit	hit_fate	gun	head	cloth	finger	skill_audio_id	audio_delay
 20000	NPC	hero_npc		npc	1	100	1	3	1	1	1	1	1	1001	1	100	10																100						31001	31002	31003	31004	12	
 20001	hero20001	hero_20001	1	hero_20001	1	100	1	3	1	1	1	1	1	1001	10	100	10		0												1	1	100	1	0.1	0.1	1.5	0.1	31001	31002	31003	31004	12	
-20002	hero20002	hero_20002	1	hero_20002	1	100	2	6	2	1	1	1	2	1001	10	100	20																200	1					31001	31002	31003	31004	12	
+20002	hero20002	hero_20002	1	hero_20002	1	100	2	6	2	1	1	1	2	1001	10	100	20														1	1	200	1					31001	31002	31003	31004	12	
