@@ -498,6 +498,8 @@ namespace Monster.Tests
                     Game.Click(city, p[0]);
                     var win = Game.Window(p[1]);
                     Assert.Equal("5000", win.transform.Find("top/coins").GetComponent<Text>().text);
+                    foreach (var game in win.GetComponentsInChildren<ClickEvent>())
+                        Assert.True(game.cmd != E_Cmd.openModule || Resources.Load<GameObject>("UI/" + game.strParam) != null, game.strParam + " has no window");
                     Game.Click(win, "backBtn");
                     Game.Until(() => UIManager.Self.CurWin == "MainCity", "the hub " + p[1] + " did not close");
                 }
