@@ -59,6 +59,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_battles_video_gift_claims_the_battle_video_and_counts_against_the_battles_day()
+        {
+            FreshProgram.Run(VideoGift);
+        }
+
+        [Fact]
         public void A_video_that_fails_to_load_or_past_the_days_limit_claims_nothing()
         {
             FreshProgram.Run(VideoRefused);
@@ -445,6 +451,25 @@ namespace Monster.Tests
                 Game.Click(win, "bg/infoBtn");
                 Transform rules = Game.Window("HappyJoyInfo").transform;
                 Assert.Equal(new[] { "10.0万", "5", "10张" }, new[] { "t1", "t2", "t3" }.Select(t => Text(rules, "bg/row2/" + t)));
+            }
+        }
+    
+        static void VideoGift()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                GameObject city = Game.Login(server);
+                Assert.Null(city.transform.Find("videoGiftBtn"));
+                Game.Click(Game.EnterBattle(city), "videoGiftBtn");
+                GameObject win = Game.Window("VideoGift");
+                Assert.Equal("（剩余5次）", Text(win.transform, "bg/remainTime"));
+
+                Game.Click(win, "bg/viewBtn");
+                Assert.Equal("1000", Reward(0));
+                Assert.Equal("（剩余4次）", Text(win.transform, "bg/remainTime"));
+                Assert.Equal(1, player.Videos["play_fight_count"]);
+                Assert.False(player.Videos.ContainsKey("play_count"));
             }
         }
     
