@@ -478,12 +478,11 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
+                player.User["common_level"] = "2";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
                 Game.EnterBattle(Game.Login(server));
-                // The stages hold no video monster (13004): the monsters that walk in are taken for it.
-                Game.Until(() => Battle.monsterAIList.Count > 0, "no monster came");
-                foreach (var m in Battle.monsterAIList) m.MonsterId = 13004;
+                Game.Until(() => UIManager.Self.getUIObj("VideoMonsterDie") != null, "the video monster (13004), the stage's boss, did not die", 120f);
 
                 GameObject win = Game.Window("VideoMonsterDie", null);
                 Assert.Equal("x10", Text(win.transform, "bottom/moneyNum"));
@@ -491,7 +490,7 @@ namespace Monster.Tests
                 Game.Click(win, "bg/viewBtn");
                 Assert.Equal("10", Reward(0));
                 Assert.Equal(1, player.Videos["special_video_count"]);
-                Assert.Equal(soul + 10, long.Parse(player.User["soul"]));
+                Assert.True(long.Parse(player.User["soul"]) >= soul + 10, "the soul was not paid"); // the kills settled meanwhile pay theirs too
             }
         }
     
