@@ -303,6 +303,32 @@ namespace Monster.Tests
                 Assert.Equal(win.ToString(), Text(reward, "gold").text);
                 Assert.Equal(5000 - 100 + win, long.Parse(player.User["gold"]));
                 Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
+
+                PlayerLoop.RunFrames(1); // the cards take clicks from the frame after the offer shows
+                Game.Click(reward, "card2");
+                Game.Until(() => !reward.activeSelf, "the turned card did not lead to the special call");
+                Assert.True(reward.transform.Find("card2/icon").gameObject.activeSelf);
+                Assert.Equal(5000 - 100 + Model<UserHonorGodNextRewardModel>.Self.Vo.all_reward_view_gold, long.Parse(player.User["gold"]));
+            }
+        }
+
+        [Fact]
+        public void The_honour_God_win_is_taken_by_its_take_button()
+        {
+            FreshProgram.Run(HonorGodTake);
+        }
+
+        static void HonorGodTake()
+        {
+            using (var server = Game.Start())
+            {
+                server.Player(Game.Account).User["gold"] = "5000";
+                var god = Open(Game.Login(server), "Honor", "HonorGod");
+                Game.Press(god, "bottom/startBtn", 1);
+                Game.Until(() => god.transform.Find("rewardView").gameObject.activeSelf, "the win was not offered");
+                PlayerLoop.RunFrames(1);
+                Game.Click(god, "rewardView/getBtn");
+                Game.Until(() => server.Commands.Contains("Index/Honorgod/endreward"), "the win was not taken");
             }
         }
 
