@@ -22,7 +22,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void The_boss_handbook_lists_the_bosses_of_the_head_table()
+        public void The_boss_handbook_lists_the_bosses_of_the_head_table_ten_a_page_and_its_arrows_turn_the_pages()
         {
             FreshProgram.Run(BossHandbook);
         }
@@ -35,10 +35,18 @@ namespace Monster.Tests
                 Game.Click(city, "bossHandbookBtn");
                 var win = Game.Window("BossHandbook");
                 Transform content = win.transform.Find("bg/content");
-                Game.Until(() => content.childCount == 1 && content.GetChild(0).Find("name").GetComponent<Text>().text == "boss1", "the boss did not show");
-                Assert.Equal("100", content.GetChild(0).Find("title").GetComponent<Text>().text);
+                Game.Until(() => content.childCount == 11 && Active(win, "bg/rightBtn"), "the bosses did not show");
+                Assert.Equal("boss11", Text(content.GetChild(0).gameObject, "name"));
+                Assert.Equal("1100", Text(content.GetChild(0).gameObject, "title"));
                 Assert.False(Active(win, "bg/leftBtn"));
+                Assert.False(content.GetChild(10).gameObject.activeSelf);
+
+                Game.Click(win, "bg/rightBtn");
+                Assert.Equal("boss1", Text(content.GetChild(10).gameObject, "name"));
+                Assert.True(content.GetChild(10).gameObject.activeSelf && !content.GetChild(9).gameObject.activeSelf);
                 Assert.False(Active(win, "bg/rightBtn"));
+                Game.Click(win, "bg/leftBtn");
+                Assert.True(content.GetChild(0).gameObject.activeSelf && !content.GetChild(10).gameObject.activeSelf);
             }
         }
 
@@ -176,6 +184,7 @@ namespace Monster.Tests
                 var player = server.Player(Game.Account);
                 player.User["soul"] = "150";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                player.Heroes[20002] = new[] { 2, 1, 1, 1, 1 };
                 player.Items[201] = 15;
                 var city = Game.Login(server);
                 Game.Click(city, "heroAltarBtn");
@@ -184,7 +193,6 @@ namespace Monster.Tests
                 Assert.Equal("1", Text(win, "info/lv"));
                 Assert.Equal("100", Text(win, "info/upHeroBg/cost"));
                 Assert.True(Active(win, "info/btnActHero"));
-                Assert.False(Active(win, "heroes/hero2/lv"));
 
                 Game.Press(win, "info/upHeroBtn", 2);
                 Game.Until(() => server.Commands.Contains("Index/Hero/strong") && player.User["soul"] == "50", "the level was not kept");
@@ -208,6 +216,9 @@ namespace Monster.Tests
                 Game.Click(win, "info/btninActHero");
                 Game.Until(() => player.Formation[0] == "0", "the hero was not recalled");
                 Assert.True(Active(win, "info/btnActHero"));
+                Game.Click(win, "heroes/hero2");
+                Game.Until(() => Text(win, "info/name") == "hero20002", "the second hero was not chosen");
+                Assert.Equal("84", Text(win, "info/power"));
             }
         }
 

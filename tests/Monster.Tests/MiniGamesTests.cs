@@ -321,6 +321,12 @@ namespace Monster.Tests
                 Assert.Equal(win.ToString(), Text(reward, "gold").text);
                 Assert.Equal(5000 - 100 + win, long.Parse(player.User["gold"]));
                 Assert.Equal(long.Parse(player.User["gold"]), Model<PlayerModel>.Self.Vo.Gold);
+
+                PlayerLoop.RunFrames(1); // the cards take clicks from the frame after the offer shows
+                Game.Click(reward, "card2");
+                Game.Until(() => !reward.activeSelf, "the turned card did not lead to the special call");
+                Assert.True(reward.transform.Find("card2/icon").gameObject.activeSelf);
+                Assert.Equal(5000 - 100 + Model<UserHonorGodNextRewardModel>.Self.Vo.all_reward_view_gold, long.Parse(player.User["gold"]));
             }
         }
 
@@ -355,8 +361,8 @@ namespace Monster.Tests
                 Game.Press(god, "bottom/startBtn", 1);
                 var reward = god.transform.Find("rewardView").gameObject;
                 Game.Until(() => reward.activeSelf, "the win was offered");
-                PlayerLoop.RunFrames(1); // the offer starts
-                FrameWork.Core.EventManager.dispatchEvent("GAME_HONOR_GOD_GET_REWARD"); // HonorGodRewardView's take: the win as it is
+                PlayerLoop.RunFrames(1); // the offer takes clicks from the frame after it shows
+                Game.Click(reward, "getBtn");
                 Game.Until(() => !reward.activeSelf, "the win taken did not end the offer");
                 Assert.Equal(0, player.GodWin["Honorgod"]);
                 Assert.DoesNotContain("Index/Honorgod/nextreward", server.Commands);

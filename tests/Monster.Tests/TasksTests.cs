@@ -59,6 +59,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void The_battles_video_gift_claims_the_battle_video_and_counts_against_the_battles_day()
+        {
+            FreshProgram.Run(VideoGift);
+        }
+
+        [Fact]
         public void A_video_that_fails_to_load_or_past_the_days_limit_claims_nothing()
         {
             FreshProgram.Run(VideoRefused);
@@ -264,24 +270,34 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.Items[703] = 1;
+                player.Items[703] = 11;
                 GameObject city = Game.Login(server);
                 Open<BreakEggItem>(city, "breakEggBtn", "BreakEgg", 1);
                 GameObject win = Game.Window("BreakEgg");
                 var view = win.GetComponent<BreakEggView>();
-                Assert.Equal("1", view.hummerNum3.text);
+                Assert.Equal("11", view.hummerNum3.text);
                 Assert.Equal("4000", Text(view.rewardItems[3].transform, "num"));
 
                 Game.Click(win, "bg/breakTenBtn");
+                Reward(9);
+                CloseReward();
+                long ten = long.Parse(player.User["gold"]);
+                Game.Click(win, "bg/breakTenBtn");
                 Assert.Equal("所需的锤子数量不足", Game.Tip());
-                Assert.Equal(0, Sent(server, "Index/Event/egg_break"));
+                Assert.Equal(1, Sent(server, "Index/Event/egg_break"));
 
+                var log = new System.IO.StringWriter();
+                System.IO.TextWriter stderr = System.Console.Error;
+                System.Console.SetError(log);
                 Game.Click(win, "bg/breakOneBtn");
-                string won = Reward(0);
+                string won;
+                try { won = Reward(0); }
+                finally { System.Console.SetError(stderr); }
+                Assert.DoesNotContain("Exception", log.ToString());
                 Assert.Contains("1,101," + won, new[] { "1,101,1000", "1,101,2000", "1,101,3000", "1,101,4000" });
                 Assert.Equal("0", view.hummerNum3.text);
                 Assert.Equal(0, player.Items[703]);
-                Assert.Equal(won, player.User["gold"]);
+                Assert.Equal(ten + long.Parse(won), long.Parse(player.User["gold"]));
                 CloseReward();
 
                 Game.Click(win, "bg/closeBtn");
@@ -297,24 +313,28 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
-                player.Items[901] = 1;
+                player.Items[901] = 11;
                 GameObject city = Game.Login(server);
                 Open<TurnTableItem>(city, "turnTableBtn", "TurnTable", 1);
                 GameObject win = Game.Window("TurnTable");
                 var view = win.GetComponent<TurnTableView>();
-                Assert.Equal("1", view.itemNum.text);
+                Assert.Equal("11", view.itemNum.text);
                 Assert.Equal("300", Text(view.rewardList[2].transform, "bg/num"));
 
                 Game.Click(win, "bg/tenTimeBtn");
+                Reward(9);
+                CloseReward();
+                long ten = long.Parse(player.User["gold"]);
+                Game.Click(win, "bg/tenTimeBtn");
                 Assert.Equal("背包中物品数量不足", Game.Tip());
-                Assert.Equal(0, Sent(server, "Index/Event/turntable"));
+                Assert.Equal(1, Sent(server, "Index/Event/turntable"));
 
                 Game.Click(win, "bg/oneTimeBtn");
                 long won = long.Parse(Reward(0));
                 Assert.InRange((view.point.localEulerAngles.z + 1f) % 360f - (won / 100 - 1) * 60f, 0f, 2f);
                 Assert.Equal("0", view.itemNum.text);
                 Assert.Equal(0, player.Items[901]);
-                Assert.Equal(won.ToString(), player.User["gold"]);
+                Assert.Equal((ten + won).ToString(), player.User["gold"]);
             }
         }
     
@@ -439,17 +459,35 @@ namespace Monster.Tests
             }
         }
     
+        static void VideoGift()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                GameObject city = Game.Login(server);
+                Assert.Null(city.transform.Find("videoGiftBtn"));
+                Game.Click(Game.EnterBattle(city), "videoGiftBtn");
+                GameObject win = Game.Window("VideoGift");
+                Assert.Equal("（剩余5次）", Text(win.transform, "bg/remainTime"));
+
+                Game.Click(win, "bg/viewBtn");
+                Assert.Equal("1000", Reward(0));
+                Assert.Equal("（剩余4次）", Text(win.transform, "bg/remainTime"));
+                Assert.Equal(1, player.Videos["play_fight_count"]);
+                Assert.False(player.Videos.ContainsKey("play_count"));
+            }
+        }
+    
         static void MonsterVideo()
         {
             using (var server = Game.Start())
             {
                 var player = server.Player(Game.Account);
+                player.User["common_level"] = "2";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
                 Game.EnterBattle(Game.Login(server));
-                // The stages hold no video monster (13004): the monsters that walk in are taken for it.
-                Game.Until(() => Battle.monsterAIList.Count > 0, "no monster came");
-                foreach (var m in Battle.monsterAIList) m.MonsterId = 13004;
+                Game.Until(() => UIManager.Self.getUIObj("VideoMonsterDie") != null, "the video monster (13004), the stage's boss, did not die", 120f);
 
                 GameObject win = Game.Window("VideoMonsterDie", null);
                 Assert.Equal("x10", Text(win.transform, "bottom/moneyNum"));
@@ -457,7 +495,7 @@ namespace Monster.Tests
                 Game.Click(win, "bg/viewBtn");
                 Assert.Equal("10", Reward(0));
                 Assert.Equal(1, player.Videos["special_video_count"]);
-                Assert.Equal(soul + 10, long.Parse(player.User["soul"]));
+                Assert.True(long.Parse(player.User["soul"]) >= soul + 10, "the soul was not paid"); // the kills settled meanwhile pay theirs too
             }
         }
     
