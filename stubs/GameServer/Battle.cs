@@ -51,7 +51,7 @@ namespace GameServer
                     return Reply(0, "",
                         Block("update_user", new Dictionary<string, string>(player.User)),
                         Block("UPDATE_GAME_CONFIG_GOLD_WEAPON", Rows("gold_weapon").Select(r => new Dictionary<string, string>(r) { ["id"] = r["ID"] }).ToArray()),
-                        SpendRecord(player), KillInfoBlock(player), TaskRecordBlock(player),
+                        SpendRecord(player), KillInfoBlock(player), TaskRecordBlock(player), Block("update_user_day_record", DayRecord(player)),
                         Block("UPDATE_COMMON_MONSTER", player.Monsters.Values.Select(m => new Dictionary<string, string>(m)).ToArray()));
                 case "Index/Common/reward_result":
                     // Each kill "only_id:weapon_level" comes back with the reward it makes.
@@ -64,7 +64,8 @@ namespace GameServer
                     return Reply(0, "", Block("UPDATE_COMMON_MONSTER", results.ToArray()));
                 case "Index/Common/reward":
                     Settle(player, f["only_ids"]);
-                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player), KillInfoBlock(player), TaskRecordBlock(player));
+                    return Reply(0, "", Block("update_user", new Dictionary<string, string>(player.User)), SpendRecord(player), KillInfoBlock(player), TaskRecordBlock(player),
+                        Block("update_user_day_record", DayRecord(player)));
                 case "Index/Common/unlock_weapon_level":
                     // A level unlocks once the kills have spent its lock_gold (a VIP level's weapon_power: at once).
                     var weapon = Rows("gold_weapon").FirstOrDefault(r => r["ID"] == f["unlock_weapon_level"]);
@@ -124,6 +125,7 @@ namespace GameServer
                 player.User["soul"] = (long.Parse(player.User["soul"]) + long.Parse(m["drop_soul"])).ToString();
                 player.Spent += level * long.Parse(m["base_consume_gold"]);
                 player.TaskRecord["kill_monster_count"] = (Num(player.TaskRecord, "kill_monster_count") + 1).ToString();
+                player.DayRecord["kill_amount"] = (Num(player.DayRecord, "kill_amount") + 1).ToString();
             }
         }
     }

@@ -76,9 +76,10 @@ namespace Monster.Tests
                 Assert.Equal("5100", player.User["gold"]);
                 Assert.Equal("5", player.User["soul"]);
                 Assert.Equal("5100", city.GetComponent<MainCityView>().coins.text);
-                // The kill counts toward the kill achievement (2002), on the server and in the record the client got.
+                // The kill counts toward the kill achievement (2002), on the server and in the record the client got,
                 Assert.Equal("1", player.TaskRecord["kill_monster_count"]);
                 Assert.Equal(1, Model<UserTaskRecordModel>.Self.Vo.kill_monster_count);
+                Assert.Equal(1, Model<UserDayRecordModel>.Self.Vo.kill_amount); // and toward the daily kill task
             }
         }
 
