@@ -101,7 +101,7 @@ namespace GameServer
                     if (row == null) return Reply(-2, "no card");
                     string n = row["ID"] == "310001" ? "1" : "2";
                     long today = Today();
-                    if (Num(player.MonthCard.GetValueOrDefault("expire_date" + n)) < today) return Reply(1004, "no card");
+                    if (!CardValid(player, n)) return Reply(1004, "no card");
                     if (Num(player.MonthCard.GetValueOrDefault("reward_date" + n)) >= today) return Reply(1004, "claimed today");
                     player.MonthCard["reward_date" + n] = today.ToString();
                     return Granted(player, row["reward"], 1, MonthCardBlock(player));
@@ -174,7 +174,7 @@ namespace GameServer
                     var limit = new Dictionary<string, string> { ["total_time"] = "", ["day_buying_time"] = Row("config", "3")["value"] };
                     if (CountBuy(player, "relief", limit) != null) return Reply(10009, "relief used up today");
                     // A holder of a valid month card gets it config 11 times (SaveView, ClickEvent changeName 103).
-                    bool card = new[] { "1", "2" }.Any(n => Num(player.MonthCard.GetValueOrDefault("expire_date" + n)) >= Today());
+                    bool card = CardValid(player, "1") || CardValid(player, "2");
                     return Granted(player, "1,101," + Row("config", "1")["value"], card ? Num(Row("config", "11")["value"]) : 1,
                         Block("update_user_cnt", CountRecord(player, "relief")));
                 }
@@ -208,6 +208,12 @@ namespace GameServer
             if (a.Items.Count > 0) yield return ItemBlock(a, a.Items.Keys);
             if (a.MonthCard.Count > 0) yield return MonthCardBlock(a);
             if (a.Counts.Count > 0) yield return Block("update_user_cnt", a.Counts.Keys.Select(t => CountRecord(a, t)).ToArray());
+        }
+
+        /// <summary>Whether month card n (1 or 2) has not expired today.</summary>
+        static bool CardValid(Account a, string n)
+        {
+            return Num(a.MonthCard.GetValueOrDefault("expire_date" + n)) >= Today();
         }
 
         static (string, Dictionary<string, string>[]) MonthCardBlock(Account a)
