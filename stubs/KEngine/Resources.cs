@@ -1,7 +1,8 @@
 // Small replacement of KEngine's resource module and loaders: every loader reads its resource through
 // UnityEngine.Resources (the path the game passes, its extension dropped, e.g. "Prefab/Boot.prefab" ->
 // "Prefab/Boot") and calls back on a later frame of the player loop, or at once for a path loaded before (as
-// KEngine's loader cache hands out a finished loader). No asset bundles ship.
+// KEngine's loader cache hands out a finished loader; a pending load's later callers are called back after it,
+// in order). No asset bundles ship.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -50,19 +51,30 @@ namespace KEngine
         public void Release() { }
 
         static readonly System.Collections.Generic.HashSet<(Type, string)> loaded = new System.Collections.Generic.HashSet<(Type, string)>();
+        static readonly System.Collections.Generic.Dictionary<(Type, string), Action> loading = new System.Collections.Generic.Dictionary<(Type, string), Action>();
 
-        /// <summary>Loads on the next frame (at once when the path was loaded before) and calls back with
-        /// (found, asset); Resources logs a missing one.</summary>
+        /// <summary>Loads on the next frame (at once when the path was loaded before; a request for a path still
+        /// loading finishes after it, in the order asked) and calls back with (found, asset); Resources logs a missing one.</summary>
         protected void Start<T>(string path, Action<bool, T> callback, Func<T, T> onLoaded = null) where T : Object
         {
-            if (loaded.Add((typeof(T), path))) KResourceModule.Instance.StartCoroutine(Run(path, callback, onLoaded));
-            else Finish(path, callback, onLoaded);
+            var key = (typeof(T), path);
+            Action finish = () => Finish(path, callback, onLoaded);
+            if (loaded.Contains(key)) finish();
+            else if (loading.ContainsKey(key)) loading[key] += finish;
+            else
+            {
+                loading[key] = finish;
+                KResourceModule.Instance.StartCoroutine(Run(key));
+            }
         }
 
-        IEnumerator Run<T>(string path, Action<bool, T> callback, Func<T, T> onLoaded) where T : Object
+        static IEnumerator Run((Type, string) key)
         {
             yield return null;
-            Finish(path, callback, onLoaded);
+            Action finish = loading[key];
+            loading.Remove(key);
+            loaded.Add(key);
+            finish();
         }
 
         void Finish<T>(string path, Action<bool, T> callback, Func<T, T> onLoaded) where T : Object

@@ -433,7 +433,7 @@ namespace Monster.Tests
                 Assert.Equal(new[] { Game.Account + ": you ****" }, Lines(win, "playerScroll"));
                 Assert.Equal(4, me.Items[1101]);
                 Assert.Equal("发送(4)", Text(win, "bg/sendBtn/count"));
-                Assert.Equal(new[] { "系统: gold doubled", "系统: server opens" }, Lines(win, "sysScroll").OrderBy(l => l));
+                Assert.Equal(new[] { "系统: server opens", "系统: gold doubled" }, Lines(win, "sysScroll"));
                 Assert.Equal(new[] { "系统: server opens", "系统: gold doubled", Game.Account + ": you ****" }, Lines(win, "allScroll"));
             }
         }
