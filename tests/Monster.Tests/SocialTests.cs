@@ -373,9 +373,7 @@ namespace Monster.Tests
                 Game.Until(() => me.Mails.Count == 1, "the mail was not deleted");
                 Game.Until(() => list.childCount == 1 && !HttpClient.inModal, "the deleted mail still shows");
 
-                Game.Click(Row(list, "Notice"), "");
-                Game.Until(() => Row(list, "Notice").transform.Find("tagRead").gameObject.activeSelf, "the second mail was not read");
-                Game.Click(win, "bg/deleteAllBtn"); // a mail with no reward counts as collected
+                Game.Click(win, "bg/deleteAllBtn"); // a mail with no reward counts as collected, read or not
                 Game.Until(() => me.Mails.Count == 0 && list.childCount == 0, "the mail with no reward was not deleted");
                 Game.Click(win, "bg/closeBtn");
                 Game.Until(() => !dot.activeSelf, "the red dot stayed");

@@ -55,7 +55,7 @@ namespace Monster
 
         /// <summary>
         /// Before closing, works out whether the inbox badge should stay lit. That is when any mail
-        /// is unread or still has an unclaimed read reward.
+        /// not deleted is unread or still has an unclaimed read reward.
         /// </summary>
         public override void close()
         {
@@ -64,7 +64,7 @@ namespace Monster
             bool hasMail = false;
             for (int i = 0; i < Model<MailModel>.Self.mailList.Count; i++)
             {
-                if (Model<MailModel>.Self.mailList[i].isRead == 0 || Model<MailModel>.Self.mailList[i].IsGetReadWard == false)
+                if (!Model<MailModel>.Self.deletList.Contains(Model<MailModel>.Self.mailList[i].id) && (Model<MailModel>.Self.mailList[i].isRead == 0 || Model<MailModel>.Self.mailList[i].IsGetReadWard == false))
                 {
                     hasMail = true;
                     break;

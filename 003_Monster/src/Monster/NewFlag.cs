@@ -34,8 +34,8 @@ namespace Monster
                 bool isNew = false;
                 for (int i = 0; i < Model<MailModel>.Self.mailList.Count;i++)
                 {
-                    // The dot shows if any mail is unread or still has a read reward to collect.
-                    if (Model<MailModel>.Self.mailList[i].isRead == 0 || !Model<MailModel>.Self.mailList[i].IsGetReadWard)
+                    // The dot shows if any mail not deleted is unread or still has a read reward to collect.
+                    if (!Model<MailModel>.Self.deletList.Contains(Model<MailModel>.Self.mailList[i].id) && (Model<MailModel>.Self.mailList[i].isRead == 0 || !Model<MailModel>.Self.mailList[i].IsGetReadWard))
                     {
                         isNew = true;
                         break;
