@@ -86,7 +86,7 @@ public class Fruit2View : View
 
         // A spin goes ahead if the player can pay lines × gold_bet, or if free spins remain. A
         // free spin skips the coin check.
-        if (Model<PlayerModel>.Self.isCoinEnough(currentCost, 0, true) || Fruit2Ctrl.Self.IsFree)
+        if (Fruit2Ctrl.Self.IsFree || Model<PlayerModel>.Self.isCoinEnough(currentCost, 0, true))
         {   
             baseView.hideAllLineEffect();
             baseView.showLine(0);

@@ -172,7 +172,8 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 var account = server.Player(Game.Account);
-                account.User["gold"] = "100000";
+                account.User["gold"] = "800"; // less than a spin of 9 lines at 100
+                account.Slot("Honorfruit").FreeCount = 1;
                 server.SlotRandom = new System.Random(5); // its first reels win a line: 3,3,3 on line 2
                 var city = Game.Login(server);
                 var win = Open(Open(city, "honorBtn", "Honor"), "HonorFruitBtn", "HonorFruit");
@@ -184,16 +185,15 @@ namespace Monster.Tests
                 Game.Click(info, "closeBtn");
                 Game.Until(() => info == null, "the pay table did not close");
 
-                Game.Click(win, "base/lvAddBtn");
-                Assert.Equal("200", view.baseView.lineLv.text);
-                Game.Press(win, "base/normalBtn", 3);
+                Game.Press(win, "base/freeBtn", 3); // a free spin asks no gold: no recharge prompt
                 Game.Until(() => view.mask.activeSelf, "the spin did not start");
                 Game.Until(() => server.Commands.Contains("Index/Honorfruit/reward"), "no spin asked");
+                Assert.Null(UIManager.Self.getUIObj("PopCancle"));
                 CloseResult(win, view.mask);
 
                 var state = account.Slot("Honorfruit");
-                long gold = 100000 - 9 * 200 + state.LastWin;
-                Assert.Equal(1000, state.LastWin);
+                long gold = 800 + state.LastWin;
+                Assert.Equal(500, state.LastWin);
                 Assert.Equal(gold.ToString(), account.User["gold"]);
                 Game.Until(() => view.baseView.userGold.targetText.text == gold.ToString(), "the gold shown is not the server's");
                 Assert.Equal(state.LastView.Select(id => "Art/Prefab/Fruit1Green/" + id),
@@ -201,8 +201,15 @@ namespace Monster.Tests
                 Assert.All(view.baseView.itemList, c => Assert.True(c.gameObject.activeSelf));
                 Assert.True(view.baseView.lineList[1].activeSelf);
 
+                Game.Press(win, "base/normalBtn", 3);
+                Game.Until(() => view.mask.activeSelf, "the paid spin did not start");
+                CloseResult(win, view.mask);
+                Assert.Equal((gold - 9 * 100 + state.LastWin).ToString(), account.User["gold"]);
+                Game.Click(win, "base/lvAddBtn");
+                Assert.Equal("200", view.baseView.lineLv.text);
+
                 var rule = Open(win, "ruleBtn", "HonorFruitRule");
-                Assert.Equal("1800", rule.GetComponent<HonorFruitRuleView>().CurrentSpendText.text);
+                Assert.Equal("900", rule.GetComponent<HonorFruitRuleView>().CurrentSpendText.text);
                 Assert.True(rule.GetComponent<HonorFruitRuleView>().tagList[1].activeSelf);
             }
         }
