@@ -422,6 +422,8 @@ namespace Monster.Tests
                 player.User["sms_verify"] = "1";
                 var city = Game.Login(server);
                 var coins = OpenExchange(city, 2, "coinPage", 1);
+                Transform coinList = UIManager.Self.getUIObj("GetReward").transform.Find("bg/coinPage/content");
+                Assert.Equal(Mathf.Abs(coinList.GetComponent<AnimMono>().deltaY) + 10, coinList.GetComponent<RectTransform>().sizeDelta.y); // one row of cards
                 Assert.Equal("1张", coins[8201].GetComponent<GetRewardItem>().needNum.text);
                 Assert.Equal("VIP0 总兑换不限", coins[8201].GetComponent<GetRewardItem>().desc.text);
                 Exchange(coins[8201], 2);

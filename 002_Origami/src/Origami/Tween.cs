@@ -40,6 +40,7 @@ namespace Origami
 
         public virtual void Reset(bool isForward)
         {
+            _t = transform; // a tween added to an inactive object has not run Awake, and its state may be drawn at once
             _forward = isForward;
             _process = isForward ? 0f : _duration;
             _playing = false;
