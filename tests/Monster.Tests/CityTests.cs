@@ -438,7 +438,7 @@ namespace Monster.Tests
                 var city = Game.Login(server);
                 float loggedIn = Time.time;
                 Game.Until(() => server.Commands.FindAll(c => c == "Index/User/login").Count == 2, "no login after midnight");
-                Assert.InRange(Time.time - loggedIn, 4f, 7f); // the seconds to midnight, and 2 more
+                Assert.InRange(Time.time - loggedIn, 2f, 7f); // the seconds to midnight (less the real time the login took), and 2 more
                 Game.Until(() => Boot.I.isReady, "the second login did not finish");
                 Assert.True(city.activeInHierarchy);
             }
