@@ -58,7 +58,7 @@ namespace Monster.Tests
         }
 
         [Fact]
-        public void Mail_is_read_claimed_for_its_rewards_and_deleted_and_the_red_dot_goes_once_all_is_read()
+        public void Mail_is_read_claimed_for_its_rewards_and_deleted_and_the_red_dot_goes_once_all_is_read_or_deleted()
         {
             FreshProgram.Run(Mails);
         }
