@@ -602,13 +602,14 @@ public class Battle : FrameWork.View
     }
 
     /// <summary>
-    /// With shake or battery saving turned off, the handler returns before any skill damage is
-    /// applied.
+    /// With shake or battery saving turned off, the skill damage is applied without any camera
+    /// shake.
     /// </summary>
     void triggerBattleSkillEvent(System.Object obj)
     {
         if (Monster.SettingCtrl.Self.offShake || Monster.SettingCtrl.Self.offBattery)
         {
+            runSkillHurt(obj as Monster.Core.BaseAIData);
             return;
         }
         Monster.Core.BaseAIData baseAiData = obj as Monster.Core.BaseAIData;
@@ -687,6 +688,10 @@ public class Battle : FrameWork.View
                     continue;
                 }
                 var currDis = Vector3.Distance(startPos, fa.transform.position);
+                if (currDis > distance)
+                {
+                    continue;
+                }
                 if (!isOnly && currDis < minDis)
                 {
                     if (fa.Hp >= 0 && fa.IsDie == false)

@@ -469,6 +469,7 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
+                player.User["common_level"] = "5"; // its monsters outlast the hero's hits and close in on it
                 var war = Game.EnterBattle(Game.Login(server), "normalBtn");
                 Transform seat = war.transform.Find("skills/skill1");
                 Game.Until(() => seat.Find("Fx_mrfz_ui_anniu2(Clone)") != null, "the ready skill did not light its seat");
@@ -479,6 +480,15 @@ namespace Monster.Tests
                 Game.Click(war, "skills/skill1");
                 Game.Until(() => seat.Find("cdText").GetComponent<Text>().text == "9", "the skill's cool-down did not show");
                 Assert.False(seat.Find("Fx_mrfz_ui_anniu2(Clone)").gameObject.activeSelf);
+
+                // A cast lands where the hero stood at its last cast (the first: off the field), so the second cast,
+                // with screen shake off, hits the nearest monster within 3 (skill 1001), in the frame after the click.
+                Game.Until(() => seat.Find("Fx_mrfz_ui_anniu2(Clone)").gameObject.activeSelf && Battle.monsterAIList.Exists(m => m.Hp > 0
+                    && Vector3.Distance(m.transform.position, hero.transform.position) <= 3), "the skill was not ready again with a monster in range");
+                Game.Click(war, "skills/skill1");
+                var before = Battle.monsterAIList.ConvertAll(m => (m, m.Hp));
+                PlayerLoop.RunFrames(1);
+                Assert.True(before.Exists(b => b.m.Hp < b.Hp), "the cast skill took no hp off a monster");
             }
         }
 
