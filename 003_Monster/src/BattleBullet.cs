@@ -224,6 +224,7 @@ public class BattleBullet : MonoBehaviour {
 	{
 
 		if (this.TargetObj == null) {
+			isParabolaDown = true;
 			return;
 		}
 
@@ -246,6 +247,8 @@ public class BattleBullet : MonoBehaviour {
 		// arc ends and the straight flight takes over.
 		if (Vector3.Distance (startFirePosition, TargetObj.transform.position) <= Vector3.Distance (startFirePosition, this.transform.position) * 2) {
 			isParabolaDown = true;
+			fireTarget (TargetObj);
+			return;
 		}
 
 		// a_time restarts at zero on every call, so each frame applies only one frame of
