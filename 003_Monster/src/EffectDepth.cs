@@ -67,8 +67,8 @@ public class EffectDepth : MonoBehaviour
             }
         }
  
-        // _maxOrder is reset so setDepth collects the highest order the renderers hold just before
-        // reassignment.
+        // _maxOrder is reset so setDepth collects the highest authored order stored in _oldOrders
+        // for the renderers it reassigns.
         _maxOrder = 0;
         setDepth();
     }
@@ -110,9 +110,9 @@ public class EffectDepth : MonoBehaviour
                 else
                 {
                     canvas.overrideSorting = true;
-                    if (canvas.sortingOrder > _maxOrder)
+                    if (_oldOrders[_renderIndex] > _maxOrder)
                     {
-                        _maxOrder = canvas.sortingOrder;
+                        _maxOrder = _oldOrders[_renderIndex];
                     }
 
                     // _renderIndex walks _oldOrders across setUI, setSprite and setParticle in
@@ -146,9 +146,9 @@ public class EffectDepth : MonoBehaviour
                 }
                 else
                 {
-                    if (spriteRenderer.sortingOrder > _maxOrder)
+                    if (_oldOrders[_renderIndex] > _maxOrder)
                     {
-                        _maxOrder = spriteRenderer.sortingOrder;
+                        _maxOrder = _oldOrders[_renderIndex];
                     }
                     spriteRenderer.sortingOrder = baseOrder + _oldOrders[_renderIndex++];
 
@@ -182,9 +182,9 @@ public class EffectDepth : MonoBehaviour
                 }
                 else
                 {
-                    if (particleRenderer.sortingOrder > _maxOrder)
+                    if (_oldOrders[_renderIndex] > _maxOrder)
                     {
-                        _maxOrder = particleRenderer.sortingOrder;
+                        _maxOrder = _oldOrders[_renderIndex];
                     }
                     particleRenderer.sortingOrder = baseOrder + _oldOrders[_renderIndex++];
 
