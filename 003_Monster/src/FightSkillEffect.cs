@@ -58,6 +58,14 @@ public class FightSkillEffect : MonoBehaviour
         );
     }
 
+    private void OnDestroy()
+    {
+        if (!string.IsNullOrEmpty(uuid))
+        {
+            GameSysUpdate.Self.removeUpdateAction(uuid);
+        }
+    }
+
     //设置回调事件
     public void setFinishCallback(string _finishEvent = "")
     {
