@@ -50,11 +50,11 @@ namespace FrameWork
             }
             else
             {
-                // Calls exit on the state from before the current one, not on the current one.
-                // Entering A then B exits nothing; entering C then exits A.
-                if (_prevState != null)
+                // Calls exit on the current state before the new one is entered.
+                // Entering A then B exits A.
+                if (_currentState != null)
                 {
-                    _prevState.exit();
+                    _currentState.exit();
                 }
                 st.enter();
                 _prevState = _currentState;
