@@ -19,7 +19,7 @@ namespace FrameWork
         /// 作为序列化保存的对象。
         /// </remarks>
         [SerializeField]
-        private List<Entry> list;
+        private List<Entry> list = new List<Entry>();
 
         #region Methods
 
