@@ -475,7 +475,7 @@ namespace FrameWork
             while (parent.transform.parent != null)
             {
                 parent = parent.transform.parent.gameObject;
-                fullPath += parent.name;
+                fullPath = parent.name + "/" + fullPath;
             }
             return fullPath;
         }
@@ -1149,7 +1149,7 @@ namespace FrameWork
                 {
                     if (hits[i].collider is MeshCollider)
                     {
-                        float dy = smallPos.y - hits[i].point.y;
+                        float dy = hits[i].point.y - (originalPos.y - distance);
                         if (dy < minMy)
                         {
                             minMy = dy;
