@@ -66,8 +66,12 @@ namespace FrameWork
 
         public virtual View this[string viewName]
         {
-            // The name argument is ignored; the result depends only on Get<View>().
-            get { return this.Get<View>(); }
+            // Looks up the child with the given name and returns its View component.
+            get
+            {
+                Transform child = transform.Find(viewName);
+                return child != null ? child.GetComponent<View>() : null;
+            }
         }
     }
 }
