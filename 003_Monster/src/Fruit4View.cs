@@ -87,7 +87,7 @@ public class Fruit4View : View
 
 
         // The saucer loads asynchronously, so ufoObj and trailObj stay null until these callbacks
-        // run; a spin started before then fails in showGameProcess.
+        // run; a spin started before then runs without them.
         Singleton<GameResManager>.Self.loadFruitItemByName("ziufo", itemParent, delegate(GameObject go)
         {
             go.name = "ufo";
@@ -302,11 +302,13 @@ public class Fruit4View : View
     private void showGameProcess()
     {
         isMoving = true;
-        trailObj.SetActive(true);
+        if (trailObj)
+            trailObj.SetActive(true);
         nextPosIndex = 1;
         direction = new Vector2(0, 1);
         tempPos = new Vector3(pathPoint[0].x, pathPoint[0].y, 0);
-        ufoObj.Get<SkeletonAnimation>().state.SetAnimation(0, "move", true);
+        if (ufoObj)
+            ufoObj.Get<SkeletonAnimation>().state.SetAnimation(0, "move", true);
 
         // Destroy is deferred to the end of the frame, so old children still exist while the new
         // ones are loading.
@@ -439,7 +441,8 @@ public class Fruit4View : View
             if (tempPos.y < pathPoint[pathPoint.Count - 1].y)
             {
                 isMoving = false;
-                trailObj.SetActive(false);
+                if (trailObj)
+                    trailObj.SetActive(false);
             }
             else
             {

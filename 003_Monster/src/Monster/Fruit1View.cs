@@ -302,16 +302,20 @@ namespace Monster
             isMoving = true;
 
             // trailObj and ufoObj come from async loads in Start, so a round started before they
-            // finish loading will hit null here.
-            trailObj.SetActive(true);
+            // finish loading runs without them.
+            if(trailObj){
+                trailObj.SetActive(true);
+            }
 
             nextPosIndex = 1;
             direction = new Vector2 (0, 1);
             tempPos = new Vector3(pathPoint[0].x, pathPoint[0].y, 0f);
 
-            var skeleton = ufoObj.Get<Spine.Unity.SkeletonAnimation>();
-            var state = skeleton.state;
-            state.SetAnimation(0, "move", true);
+            if(ufoObj){
+                var skeleton = ufoObj.Get<Spine.Unity.SkeletonAnimation>();
+                var state = skeleton.state;
+                state.SetAnimation(0, "move", true);
+            }
 
             //删除老水果
             clearAllItem();
@@ -419,7 +423,9 @@ namespace Monster
                 //飞到终点后停止拖线
                 if(tempPos.y < pathPoint [pathPoint.Count - 1].y){
                     isMoving = false;        
-                    trailObj.SetActive(false);
+                    if(trailObj){
+                        trailObj.SetActive(false);
+                    }
                 }else{
                     moveX = 0;
                     moveY = Time.deltaTime * moveSpeed * direction.y;
