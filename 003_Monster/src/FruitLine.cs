@@ -15,12 +15,13 @@ public class FruitLine : MonoBehaviour
             {
                 // Returns null until showLineEffect picks a prefab. Loading is asynchronous, so
                 // the first access can also return null while the load is still running.
-                if (_prefabName == null)
+                if (_prefabName == null || _loading)
                     return null;
-                // Nothing guards against a repeat load, so every access made before the callback
-                // runs starts another load.
+                // Only one load runs at a time; accesses made before the callback runs return null.
+                _loading = true;
                 Singleton<ResManager>.Self.loadPrefab(_prefabName, (obj) =>
                 {
+                    _loading = false;
                     obj.SetActive(true);
                     if (this.gameObject != null)
                     {
@@ -47,6 +48,7 @@ public class FruitLine : MonoBehaviour
 
     private GameObject _lineEffect;
     private string _prefabName;
+    private bool _loading;
 
     void Start()
     {
