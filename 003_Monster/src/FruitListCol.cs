@@ -332,9 +332,12 @@ public class FruitListCol : MonoBehaviour
     void resetPointSeatToListTop(FruitItem gob)
     {
         FruitItem lastItem;
+        float pendingMove = 0;
         if (gob.seatIndex == 0)
         {
             lastItem = itemList[itemList.Count() - 1];
+            // The last item has not been moved yet this frame, so allow for its coming step.
+            pendingMove = scrollSpeed;
         }
         else
         {
@@ -343,11 +346,11 @@ public class FruitListCol : MonoBehaviour
 
         if (_scrollUpToDown)
         {
-            gob.transform.localPosition = lastItem.transform.localPosition + new Vector3(0, _fruitSpcace, 0);
+            gob.transform.localPosition = lastItem.transform.localPosition + new Vector3(0, _fruitSpcace - pendingMove, 0);
         }
         else
         {
-            gob.transform.localPosition = lastItem.transform.localPosition + new Vector3(0, -_fruitSpcace, 0);
+            gob.transform.localPosition = lastItem.transform.localPosition + new Vector3(0, -_fruitSpcace + pendingMove, 0);
         }
     }
 }

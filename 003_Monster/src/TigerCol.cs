@@ -303,10 +303,13 @@ public class TigerCol : MonoBehaviour
 	private void resetPointSeatToListTop(TigerItem gob)
 	{
 		TigerItem anchor;
+		float pendingMove = 0;
 
 		if (gob.seatIndex == 0)
 		{
 			anchor = itemList[itemList.Count() - 1];
+			// The last item has not been moved yet this frame, so allow for its coming step.
+			pendingMove = scrollSpeed;
 		}
 		else
 		{
@@ -315,11 +318,11 @@ public class TigerCol : MonoBehaviour
 
 		if (_scrollUpToDown)
 		{
-			gob.transform.localPosition = anchor.transform.localPosition + new Vector3(0, itemGap, 0);
+			gob.transform.localPosition = anchor.transform.localPosition + new Vector3(0, itemGap - pendingMove, 0);
 		}
 		else
 		{
-			gob.transform.localPosition = anchor.transform.localPosition + new Vector3(0, -itemGap, 0);
+			gob.transform.localPosition = anchor.transform.localPosition + new Vector3(0, -itemGap + pendingMove, 0);
 		}
 	}
 }
