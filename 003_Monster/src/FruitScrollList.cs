@@ -449,8 +449,8 @@ public class FruitScrollList : MonoBehaviour
     }
     IEnumerator shakeFinish()
     {
-        // Yields a float, which a coroutine treats as one frame, not _shakeTime seconds.
-        yield return _shakeTime;
+        // Waits _shakeTime seconds so the punch tween finishes before items are reset.
+        yield return new WaitForSeconds(_shakeTime);
         onScrollFinish();
     }
 
