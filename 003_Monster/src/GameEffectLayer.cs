@@ -46,7 +46,7 @@ public class GameEffectLayer : MonoBehaviour {
 
 		loadEffect (path, targetPos, delegate(GameObject gob) {
 
-			FxEffectObj fxObj = new FxEffectObj(gob, time);
+			FxEffectObj fxObj = new FxEffectObj(gob, time, false, cb == null ? null : (Action<object>)(o => cb()));
 			fxupList.Add(fxObj);
 
 		});
@@ -57,7 +57,7 @@ public class GameEffectLayer : MonoBehaviour {
 
 		loadEffect (path, targetPos, delegate(GameObject gob) {
 
-			FxEffectObj fxObj = new FxEffectObj(gob, time, true);
+			FxEffectObj fxObj = new FxEffectObj(gob, time, true, cb == null ? null : (Action<object>)(o => cb()));
 
 			fxupList.Add(fxObj);
 
@@ -227,6 +227,9 @@ public class GameEffectLayer : MonoBehaviour {
 		while (removeList.Count > 0) {
 			Destroy (removeList [0].gob);
 			fxupList.Remove (removeList [0]);
+			if (removeList [0].finishCb != null) {
+				removeList [0].finishCb (null);
+			}
 			removeList.RemoveAt (0);
 		}
 	}
