@@ -121,6 +121,7 @@ public class GodRewardView : View
                 return;
             }
             isChoose = true;
+            GodCardItem pickedCard = curr_card;
             Model<UserGodNextRewardModel>.Self.sendToGetNextReward(
                 () =>
                 {
@@ -128,7 +129,7 @@ public class GodRewardView : View
                     int reward_item = Model<UserGodNextRewardModel>.Self.Vo.reward_item;
                     // The flip uses the reward item from the server as a boss icon key, and starts
                     // only after the request has come back.
-                    curr_card.startTurnAnimator(0.2f, reward_item, true);
+                    pickedCard.startTurnAnimator(0.2f, reward_item, true);
                     // The one-second wait lets the 0.2s flip and its return finish before the view
                     // closes.
                     StartCoroutine(waitToShowNextGodRewardView());

@@ -119,6 +119,7 @@ public class LuckyGodRewardView : View
                 return;
             }
             isChoose = true;
+            GodCardItem pickedCard = curr_card;
             Model<UserLuckyGodNextRewardModel>.Self.sendToGetNextReward(
                 () =>
                 {
@@ -126,7 +127,7 @@ public class LuckyGodRewardView : View
                     int reward_item = Model<UserLuckyGodNextRewardModel>.Self.Vo.reward_item;
                     // The flip uses the reward item from the server as a boss icon key, and starts
                     // only after the request has come back.
-                    curr_card.startTurnAnimator(0.2f, reward_item, true);
+                    pickedCard.startTurnAnimator(0.2f, reward_item, true);
                     // The one-second wait lets the 0.2s flip and its return finish before the view
                     // closes.
                     StartCoroutine(waitToShowNextGodRewardView());
