@@ -838,7 +838,7 @@ public class GodView : View
 
         if (rewardGold > 0)
         {
-            needRemoveEffAni = currentRewardView.GetComponent<GameEffectComponent>();
+            needRemoveEffAni = Instantiate(currentRewardView);
             needRemoveEffAni.transform.parent = currentRewardView.transform.parent;
             needRemoveEffAni.transform.localPosition = currentRewardView.transform.localPosition;
             needRemoveEffAni.transform.position = currentRewardView.transform.position;
@@ -973,8 +973,8 @@ public class GodView : View
 
     private void destroyDicEffAni()
     {
-        // needRemoveEffAni is taken from currentRewardView itself, so destroying it removes that
-        // reward view's object.
+        // needRemoveEffAni is a copy of currentRewardView, so destroying it keeps the shared
+        // reward view for later rounds.
         if (needRemoveEffAni != null)
         {
             needRemoveEffAni.gameObject.SetActive(false);
