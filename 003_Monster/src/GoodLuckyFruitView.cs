@@ -804,10 +804,10 @@ public class GoodLuckyFruitView : View
 
             if (!Model<PlayerModel>.Self.isCoinEnough(spendGold, 0, true))
             {
-                // Running out of coins during auto play only switches the buttons back to normal.
-                // isAuto itself is left as it is.
+                // Running out of coins during auto play ends auto play and switches the buttons back to normal.
                 if (isAuto == true)
                 {
+                    isAuto = false;
                     showNormalBtn();
                 }
                 maskPrefab.SetActive(false);
@@ -1225,7 +1225,7 @@ public class GoodLuckyFruitView : View
             else
             {
                 GameSysConfigVo sysConfigVo = Model<GameSysConfigModel>.Self.CtrlEffect;
-                if (sysConfigVo != null && sysConfigVo.NumVal < 1)
+                if (sysConfigVo != null && sysConfigVo.NumVal < 1 && currentRewardView != null)
                 {
                     //启用底层的特效,并获取金币飞入的时间
 

@@ -632,6 +632,7 @@ public class HonorFruitView : View {
 			// Auto mode cannot continue without coins, so the buttons fall back to the normal
 			// state.
 			if (isAuto) {
+				isAuto = false;
 				showNormalBtn ();//如果是自动最无法无法进行，需要取消自动
 			}
 			//钻不够不相应处理
