@@ -19,6 +19,7 @@ public class HappyJoyView : View {
     public List<Text> getCountTexts;
     public Animator leftAnim;
     private List<HappyJoyIconView> _pList;
+    private Coroutine _loadRoutine;
 
     int loadTimeIndex;
     protected override void Awake() {
@@ -75,6 +76,10 @@ public class HappyJoyView : View {
     }
 
     public void showInfo() {
+        if (_loadRoutine != null) {
+            StopCoroutine(_loadRoutine);
+            _loadRoutine = null;
+        }
         for (int i = 0; i < _pList.Count; i++) {
             if (_pList[i] != null) {
                 Destroy(_pList[i].gameObject);
@@ -87,7 +92,7 @@ public class HappyJoyView : View {
             if (rankList != null && rankList.Count > 0) {
                 // -1 means the player is not in this tier's list.
                 int selfRank = -1;
-                StartCoroutine(loadPlayer(rankList));
+                _loadRoutine = StartCoroutine(loadPlayer(rankList));
                 for (int i = 0; i < rankList.Count; i++) {
                     long uid = rankList[i].user_id;
                     if (uid == Model<PlayerModel>.Self.Vo.UserId) {//计算玩家排名
