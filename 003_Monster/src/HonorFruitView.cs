@@ -1020,6 +1020,7 @@ public class HonorFruitView : View {
 		if (Model<UserHonorFruitRewardModel>.Self.Vo.free_count > 0) {
 			currentRewardView = rv5;
 			currentRewardView.numText.text = Model<UserHonorFruitRewardModel> .Self.Vo.free_count + string.Empty;
+			currentRewardView.gameObject.SetActive(true);
 			return true;
 		}
 		return false;
