@@ -96,6 +96,7 @@ public class HonorGodRewardView : View
 		// other value skips the flip and goes straight to the next view.
 		int moeny1 = (int)obj;
 
+		HonorGodCardItem prevCard = curr_card;
 		curr_card = null;
 		switch (moeny1)
 		{
@@ -121,6 +122,7 @@ public class HonorGodRewardView : View
 			isGotoNextRewardFinish = false;
 			if (isChoose)
 			{
+				curr_card = prevCard;
 				return;
 			}
 			isChoose = true;
@@ -139,6 +141,7 @@ public class HonorGodRewardView : View
 		{
 			if (isChoose)
 			{
+				curr_card = prevCard;
 				return;
 			}
 			isChoose = true;
