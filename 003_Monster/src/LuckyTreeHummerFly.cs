@@ -37,7 +37,7 @@ public class LuckyTreeHummerFly : View {
             float curX = tempPos.x - deltaTime * moveSpeed;
             // Lagrange interpolation through the three points (x1,y1), (x2,y2), (x3,y3), so y
             // follows a parabola as x falls at moveSpeed.
-            float curY = (curX - x2) * (curX - x3) * 1f / ((x1 - x2) * (x1 - x3)) * y1 + (curX - x1) * (curX - x3) * 1f / ((x2 - x1) * (x2 - x3)) * y2 + (curX - x3) * (curX - x2) * 1f / ((x3 - x1) * (x3 - x2)) * y3;
+            float curY = (curX - x2) * (curX - x3) * 1f / ((x1 - x2) * (x1 - x3)) * y1 + (curX - x1) * (curX - x3) * 1f / ((x2 - x1) * (x2 - x3)) * y2 + (curX - x1) * (curX - x2) * 1f / ((x3 - x1) * (x3 - x2)) * y3;
 
             tempPos.x = curX;
             tempPos.y = curY;
