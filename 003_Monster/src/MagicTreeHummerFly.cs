@@ -39,7 +39,7 @@ public class MagicTreeHummerFly : FrameWork.View
             float x = tempPos.x - deltaTime * moveSpeed;
             // Lagrange quadratic through (x1,y1), (x2,y2), (x3,y3). x moves left at moveSpeed
             // units per second, so y follows the curve.
-            float y = (x - x2) * (x - x3) / (x1 - x2) / (x1 - x3) * y1 + (x - x1) * (x - x3) / (x2 - x1) / (x2 - x3) * y2 + (x - x3) * (x - x2) / (x3 - x1) / (x3 - x2) * y3;
+            float y = (x - x2) * (x - x3) / (x1 - x2) / (x1 - x3) * y1 + (x - x1) * (x - x3) / (x2 - x1) / (x2 - x3) * y2 + (x - x1) * (x - x2) / (x3 - x1) / (x3 - x2) * y3;
             tempPos.x = x;
             tempPos.y = y;
             transform.localPosition = tempPos;
