@@ -166,7 +166,7 @@ public class MiniGameRedTitView : View
             goldRankImg3.transform.Find("effect").gameObject.SetActive(true);
             // Width is piecewise: 0-75 below tier 1, 75-200 to tier 2, 200-310 to tier 3, then
             // from 310 up.
-            num = 310 + spend / 9999999999 * 70;
+            num = 310 + (float)spend / 9999999999 * 70;
         }
         else if (spend < cost3 && spend >= cost2)
         {
@@ -176,9 +176,9 @@ public class MiniGameRedTitView : View
             goldRankImg2.transform.Find("effect").gameObject.SetActive(true);
             goldRankImg3.Get<ClickEvent>().enabled = false;
             goldRankImg3.transform.Find("effect").gameObject.SetActive(false);
-            // Division here is integer on longs, so spend / cost3 is 0 below cost3; e.g. spend
-            // between cost2 and cost3 gives exactly 200.
-            num = 200 + spend / cost3 * 110;
+            // Division here is done in float, so the width grows with spend / cost3 between
+            // cost2 and cost3.
+            num = 200 + (float)spend / cost3 * 110;
         }
         else if (spend < cost2 && spend >= cost1)
         {
@@ -188,7 +188,7 @@ public class MiniGameRedTitView : View
             goldRankImg2.transform.Find("effect").gameObject.SetActive(false);
             goldRankImg3.Get<ClickEvent>().enabled = false;
             goldRankImg3.transform.Find("effect").gameObject.SetActive(false);
-            num = 75 + spend / cost2 * 125;
+            num = 75 + (float)spend / cost2 * 125;
         }
         else
         {
@@ -198,9 +198,8 @@ public class MiniGameRedTitView : View
             goldRankImg2.transform.Find("effect").gameObject.SetActive(false);
             goldRankImg3.Get<ClickEvent>().enabled = false; 
             goldRankImg3.transform.Find("effect").gameObject.SetActive(false);
-            // With cost1 zero this division throws; below cost1 the integer quotient keeps the
-            // width at 0.
-            num = 0 + spend / cost1 * 75;
+            // Below cost1 the width grows from 0 toward 75 with spend / cost1.
+            num = 0 + (float)spend / cost1 * 75;
         }
         processImg.Get<RectTransform>().sizeDelta = new Vector2(num, 26);
         goldNum.text = Functions.convertLongNum2ShortStr(spend,6);
