@@ -99,9 +99,10 @@ namespace Monster
                 }
             }
             // Withdraw is wired only when the seller ID matches the local user's ServerId. Calling
-            // this again adds another listener.
+            // this again keeps a single listener.
             if (downBtn != null && vo.sellerId == UserModel.Self.Vo.ServerId)
             {
+                downBtn.onClick.RemoveListener(downItem);
                 downBtn.onClick.AddListener(downItem);
             }
 
