@@ -104,8 +104,13 @@ namespace Monster
                 UIManager.Self.popWin("搜索内容不能为空","请输入要要搜索的订单号或者用户ID");
                 return;
             }
-            // Non-numeric input throws here.
-            long id = long.Parse(searchField.text);
+            // Non-numeric input is rejected here.
+            long id;
+            if (!long.TryParse(searchField.text, out id))
+            {
+                UIManager.Self.popWin("搜索内容无效","请输入要要搜索的订单号或者用户ID");
+                return;
+            }
             AuctionVo resultVo = null;
             foreach (KeyValuePair<int, BaseVo> kv in AuctionModel.Self.BaseVos)
             {
