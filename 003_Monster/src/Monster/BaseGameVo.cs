@@ -41,7 +41,8 @@ namespace Monster
 		public static List<BaseGameVoWeight> decodeWeight(string str = "") {
 			BaseGameVoWeight newItem = new BaseGameVoWeight();
 
-			str = "random_weight;[item,1,0;item,2,0;item,3,0;item,4,0;item,5,0;item,6,0;item,8,0;item,10,0;item,12,0;item,15,0;item,20,0];[200000,200000,120000,100000,100000,80000,40000,40000,20000,20000,20000]";
+			if (string.IsNullOrEmpty(str))
+				str = "random_weight;[item,1,0;item,2,0;item,3,0;item,4,0;item,5,0;item,6,0;item,8,0;item,10,0;item,12,0;item,15,0;item,20,0];[200000,200000,120000,100000,100000,80000,40000,40000,20000,20000,20000]";
 
 			// The non-greedy match takes each [...] group separately: the first group holds items
 			// and any later group holds weights.
