@@ -24,7 +24,7 @@ namespace Monster
             LitJson.JsonData rewards = getJson("reward", null);
             // Rewards are joined with ";" and no trailing separator. For example, [a, b, c]
             // becomes "a;b;c".
-            if (rewards.IsArray && rewards.Count > 0)
+            if (rewards != null && rewards.IsArray && rewards.Count > 0)
             {
                 for (int i = 0; i < rewards.Count; i++)
                 {
