@@ -94,7 +94,7 @@ namespace Monster
                         // A default Color has zero alpha. Alpha below 0.1 therefore means Awake
                         // never captured the enabled text colour, so the enabled colour is taken
                         // from the label now, before it gets greyed.
-                        if (textAbleColor.a < 0.1f)
+                        if (btnText != null && textAbleColor.a < 0.1f)
                         {
                             textDisableColor = new Color(208f / 255, 208f / 255, 208f / 255, 255f / 255);
                             outLineDisableColor = new Color(68f / 255, 68f / 255, 68f / 255, 68f / 255);
