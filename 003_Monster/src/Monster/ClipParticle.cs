@@ -65,9 +65,11 @@ namespace Monster
             Transform tf = this.GetParent<Canvas>().transform;
             Rect rect = scrollView.rect;
             
-           // This is scrollView's local rect as (xMin, yMin, xMax, yMax). For example, a centred
-           // 400x300 rect gives (-200, -150, 200, 150).
-           return new Vector4(){x = rect.x , y= rect.y , z = rect.x  +rect.width , w =  +rect.y +rect.height};
+           // This is scrollView's rect in world space as (xMin, yMin, xMax, yMax), including its
+           // position and the scale of the canvas and parents.
+           Vector3 min = scrollView.TransformPoint(new Vector3(rect.xMin, rect.yMin, 0));
+           Vector3 max = scrollView.TransformPoint(new Vector3(rect.xMax, rect.yMax, 0));
+           return new Vector4(){x = Mathf.Min(min.x, max.x) , y = Mathf.Min(min.y, max.y) , z = Mathf.Max(min.x, max.x) , w = Mathf.Max(min.y, max.y)};
         }
 
         private int findIndex(string shaderName)
