@@ -57,14 +57,14 @@ namespace Monster.Component
         }
 
         /// <summary>
-        /// Setting a positive delay hides the object at once, even before Start runs.
+        /// Setting a positive delay hides the object at once; before Start runs, Start hides it instead.
         /// </summary>
         public float DelaySecond
         {
             set
             {
                 delaySecond = value;
-                if (delaySecond > 0)
+                if (delaySecond > 0 && uuid != null)
                 {
                     gameObject.SetActive(false);
                 }
