@@ -552,19 +552,19 @@ namespace Monster.Core
 
 
                 // After the hit the target is switched to the nearest living unit of the same side
-                // as the old target; the cast assumes searchEnemy found one, since it returns null
-                // when none is alive.
+                // as the old target; when searchEnemy finds none it returns null and the target is
+                // cleared.
                 if (currentTarget.GetComponent<BaseFighterAI>().IsHero)
                 {
                     var t = searchEnemy<HeroAI>(Battle.heroAIList, null);
 
-                    currentTarget = (t as HeroAI).gameObject;
+                    currentTarget = t != null ? (t as HeroAI).gameObject : null;
                 }
                 else
                 {
                     var t = searchEnemy<MonsterAI>(Battle.monsterAIList,null);
 
-                    currentTarget = (t as MonsterAI).gameObject;
+                    currentTarget = t != null ? (t as MonsterAI).gameObject : null;
                 }
 
               
@@ -627,7 +627,10 @@ namespace Monster.Core
             setStatusIdle();
 
             _battleData.runSkillPosition = transform.position -Vector3.zero;
-            agent.ResetPath();
+            if (agent != null)
+            {
+                agent.ResetPath();
+            }
         }
 
         public void setSkillCoolCd()
@@ -1080,9 +1083,12 @@ namespace Monster.Core
             if (!_battleData.isDie)
             {
 
-                Agent.Warp(transform.position);
-                Agent.ResetPath();
-                Agent.isStopped = true;
+                if (agent != null)
+                {
+                    Agent.Warp(transform.position);
+                    Agent.ResetPath();
+                    Agent.isStopped = true;
+                }
                 CurrentStatus = STATUS_DIE;
                 _battleData.isDie = true;
                 _ani.speed = 1;
