@@ -61,10 +61,16 @@ namespace Monster.Tests
                 player.User["gold"] = "5000";
                 player.Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
                 player.Formation[0] = "20001";
+                player.User["ext_higtrg_rate"] = "100"; // the player's crit chance bonus, in %: every hit is a crit
                 var city = Game.Login(server);
                 var war = Game.EnterBattle(city, "normalBtn");
 
                 Game.Until(() => Battle.monsterAIList.Count > 0, "no monster came");
+                var monster = Battle.monsterAIList[0];
+                float full = monster.Hp;
+                Game.Until(() => monster.Hp < full, "the monster was not hit");
+                Assert.True(monster.IsGetSuperAtk, "the hit was no crit");
+                Assert.Equal(monster.GetHurtPower, (int)(full - monster.Hp)); // the crit's number is what it took off
                 Game.Until(() => server.Commands.Contains("Index/Common/reward_result"), "no monster was killed", 60f);
                 Game.Until(() => war.transform.Find("top/lastMonsterCnt").GetComponent<Text>().text == "剩余15", "the kill was not counted");
                 Game.Until(() => war.transform.Find("top/soul").GetComponent<Text>().text == "5", "the soul counter did not rise");

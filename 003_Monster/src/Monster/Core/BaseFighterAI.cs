@@ -435,7 +435,7 @@ namespace Monster.Core
 			// true tells the caller the fighter was paused this frame.
 			if (this.pauseActionTime > 0f) {
 				this.pauseActionTime = this.pauseActionTime - Time.deltaTime;
-				if (this.pauseActionTime <= 0f) {
+				if (this.pauseActionTime > 0f) {
 					this.pauseAnimator ();
 					this.agent.isStopped=true;
 					this.agent.updatePosition=false;
@@ -627,8 +627,6 @@ namespace Monster.Core
 					hurtEffectObj.showHitEffect ();
 				}
 			}
-			//攻击伤害
-			_battleData.hp -= Mathf.Abs (float.Parse (attack_power.ToString ()));
 			//随机生成小数
 			bool isHight = false;
 			if (hightTrigRate > 0) {
@@ -644,6 +642,8 @@ namespace Monster.Core
 				// skillHurtInc is a percentage. For example, 20 raises 100 to 120.
 				attack_power += attack_power * skillHurtInc / 100;
 			}
+			//攻击伤害
+			_battleData.hp -= Mathf.Abs (float.Parse (attack_power.ToString ()));
 			isGetSuperAtk = isHight;
 			getHurtPower=(int) Mathf.Abs (float.Parse (attack_power.ToString ()));
 			EventManager.dispatchEvent(20010, new object[]{ this });
