@@ -25,7 +25,7 @@ namespace Monster
             {
                 sum += precent[i];
             }
-            int randPrecent = Random.Range(1, sum);
+            int randPrecent = Random.Range(0, sum);
             for (int i = 0; i < precent.Length; i++)
             {
                 if (randPrecent < precent[i])
