@@ -98,6 +98,10 @@ namespace Monster
         //开始转动游戏
         void OnPlayer()
         {
+            if (IsInvoking("OnStop") || IsInvoking("OnEndPlayBack"))
+            {
+                return;
+            }
             // The outcome is fixed before the reels start spinning.
             Singleton<FruitManager>.Self.GenRandomReward();  // 生成下注结果
             DrawLine(0);
