@@ -80,8 +80,11 @@ namespace Monster
         /// </summary>
         public void reflushData()
         {
-            // The totals are never reset here, so calling this directly after checkInit has run
-            // adds every claimed bonus a second time.
+            // The totals are reset here, so every call sums the claimed bonuses from zero.
+            atkNum = 0;
+            bsNum = 0;
+            bjNum = 0;
+            skillNum = 0;
             foreach (AppSettings.GameConfigTaskChengjiuSetting setting in AppSettings.GameConfigTaskChengjiuSettings.GetAll())
             {
                 // Assumes getTaskInfo always returns an object; a null result would throw on the
