@@ -27,9 +27,9 @@ namespace Monster
             sendMsg("Index/Invite/spread_list", (bool isErr) => {
                 if (!isErr)
                 {
-                    // Assumes the view is open when the reply arrives. Unlike recvDataSuccess,
-                    // there is no null check here.
-                    Controller<GeneralizeCtrl>.Self.MyView.initNameList();//刷新邀请信息信息
+                    // The view may have been closed before the reply arrives.
+                    if (Controller<GeneralizeCtrl>.Self.MyView != null)
+                        Controller<GeneralizeCtrl>.Self.MyView.initNameList();//刷新邀请信息信息
                 }
             });
         }
@@ -45,12 +45,13 @@ namespace Monster
                 string log = (string)data["log"];
                 // The log is a JSON array, and each element is kept as a raw JsonData node.
                 JsonData rootData = JsonMapper.ToObject(log);
+                nameList.Clear();
                 for (int i = 0; i < rootData.Count; i++)
                 {
                     JsonData vo = rootData[i];
                     // JsonData nodes from a new parse are new objects, so this check keeps out
-                    // repeats within one array only if its Equals matches them; nameList is also
-                    // never cleared here.
+                    // repeats within one array only if its Equals matches them; nameList is
+                    // cleared before each new list is added.
                     if (!nameList.Contains(vo))
                     {
                         nameList.Add(vo);
