@@ -33,7 +33,7 @@ namespace Monster
                 // Cleared before the spin request so the reply can fill it again.
                 Model<GeneralizeFriendsModel>.Self.friendsList.Clear();
                 sendMsg("Index/Invite/spread_reward", (bool isErr) => {	//发送转动转盘协议！
-                    if (!isErr)
+                    if (!isErr && Controller<GeneralizeCtrl>.Self.MyView != null)
                     {
                         Controller<GeneralizeCtrl>.Self.MyView.showResult();
                     }
