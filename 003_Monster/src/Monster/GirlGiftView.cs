@@ -66,9 +66,9 @@ namespace Monster
 			}
 			var gridGroup = content.Get<AnimMono>();
 			gridGroup.setItems(itemList);
-			// Integer division leaves a partial last row out of the height. Example: 5 packs with
-			// repeatX 2 counts 2 rows.
-			content.Get<RectTransform>().sizeDelta = new Vector2(950,(itemList.Count/gridGroup.repeatX)*Mathf.Abs(gridGroup.deltaY)+10);
+			// Rounding up counts a partial last row in the height. Example: 5 packs with
+			// repeatX 2 counts 3 rows.
+			content.Get<RectTransform>().sizeDelta = new Vector2(950,Mathf.CeilToInt((float)itemList.Count/gridGroup.repeatX)*Mathf.Abs(gridGroup.deltaY)+10);
 			content.Get<RectTransform>().anchoredPosition = Vector2.zero;
 		}
 
