@@ -127,8 +127,9 @@ namespace Monster
         {
             // Sets the lowest tier first, so the saved value's VIP check compares against a known
             // tier; a saved value above it must pass the VIP check again.
+            int savedLv = PlayerPrefs.GetInt("God1Ctrl_godLineLv", _miniLv);
             GodLineLv = _miniLv;
-            GodLineLv = PlayerPrefs.GetInt("God1Ctrl_godLineLv", _godLineLv);
+            GodLineLv = savedLv;
             _isSkipAnim = 0;
             _isSkipAnim = PlayerPrefs.GetInt("God1Ctrl_isSkipAnim", _isSkipAnim);
         }
