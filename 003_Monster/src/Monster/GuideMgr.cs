@@ -276,7 +276,7 @@ namespace Monster
                     }
 
                     //先不开点击区域
-                    if (_curGuide != E_Guide.UseSkill)
+                    if (_curGuide != E_Guide.UseSkill && _maskAll != null)
                     {
                         _maskAll.SetActive(true);
                     }
@@ -398,6 +398,7 @@ namespace Monster
             if (string.IsNullOrEmpty(_curSetting.path))
             {
                 guide.setParent(null, true);
+                playHand(guide);
             }
             else
             {
