@@ -81,6 +81,7 @@ namespace Monster
             }
             // refreshUI reads IsOnBattle, not the isOnBattle argument, so set the property before
             // calling.
+            IsOnBattle = isOnBattle;
             refreshUI(vo);
         }
 
