@@ -223,6 +223,35 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void Holding_the_level_buttons_raises_a_hero_and_its_gun_no_further_than_their_max_level()
+        {
+            FreshProgram.Run(HeroAltarMaxLevel);
+        }
+
+        static void HeroAltarMaxLevel()
+        {
+            using (var server = Game.Start())
+            {
+                var player = server.Player(Game.Account);
+                player.User["soul"] = "1000000";
+                player.Heroes[20001] = new[] { 8, 9, 1, 1, 1 };
+                player.Items[201] = 1000;
+                var city = Game.Login(server);
+                Game.Click(city, "heroAltarBtn");
+                var win = Game.Window("HeroAltar");
+                Game.Click(win, "equipTab");
+                Game.Press(win, "upEquipPage/upEquipBtn", 60);
+                Game.Until(() => player.Heroes[20001][1] != 9, "the held gun levels were not kept");
+                Assert.Equal(10, player.Heroes[20001][1]); // eqpt_parts.k max_lvl
+                Assert.Equal(910, player.Items[201]);
+                Game.Press(win, "info/upHeroBtn", 60);
+                Game.Until(() => player.Heroes[20001][0] != 8, "the held levels were not kept");
+                Assert.Equal(10, player.Heroes[20001][0]); // hero.k max_lvl
+                Assert.Equal("999800", player.User["soul"]);
+            }
+        }
+
+        [Fact]
         public void A_battle_red_packet_is_claimed_once_the_spent_gold_reaches_its_tier()
         {
             FreshProgram.Run(WarRedPacket);

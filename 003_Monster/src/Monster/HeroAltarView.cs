@@ -269,7 +269,7 @@ namespace Monster
                     if (_cmd == E_Cmd.upEquip)
                     {
                         int lv = getEquipLv(heroVo, CurrentEquipId);
-                        if (!isEnoughStone(_currentEquipId, lv))
+                        if (lv >= GameConfigEqptPartsSettings.Get(_currentEquipId).max_lvl || !isEnoughStone(_currentEquipId, lv))
                         {
                             _isLongPress = false;
                         }
@@ -309,12 +309,13 @@ namespace Monster
                     else if (_cmd == E_Cmd.upHero)
                     {
                         //长按最多升级5级
-                        int d = 5;
-                        // Sums the parts cost of five consecutive levels starting at the current
-                        // level, so one repeat step can raise the hero by up to five levels at
-                        // once.
+                        int maxLv = Controller<HeroAltarCtrl>.Self.getConf(_currentHeroId).max_lvl;
+                        int d = Math.Min(5, maxLv - heroVo.level);
+                        // Sums the parts cost of up to five consecutive levels starting at the
+                        // current level, so one repeat step can raise the hero by up to five
+                        // levels at once.
                         string need = calcNeedCost(heroVo.level, d);
-                        bool upFlag = Model<PlayerModel>.Self.isSoulEnough(need, false);
+                        bool upFlag = d > 0 && Model<PlayerModel>.Self.isSoulEnough(need, false);
                         if (!upFlag)
                         {
                             //减少差几级升级的计算
@@ -345,8 +346,11 @@ namespace Monster
                         }
                         else
                         {
-                            Singleton<UIManager>.Self.popTip("零件不足");
-                            Singleton<AudioManager>.Self.playSound(E_SoundId.not_enough);
+                            if (heroVo.level < maxLv)
+                            {
+                                Singleton<UIManager>.Self.popTip("零件不足");
+                                Singleton<AudioManager>.Self.playSound(E_SoundId.not_enough);
+                            }
                             _isLongPress = false;
                             // Sends the levels gained so far before stopping. Without this call
                             // they would stay local only, because the cancel event may not follow.
@@ -961,6 +965,7 @@ namespace Monster
             for (int i = 0; i < onBattleHeroDic.Count; i++)
             {
                 int heroid = Model<HeroFormationModel>.Self.getHeroFormat()[i + 1];
+                onBattleHeroDic[i] = heroid;
 
                 if (heroid == _currentHeroId)
                 {
