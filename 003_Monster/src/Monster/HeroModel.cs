@@ -345,15 +345,15 @@ namespace Monster
             pow += (long)(pow * (Model<PlayerModel>.Self.Vo.ext_attack_rate / 100f + Model<GameConfigTaskChengjiuModel>.Self.AtkNum));
             //暴击几率
             double trg = heroCritTriggerRate(conf, lv);
-            trg += Model<PlayerModel>.Self.Vo.ext_higtrg_rate / 100f + Model<GameConfigTaskChengjiuModel>.Self.BjNum;
+            trg += Model<PlayerModel>.Self.Vo.ext_higtrg_rate / 100f;
             //暴击倍率
             double rate = heroHightAtkPowerRate(conf, lv);
-            rate += Model<PlayerModel>.Self.Vo.ext_highurt_rate / 100f + Model<GameConfigTaskChengjiuModel>.Self.BsNum; 
+            rate += Model<PlayerModel>.Self.Vo.ext_highurt_rate / 100f; 
 
-            // The power score is 4 * attack * (1 + crit rate + crit multiplier), truncated to int,
-            // so very large attack values overflow.
+            // The power score is 4 * attack * (1 + crit rate + crit multiplier), truncated to
+            // long.
             double value = 4 * pow * (1 + (float)trg + (float)rate);
-            return (int)value;
+            return (long)value;
         }
 
         /// <summary>
