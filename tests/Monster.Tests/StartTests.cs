@@ -25,6 +25,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_hot_update_whose_file_fails_to_download_keeps_the_old_version_and_still_shows_the_login()
+        {
+            FreshProgram.Run(FailedHotUpdate);
+        }
+
+        [Fact]
         public void A_login_the_server_refuses_reaches_ErrorMsg_and_the_net_mask_says_so()
         {
             FreshProgram.Run(RefusedLogin);
@@ -75,6 +81,15 @@ namespace Monster.Tests
 
                 Assert.Equal("print('patched')", File.ReadAllText(file));
                 Assert.Equal(20301202, GamePlayerPrefs.GetInt("version"));
+            }
+        }
+
+        static void FailedHotUpdate()
+        {
+            using (var server = Start("{\"version\":20301202,\"appVersion\":1,\"lua/missing.txt\":20301202}"))
+            {
+                ShowLogin(server); // the server answers 404 for lua/missing.txt
+                Assert.Equal(20301201, GamePlayerPrefs.GetInt("version", 20301201));
             }
         }
 

@@ -40,6 +40,7 @@ namespace Monster
         private int _appVersion;
         private int _curAppVersion;
 
+        private bool _downloadFailed;
         private Dictionary<string, int> _hotFixInfos;
         private Slider _slider;
         private Text _progress;
@@ -117,7 +118,8 @@ namespace Monster
                 {
                     Debug.LogError("检查到热更信息，开始热更");
                     yield return KSGame.Instance.StartCoroutine(downloadFiles());
-                    saveVersion(_serverVersion);
+                    if (!_downloadFailed)
+                        saveVersion(_serverVersion);
                     KSGame.Instance.LuaModule.CallScript("GameApp");
                     showLogin();
                 }
@@ -174,6 +176,7 @@ namespace Monster
             List<string> files = getDownloadFiles();
             var completedCount = 0;
             var errorCount = 0;
+            _downloadFailed = false;
             var totalCount = files.Count;
             if (totalCount == 0)
             {
@@ -201,6 +204,7 @@ namespace Monster
                     {
                         Debug.LogError("热更错误，路径为 " + path);
                         errorCount++;
+                        _downloadFailed = true;
                         yield return new WaitForEndOfFrame();
                     }
                     else
