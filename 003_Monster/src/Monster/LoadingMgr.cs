@@ -105,7 +105,7 @@ namespace Monster
             yield return new WaitForSecondsRealtime(waitTime);
             PreLoadCtrl.Self.preloadUI();
             var waitOaid = 0f;
-            if (!callImei && !callOaid)
+            while (!callImei && !callOaid)
             {
                 yield return new WaitForSecondsRealtime(0.1f);
                 waitOaid += 0.1f;
