@@ -638,7 +638,7 @@ public class NewFruitView : View
         {
             if (isAuto)
             {
-                showNormalBtn();
+                cancleAuto();
             }
 
             maskPrefab.SetActive(false);
@@ -1118,6 +1118,7 @@ public class NewFruitView : View
 
 
             currentRewardView.numText.text = Model<UserFruitRewardModel>.Self.Vo.free_count + "";
+            currentRewardView.gameObject.SetActive(true);
             currentRewardView.IsAutoClose = isAuto;
             return true;
         }

@@ -632,7 +632,7 @@ public class SuperLuckyFruitView : FrameWork.View
         {
             if (this.isAuto)
             {
-                this.showNormalBtn();
+                this.cancleAuto();
             }
             this.maskPrefab.SetActive(false);
             return;

@@ -688,7 +688,7 @@ namespace Monster
             {
                 if (isAuto)
                 {
-                    showNormalBtn();
+                    cancleAuto();
                 }
                 maskPrefab.SetActive(false);
                 return;
@@ -1183,6 +1183,7 @@ namespace Monster
             {
                 currentRewardView = rv5;
                 currentRewardView.numText.text = UserLuckyFruitRewardModel.Self.Vo.free_count + "";
+                currentRewardView.gameObject.SetActive(true);
                 return true;
             }
 
