@@ -35,9 +35,11 @@ namespace Monster
 
 		/// <summary>
 		/// Parses comma lists such as "2,5" and sets entries 2 and 5 to true. Each token must parse
-		/// as an int. Flags are only added here, never cleared.
+		/// as an int. Flags are rebuilt from the current lists on every call.
 		/// </summary>
 		private void splitIds(){
+			Model<LuckyRechargeModel>.Self.rewardItems.Clear ();
+			Model<LuckyRechargeModel>.Self.finishItems.Clear ();
 			if (!string.IsNullOrEmpty (reward_ids)) {
 				string[] a = reward_ids.Split (',');
 				for (int i = 0; i < a.Length; i++) {
