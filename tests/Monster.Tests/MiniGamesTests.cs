@@ -154,6 +154,14 @@ namespace Monster.Tests
                 Assert.Equal(Model<LuckyTreeResultModel>.Self.Vo.all_view_gold.ToString(), Text(tree, "bottom/win").text);
                 Assert.Equal((50 - spins) + "局", Text(tree, "superRed/remainNum").text);
 
+                player.User["gold"] = "100";
+                Game.Press(tree, "bottom/startBtn", 1);
+                Assert.Equal("操作失败，请保证有足够金币", Game.Tip());
+                player.User["gold"] = "5000";
+                Game.Press(tree, "bottom/startBtn", 1);
+                Game.Until(() => server.Commands.Count(c => c == "Index/Treelucky/reward_result") == spins + 2, "a spin after a refused one went out");
+                Game.Until(() => mask.activeSelf, "the spin after a refused one showed its result");
+
                 player.DayRecharge = 6;
                 player.GameWin["Treelucky"] = 10000;
                 Game.Click(tree, "top/chargeBtn");

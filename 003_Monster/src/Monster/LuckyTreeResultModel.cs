@@ -45,6 +45,14 @@ namespace Monster
                             }
                         }
                     }
+                    else
+                    {
+                        Controller<LuckyTreeCtrl>.Self.isRunning = false;
+                        if (Controller<LuckyTreeCtrl>.Self.View != null)
+                        {
+                            Controller<LuckyTreeCtrl>.Self.MyView.cancelAuto();
+                        }
+                    }
                 }, "level_id", lv);
             }
             else

@@ -32,6 +32,11 @@ namespace Monster
 								Controller<MagicTreeCtrl>.Self.MyView.cancelAuto ();
 							}
 						}
+					} else {
+						Controller<MagicTreeCtrl>.Self.isRunning = false;
+						if (Controller<MagicTreeCtrl>.Self.View != null) {
+							Controller<MagicTreeCtrl>.Self.MyView.cancelAuto ();
+						}
 					}
 				},"level_id",lv);
 					
