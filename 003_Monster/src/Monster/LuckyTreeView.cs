@@ -394,7 +394,7 @@ namespace Monster
 
                 for (int i = 0; i < results.Count; i++)
                 {
-                    // Only the first two runs are counted; a third run's first item is ignored.
+                    // Only the first two runs are counted; counting stops when a third run starts.
                     if (sameResult != results[i])
                     {
                         sameResult = results[i];
@@ -409,6 +409,10 @@ namespace Monster
                             Result2 = sameResult;
                             sameCount2++;
                             continue;
+                        }
+                        else
+                        {
+                            break;
                         }
                     }
                     else
