@@ -332,6 +332,10 @@ namespace Monster
                             sceondId = currentId;
                             currentResultCount++;
                         }
+                        else
+                        {
+                            break;
+                        }
                     }
                     else
                     {
