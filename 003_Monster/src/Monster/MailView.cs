@@ -31,6 +31,10 @@ namespace Monster
         /// arrives.
         /// </summary>
         private int itemLoadNum;
+        /// <summary>
+        /// Bumped on every rebuild so that rows requested by an earlier rebuild are discarded.
+        /// </summary>
+        private int loadVersion;
 
         protected override void Awake()
         {
@@ -80,6 +84,8 @@ namespace Monster
         public void initView()
         {
             itemLoadNum = 0;
+            loadVersion++;
+            int version = loadVersion;
             allMailList.Clear();
             // allMailList是当前物理item的list
             // 先destroy所有gameObj。再创建新的gameObj
@@ -94,7 +100,17 @@ namespace Monster
             {
                 if (!Model<MailModel>.Self.deletList.Contains(Model<MailModel>.Self.mailList[i].id))
                 {
-                    Singleton<ResManager>.Self.loadPrefab("Prefab/Items/mailItem", createMail);
+                    Singleton<ResManager>.Self.loadPrefab("Prefab/Items/mailItem", o =>
+                    {
+                        if (version == loadVersion)
+                        {
+                            createMail(o);
+                        }
+                        else
+                        {
+                            UnityEngine.Object.Destroy(o);
+                        }
+                    });
                 }
             }
             // Can run while rows are still loading. In that case it binds only the rows already
@@ -195,6 +211,10 @@ namespace Monster
             {
                 GameObject rewardBg = mailContent.F("rewardBg");
                 rewardBg.SetActive(true);
+                for (int i = 0; i < rewardItems.Count; i++)
+                {
+                    rewardItems[i].SetActive(false);
+                }
                 List<long[]> arrList = new List<long[]>();
                 arrList = Functions.itemStr2IntList(str);
                 GameConfigItemBaseSetting item;
