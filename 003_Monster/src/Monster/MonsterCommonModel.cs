@@ -581,7 +581,6 @@ namespace  Monster
 
 			rate = rate * 100;
 			sendMsg("Index/Common/commondata_hight", () => {
-				virtualAddSoulExt = "0";
 				EventManager.dispatchEvent(30001);
 				if ( callback != null )
 				{
@@ -615,7 +614,6 @@ namespace  Monster
 			clearVirtualGold();
 			sendMsg("Index/Common/commondata_red", () => {			
 
-				virtualAddSoulExt = "0";
 				EventManager.dispatchEvent(30001);
 				if (callback != null)
 				{
@@ -682,8 +680,6 @@ namespace  Monster
 			clearVirtualGold();
 			sendMsg("Index/Pet/sale", () => {
 		
-				virtualAddSoulExt = "0";
-
 				EventManager.dispatchEvent(30001);
 				if ( act != null )
 				{
@@ -718,7 +714,6 @@ namespace  Monster
 			// and a tip is shown.
 			sendMsg("Index/Common/redpack", (bool isErr) =>
 			{
-				virtualAddSoulExt = "0";
 				EventManager.dispatchEvent(30001);
 				if ( act != null )
 				{
