@@ -414,6 +414,10 @@ namespace Monster {
                 // Loading is asynchronous, so the seat is only added to petAiList when the prefab
                 // arrives.
                 GameResManager.Self.loadPetFab (pet_id, delegate(GameObject gob) {
+                    if (petAiList.ContainsKey (intSeat)) {
+                        UnityEngine.Object.Destroy (gob);
+                        return;
+                    }
                     gob.transform.parent = seatTable.transform.parent;
                     PetAI petAI = gob.GetComponent<PetAI> ();
                    
