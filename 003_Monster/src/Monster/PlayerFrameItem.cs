@@ -33,6 +33,7 @@ namespace Monster
 
 		public void refreshUI (int severIndex)
 		{
+			transform.Find ("select").Get<ClickEvent> ().enabled = true;
 			if (severIndex == _itemId) {
 				descText.text = "使用中";
 				lockObj.SetActive (false);
