@@ -84,10 +84,11 @@ namespace Monster
             }
 
             double neededExp = double.Parse(AppSettings.GameConfigPlayerExpSettings.Get(Model<PlayerModel>.Self.Vo.level).exp);
-            // The fill amount is the cumulative total minus the player's exp, divided by the exp
-            // needed for the current level.
-            lvProcess.fillAmount = (float)((lastLvExp - playerExp) / neededExp);
-            processText.text = (lastLvExp - playerExp) + "/" + neededExp;
+            // The fill amount is the exp gained inside the current level (the exp needed for the
+            // level minus what is still missing to reach the cumulative total), divided by the
+            // exp needed for the current level.
+            lvProcess.fillAmount = (float)((neededExp - (lastLvExp - playerExp)) / neededExp);
+            processText.text = (neededExp - (lastLvExp - playerExp)) + "/" + neededExp;
             name.text = Model<PlayerModel>.Self.Vo.userName;
             idText.text = Model<PlayerModel>.Self.Vo.longId;
 
