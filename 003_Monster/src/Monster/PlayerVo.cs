@@ -198,8 +198,10 @@ namespace Monster
 			}
 
 			all_of_pay = getInt64 ("all_of_pay", all_of_pay);
-			// A missing guide_index resets the guide to 0.
-			Singleton<GuideMgr>.Self.GuideIndex = getInt ("guide_index", 0);
+			// A missing guide_index keeps the current guide progress.
+			if (data.ContainsKey ("guide_index")) {
+				Singleton<GuideMgr>.Self.GuideIndex = getInt ("guide_index", 0);
+			}
 
 			ext_higtrg_rate = getFloat ("ext_higtrg_rate", ext_higtrg_rate);
 			ext_attack_rate = getFloat ("ext_attack_rate", ext_attack_rate);
@@ -221,9 +223,12 @@ namespace Monster
 			sendEvent (E_Cmd.refreshRes, E_ResType.redGold, redGold);
 
 			Model<BagModel>.Self.addItem2Dict (101, gold);
-			// soul must parse as a long here or this throws. A big-number string beyond the long
-			// range fails.
-			Model<BagModel>.Self.addItem2Dict (102, long.Parse (soul));
+			// soul is added to the bag only when it parses as a long. A big-number string beyond
+			// the long range is skipped.
+			long soulNum;
+			if (long.TryParse (soul, out soulNum)) {
+				Model<BagModel>.Self.addItem2Dict (102, soulNum);
+			}
 			Model<BagModel>.Self.addItem2Dict (103, diamonds);
 			Model<BagModel>.Self.addItem2Dict (112, redGold);
 		}
