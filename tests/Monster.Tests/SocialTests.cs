@@ -309,6 +309,8 @@ namespace Monster.Tests
                 me.RankValues["joy_week"] = 300;
                 rival.RankValues["joy_week"] = 100;
                 rival.RankBefore["joy_week"] = 700;
+                string[] winners = { "rival", "second", "third", "fourth" }; // the reward tables have 3 rows
+                for (int i = 1; i < 4; i++) server.Player(winners[i]).RankBefore["joy_week"] = 700 - 100 * i;
                 GameObject city = Game.Login(server);
                 Game.Click(city, "rankBtn");
                 GameObject win = Game.Window("Rank");
@@ -327,8 +329,9 @@ namespace Monster.Tests
 
                 Game.Click(win, "bg/btnHistory");
                 Transform last = Game.Window("RankHistory").transform.Find("bg/content");
-                Game.Until(() => last.childCount == 1, "the last winners did not show");
-                Assert.Equal(new[] { "rival" }, Names(last));
+                Game.Until(() => last.childCount == 4, "the last winners did not all show");
+                Assert.Equal(winners, Names(last));
+                Assert.Equal("4", Text(last.GetChild(3).gameObject, "rankText"));
 
             }
         }

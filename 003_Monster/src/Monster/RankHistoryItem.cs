@@ -95,6 +95,11 @@ namespace Monster
                     break;
             }
 
+            if (string.IsNullOrEmpty(itemStr))
+            {
+                rewardText.text = string.Empty;
+                return;
+            }
             // Only the first reward entry is shown. Its first field is the item id and its second
             // is the amount.
             List<long[]> config = Functions.itemStr2IntList(itemStr);
