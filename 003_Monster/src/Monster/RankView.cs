@@ -29,6 +29,7 @@ namespace Monster
 
         private string type;
         private int needLoadCount;
+        private int loadVersion;
 
         protected override void Awake()
         {
@@ -88,6 +89,7 @@ namespace Monster
             }
             _rankItems.Clear();
             needLoadCount = rankList.Count;
+            loadVersion++;
 
             var tipStr = string.Empty;
             if (type == "rich")
@@ -275,16 +277,28 @@ namespace Monster
 
         private void loadAllItem(string type, List<BaseGameRankVo> rankList)
         {
+            int version = loadVersion;
+            Action<GameObject> onLoad = (o) =>
+            {
+                if (version == loadVersion)
+                {
+                    loadItemFinish(o);
+                }
+                else
+                {
+                    Destroy(o);
+                }
+            };
 
             for (int index = 0; index < rankList.Count; index++)
             {
                 if(type == "rich")
                 {
-                    Singleton<ResManager>.Self.loadPrefab("Prefab/Items/RankGoldItem", (loadItemFinish));
+                    Singleton<ResManager>.Self.loadPrefab("Prefab/Items/RankGoldItem", (onLoad));
                 }
                 else
                 {
-                    Singleton<ResManager>.Self.loadPrefab("Prefab/Items/RankItem", (loadItemFinish));
+                    Singleton<ResManager>.Self.loadPrefab("Prefab/Items/RankItem", (onLoad));
                 }
             }
 
