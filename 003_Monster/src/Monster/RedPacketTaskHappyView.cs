@@ -21,6 +21,7 @@ namespace Monster
 		private ArrayList _confList;
 		private string _taskType;
 		private int _curPage;
+		private int _loadVersion;
 
 		protected override void Awake ()
 		{
@@ -95,10 +96,18 @@ namespace Monster
 				Destroy (_itemList [i].gameObject);
 			}
 			_itemList.Clear ();
+			_loadVersion++;
+			int version = _loadVersion;
 			for (int i = 0; i < _confList.Count; i++) {
 				// Loads are asynchronous. Completion is detected by count in loadItemFinish, not
 				// by order.
-				ResManager.Self.loadPrefab ("Prefab/Items/RedPacketTaskItem", loadItemFinish);
+				ResManager.Self.loadPrefab ("Prefab/Items/RedPacketTaskItem", o => {
+					if (version == _loadVersion) {
+						loadItemFinish (o);
+					} else {
+						Destroy (o);
+					}
+				});
 			}
 		}
 
