@@ -166,19 +166,27 @@ namespace Monster
 				Destroy (_itemList [i].gameObject);
 			}
 			_itemList.Clear ();
+			loadCount++;
 			loadALlItem ();
 		}
 
 		void loadALlItem ()
 		{
+			int batch = loadCount;
 			for (int i = 0; i < _confList.Count; i++) {
-				ResManager.Self.loadPrefab ("Prefab/Items/RedPacketTaskItem", loadItemFinish);
+				ResManager.Self.loadPrefab ("Prefab/Items/RedPacketTaskItem", (o) => {
+					if (batch != loadCount) {
+						Destroy (o);
+						return;
+					}
+					loadItemFinish (o);
+				});
 			}
 		}
 
 		/// <summary>
 		/// If the page switches while loads are pending, late arrivals from the earlier request are
-		/// still counted.
+		/// discarded.
 		/// </summary>
 		void loadItemFinish (GameObject o)
 		{
