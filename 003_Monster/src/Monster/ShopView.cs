@@ -23,6 +23,9 @@ namespace Monster
         private List<ShopItem> otherItems;
         private int loadTimeIndex;
         private int currentPageIndex;
+        private bool coinLoadStarted;
+        private bool diamondLoadStarted;
+        private bool otherLoadStarted;
 
         protected override void Awake()
         {
@@ -83,7 +86,11 @@ namespace Monster
                 // the list scrolls back to the top and the entry animation replays.
                 if (coinItems.Count < Controller<ShopCtrl>.Self.ShopCoins.Count)
                 {
-                    StartCoroutine(loadCoinItem());
+                    if (!coinLoadStarted)
+                    {
+                        coinLoadStarted = true;
+                        StartCoroutine(loadCoinItem());
+                    }
                 }
                 else
                 {
@@ -96,7 +103,11 @@ namespace Monster
             {
                 if (diamondItems.Count < Controller<ShopCtrl>.Self.ShopDiamonds.Count)
                 {
-                    StartCoroutine(loadDiamondItem());
+                    if (!diamondLoadStarted)
+                    {
+                        diamondLoadStarted = true;
+                        StartCoroutine(loadDiamondItem());
+                    }
                 }
                 else
                 {
@@ -108,7 +119,11 @@ namespace Monster
             {
                 if (otherItems.Count < Controller<ShopCtrl>.Self.ShopOthers.Count)
                 {
-                    StartCoroutine(loadOtherItem());
+                    if (!otherLoadStarted)
+                    {
+                        otherLoadStarted = true;
+                        StartCoroutine(loadOtherItem());
+                    }
                 }
                 else
                 {
