@@ -119,7 +119,7 @@ namespace Monster
             else if (type == E_CountTime.bigRed)
             {
                 ActVo actVo = Model<ActModel>.Self.getData(type);
-                if (nowtime > actVo.startTime && nowtime < actVo.endTime)
+                if (actVo != null && nowtime > actVo.startTime && nowtime < actVo.endTime)
                 {
                     // Takes the first config row whose end time is still in the future. If no row
                     // qualifies, the count time stays as it was.
