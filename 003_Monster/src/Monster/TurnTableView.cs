@@ -174,8 +174,8 @@ namespace Monster {
             AnimMono ani = content.Get<AnimMono>();
             ani.setItems<TurnTableItem>(itemList);
             // Height is the number of rows times the row spacing plus 10. For example 7 items with
-            // repeatX 2 gives integer division 3 rows, so a partly filled last row is not counted.
-            content.Get<RectTransform>().sizeDelta = new Vector2(550, itemList.Count / ani.repeatX * Mathf.Abs(ani.deltaY) + 10);
+            // repeatX 2 gives 4 rows, so a partly filled last row is counted.
+            content.Get<RectTransform>().sizeDelta = new Vector2(550, Mathf.CeilToInt((float)itemList.Count / ani.repeatX) * Mathf.Abs(ani.deltaY) + 10);
             content.Get<RectTransform>().anchoredPosition = Vector2.zero;
             showItemNum();
         }
