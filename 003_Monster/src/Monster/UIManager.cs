@@ -225,7 +225,7 @@ namespace Monster
                 // With false, the confirm window sorts one above the current top, but the counter
                 // does not advance.
                 canvas.sortingOrder = increaseOrder(false);
-                addModule("PopWindow", _popConfirm.gameObject);
+                addModule("PopCancle", _popConfirm.gameObject);
             }else{
                 UIModule.OnOpenEvent += delegate (UIController ctrl)
                 {
