@@ -42,7 +42,7 @@ namespace Monster
         {
             this.dropItems = new List<int>();
             JsonData json = this.getJson("drop_items", null);
-            if (json.IsObject)
+            if (json != null && json.IsObject)
             {
                 foreach (KeyValuePair<string, JsonData> pair in json)
                 {
