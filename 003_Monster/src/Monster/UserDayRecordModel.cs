@@ -30,7 +30,7 @@ namespace Monster
         /// </summary>
         public bool isGetActivityReward(int activityVal)
         {
-            return Vo.finish_activity.ContainsKey(activityVal);
+            return Vo.finish_activity != null && Vo.finish_activity.ContainsKey(activityVal);
         }
     }
 }

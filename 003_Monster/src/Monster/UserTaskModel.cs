@@ -367,7 +367,7 @@ namespace Monster
 		/// </summary>
 		public bool isFinishDayActivityReward(int activityVal)
 		{
-			return Model<UserDayRecordModel>.Self.Vo.finish_activity.ContainsKey(activityVal);
+			return Model<UserDayRecordModel>.Self.isGetActivityReward(activityVal);
 		}
 
 		/// <summary>
