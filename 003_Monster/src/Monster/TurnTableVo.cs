@@ -22,7 +22,7 @@ namespace Monster
             // Cleared first so a reread never appends onto the previous reward text.
             this.reward = string.Empty;
             JsonData json = this.getJson("reward", null);
-            if (json.IsArray && (json.Count > 0))
+            if ((json != null) && json.IsArray && (json.Count > 0))
             {
                 for (int i = 0; i < json.Count; i++)
                 {

@@ -69,7 +69,7 @@ namespace Monster
         {
             List<UserFruitRewardDataVo> list = new List<UserFruitRewardDataVo>();
             JsonData json = this.getJson("reward", null);
-            if (json.IsArray && (json.Count > 0))
+            if ((json != null) && json.IsArray && (json.Count > 0))
             {
                 for (int i = 0; i < json.Count; i++)
                 {
@@ -86,12 +86,13 @@ namespace Monster
         }
 
         /// <summary>
-        /// Unlike the other lists here, this loop has no IsArray or null check before using Count.
+        /// Like the other lists here, this loop checks for null and IsArray before using Count.
         /// </summary>
         private List<int> getFruitViewList()
         {
             List<int> list = new List<int>();
             JsonData json = this.getJson("view", null);
+            if ((json == null) || !json.IsArray) return list;
             for (int i = 0; i < json.Count; i++)
             {
                 list.Add(int.Parse(json[i].ToString()));
