@@ -52,7 +52,7 @@ namespace Monster
         {
             List<int> list = new List<int>();
             JsonData json = this.getJson("view", null);
-            if (json.IsArray && (json.Count > 0))
+            if ((json != null) && json.IsArray && (json.Count > 0))
             {
                 for (int i = 0; i < json.Count; i++)
                 {

@@ -54,7 +54,7 @@ namespace Monster
             JsonData json = this.getJson("info", null);
             // Only the first element of the info array is read; further elements are ignored and a
             // missing array leaves info with zero fields.
-            if (json.IsArray && (json.Count > 0))
+            if ((json != null) && json.IsArray && (json.Count > 0))
             {
                 this.info.item_id = int.Parse(json[0]["item_id"].ToString());
                 this.info.count = int.Parse(json[0]["count"].ToString());
@@ -63,7 +63,7 @@ namespace Monster
             }
             this.view = new List<int>();
             JsonData viewJson = this.getJson("view", null);
-            if (viewJson.IsArray && (viewJson.Count > 0))
+            if ((viewJson != null) && viewJson.IsArray && (viewJson.Count > 0))
             {
                 for (int i = 0; i < viewJson.Count; i++)
                 {
