@@ -24,7 +24,8 @@ namespace Monster
             packet = getPacketName();
             _token = token;
             _openId = openid;
-            // Adds an UPDATE_TIME handler on each Login call, the daily relogin included.
+            // Registers the UPDATE_TIME handler; a later Login, the daily relogin included, finds it
+            // registered and adds no second one.
             onEvent((int)E_Cmd.UPDATE_TIME, updateTime);
             if (openid != null)
             {
@@ -131,6 +132,7 @@ namespace Monster
                 // At zero, logs in again with the saved token and openid, which sets a new
                 // countdown on success.
                 Boot.I.isReady = false;
+                _reLoginTime = long.MaxValue;
                 Login(_token, _openId);
                 Debug.LogError("request login again");
             }
