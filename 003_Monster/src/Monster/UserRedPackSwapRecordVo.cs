@@ -66,7 +66,7 @@ namespace Monster
 		{
 				// Ids with no entry today count as zero exchanges.
 				int _count = 0;
-				if(swap_count.ContainsKey(swapRedId))
+				if(swap_count != null && swap_count.ContainsKey(swapRedId))
 				{
 					_count = swap_count[swapRedId];
 				}
