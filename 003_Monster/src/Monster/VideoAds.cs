@@ -154,6 +154,9 @@ namespace Monster {
         }
         //腾讯广告回调
         private void viewTxCb(int ret) {
+            if (!_adsLoading) {
+                return;
+            }
             E_TxResult result = (E_TxResult)ret;
             if (result == E_TxResult.success) {
                 viewTxSuccess();

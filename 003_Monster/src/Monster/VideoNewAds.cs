@@ -49,6 +49,8 @@ namespace Monster {
             buyPetId = petId;
             _tipInfo = "今日免费购买次数用完";
             _slotID = VideoCtrl.BUY_PET_SLOT_ID; //购买宠物
+            _limitNum = Model<GameSysConfigModel>.Self.AdsBuyPetLimit.NumVal - Model<VideoModel>.Self.Vo.petVideoCount;
+            _type = 13;
         }
 
         private void viewVideos() {
@@ -134,6 +136,9 @@ namespace Monster {
         }
         //腾讯广告回调
         private void viewTxCb(int ret) {
+            if (!_adsLoading) {
+                return;
+            }
             E_TxResult result = (E_TxResult)ret;
             if (result == E_TxResult.success) {
                 viewTxSuccess();
