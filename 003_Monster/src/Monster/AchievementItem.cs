@@ -96,7 +96,7 @@ namespace Monster
 
 
         /// <summary>
-        /// Assumes obj is an AchievementItem. Equal IDs return 1, so a row never compares as equal.
+        /// Assumes obj is an AchievementItem. Equal IDs return 0.
         /// </summary>
         public int CompareTo(object obj)
         {
@@ -121,9 +121,13 @@ namespace Monster
                 }
                 else
                 {
-                    if (_id >= item._id)
+                    if (_id > item._id)
                     {
                         return 1;
+                    }
+                    else if (_id == item._id)
+                    {
+                        return 0;
                     }
                     else
                     {

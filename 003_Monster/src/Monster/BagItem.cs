@@ -7,7 +7,7 @@ using UnityEngine.UI;
 namespace Monster
 {
     /// <summary>
-    /// Bag row; sorted by sort_num ascending. Ties return 1, so equal items never compare as equal.
+    /// Bag row; sorted by sort_num ascending. Ties return 0.
     /// </summary>
     public class BagItem : MonoBehaviour,IComparable
     {
@@ -95,9 +95,13 @@ namespace Monster
         public int CompareTo(object obj)
         {
             BagItem item = obj as BagItem;
-            if (_index >= item._index)
+            if (_index > item._index)
             {
                 return 1;
+            }
+            else if (_index == item._index)
+            {
+                return 0;
             }
             else
             {

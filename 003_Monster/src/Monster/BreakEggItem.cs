@@ -51,14 +51,18 @@ namespace Monster
 		}
 
 		/// <summary>
-		/// Sorts by price ascending; it never returns 0, so equal prices have no fixed order.
+		/// Sorts by price ascending; equal prices return 0.
 		/// </summary>
 		public int CompareTo(object obj)
 		{
 			BreakEggItem last = obj as BreakEggItem;
-			if (Index >= last.Index)
+			if (Index > last.Index)
 			{
 				return 1;
+			}
+			else if (Index == last.Index)
+			{
+				return 0;
 			}
 			else
 			{

@@ -75,15 +75,18 @@ namespace Monster
         }
 
         /// <summary>
-        /// Never returns 0; equal indexes compare as 1 both ways. obj must be a non-null
-        /// DailySaleItem, or item.Index throws.
+        /// Equal indexes return 0. obj must be a non-null DailySaleItem, or item.Index throws.
         /// </summary>
         public int CompareTo(object obj)
         {
             DailySaleItem item = obj as DailySaleItem;
-            if (this.Index >= item.Index)
+            if (this.Index > item.Index)
             {
                 return 1;
+            }
+            else if (this.Index == item.Index)
+            {
+                return 0;
             }
             else
             {

@@ -116,10 +116,10 @@ namespace Monster
 				}else if(_isFinish<temp._isFinish){
 					return 1;
 				}else{
-					// Ties never return 0, so equal sort values are ordered by return value only,
-					// not by a stable rule.
-					if(_index>=temp._index){
+					if(_index>temp._index){
 						return 1;
+					}else if(_index==temp._index){
+						return 0;
 					}else{
 						return -1;
 					}

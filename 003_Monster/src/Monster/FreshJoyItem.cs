@@ -96,10 +96,13 @@ namespace Monster
 		public int CompareTo(object obj)
 		{
 			var temp = obj as FreshJoyItem;
-			// Never returns 0, so entries with the same day have no fixed order.
-			if(Index>=temp.Index)
+			if(Index>temp.Index)
 			{
 				return 1;
+			}
+			else if(Index==temp.Index)
+			{
+				return 0;
 			}
 			else
 			{

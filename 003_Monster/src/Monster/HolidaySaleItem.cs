@@ -97,13 +97,15 @@ namespace Monster
 
 
         /// <summary>
-        /// Never returns 0, so rows with equal prices have no defined order after sorting.
+        /// Rows with equal prices return 0.
         /// </summary>
         public int CompareTo(object obj)
         {
             HolidaySaleItem other = obj as HolidaySaleItem;
-            if (_index >= other._index)
+            if (_index > other._index)
                 return 1;
+            else if (_index == other._index)
+                return 0;
             else
                 return -1;
         }

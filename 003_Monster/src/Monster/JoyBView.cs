@@ -66,8 +66,10 @@ namespace Monster{
 
         public int CompareTo(object obj) {
             var item = obj as JoyBItem;
-            if (_index >= item._index) {
+            if (_index > item._index) {
                 return 1;
+            } else if (_index == item._index) {
+                return 0;
             } else {
                 return -1;
             }

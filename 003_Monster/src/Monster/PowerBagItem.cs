@@ -68,8 +68,8 @@ namespace Monster
         public int CompareTo(object obj)
         {
             PowerBagItem item = obj as PowerBagItem;
-            // Never returns 0, so equal marks have no stable order between them.
-            if (this._index >= item._index) return 1;
+            if (this._index > item._index) return 1;
+            else if (this._index == item._index) return 0;
             else return -1;
         }
     }

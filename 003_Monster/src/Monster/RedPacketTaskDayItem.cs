@@ -41,14 +41,16 @@ namespace Monster
 		}
 
 		/// <summary>
-		/// Orders items by Index. Equal indexes return 1, never 0, so the relative order of ties is
-		/// not stable.
+		/// Orders items by Index. Equal indexes return 0.
 		/// </summary>
 		public int CompareTo (object obj)
 		{
 			var obj2 = obj as RedPacketTaskDayItem;
-			if (Index >= obj2.Index) {
+			if (Index > obj2.Index) {
 				return 1;
+			}
+			if (Index == obj2.Index) {
+				return 0;
 			}
 			return -1;
 		}

@@ -105,8 +105,11 @@ namespace Monster
 			} else if (this._isFinish < obj2._isFinish) {
 				return 1;
 			}
-			if (_id >= obj2._id) {
+			if (_id > obj2._id) {
 				return 1;
+			}
+			if (_id == obj2._id) {
+				return 0;
 			}
 			return -1;
 		}

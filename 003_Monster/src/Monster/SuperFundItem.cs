@@ -51,15 +51,19 @@ namespace Monster
 
         }
         /// <summary>
-        /// Orders items by ascending rank number. It never returns 0 and assumes obj is a non-null
-        /// SuperFundItem.
+        /// Orders items by ascending rank number; equal numbers return 0. It assumes obj is a
+        /// non-null SuperFundItem.
         /// </summary>
         public int CompareTo(object obj)
         {
             SuperFundItem thisItem = obj as SuperFundItem;
-            if (_index >= thisItem._index)
+            if (_index > thisItem._index)
             {
                 return 1;
+            }
+            if (_index == thisItem._index)
+            {
+                return 0;
             }
             return -1;
         }

@@ -99,7 +99,7 @@ namespace Monster
         }
 
         /// <summary>
-        /// _isShow is 0 until refreshUI runs. Equal entries return 1 rather than 0.
+        /// _isShow is 0 until refreshUI runs. Equal entries return 0.
         /// </summary>
         public int CompareTo(object obj)
         {
@@ -110,9 +110,13 @@ namespace Monster
             }
             else if (_isShow == item._isShow)
             {
-                if (_index >= item._index)
+                if (_index > item._index)
                 {
                     return 1;
+                }
+                else if (_index == item._index)
+                {
+                    return 0;
                 }
                 else
                 {
