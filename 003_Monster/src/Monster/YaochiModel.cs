@@ -477,7 +477,7 @@ namespace Monster
                     if (bChange > 0)
                     {
                         bNum = getTargetNum(Bet5Lv + bChange);
-                        allBetNum = getAllBetNum(Bet1Lv, Bet2Lv, Bet3Lv, Bet5Lv, bNum);
+                        allBetNum = getAllBetNum(Bet1Lv, Bet2Lv, Bet3Lv, Bet4Lv, bNum);
                         if (allBetNum > currentVipCanMaxBet())
                         {
                             UIManager.Self.popTip("需要VIP" + (PlayerModel.Self.Vo.VipLv + 1) + "才能切换到下个档位");
