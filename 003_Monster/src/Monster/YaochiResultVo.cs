@@ -106,11 +106,11 @@ namespace Monster
 				}
 			}
 
-			// rewards is read as an object but indexed by position i, so entries are taken in key
-			// order.
-			if (oRewards.IsObject && oRewards.Keys.Count > 0)
+			// rewards is read as an array, or as an object indexed by position i, so entries are
+			// taken in array or key order.
+			if ((oRewards.IsArray || oRewards.IsObject) && oRewards.Count > 0)
 			{
-				for (int i = 0; i < oRewards.Keys.Count; i++)
+				for (int i = 0; i < oRewards.Count; i++)
 				{
                     YaochiResultVoRewards vo = new YaochiResultVoRewards();
                     vo.reward_gold = long.Parse(oRewards[i]["reward_gold"].ToString());
