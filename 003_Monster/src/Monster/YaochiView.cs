@@ -102,7 +102,7 @@ namespace Monster
                 // parabola through the start point, the midpoint and the end point. It needs x1,
                 // x2 and x3 to be pairwise different, otherwise the division is by zero. For
                 // example, with x1=100, x2=0 and x3=-50, nowX=0 gives y2 exactly.
-                float nowY = (nowX - x2) * (nowX - x3) / (x1 - x2) / (x1 - x3) * y1 + (nowX - x1) * (nowX - x3) / (x2 - x1) / (x2 - x3) * y2 + (nowX - x3) * (nowX - x2) / (x3 - x1) / (x3 - x2) * y3;
+                float nowY = (nowX - x2) * (nowX - x3) / (x1 - x2) / (x1 - x3) * y1 + (nowX - x1) * (nowX - x3) / (x2 - x1) / (x2 - x3) * y2 + (nowX - x1) * (nowX - x2) / (x3 - x1) / (x3 - x2) * y3;
 
                 tempPos.x = nowX;
                 tempPos.y = nowY;
