@@ -25,7 +25,7 @@ public class NoticeModel:Model<NoticeModel>
 			{
 				isNew = false;
 				elem.name = vo.name;
-				elem.content = vo.content;
+				elem.content = vo.content.Replace ("\\n", "\n");
 				break;
 			}
 		}

@@ -18,7 +18,7 @@ namespace Monster
 		{
 			base.read (data);
 			name = getStr ("name", name);
-			content = getStr ("content", content);
+			content = getStr ("content", content).Replace ("\\n", "\n");
 
 			// The Contains check keeps the same object from being added twice when it is read
 			// again.
