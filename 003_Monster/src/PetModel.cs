@@ -376,12 +376,16 @@ public class PetModel:Model<PetModel> {
 			string petId = kv.Key;
 			while (needUpdateNum > 0) {
                 seatPetTypyKeyValue = PetsFormatModel.Self.getPetFormat ();
+				int beforeNum = needUpdateNum;
 				foreach (KeyValuePair<string,string> item in seatPetTypyKeyValue) {
 					if (item.Value == string.Empty) {
 						PetsFormatModel.Self.setPetSeat (petId, int.Parse (item.Key));
 						needUpdateNum --;
 						break;
 					}
+				}
+				if (beforeNum == needUpdateNum) {
+					break;
 				}
 
 			}
