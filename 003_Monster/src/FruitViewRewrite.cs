@@ -859,6 +859,10 @@ public class FruitViewRewrite : View
 
         // Set just before doStart so its isAllowStart gate lets the queued spin through.
         isAllowStart = true;
+        if (!isAuto)
+        {
+            yield break;
+        }
 
         doStart();
     }

@@ -1272,6 +1272,10 @@ public class GoodLuckyFruitView : View
 
         // The flag is set before doStart, which otherwise refuses to start.
         isAllowStart = true;
+        if (isAuto == false)
+        {
+            yield break;
+        }
         doStart();
 
 

@@ -979,6 +979,9 @@ public class HonorFruitView : View {
 			yield return new WaitForSeconds(delayTime);
 		}
 		isAllowStart = true;
+		if (!isAuto) {
+			yield break;
+		}
 		doStart ();
 	}
 

@@ -1047,6 +1047,10 @@ public class NewFruitView : View
         }
 
         isAllowStart = true;
+        if (!isAuto)
+        {
+            yield break;
+        }
         doStart();
 
     }

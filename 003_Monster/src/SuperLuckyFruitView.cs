@@ -1027,7 +1027,7 @@ public class SuperLuckyFruitView : FrameWork.View
                 }
                 else {
                     GameSysConfigVo effectSysSetting = GameSysConfigModel.Self.CtrlEffect;
-                    if (effectSysSetting != null && effectSysSetting.NumVal < 1)
+                    if (effectSysSetting != null && effectSysSetting.NumVal < 1 && this.currentRewardView != null)
                     {
                         // This reads an effect from currentRewardView, which the shown code never
                         // assigns.
@@ -1069,6 +1069,10 @@ public class SuperLuckyFruitView : FrameWork.View
             yield return new WaitForSeconds(delayTime);
         }
         this.isAllowStart = true;
+        if (!this.isAuto)
+        {
+            yield break;
+        }
         this.doStart();
     }
 

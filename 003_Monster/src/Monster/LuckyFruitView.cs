@@ -1130,6 +1130,10 @@ namespace Monster
             }
 
             isAllowStart = true;
+            if (!isAuto)
+            {
+                yield break;
+            }
             doStart();
         }
         
