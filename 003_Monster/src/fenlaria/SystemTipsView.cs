@@ -115,13 +115,14 @@ namespace fenlaria
 
 		/// <summary>
 		/// Wraps a name and content into a one-time system notice. AddMsg(StuNoticeUnit) adds the
-		/// name colour tags again, so this content ends up with the name prefix twice.
+		/// name colour tags.
 		/// </summary>
 		public void AddMsg(object parma)
 		{
 			StuNoticeUnit msgUnit1 = (StuNoticeUnit)parma;
 			StuNoticeUnit msgUnit = new StuNoticeUnit();
-			msgUnit.content = "<color=#ffff00>" + msgUnit1.name + " : </color>" + "<color=#ffffff>" + msgUnit1.content + "</color>";
+			msgUnit.name = msgUnit1.name;
+			msgUnit.content = msgUnit1.content;
 			msgUnit.time = 1;
             msgUnit.type = E_MsgType.SYSTEM;
             
