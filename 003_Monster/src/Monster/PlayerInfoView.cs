@@ -122,9 +122,7 @@ namespace Monster
             nameField.enabled = false;
             nameField.placeholder.enabled = false;
             name.text = Controller<PlayerInfoCtrl>.Self.name;
-            // IsVerified returning true is treated as finding a banned word, and the name change
-            // is refused.
-            if (Singleton<SensitiveWordMgr>.Self.IsVerified(nameField.text))
+            if (Singleton<SensitiveWordMgr>.Self.ContainsSensitiveWord(nameField.text))
             {
                 Singleton<UIManager>.Self.popTip("修改名字包含非法字符，修改失败");
                 return;
@@ -155,7 +153,7 @@ namespace Monster
             changeSignBtn.SetActive(true);
             signField.enabled = false;
             signField.placeholder.enabled = false;
-            if (Singleton<SensitiveWordMgr>.Self.IsVerified(signField.text))
+            if (Singleton<SensitiveWordMgr>.Self.ContainsSensitiveWord(signField.text))
             {
                 Singleton<UIManager>.Self.popTip("修改的签名非法字符，修改失败");
                 return;

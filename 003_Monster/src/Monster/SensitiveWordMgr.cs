@@ -63,7 +63,7 @@ namespace Monster
         /// <summary>
         /// 文本包含敏感词时返回true（调用方据此拒绝改名、签名）
         /// </summary>
-        public bool IsVerified(string text)
+        public bool ContainsSensitiveWord(string text)
         {
             if (string.IsNullOrEmpty(text)) return false;
             foreach (string word in Words)
