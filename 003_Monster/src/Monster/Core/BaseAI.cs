@@ -883,9 +883,9 @@ namespace Monster.Core
                 return;
             }
 
-            // Despite its name this is the animation speed; while slowSpeedTime lasts both it and
-            // the move speed are raised by slowSpeedVal percent, for example 35 gives 1.35.
-            var angelSpeed = this.defaultAttackSpeed;
+            // While slowSpeedTime lasts, both the animation speed and the move speed are raised
+            // by slowSpeedVal percent, for example 35 gives 1.35.
+            var animSpeed = this.defaultAttackSpeed;
             var moveSpeed = 1f;
             if (this.slowSpeedTime > 0)
             {
@@ -893,7 +893,7 @@ namespace Monster.Core
             }
             if (this.slowSpeedTime > 0)
             {
-                angelSpeed += angelSpeed * (this.slowSpeedVal / 100);
+                animSpeed += animSpeed * (this.slowSpeedVal / 100);
                 moveSpeed += moveSpeed * (this.slowSpeedVal / 100);
             }
 
@@ -910,7 +910,7 @@ namespace Monster.Core
             }
             if (current.IsName(STATUS_ATTACK) && !isAttackFinish)
             {
-                _ani.speed = angelSpeed;
+                _ani.speed = animSpeed;
                 return;
             }
             _ani.Play(currentStatus);
@@ -919,7 +919,7 @@ namespace Monster.Core
             if (currentStatus == STATUS_ATTACK && isHero)
             {
                 isAttackFinish = false;
-                _ani.speed = angelSpeed;
+                _ani.speed = animSpeed;
                 GameAudio.BattleHeroAttack(hero_id);
 
                 string self_effect = GameConfigHeroSettings.Get(hero_id).self_effect;
