@@ -86,7 +86,7 @@ public class Battle : FrameWork.View
         {
             return;
         }
-        EventManager.dispatchFuckEvent("TRIGGER_TO_PAUSE_WAR_FUNC", null);
+        EventManager.dispatchObjectEvent("TRIGGER_TO_PAUSE_WAR_FUNC", null);
         isPuseWar = true;
         petField.IsStopTouch = true;
 
@@ -228,7 +228,7 @@ public class Battle : FrameWork.View
         {
             return;
         }
-        EventManager.dispatchFuckEvent("TRIGGER_TO_CONTINUE_WAR_FUNC", null);
+        EventManager.dispatchObjectEvent("TRIGGER_TO_CONTINUE_WAR_FUNC", null);
         isPuseWar = false;
         petField.IsStopTouch = false;
         if (!isFInish)
@@ -304,7 +304,7 @@ public class Battle : FrameWork.View
         {
             initMonster(() =>
             {
-                EventManager.dispatchFuckEvent("show_current_common_tip");
+                EventManager.dispatchObjectEvent("show_current_common_tip");
                 heroHpStatus.Clear();
                 _isWarOver = false;
                 heresFightHp.Clear();
@@ -369,7 +369,7 @@ public class Battle : FrameWork.View
 
         _initMonster(() =>
         {
-            EventManager.dispatchFuckEvent("show_current_common_tip");
+            EventManager.dispatchObjectEvent("show_current_common_tip");
             isStart = true;
             killMonsterCount = 0;
             EventManager.dispatchEvent(20009, killMonsterCount);
@@ -1964,7 +1964,7 @@ public class Battle : FrameWork.View
             // of real time. This gives the slow-motion finish.
             Time.timeScale = 0.1f;
 
-            EventManager.dispatchFuckEvent("WARFIELD_PASS");
+            EventManager.dispatchObjectEvent("WARFIELD_PASS");
             Invoke("delayReStart", 0.2f);
         }
         else

@@ -274,7 +274,7 @@ public class BattleUIModule : View
         // otherwise keep calling into this destroyed view.
         NewGameEventManager.RemoveEventListner(GameEvent.BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT, BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT);
         NewGameEventManager.RemoveEventListner(GameEvent.BATTLE_NORMAL_BOSS_COMMING, BATTLE_NORMAL_BOSS_COMMING);
-        EventManager.removeFuckEvent("show_current_common_tip", show_current_common_tip);
+        EventManager.removeObjectEvent("show_current_common_tip", show_current_common_tip);
 
         NewGameEventManager.RemoveEventListner(GameEvent.SHOW_FIGHT_BET_REWARD, SHOW_FIGHT_BET_REWARD);
 
@@ -892,9 +892,9 @@ public class BattleUIModule : View
             BATTLE_FIGHT_POWER_ENOUGH_DENY_NEXT);
         EventManager.addAction(EventID.USER_INFO_UPDATE, updateUserInfo);
         EventManager.addAction(EventID.WAR_FLY_SOUL_NUM, WarFlySoulNum);
-        EventManager.addFuckEvent(GameEvent.WARFIELD_PASS, WARFIELD_PASS);
+        EventManager.addObjectEvent(GameEvent.WARFIELD_PASS, WARFIELD_PASS);
         
-        EventManager.addFuckEvent("show_current_common_tip", show_current_common_tip);
+        EventManager.addObjectEvent("show_current_common_tip", show_current_common_tip);
         EventManager.addAction(EventID.GAME_BATTLE_DROP_BET_TEIM, GAME_BATTLE_DROP_BET_TEIM);
         EventManager.addAction(EventID.WAR_FLY_GOLD_NUM, WarFlyGoldNUM);
         EventManager.addAction(EventID.WAR_FLY_HURT_HPNUM, WAR_FLY_HURT_HPNUM);

@@ -80,12 +80,12 @@ namespace Monster.Tests
             var log = new List<string>();
             Action<object> withArgument = o => log.Add("one " + (o ?? "null"));
             Action plain = () => log.Add("plain");
-            EventManager.addFuckEvent("CORE_TEST", withArgument);
+            EventManager.addObjectEvent("CORE_TEST", withArgument);
             EventManager.addAction("CORE_TEST", plain);
 
-            EventManager.dispatchFuckEvent("CORE_TEST", 7);
+            EventManager.dispatchObjectEvent("CORE_TEST", 7);
             EventManager.dispatchEvent("CORE_TEST");
-            EventManager.removeFuckEvent("CORE_TEST", withArgument);
+            EventManager.removeObjectEvent("CORE_TEST", withArgument);
             EventManager.dispatchEvent("CORE_TEST", "x");
             Assert.Equal(new[] { "one 7", "plain", "one null", "plain", "plain" }, log);
 

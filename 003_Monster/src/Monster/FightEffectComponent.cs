@@ -56,8 +56,8 @@ namespace Monster
 
         void initEvent()
         {
-            EventManager.addFuckEvent("TRIGGER_TO_PAUSE_WAR_FUNC", callPauseGame);
-            EventManager.addFuckEvent("TRIGGER_TO_CONTINUE_WAR_FUNC", callResumeGame);
+            EventManager.addObjectEvent("TRIGGER_TO_PAUSE_WAR_FUNC", callPauseGame);
+            EventManager.addObjectEvent("TRIGGER_TO_CONTINUE_WAR_FUNC", callResumeGame);
         }
 
         public bool isAutoDestroy = true;
@@ -134,8 +134,8 @@ namespace Monster
         void OnDestroy()
         {
             GameSysUpdate.Self.removeUpdateAction(uuid);
-            EventManager.removeFuckEvent("TRIGGER_TO_PAUSE_WAR_FUNC", callPauseGame);
-            EventManager.removeFuckEvent("TRIGGER_TO_CONTINUE_WAR_FUNC", callResumeGame);
+            EventManager.removeObjectEvent("TRIGGER_TO_PAUSE_WAR_FUNC", callPauseGame);
+            EventManager.removeObjectEvent("TRIGGER_TO_CONTINUE_WAR_FUNC", callResumeGame);
         }
 
         public void setFinishCallback(string _finishEvent = "")

@@ -196,21 +196,21 @@ namespace FrameWork.Core
         /// <summary>
         /// Thin alias for addAction(string, Action&lt;object&gt;), stored in ActionHash2.
         /// </summary>
-        public static void addFuckEvent(string eventID, Action<object> eventAction)
+        public static void addObjectEvent(string eventID, Action<object> eventAction)
         {
             addAction(eventID, eventAction);
         }
 
         /// <summary>
-        /// Wraps oo in an array so that it reaches subscribers as the first parameter. This also
+        /// Wraps arg in an array so that it reaches subscribers as the first parameter. This also
         /// reaches any parameterless ActionHash1 handlers on the same ID.
         /// </summary>
-        public static void dispatchFuckEvent(string eventID, object oo = null)
+        public static void dispatchObjectEvent(string eventID, object arg = null)
         {
-            dispatchEvent(eventID, new object[] {oo});
+            dispatchEvent(eventID, new object[] {arg});
         }
 
-        public static void removeFuckEvent(string eventID, Action<object> eventAction)
+        public static void removeObjectEvent(string eventID, Action<object> eventAction)
         {
             removeAction(eventID, eventAction);
         }

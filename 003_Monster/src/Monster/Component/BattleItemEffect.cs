@@ -45,8 +45,8 @@ public class BattleItemEffect  : View {
     void initEvent(){
         EventManager.addAction ("USE_BATTLE_EFFECT_ITEM", useBattleEffectItemAtFight);
         // Pausing the war stops the icon timers in FixedUpdate.
-        EventManager.addFuckEvent ("TRIGGER_TO_PAUSE_WAR_FUNC", TRIGGER_TO_PAUSE_WAR_FUNC);
-        EventManager.addFuckEvent ("TRIGGER_TO_CONTINUE_WAR_FUNC", TRIGGER_TO_CONTINUE_WAR_FUNC);
+        EventManager.addObjectEvent ("TRIGGER_TO_PAUSE_WAR_FUNC", TRIGGER_TO_PAUSE_WAR_FUNC);
+        EventManager.addObjectEvent ("TRIGGER_TO_CONTINUE_WAR_FUNC", TRIGGER_TO_CONTINUE_WAR_FUNC);
     }
 
     protected override void OnDestroy(){
@@ -54,8 +54,8 @@ public class BattleItemEffect  : View {
         // Handlers are removed on destroy so the static event manager holds no reference to a
         // destroyed view.
         EventManager.removeAction ("USE_BATTLE_EFFECT_ITEM", useBattleEffectItemAtFight);
-        EventManager.removeFuckEvent ("TRIGGER_TO_PAUSE_WAR_FUNC", TRIGGER_TO_PAUSE_WAR_FUNC);
-        EventManager.removeFuckEvent ("TRIGGER_TO_CONTINUE_WAR_FUNC", TRIGGER_TO_CONTINUE_WAR_FUNC);
+        EventManager.removeObjectEvent ("TRIGGER_TO_PAUSE_WAR_FUNC", TRIGGER_TO_PAUSE_WAR_FUNC);
+        EventManager.removeObjectEvent ("TRIGGER_TO_CONTINUE_WAR_FUNC", TRIGGER_TO_CONTINUE_WAR_FUNC);
     }
 
     private void TRIGGER_TO_CONTINUE_WAR_FUNC(object ob){
