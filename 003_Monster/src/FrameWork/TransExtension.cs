@@ -125,7 +125,7 @@ namespace FrameWork
         /// <param name="t"></param>
         /// <param name="index">可选值为0，1，2（x，y，z）</param>
         /// <param name="value"></param>
-        public static void CLP(this Transform t, int index, float value)
+        public static void SetLocalPositionAxis(this Transform t, int index, float value)
         {
             // localPosition hands back a copy, so the axis is set on a local and written back.
             // index must be 0, 1 or 2, or the Vector3 indexer throws. Example: (1,2,3) with index
@@ -142,7 +142,7 @@ namespace FrameWork
         /// <param name="t"></param>
         /// <param name="index">可选值为0，1，2（x，y，z）</param>
         /// <param name="value"></param>
-        public static void CLR(this Transform t, int index, float value)
+        public static void SetLocalEulerAxis(this Transform t, int index, float value)
         {
             // Euler angles read back in the 0 to 360 range, so the untouched axes are written back
             // in that form; -90 reads as 270.
@@ -157,7 +157,7 @@ namespace FrameWork
         /// <param name="t"></param>
         /// <param name="index">可选值为0，1，2（x，y，z）</param>
         /// <param name="value"></param>
-        public static void CGP(this Transform t, int index, float value)
+        public static void SetPositionAxis(this Transform t, int index, float value)
         {
             Vector3 v = t.position;
             v[index] = value;
@@ -170,7 +170,7 @@ namespace FrameWork
         /// <param name="t"></param>
         /// <param name="index">可选值为0，1，2（x，y，z）</param>
         /// <param name="value"></param>
-        public static void CGR(this Transform t, int index, float value)
+        public static void SetEulerAxis(this Transform t, int index, float value)
         {
             Vector3 v = t.eulerAngles;
             v[index] = value;
@@ -221,7 +221,7 @@ namespace FrameWork
         /// <param name="t"></param>
         /// <param name="chindName"></param>
         /// <returns></returns>
-        public static Transform FCBN(this Transform t, string chindName)
+        public static Transform FindChildByName(this Transform t, string chindName)
         {
             // Depth-first in child order: each child is compared before its own subtree, and t
             // itself is never compared. The first match wins; null if none.
@@ -233,7 +233,7 @@ namespace FrameWork
                     return s;
                 }
 
-                f = FCBN(s, chindName);
+                f = FindChildByName(s, chindName);
                 if (f != null)
                 {
                     return f;
