@@ -144,13 +144,13 @@ public class BattleUIModule : View
 
     void GAME_BATTLE_DROP_BET_TEIM(object item)
     {
-        MonsterAI aai = item as MonsterAI;
+        MonsterAI monster = item as MonsterAI;
         // The bet drop item is placed at the monster's world position converted to canvas
         // coordinates. It is tracked in betDropItems so a reset or destroy can remove it.
         GameObject tobj = GameObject.Instantiate(bet_drop_item) as GameObject;
         tobj.setParent(lable_drop_soul.transform.parent);
         var c = tobj.AddComponent<GameDropItemAction>();        
-        var transformPosition = (aai.transform.position) - Vector3.zero;
+        var transformPosition = (monster.transform.position) - Vector3.zero;
         var scaler = this.GetComponent<Canvas>().gameObject.GetComponent<CanvasScaler>();
         Vector2 uiPos = Functions.WordToScenePoint(transformPosition, scaler);
         tobj.transform.localPosition = new Vector3(uiPos.x,uiPos.y,0);
@@ -621,13 +621,13 @@ public class BattleUIModule : View
                     // displayed total changes as it lands.
                     EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
-                    FrameWork.Singleton<GameResManager>.Self.loadBattleGoldLight((obx) =>
+                    FrameWork.Singleton<GameResManager>.Self.loadBattleGoldLight((light) =>
                     {
-                        obx.transform.parent =coinHeadSeat.transform;
-                        obx.transform.localPosition = Vector3.zero;
-                        obx.transform.localScale = Vector3.one;
-						obx.AddComponent<JoyUIDepth>().needIncrease=false;
-                        obx.AddComponent<FightEffectComponent>().triggerFinishAniTime = 0.6f;
+                        light.transform.parent =coinHeadSeat.transform;
+                        light.transform.localPosition = Vector3.zero;
+                        light.transform.localScale = Vector3.one;
+						light.AddComponent<JoyUIDepth>().needIncrease=false;
+                        light.AddComponent<FightEffectComponent>().triggerFinishAniTime = 0.6f;
                     });
 
 					GameObject.Destroy(ob.gameObject);
@@ -671,13 +671,13 @@ public class BattleUIModule : View
                 {
                     EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
-                    FrameWork.Singleton<GameResManager>.Self.loadBattleSOulLight((obx) =>
+                    FrameWork.Singleton<GameResManager>.Self.loadBattleSOulLight((light) =>
                     {
-                        obx.transform.parent = soulHeadSeat.transform;
-                        obx.transform.localPosition = Vector3.zero;
-                        obx.transform.localScale = Vector3.one;
-                        obx.AddComponent<JoyUIDepth>().needIncrease = false;
-                        obx.AddComponent<FightEffectComponent>().triggerFinishAniTime = 0.6f;
+                        light.transform.parent = soulHeadSeat.transform;
+                        light.transform.localPosition = Vector3.zero;
+                        light.transform.localScale = Vector3.one;
+                        light.AddComponent<JoyUIDepth>().needIncrease = false;
+                        light.AddComponent<FightEffectComponent>().triggerFinishAniTime = 0.6f;
                     });
 
                     GameObject.Destroy(ob.gameObject);
@@ -690,10 +690,10 @@ public class BattleUIModule : View
 	/// 当有灵魂飞行的时候进行调用
 	/// </summary>
 	/// <param name="obj">OBJ.</param>
-    private void WarFlySoulNum(object xxx)
+    private void WarFlySoulNum(object fighter)
     {
         //1.//灵魂 
-        var monsterAI = xxx as MonsterAI;
+        var monsterAI = fighter as MonsterAI;
         // The payload can be a MonsterAI or a PetAI. A monster shows its drop soul and also flies
         // soul to the counter. A pet shows only its sale price as floating text.
         if (monsterAI)
@@ -711,7 +711,7 @@ public class BattleUIModule : View
         }
 
         //宠物
-        var petAi = xxx as PetAI;
+        var petAi = fighter as PetAI;
         if (petAi)
         {
             var soul_label = GameObject.Instantiate(lable_drop_soul) as GameObject;
@@ -731,9 +731,9 @@ public class BattleUIModule : View
 	/// 飘 金币
 	/// </summary>
 	/// <param name="obj">OBJ.</param>
-    private void WarFlyGoldNUM(object xxx)
+    private void WarFlyGoldNUM(object monster)
     {
-        var fai = xxx as MonsterAI;
+        var fai = monster as MonsterAI;
 		// With zero or negative real spend there is no reward to show. This check also keeps the
 		// division below from dividing by zero.
 		if (fai.monsterCommonVo.rs_real_spend_gold <= 0) return;
@@ -789,10 +789,10 @@ public class BattleUIModule : View
 		flyText(gold_label.GetComponent<BattleFlyText>(), fai.transform.position,100);
 		flyToHead(fai.transform.position, fai.DropViewGold + "", 1, gold_label, fai);
     }
-    private void WAR_FLY_HURT_HPNUM(object xx)
+    private void WAR_FLY_HURT_HPNUM(object fighter)
     {
 
-		var baseInfoAi = xx as BaseFighterAI;
+		var baseInfoAi = fighter as BaseFighterAI;
 		// No damage number is shown for a fighter that is already dead.
 		if (baseInfoAi.IsDie) return;
 
@@ -1106,9 +1106,9 @@ public class BattleUIModule : View
         }
 
         //获得血条
-        var bhb = aiobj as BaseFighterAI;
+        var fighter = aiobj as BaseFighterAI;
 		// The bar is removed once the fighter's hp reaches 0, or when the object is not a fighter.
-		if (bhb == null || bhb.Hp <= 0)
+		if (fighter == null || fighter.Hp <= 0)
         {
 			Destroy(bb);
 			hpBarDic.Remove(aiobj);
@@ -1117,13 +1117,13 @@ public class BattleUIModule : View
 
         // The bar sits HpBarPosition world units above the fighter, converted to canvas
         // coordinates.
-        var hpPos1 = new Vector3(bhb.transform.position.x, bhb.transform.position.y + bhb.HpBarPosition, bhb.transform.position.z);
+        var hpPos1 = new Vector3(fighter.transform.position.x, fighter.transform.position.y + fighter.HpBarPosition, fighter.transform.position.z);
         UnityEngine.UI.CanvasScaler scaler = this.GetComponent<Canvas>().gameObject.GetComponent<CanvasScaler>();
         Vector2 hpPos = Functions.WordToScenePoint(hpPos1, scaler);
 
         bb.transform.localPosition = new Vector3(hpPos.x, hpPos.y, 0);
 
-        bb.transform.Find("process").gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = 1 * bhb.hpProcess();
+        bb.transform.Find("process").gameObject.GetComponent<UnityEngine.UI.Image>().fillAmount = 1 * fighter.hpProcess();
     }
 
     void initGate()
