@@ -920,12 +920,12 @@ namespace FrameWork
 
         public static bool equalFloat(float num1, float num2)
         {
-            float abc = num1 - num2;
-            if (abc < 0)
+            float diff = num1 - num2;
+            if (diff < 0)
             {
-                abc = -abc;
+                diff = -diff;
             }
-            return abc < PRECISION;
+            return diff < PRECISION;
         }
 
         public static DateTime getDateTime(long ms)
