@@ -269,10 +269,10 @@ namespace FrameWork
                             {
                                 cs2ds((Dictionary<int, Dictionary<string, string>>) paramList[0]);
                             }
-                            var iiFun = a as Action<int, string>;
-                            if (iiFun != null)
+                            var intStrFun = a as Action<int, string>;
+                            if (intStrFun != null)
                             {
-                                iiFun((int) paramList[0], (string)paramList[1]);
+                                intStrFun((int) paramList[0], (string)paramList[1]);
                                 return;
                             }
                         }
