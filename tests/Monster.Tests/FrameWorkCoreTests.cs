@@ -134,9 +134,9 @@ namespace Monster.Tests
             Assert.Equal(new[] { "b", "", "d" }, new[] { nine.getStr("v"), nine.getStr("w"), nine.getStr("x") });
             Assert.Same(five, RecordModel.Self.getVo<BaseVo>());
 
-            EventManager.dispatchEvent(-110003, "update_other");
+            EventManager.dispatchEvent(GameEvent.RECEIVE_DATA_SUCCESS, "update_other");
             Assert.Equal(0, RecordModel.Self.Done);
-            EventManager.dispatchEvent(-110003, "update_core_rec");
+            EventManager.dispatchEvent(GameEvent.RECEIVE_DATA_SUCCESS, "update_core_rec");
             Assert.Equal(1, RecordModel.Self.Done);
         }
 
@@ -148,7 +148,7 @@ namespace Monster.Tests
             {
                 GameContext.clearVos(); // as a logout does
                 EventManager.dispatchMsg("update_user", new Dictionary<string, string> { ["id"] = id, ["user_id"] = id, ["soul"] = "0" });
-                EventManager.dispatchEvent(-110003, "update_user");
+                EventManager.dispatchEvent(GameEvent.RECEIVE_DATA_SUCCESS, "update_user");
                 GamePlayerPrefs.SetInt("sound", int.Parse(id));
             }
             Assert.Equal(42, GamePlayerPrefs.GetInt("sound"));

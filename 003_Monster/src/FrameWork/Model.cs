@@ -29,7 +29,7 @@ namespace FrameWork
 
             // Fires when a server message block finishes; only messages this model registered for
             // in init trigger recvDataSuccess, and at most once per event.
-            onEvent(-110003, (Action<string>) (s =>
+            onEvent(Monster.GameEvent.RECEIVE_DATA_SUCCESS, (Action<string>) (s =>
             {
                 if (_msgIds == null) return;
                 for (int i = _msgIds.Length - 1; i >= 0; i--)
@@ -43,7 +43,7 @@ namespace FrameWork
             }));
             // Forwards raw command text to beforeRead before parsing, again only for commands
             // listed in _msgIds.
-            onEvent(10086, (Action<object, object>) ((o1, o2) =>
+            onEvent(Monster.GameEvent.READY_READ_DATA, (Action<object, object>) ((o1, o2) =>
             {
                 if (_msgIds == null) return;
                 var cmd = (string) o1;
