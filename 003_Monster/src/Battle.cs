@@ -286,10 +286,10 @@ public class Battle : FrameWork.View
             heroHpStatus.Clear();
             killMonsterCount = 0;
             // The weapon level is reloaded from the saved value for the current type, then
-            // broadcast on 20012 so the UI can update.
+            // broadcast on WAR_WEAPON_Level_UPDATE so the UI can update.
             currWeaponLevel = Monster.MonsterCommonModel.Self.getUserWeaponLevel(currentBattleType);
             currWeaponLevelIndex = Monster.MonsterCommonModel.Self.getWeaponLevelIndex(currWeaponLevel);
-            EventManager.dispatchEvent(20012, currWeaponLevel);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_WEAPON_Level_UPDATE, currWeaponLevel);
             heresFightHp.Clear();
             petAIList.Clear();
             heroAIList.Clear();
@@ -323,7 +323,7 @@ public class Battle : FrameWork.View
                     heroAI.setStatusIdle(false);
                 }
                 petField.IsStopTouch = false;
-                EventManager.dispatchEvent(20009, 0);
+                EventManager.dispatchEvent(FrameWork.EventID.WAR_KILL_MONSTER, 0);
                 killMonsterCount = 0;
                 heresFightHp.Clear();
                 monsterAIList.Clear();
@@ -346,7 +346,7 @@ public class Battle : FrameWork.View
         // The first weapon level always comes from the normal stage's saved level.
         currWeaponLevel = Monster.MonsterCommonModel.Self.getUserWeaponLevel("MONSTER_TYPE_NORMAL");
         currWeaponLevelIndex = Monster.MonsterCommonModel.Self.getWeaponLevelIndex(currWeaponLevel);
-        EventManager.dispatchEvent(20012, currWeaponLevel);
+        EventManager.dispatchEvent(FrameWork.EventID.WAR_WEAPON_Level_UPDATE, currWeaponLevel);
         _isWarOver = false;
         Monster.MonsterCommonModel.Self.clearVirtualGold();
         EnemyWay1 = GameObject.Find("EnemyWay1").gameObject;
@@ -372,7 +372,7 @@ public class Battle : FrameWork.View
             EventManager.dispatchObjectEvent("show_current_common_tip");
             isStart = true;
             killMonsterCount = 0;
-            EventManager.dispatchEvent(20009, killMonsterCount);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_KILL_MONSTER, killMonsterCount);
             if (null != cb)
             {
                 cb();
@@ -440,8 +440,8 @@ public class Battle : FrameWork.View
         Monster.MonsterCommonModel.Self.monsterReward(currentBattleType, null, 0, null, 0, false);
 
         Monster.NewGameEventManager.RemoveEventListner("USE_BATTLE_EFFECT_ITEM_FINISh", USE_BATTLE_EFFECT_ITEM_FINISh);
-        EventManager.removeAction(20001, currChildLevelMakeFinish);
-        EventManager.removeAction(20003, targetHurt);
+        EventManager.removeAction(FrameWork.EventID.WAR_CHILD_LEVEL_MONSTER_MAKE_FINISh, currChildLevelMakeFinish);
+        EventManager.removeAction(FrameWork.EventID.WAR_TARGET_HURT_TRIGGER, targetHurt);
         Monster.NewGameEventManager.RemoveEventListner("triggerBattleBaseHurtMulit", triggerBattleBaseHurtMulit);
         Monster.NewGameEventManager.RemoveEventListner("triggerSkillMagicEffect", triggerSkillMagicEffect);
         Monster.NewGameEventManager.RemoveEventListner("FINISH_REDA_DATA", allHttpRequestBack);
@@ -450,17 +450,17 @@ public class Battle : FrameWork.View
 		EventManager.removeAction(Monster.E_Cmd.loadScene, backTOScene);
         EventManager.removeAction(Monster.E_Cmd.WAR_TIMER_SUB, callPauseGame);
         EventManager.removeAction(Monster.E_Cmd.WAR_TIMER_ADD, callResumeGame);
-        EventManager.removeAction(-111002, callPauseGame);
-        EventManager.removeAction(-111003, callResumeGame);
+        EventManager.removeAction(Monster.GameEvent.GUIDE_PAUSE_BATTLE, callPauseGame);
+        EventManager.removeAction(Monster.GameEvent.GUIDE_RESUME_BATTLE, callResumeGame);
         EventManager.removeAction(Monster.E_Cmd.GAME_WAR_CONTINUE_NEXT_COMMAND, continueGotoNextCommand);
         EventManager.removeAction(Monster.E_Cmd.WAR_WEAPON_LEVEL_INCREMENT,incretmentWeaponLevel);
         EventManager.removeAction(Monster.E_Cmd.WAR_WEAPON_LEVEL_DICREMENT,discrementWeaponLevel);
-        EventManager.removeAction(20015, warFinish);
+        EventManager.removeAction(FrameWork.EventID.WAR_FINISh, warFinish);
         EventManager.removeAction(Monster.E_Cmd.openModule, openThisModule);
         EventManager.removeAction(Monster.E_Cmd.closeModule, closeThisModule);
         EventManager.removeAction("GAME_BATTLE_CANCEL", cancelBattle);
         EventManager.removeAction("UPDATE_PET_FIELD_VIEW", updateHeroFightData);
-        EventManager.removeAction(20017, triggerBattleSkillEvent);
+        EventManager.removeAction(FrameWork.EventID.GAME_BATTLE_TRIGGER_SKILL, triggerBattleSkillEvent);
         EventManager.removeAction("UPDATE_USER_INFO", updateHeroFightData);
         
         bulletList.Clear();
@@ -511,26 +511,26 @@ public class Battle : FrameWork.View
         Monster.NewGameEventManager.AddEventListener("FINISH_REDA_DATA", allHttpRequestBack);
         Monster.NewGameEventManager.AddEventListener("USE_BATTLE_EFFECT_ITEM_FINISh", USE_BATTLE_EFFECT_ITEM_FINISh);
         EventManager.addAction("GAME_BATTLE_CANCEL", cancelBattle);
-        EventManager.addAction(20001, currChildLevelMakeFinish);
-        EventManager.addAction(20003, targetHurt);
+        EventManager.addAction(FrameWork.EventID.WAR_CHILD_LEVEL_MONSTER_MAKE_FINISh, currChildLevelMakeFinish);
+        EventManager.addAction(FrameWork.EventID.WAR_TARGET_HURT_TRIGGER, targetHurt);
 		EventManager.addAction(Monster.E_Cmd.loadScene, backTOScene);
         EventManager.addAction(Monster.E_Cmd.WAR_TIMER_SUB, callPauseGame);
         EventManager.addAction(Monster.E_Cmd.WAR_TIMER_ADD, callResumeGame);
-        EventManager.addAction(-111002, callPauseGame);
-        EventManager.addAction(-111003, callResumeGame);
+        EventManager.addAction(Monster.GameEvent.GUIDE_PAUSE_BATTLE, callPauseGame);
+        EventManager.addAction(Monster.GameEvent.GUIDE_RESUME_BATTLE, callResumeGame);
         Monster.NewGameEventManager.AddEventListener("triggerBattleBaseHurtMulit", triggerBattleBaseHurtMulit);
         Monster.NewGameEventManager.AddEventListener("triggerSkillMagicEffect", triggerSkillMagicEffect);
         EventManager.addAction(Monster.E_Cmd.GAME_WAR_CONTINUE_NEXT_COMMAND, continueGotoNextCommand);
         EventManager.addAction(Monster.E_Cmd.WAR_WEAPON_LEVEL_INCREMENT, incretmentWeaponLevel);
         EventManager.addAction(Monster.E_Cmd.WAR_WEAPON_LEVEL_DICREMENT, discrementWeaponLevel);
-        EventManager.addAction(20015, warFinish);
+        EventManager.addAction(FrameWork.EventID.WAR_FINISh, warFinish);
         EventManager.addAction(Monster.E_Cmd.openModule, openThisModule);
         EventManager.addAction(Monster.E_Cmd.closeModule, closeThisModule);
         onEvent(Monster.E_Cmd.refreshHeroSeat, updateHeroSeat);
         EventManager.addAction("UPDATE_PET_FIELD_VIEW", updateHeroFightData);
         onEvent(Monster.E_Cmd.refreshHeroInfo, updateHeroFightData);
         EventManager.addAction("UPDATE_USER_INFO", updateHeroFightData);
-        EventManager.addAction(20017, triggerBattleSkillEvent);
+        EventManager.addAction(FrameWork.EventID.GAME_BATTLE_TRIGGER_SKILL, triggerBattleSkillEvent);
         Monster.NewGameEventManager.AddEventListener("triggerBattleBaseHurtMulit", triggerBattleBaseHurtMulit);
         onEvent(Monster.E_Cmd.refreshWeapon, refreshMaxWeapon);
 
@@ -1119,12 +1119,12 @@ public class Battle : FrameWork.View
         {
             currWeaponLevelIndex = 0;
             currWeaponLevel = 0;
-            EventManager.dispatchEvent(20012, currWeaponLevel);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_WEAPON_Level_UPDATE, currWeaponLevel);
         }
         else
         {
             currWeaponLevel = gCList[currWeaponLevelIndex].ID;
-            EventManager.dispatchEvent(20012, currWeaponLevel);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_WEAPON_Level_UPDATE, currWeaponLevel);
         }
         Monster.MonsterCommonModel.Self.saveUserWeaponLevel(currWeaponLevel,Monster.MonsterCommonModel.Self.currCommonType);
     }
@@ -1164,26 +1164,26 @@ public class Battle : FrameWork.View
         {
             currWeaponLevelIndex = 0;
             currWeaponLevel = 0;
-            EventManager.dispatchEvent(20012, currWeaponLevel);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_WEAPON_Level_UPDATE, currWeaponLevel);
         }
         else
         {
             currWeaponLevel = Monster.MonsterCommonModel.Self.getWeaponLevelCOnfList()[currWeaponLevelIndex].ID;
-            EventManager.dispatchEvent(20012, currWeaponLevel);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_WEAPON_Level_UPDATE, currWeaponLevel);
         }
         Monster.MonsterCommonModel.Self.saveUserWeaponLevel(currWeaponLevel, Monster.MonsterCommonModel.Self.currCommonType);
     }
 
     /// <summary>
     /// The weapon is set to the given level and saved for the current stage type, and the new level
-    /// is announced on 20012.
+    /// is announced on WAR_WEAPON_Level_UPDATE.
     /// </summary>
     void setToAllowWeaponLevel(int weaponLevel)
     {
         currWeaponLevel = weaponLevel;
         currWeaponLevelIndex = Monster.MonsterCommonModel.Self.getWeaponLevelIndex(currWeaponLevel);
         Monster.MonsterCommonModel.Self.saveUserWeaponLevel(currWeaponLevel, Monster.MonsterCommonModel.Self.currCommonType);
-        EventManager.dispatchEvent(20012, currWeaponLevel);
+        EventManager.dispatchEvent(FrameWork.EventID.WAR_WEAPON_Level_UPDATE, currWeaponLevel);
     }
 
     /// <summary>
@@ -1196,13 +1196,13 @@ public class Battle : FrameWork.View
         {
             currWeaponLevelIndex = currWeaponLevelIndex-1;
             currWeaponLevel = Monster.MonsterCommonModel.Self.getWeaponLevelCOnfList()[currWeaponLevelIndex].ID;
-            EventManager.dispatchEvent(20012, currWeaponLevel);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_WEAPON_Level_UPDATE, currWeaponLevel);
         }
         else
         {
             currWeaponLevel = Monster.MonsterCommonModel.Self.getMaxUserWeaponLevel();
             currWeaponLevelIndex = Monster.MonsterCommonModel.Self.getWeaponLevelIndex(currWeaponLevel);
-            EventManager.dispatchEvent(20012, currWeaponLevel);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_WEAPON_Level_UPDATE, currWeaponLevel);
         }
         Monster.MonsterCommonModel.Self.saveUserWeaponLevel(currWeaponLevel, Monster.MonsterCommonModel.Self.currCommonType);
     }
@@ -1279,7 +1279,7 @@ public class Battle : FrameWork.View
             monsterAI.setStatusDie();
             monsterAIList.Remove(monsterAI);
             killMonsterCount++;
-            EventManager.dispatchEvent(20009, killMonsterCount);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_KILL_MONSTER, killMonsterCount);
             Monster.GameAudio.playMonsterDie(AppSettings.GameConfigMonsterSettings.Get(monsterAI.monster_id).type);
             return;
         }
@@ -1294,7 +1294,7 @@ public class Battle : FrameWork.View
         if (monsterAI.monsterCommonVo.drop_soul != "0")
         {
             dropSoulQueue.Add(monsterAI.transform.localPosition);
-            EventManager.dispatchEvent(20013, monsterAI);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_FLY_SOUL_NUM, monsterAI);
         }
 
         // Monsters with kowing 403 and 605 only get a virtual reward when the level is above 0 and
@@ -1335,7 +1335,7 @@ public class Battle : FrameWork.View
                 playMaxDropGoldAni(monsterAI.transform.position, monsterAI.transform.parent);
             }
             Monster.GameAudio.dropGold();
-            EventManager.dispatchEvent(20014, monsterAI);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_FLY_GOLD_NUM, monsterAI);
         }
         Monster.MonsterCommonModel.Self.monsterReward(currentBattleType, monsterAI.monsterCommonVo, time, null, 0, false);
         // A monster carrying a bet drop item drops it on the HUD and claims it for the bet wheel.
@@ -1363,7 +1363,7 @@ public class Battle : FrameWork.View
         }
         monsterAIList.Remove(monsterAI);
         killMonsterCount++;
-        EventManager.dispatchEvent(20009, killMonsterCount);
+        EventManager.dispatchEvent(FrameWork.EventID.WAR_KILL_MONSTER, killMonsterCount);
 
         // Children of a relive monster are built at once with this kill's level, and skip the
         // one-per-tick spawn queue. That way they get a defaultDieWeaponLevel other than -1.
@@ -1670,13 +1670,13 @@ public class Battle : FrameWork.View
 
         if (baseAI.Hp <= 0 && !baseAI.IsDie)
         {
-            // An NPC dying means the stage is lost, reported with 20015 false.
+            // An NPC dying means the stage is lost, reported with WAR_FINISh false.
             if (baseAI.IsHero || baseAI.IsNpc)
             {
                 heroDie(baseAI);
                 if (baseAI.IsNpc)
                 {
-                    EventManager.dispatchEvent(20015, false);
+                    EventManager.dispatchEvent(FrameWork.EventID.WAR_FINISh, false);
                 }
             }
             else
@@ -1754,11 +1754,11 @@ public class Battle : FrameWork.View
                 List<Monster.MonsterCommonVo> dataList = Monster.MonsterCommonModel.Self.getCurrMonster(curr_child_level, curr_second);
                 foreach (Monster.MonsterCommonVo vo in dataList)
                 {
-                    // The last monster of a child level raises 20001, which moves
+                    // The last monster of a child level raises WAR_CHILD_LEVEL_MONSTER_MAKE_FINISh, which moves
                     // currChildLevelMakeFinish to the next level.
                     if (vo.is_child_level_last == 1)
                     {
-                        EventManager.dispatchEvent(20001, vo.child_level);
+                        EventManager.dispatchEvent(FrameWork.EventID.WAR_CHILD_LEVEL_MONSTER_MAKE_FINISh, vo.child_level);
                     }
 
                     // The boss announcement fires once per stage. isBossCOmming is reset only in
@@ -1916,7 +1916,7 @@ public class Battle : FrameWork.View
         if (battleField.npcAi != null && battleField.npcAi.IsDie)
         {
             Monster.MonsterCommonModel.Self.monsterReward(currentBattleType, null, 0, null, 0, false); // reward
-            EventManager.dispatchEvent(20015, false);
+            EventManager.dispatchEvent(FrameWork.EventID.WAR_FINISh, false);
         }
         if (currentBattleType == "MONSTER_TYPE_RED" || currentBattleType == "MONSTER_TYPE_HIGHT")
         {
@@ -1937,7 +1937,7 @@ public class Battle : FrameWork.View
                 {
                     isTriggerFinish = true;
                     Monster.MonsterCommonModel.Self.monsterReward(currentBattleType, null, 0, null, 0, false); // reward
-                    EventManager.dispatchEvent(20015, true);
+                    EventManager.dispatchEvent(FrameWork.EventID.WAR_FINISh, true);
                 }
                 // Returning true skips every actor and spawn update for this tick.
                 return true;
