@@ -391,8 +391,8 @@ public class BattleBullet : MonoBehaviour {
                 }, bulletHurtName);
             }
 
-			// The hit is reported by event 20003 with this shot as its argument.
-			FrameWork.Core.EventManager.dispatchEvent(20003, new object[]{this});
+			// The hit is reported by WAR_TARGET_HURT_TRIGGER with this shot as its argument.
+			FrameWork.Core.EventManager.dispatchEvent(EventID.WAR_TARGET_HURT_TRIGGER, new object[]{this});
 
             if (isMonster)
             {

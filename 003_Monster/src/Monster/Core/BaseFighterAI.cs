@@ -302,7 +302,7 @@ namespace Monster.Core
 				// This event goes out directly only when no delayed hit was queued. That never
 				// happens for a hero or monster, because each adds at least one entry.
 				if (delayRealHurt.Count <= 0) {
-					EventManager.dispatchEvent (20017, new object[1]{ _battleData });
+					EventManager.dispatchEvent (EventID.GAME_BATTLE_TRIGGER_SKILL, new object[1]{ _battleData });
 				}
 		}
 		//--------------------------------------------------------------------------
@@ -397,7 +397,7 @@ namespace Monster.Core
 					// together, they resolve one per frame.
 					this.delayRealHurt.RemoveAt (removeList [0]);
 					removeList.RemoveAt (0);
-						EventManager.dispatchEvent (20017, new object[]{ _battleData });
+						EventManager.dispatchEvent (EventID.GAME_BATTLE_TRIGGER_SKILL, new object[]{ _battleData });
 
 				}
 			}
@@ -452,7 +452,7 @@ namespace Monster.Core
 			}
 
 			//-------------------------------
-			EventManager.dispatchEvent(20004, new object[]{ this });
+			EventManager.dispatchEvent(EventID.WAR_UPDATE_HP_BAR, new object[]{ this });
 
 			base.update ();
 			checkMove();
@@ -566,7 +566,7 @@ namespace Monster.Core
 					} );
 			} else if (IsHero) {
 				//英雄被击杀了，发送事件
-				EventManager.dispatchEvent(-113000, new object[]{ this.hero_id });
+				EventManager.dispatchEvent(GameEvent.HERO_DIE, new object[]{ this.hero_id });
 			}
 		}
 
@@ -646,8 +646,8 @@ namespace Monster.Core
 			_battleData.hp -= Mathf.Abs (float.Parse (attack_power.ToString ()));
 			isGetSuperAtk = isHight;
 			getHurtPower=(int) Mathf.Abs (float.Parse (attack_power.ToString ()));
-			EventManager.dispatchEvent(20010, new object[]{ this });
-			EventManager.dispatchEvent(20004, new object[]{ this });
+			EventManager.dispatchEvent(EventID.WAR_FLY_HURT_HPNUM, new object[]{ this });
+			EventManager.dispatchEvent(EventID.WAR_UPDATE_HP_BAR, new object[]{ this });
 
 			//受伤效果
 			if (hurtEffect != string.Empty) {
@@ -675,7 +675,7 @@ namespace Monster.Core
 		public void attack (GameObject obj)
 		{
 
-			EventManager.dispatchEvent (20003, new object[]{ this });
+			EventManager.dispatchEvent (EventID.WAR_TARGET_HURT_TRIGGER, new object[]{ this });
 			if (isHero) {
 				//播放攻击音效
 				Singleton<AudioManager>.Self.playAttackAudio(hero_id);
