@@ -84,7 +84,7 @@ namespace Monster
             {
                 // Adds back the realGold that was subtracted when the round started.
                 Model<MonsterCommonModel>.Self.VirtualAddGold += realGold;
-                FrameWork.Core.EventManager.dispatchEvent(30001, new object[0]);
+                FrameWork.Core.EventManager.dispatchEvent(EventID.USER_INFO_UPDATE, new object[0]);
 
                 delayTime = 1f;
                 isRuning = false;

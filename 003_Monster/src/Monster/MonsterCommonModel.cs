@@ -565,10 +565,10 @@ namespace  Monster
 				tempKillDatas.Add(data);
 			}
 			killDatas.Clear();
-			// Clears the field right away so the view, refreshed by event 30001, shows no monsters
+			// Clears the field right away so the view, refreshed by USER_INFO_UPDATE, shows no monsters
 			// while the new batch is loading.
 			BaseVos.Clear();
-			EventManager.dispatchEvent(30001);
+			EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 			
 			long all_of_get_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_get_gold;
 			long all_of_spend_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_spend_gold;
@@ -581,7 +581,7 @@ namespace  Monster
 
 			rate = rate * 100;
 			sendMsg("Index/Common/commondata_hight", () => {
-				EventManager.dispatchEvent(30001);
+				EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 				if ( callback != null )
 				{
 					callback();
@@ -602,7 +602,7 @@ namespace  Monster
 			}
 			killDatas.Clear();
 
-			EventManager.dispatchEvent(30001);
+			EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
 
 			long all_of_get_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_get_gold;
@@ -614,7 +614,7 @@ namespace  Monster
 			clearVirtualGold();
 			sendMsg("Index/Common/commondata_red", () => {			
 
-				EventManager.dispatchEvent(30001);
+				EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 				if (callback != null)
 				{
 					callback();
@@ -665,7 +665,7 @@ namespace  Monster
 				tempKillDatas.Add(data);
 			}
 			killDatas.Clear();
-			EventManager.dispatchEvent(30001);
+			EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 			// The seat is freed locally before the server confirms the sale.
 			PetsFormatModel.Self.deletePetSeat(seat);
 			
@@ -680,7 +680,7 @@ namespace  Monster
 			clearVirtualGold();
 			sendMsg("Index/Pet/sale", () => {
 		
-				EventManager.dispatchEvent(30001);
+				EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 				if ( act != null )
 				{
 					act();
@@ -700,7 +700,7 @@ namespace  Monster
 			}
 			killDatas.Clear();
 			
-			EventManager.dispatchEvent(30001);
+			EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
 			long all_of_get_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_get_gold;
 			long all_of_spend_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_spend_gold;
@@ -714,7 +714,7 @@ namespace  Monster
 			// and a tip is shown.
 			sendMsg("Index/Common/redpack", (bool isErr) =>
 			{
-				EventManager.dispatchEvent(30001);
+				EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 				if ( act != null )
 				{
 					act();
@@ -745,7 +745,7 @@ namespace  Monster
 				tempKillDatas.Add(data);
 			}
 			killDatas.Clear();
-			EventManager.dispatchEvent(30001);
+			EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
 			long all_of_get_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_get_gold;
 			long all_of_spend_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_spend_gold;
@@ -756,7 +756,7 @@ namespace  Monster
 			clearVirtualGold();
 			sendMsg("Index/Hero/upequip", () =>
 			{
-				EventManager.dispatchEvent(30001);
+				EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 				if ( cb != null )
 				{
 					cb();
@@ -776,7 +776,7 @@ namespace  Monster
 			}
 			killDatas.Clear();
 			
-			EventManager.dispatchEvent(30001);
+			EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
 			long all_of_get_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_get_gold;
 			long all_of_spend_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_spend_gold;
@@ -786,7 +786,7 @@ namespace  Monster
 			clearVirtualGold();
 			sendMsg("Index/Hero/strong", () =>
 			{
-				EventManager.dispatchEvent(30001);
+				EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 				if ( cb != null )
 				{
 					cb();
@@ -811,7 +811,7 @@ namespace  Monster
 			}
 			killDatas.Clear();
 
-			EventManager.dispatchEvent(30001);
+			EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
 			long all_of_get_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_get_gold;
 			long all_of_spend_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_spend_gold;
@@ -846,7 +846,7 @@ namespace  Monster
 				tempKillDatas.Add(data);
 			}
 			killDatas.Clear();
-			EventManager.dispatchEvent(30001);
+			EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
 			long all_of_get_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_get_gold;
 			long all_of_spend_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_spend_gold;
@@ -858,7 +858,7 @@ namespace  Monster
 			sendMsg("Index/Pet/buy", () =>
 			{
 				
-				EventManager.dispatchEvent(30001);
+				EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 				if ( cb != null )
 				{
 					cb();
@@ -897,7 +897,7 @@ namespace  Monster
 
 			killDatas.Clear();
 
-			EventManager.dispatchEvent(30001);
+			EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
 			long all_of_get_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_get_gold;
 			long all_of_spend_gold = FrameWork.Model<UserCommonRcdInfoModel>.Self.Vo.all_of_spend_gold;
@@ -910,7 +910,7 @@ namespace  Monster
 			sendMsg("Index/Common/reward", () =>
             {
                 
-				EventManager.dispatchEvent(30001);
+				EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
 
 				if ( callback != null )
 				{

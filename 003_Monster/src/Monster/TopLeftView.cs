@@ -17,8 +17,8 @@ namespace Monster {
         public override void open() {
             base.open();
             refresh();
-            // Event 30001 and the icon and frame events all trigger a full redraw.
-            onEvent(30001, refresh);
+            // USER_INFO_UPDATE and the icon and frame events all trigger a full redraw.
+            onEvent(EventID.USER_INFO_UPDATE, refresh);
             onEvent(E_Cmd.refreshIcon, refresh);
             onEvent(E_Cmd.refreshFrame, refresh);
             // Preview selections redraw only the avatar or the frame.

@@ -38,7 +38,7 @@ namespace Monster
         /// </summary>
         void Start()
         {
-            onEvent(30001, refreshAllItem);
+            onEvent(EventID.USER_INFO_UPDATE, refreshAllItem);
             itemList = new List<WeaponRateItem>();
             loadTimeIndex = Timer.create(delegate
             {

@@ -95,7 +95,7 @@ namespace Monster.Core
             Battle.currSpendGold += (int)(monsterCommonVo.base_consume_gold * weaponLevel);
             Model<UserCommonRcdInfoModel>.Self.updateEvent();
             // Runs after both models are updated so listeners read the new totals.
-            EventManager.dispatchEvent(30001);
+            EventManager.dispatchEvent(EventID.USER_INFO_UPDATE);
             // Records the gross drop before tax, or 0 when no reward rolled.
             lastGetGoldNum = dropGold;
         }
