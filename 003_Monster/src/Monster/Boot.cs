@@ -470,7 +470,7 @@ namespace Monster
         }
         #endregion
         /// <summary>
-        /// Recomputes one badge, dispatches it as event -112000 with the flag and its state, and
+        /// Recomputes one badge, dispatches it as CTRL_RED_POINT with the flag and its state, and
         /// returns that state. The compound flags redTask and redTaskSF call this method for their
         /// parts, so each part dispatches its own event as well as the combined one.
         /// </summary>
@@ -485,7 +485,7 @@ namespace Monster
                 var time = Model<MonsterStoveModel>.Self.Vo.getCoinTime;
                 if (time + Model<MonsterStoveModel>.Self.getTime < GameContext.getServerTime())
                 {
-                    EventManager.dispatchEvent(-112000, E_NewFlag.monsterStove, true);
+                    EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.monsterStove, true);
                 }
             }
             else if (flag == E_NewFlag.achievement)
@@ -498,7 +498,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(flag, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.achievement, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.achievement, isNew);
             }
             else if (flag == E_NewFlag.dailyTask)
             {
@@ -536,7 +536,7 @@ namespace Monster
                         }
                     }
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.dailyTask, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.dailyTask, isNew);
             }
             else if (flag == E_NewFlag.redTaskCharge)
             {
@@ -549,7 +549,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.redTaskCharge, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.redTaskCharge, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.redTaskCharge, isNew);
             }
             else if (flag == E_NewFlag.redTaskDay)
             {
@@ -560,7 +560,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.redTaskDay, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.redTaskDay, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.redTaskDay, isNew);
             }
             else if (flag == E_NewFlag.redTaskMonth)
             {
@@ -571,7 +571,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.redTaskMonth, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.redTaskMonth, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.redTaskMonth, isNew);
             }
             else if (flag == E_NewFlag.luckTaskDay)
             {
@@ -582,7 +582,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.luckTaskDay, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.luckTaskDay, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.luckTaskDay, isNew);
             }
             else if (flag == E_NewFlag.luckTaskMonth)
             {
@@ -593,7 +593,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.luckTaskMonth, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.luckTaskMonth, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.luckTaskMonth, isNew);
             }
             else if (flag == E_NewFlag.honorTaskDay)
             {
@@ -604,7 +604,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.honorTaskDay, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.honorTaskDay, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.honorTaskDay, isNew);
             }
             else if (flag == E_NewFlag.honorTaskMonth)
             {
@@ -615,7 +615,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.honorTaskMonth, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.honorTaskMonth, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.honorTaskMonth, isNew);
             }
             else if (flag == E_NewFlag.superDay)
             {
@@ -626,7 +626,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.superDay, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.superDay, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.superDay, isNew);
             }
             else if (flag == E_NewFlag.superMonth)
             {
@@ -637,7 +637,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.superMonth, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.superMonth, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.superMonth, isNew);
             }
             else if (flag == E_NewFlag.redTaskDayShuangfang)
             {
@@ -648,7 +648,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.redTaskDayShuangfang, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.redTaskDayShuangfang, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.redTaskDayShuangfang, isNew);
             }
             else if (flag == E_NewFlag.redTaskMonthShuangfang)
             {
@@ -659,7 +659,7 @@ namespace Monster
                     isNew = Model<UserTaskModel>.Self.checkFinish(E_NewFlag.redTaskMonthShuangfang, id);
                     if (isNew) break;
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.redTaskMonthShuangfang, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.redTaskMonthShuangfang, isNew);
             }
             else if (flag == E_NewFlag.redTask)
             {
@@ -684,7 +684,7 @@ namespace Monster
                 {
                     isNew = checkNew(E_NewFlag.redTaskCharge);
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.redTask, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.redTask, isNew);
             }
             else if (flag == E_NewFlag.redTaskSF)
             {
@@ -693,7 +693,7 @@ namespace Monster
                 {
                     isNew = checkNew(E_NewFlag.redTaskMonthShuangfang);
                 }
-                EventManager.dispatchEvent(-112000, E_NewFlag.redTaskSF, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.redTaskSF, isNew);
             }
             else if (flag == E_NewFlag.freshJoy)
             {
@@ -704,7 +704,7 @@ namespace Monster
                 // A task counts as new only when it is finished and its reward has not yet been
                 // taken.
                 isNew = !info.isGetReward && info.isFinish;
-                EventManager.dispatchEvent(-112000, E_NewFlag.freshJoy, isNew);
+                EventManager.dispatchEvent(GameEvent.CTRL_RED_POINT, E_NewFlag.freshJoy, isNew);
             }
             return isNew;
         }

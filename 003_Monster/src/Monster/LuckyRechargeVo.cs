@@ -59,7 +59,7 @@ namespace Monster
 			// against 2 rewarded.
 			bool hasFinish = Model<LuckyRechargeModel>.Self.finishItems.Count > Model<LuckyRechargeModel>.Self.rewardItems.Count;
 
-			sendEvent (-112000, E_NewFlag.luckyRecharge,hasFinish);
+			sendEvent (GameEvent.CTRL_RED_POINT, E_NewFlag.luckyRecharge,hasFinish);
 		}
 	}
 }
