@@ -19,7 +19,7 @@ using UnityEngine.Events;
 
 public class FruitViewRewrite : View
 {
-    private const int START_GAME_EVENT = -110000;
+    private const int START_GAME_EVENT = GameEvent.TOUCH_LONG_PRESS;
 
     public Text UserVipText;                                    //vip
     public Text UserNameText;                                   //用户数据

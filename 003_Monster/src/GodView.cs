@@ -457,7 +457,7 @@ public class GodView : View
         onMsg("GAME_GOD_SHOW_NEXT_REWARD_RESULT",
             new Action<int>(GAME_GOD_SHOW_NEXT_REWARD_RESULT));
 
-        onEvent(-110000, startGame);
+        onEvent(GameEvent.TOUCH_LONG_PRESS, startGame);
 
         EventManager.addAction("GAME_GOD_CANCLE_AUTO", GAME_GOD_CANCLE_AUTO);
         EventManager.addAction("GOD_FINISH_ALL_ANI", GOD_FINISH_ALL_ANI);

@@ -31,8 +31,8 @@ public class HappyJoyView : View {
     }
     void Start() {
         // Sends the stored selection so the view draws with the last tier and page.
-        sendEvent(-110002, E_Cmd.selectHappyJoyIndex, Controller<HappyJoyCtrl>.Self.CurrentIndex);
-        sendEvent(-110002, E_Cmd.selectHappyJoyPage, Controller<HappyJoyCtrl>.Self.CurrentPage);
+        sendEvent(GameEvent.ACTIVE_TAB, E_Cmd.selectHappyJoyIndex, Controller<HappyJoyCtrl>.Self.CurrentIndex);
+        sendEvent(GameEvent.ACTIVE_TAB, E_Cmd.selectHappyJoyPage, Controller<HappyJoyCtrl>.Self.CurrentPage);
         initView();
         loadTimeIndex=Timer.create(() => {
             leftAnim.enabled = true;

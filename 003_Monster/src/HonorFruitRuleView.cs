@@ -32,7 +32,7 @@ public class HonorFruitRuleView : View
     {
         // Asks for page 3 on open; showPage reacts only when the type argument is the string "3".
         sendEvent(E_Cmd.OPEN_FRUIT_GUIDE_PAGE, 3, "3");
-        sendEvent(-110002, E_Cmd.OPEN_FRUIT_GUIDE_PAGE, 3);
+        sendEvent(GameEvent.ACTIVE_TAB, E_Cmd.OPEN_FRUIT_GUIDE_PAGE, 3);
     }
 
     private void initEvent()

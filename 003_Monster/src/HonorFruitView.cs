@@ -485,7 +485,7 @@ public class HonorFruitView : View {
 
 	void initEvent()
 	{
-		onEvent (-110000, startGame);
+		onEvent (GameEvent.TOUCH_LONG_PRESS, startGame);
 		onEvent (E_Cmd.GREENFRUIT_REFRESH_RED_PROCESS, updataGoldRank);
 
 		Core.EventManager.addAction ("HIDDEN_REWARD_EFFECT", HIDDEN_REWARD_EFFECT);

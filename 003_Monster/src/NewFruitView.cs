@@ -476,7 +476,7 @@ public class NewFruitView : View
 
     void initEvent()
     {
-        onEvent(-110000, startGame);
+        onEvent(GameEvent.TOUCH_LONG_PRESS, startGame);
         EventManager.addAction(E_Cmd.FRUIT_CLOSE, FRUIT_CLOSE);
         EventManager.addAction("USER_COIN_C2S_AskSave", USER_COIN_C2S_AskSave);
         EventManager.addAction(E_Cmd.FRUIT_CARD_TURN_FINISH, FRUIT_CARD_TURN_FINISH);

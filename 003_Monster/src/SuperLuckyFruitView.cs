@@ -461,7 +461,7 @@ public class SuperLuckyFruitView : FrameWork.View
 
     private void initEvent()
     {
-        onEvent(-110000, new System.Action<object, object>(startGame));
+        onEvent(GameEvent.TOUCH_LONG_PRESS, new System.Action<object, object>(startGame));
 
         EventManager.addAction(E_Cmd.FRUIT_CLOSE, new System.Action<object>(this.FRUIT_CLOSE));
         EventManager.addAction("USER_COIN_C2S_AskSave", new System.Action(this.USER_COIN_C2S_AskSave));

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Monster.Tests
 {
-    /// <summary>A long press on a slot's start button (ClickEvent sends E_Cmd.sendKeep) reaches Fruit2Ctrl (listens on -110000).</summary>
+    /// <summary>A long press on a slot's start button (ClickEvent sends E_Cmd.sendKeep) reaches Fruit2Ctrl (listens on GameEvent.TOUCH_LONG_PRESS).</summary>
     public class LongPressTests : ServerTest
     {
         public LongPressTests()

@@ -113,7 +113,7 @@ namespace Monster
         {
             onEvent(E_Cmd.GREENFRUIT_CHANGE_LINE_COUNT, changeLineCount);
             onEvent(E_Cmd.GREENFRUIT_CHANGE_LINE_LV, changeLineLv);
-            onEvent(-110000, startPlay);
+            onEvent(GameEvent.TOUCH_LONG_PRESS, startPlay);
             onEvent(E_Cmd.GREENFRUIT_CANCEL_AUTO, cancelAuto);
         }
 

@@ -161,7 +161,7 @@ namespace Monster
             onEvent(E_Cmd.GREENFRUIT_CHANGE_LINE_LV, changeLineLv);
 
             //开始按钮
-            onEvent(-110000, startPlay);
+            onEvent(GameEvent.TOUCH_LONG_PRESS, startPlay);
 
             //取消自动
             onEvent(E_Cmd.GREENFRUIT_CANCEL_AUTO, cancelAuto);

@@ -528,7 +528,7 @@ namespace Monster
         private void initEvent()
         {
             // The start command arrives as (bool isAuto, E_Cmd). See startGame.
-            onEvent(-110000, startGame);
+            onEvent(GameEvent.TOUCH_LONG_PRESS, startGame);
             onEvent(E_Cmd.GREENFRUIT_REFRESH_RED_PROCESS, () => updataGoldRank());
             EventManager.addAction("HIDDEN_REWARD_EFFECT",HIDDEN_REWARD_EFFECT);
             EventManager.addAction(E_Cmd.FRUIT_CLOSE, FRUIT_CLOSE);

@@ -88,10 +88,10 @@ namespace Monster
             onEvent(E_Cmd.GREENFRUIT_REFRESH_RED_PROCESS, updataGoldRank);
             onEvent(E_Cmd.MAGICTREE_START, startRun);
             onEvent(E_Cmd.MAGICTREE_CANCEL_AUTO, cancelAuto);
-            onEvent(-110000, startAutoPlay);
+            onEvent(GameEvent.TOUCH_LONG_PRESS, startAutoPlay);
             EventManager.addAction("HIDDEN_REWARD_EFFECT", closeCurrent);
             EventManager.addAction("GAME_PAYFINISH", payFinish);
-            onEvent(-110001, () =>
+            onEvent(GameEvent.TOUCH_LONG_UP, () =>
             {
                 return;
             });

@@ -53,7 +53,7 @@ namespace Monster
 					sizefi.enabled = true;
 				}
 
-				sendEvent (-110002, E_Cmd.showNoticeContent, 0);
+				sendEvent (GameEvent.ACTIVE_TAB, E_Cmd.showNoticeContent, 0);
 			}, 0.15f);
 		}
 

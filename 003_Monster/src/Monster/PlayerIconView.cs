@@ -13,7 +13,7 @@ namespace Monster
         /// <summary>
         /// Passed as the first argument of every sendEvent call in this view.
         /// </summary>
-        private const int RelayEventCmd = -110002;
+        private const int RelayEventCmd = GameEvent.ACTIVE_TAB;
 
         public GameObject infoPage;
         public GameObject iconPage;

@@ -44,7 +44,7 @@ namespace Monster
 
             // Shows the controller's current page right away. A timer repeats the call after 0.15s
             // as a second request.
-            sendEvent(-110002, E_Cmd.showShopPage, Controller<ShopCtrl>.Self.curPage);
+            sendEvent(GameEvent.ACTIVE_TAB, E_Cmd.showShopPage, Controller<ShopCtrl>.Self.curPage);
 
             // The handle is kept so OnDestroy can cancel the delayed call if the view closes
             // first.

@@ -65,7 +65,7 @@ namespace Monster
 					sendEvent(E_Cmd.showInfoPage,new object[]{2});
 					// A second showInfoPage with a leading target code, sent next to the plain
 					// event, so both kinds of listener switch to page 2.
-					sendEvent(-110002,E_Cmd.showInfoPage,2);
+					sendEvent(GameEvent.ACTIVE_TAB,E_Cmd.showInfoPage,2);
 					break;
 				}
 			case "104":{

@@ -155,11 +155,11 @@ namespace Monster
             onEvent(E_Cmd.YAOCHI_START, startRun);
             onEvent(E_Cmd.YAOCHI_CANCEL_AUTO, cancelAuto);
             /*自动转动回调*/
-            onEvent(-110000, startAutoPlay);
+            onEvent(GameEvent.TOUCH_LONG_PRESS, startAutoPlay);
             EventManager.addAction(GameEvent.GAME_PAYFINISH, payFinish);
             onEvent(E_Cmd.openModule, openThisModule);
             onEvent(E_Cmd.closeModule, closeThisModule);
-            onEvent(-110001, delegate () { return; });
+            onEvent(GameEvent.TOUCH_LONG_UP, delegate () { return; });
             onEvent(E_Cmd.AUTO_CLOSE_REWARD_EFFECT, onEffectClose);
             onEvent(E_Cmd.CLOSE_REWARD_EFFECT, onEffectClose);
         }
