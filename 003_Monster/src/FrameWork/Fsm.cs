@@ -182,18 +182,18 @@ namespace FrameWork
 
         public void enter()
         {
-            // Events 10, 11 and 12 are dispatched with the object ID and the state as parameters;
+            // ENTER_STATE, EXIT_STATE and EXECUTE_STATE are dispatched with the object ID and the state as parameters;
             // delegate subscribers receive only the object ID.
-            sendEvent(10);
+            sendEvent(EventID.ENTER_STATE);
         }
 
         public void exit()
         {
-            sendEvent(11);
+            sendEvent(EventID.EXIT_STATE);
         }
         public void execute()
         {
-            sendEvent(12);
+            sendEvent(EventID.EXECUTE_STATE);
         }
 
         private void sendEvent(int eventID)
