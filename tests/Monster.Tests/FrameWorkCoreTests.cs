@@ -102,7 +102,7 @@ namespace Monster.Tests
         {
             PlayerLoop.Reset();
             int plain = 0, cancelled = 0, paused = 0, ticks = 0, now = 0;
-            EventManager.addAction(-5, o => ticks++);
+            EventManager.addAction(EventID.PASS_ONE_SECOND, o => ticks++);
             Assert.Equal(0, Timer.create(() => now++, 0f));
             Timer.create(() => plain++, 1f);
             Timer.cancle(Timer.create(() => cancelled++, 1f));

@@ -363,13 +363,13 @@ namespace FrameWork
                 updateTime(timeList2);
             }
 
-            // Uses scaled frame time and carries any remainder over. It raises int event -5 about
+            // Uses scaled frame time and carries any remainder over. It raises PASS_ONE_SECOND about
             // once per second of game time.
             _timeCounter += Time.deltaTime;
             if (_timeCounter >= 1f)
             {
                 _timeCounter -= 1f;
-                EventManager.dispatchEvent(-5);
+                EventManager.dispatchEvent(EventID.PASS_ONE_SECOND);
             }
         }
 

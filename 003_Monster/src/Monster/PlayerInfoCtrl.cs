@@ -37,8 +37,8 @@ namespace Monster
                 // int.Parse throws if avatarBorder is non-empty but not a number.
                 currentFrameIndex = int.Parse(Model<PlayerModel>.Self.Vo.avatarBorder);
             }
-            // Each time event -5 fires, the resend countdown goes down by one.
-            onEvent(-5, countDownTxt);
+            // Each time PASS_ONE_SECOND fires, the resend countdown goes down by one.
+            onEvent(EventID.PASS_ONE_SECOND, countDownTxt);
         }
 
         public PlayerInfoView MyView

@@ -15,8 +15,8 @@ namespace Monster
         /// <summary>
         /// Event ids for the per-second tick and the periodic refresh that this view listens for.
         /// </summary>
-        private const int CHANGE_SECOND = -5;
-        private const int CHANGE_MIN = -113100;
+        private const int CHANGE_SECOND = EventID.PASS_ONE_SECOND;
+        private const int CHANGE_MIN = GameEvent.VIDOE_TIME_REFRESH;
 
         public E_CountTime type;
         public Text countDownTxt;

@@ -45,7 +45,7 @@ namespace Monster {
             if (GuideMgr.Self.popWin) {
                 return;
             }
-            EventManager.dispatchEvent (1003, gesture);
+            EventManager.dispatchEvent (EventID.FTOUCH_LONG_PRESS, gesture);
         }
 
         private void OnSwipe(SwipeGesture gesture) {

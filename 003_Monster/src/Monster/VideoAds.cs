@@ -22,10 +22,10 @@ namespace Monster {
             base.Awake();
             viewBtn.onClick.AddListener(viewVideos);
             showRewards();
-            // Event -113100 is sent by VideoCtrl.setNextTime and refreshes the count and cooldown.
-            onEvent(-113100, refreshLimit);
-            // Event -120000 carries the Tencent ad result code.
-            onEvent(-120000, viewTxCb);
+            // VIDOE_TIME_REFRESH is sent by VideoCtrl.setNextTime and refreshes the count and cooldown.
+            onEvent(GameEvent.VIDOE_TIME_REFRESH, refreshLimit);
+            // VIEW_TX_VIDEO carries the Tencent ad result code.
+            onEvent(GameEvent.VIEW_TX_VIDEO, viewTxCb);
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace Monster {
                 GamePlayerPrefs.SetLong(Utils.makeTodayKey(VIDEO_MONEY + NEXT), moneyNextTime);
                 GamePlayerPrefs.SetInt(Utils.makeTodayKey(VIDEO_MONEY + REMAIN), moneyRemainNum);
             }
-            sendEvent(-113100);
+            sendEvent(GameEvent.VIDOE_TIME_REFRESH);
         }
 
         public long getRemainTime(E_CountTime type) {

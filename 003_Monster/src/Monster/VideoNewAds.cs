@@ -42,7 +42,7 @@ namespace Monster {
                 moneyNum.text = "x" + _rewardSoul;
                 _type = 14;
             }
-            onEvent(-120000, viewTxCb);
+            onEvent(GameEvent.VIEW_TX_VIDEO, viewTxCb);
         }
 
         public void setPetId(int petId) {

@@ -29,7 +29,7 @@ namespace Monster
             DontDestroyOnLoad(gameObject);
             // The event carries a UI name. Opening any of the listed screens moves the banner to
             // that screen's position.
-            onEvent(-6, delegate (string uiName)
+            onEvent(EventID.OPEN_UI_SUCCESS, delegate (string uiName)
             {
                 // 首页 摇奖界面 玩法选择
                 if (uiName == "Fruit1Green" || uiName == "Joy" || uiName == "PatternSelect" || uiName == "Fruit3Green" || uiName == "Honor" || uiName == "HonorFruit" || uiName == "HonorGod")
