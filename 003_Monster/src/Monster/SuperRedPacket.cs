@@ -102,7 +102,7 @@ namespace Monster
             {
                 for (int i = 0; i <= 2; i++)
                 {
-                    var data = GameConfigGoodluckChickfriutRewardSettings.Get(230801 + i);
+                    var data = GameConfigGoodluckChickfriutRewardSettings.Get(SuperRedPacketModel.NORMAL_CONF_BASE + i);
                     rewards[i] = data.reward;
                 }
             }
@@ -110,7 +110,7 @@ namespace Monster
             {
                 for (int i = 0; i <= 2; i++)
                 {
-                    var data = GameConfigGoodluckSuperfriutRewardSettings.Get(210801 + i);
+                    var data = GameConfigGoodluckSuperfriutRewardSettings.Get(SuperRedPacketModel.SUPER_CONF_BASE + i);
                     rewards[i] = data.reward;
                 }
             }
@@ -118,7 +118,7 @@ namespace Monster
             {
                 for (int i = 0; i <= 2; i++)
                 {
-                    var data = GameConfigGoodluckDtreeRedpackRewardSettings.Get(221801 + i);
+                    var data = GameConfigGoodluckDtreeRedpackRewardSettings.Get(SuperRedPacketModel.TREE_CONF_BASE + i);
                     rewards[i] = data.reward;
                 }
             }
@@ -173,7 +173,7 @@ namespace Monster
             {
                 // Progress inside the current tier is measured from the previous tier's cost. At
                 // level 0 it is measured from zero.
-                var next_cfg = GameConfigGoodluckChickfriutRewardSettings.Get(230801 + _currentVo.reward_level);
+                var next_cfg = GameConfigGoodluckChickfriutRewardSettings.Get(SuperRedPacketModel.NORMAL_CONF_BASE + _currentVo.reward_level);
                 if (_currentVo.reward_level == 0)
                 {
                     spend = _currentVo.spend_gold;
@@ -181,14 +181,14 @@ namespace Monster
                 }
                 else
                 {
-                    var last_cfg = GameConfigGoodluckChickfriutRewardSettings.Get(230801 + _currentVo.reward_level - 1);
+                    var last_cfg = GameConfigGoodluckChickfriutRewardSettings.Get(SuperRedPacketModel.NORMAL_CONF_BASE + _currentVo.reward_level - 1);
                     spend = _currentVo.spend_gold - last_cfg.gold_cost;
                     sum = next_cfg.gold_cost - last_cfg.gold_cost;
                 }
             }
             else if (type == E_SuperRedType.superFruit)
             {
-                var next_cfg = GameConfigGoodluckSuperfriutRewardSettings.Get(210801 + _currentVo.reward_level);
+                var next_cfg = GameConfigGoodluckSuperfriutRewardSettings.Get(SuperRedPacketModel.SUPER_CONF_BASE + _currentVo.reward_level);
                 if (_currentVo.reward_level == 0)
                 {
                     spend = _currentVo.spend_gold;
@@ -196,14 +196,14 @@ namespace Monster
                 }
                 else
                 {
-                    var last_cfg = GameConfigGoodluckSuperfriutRewardSettings.Get(210801 + _currentVo.reward_level - 1);
+                    var last_cfg = GameConfigGoodluckSuperfriutRewardSettings.Get(SuperRedPacketModel.SUPER_CONF_BASE + _currentVo.reward_level - 1);
                     spend = _currentVo.spend_gold - last_cfg.gold_cost;
                     sum = next_cfg.gold_cost - last_cfg.gold_cost;
                 }
             }
             else if (type == E_SuperRedType.luckyTree)
             {
-                var next_cfg = GameConfigGoodluckDtreeRedpackRewardSettings.Get(221801 + _currentVo.reward_level);
+                var next_cfg = GameConfigGoodluckDtreeRedpackRewardSettings.Get(SuperRedPacketModel.TREE_CONF_BASE + _currentVo.reward_level);
                 if (_currentVo.reward_level == 0)
                 {
                     spend = _currentVo.spend_gold;
@@ -211,7 +211,7 @@ namespace Monster
                 }
                 else
                 {
-                    var last_cfg = GameConfigGoodluckDtreeRedpackRewardSettings.Get(221801 + _currentVo.reward_level - 1);
+                    var last_cfg = GameConfigGoodluckDtreeRedpackRewardSettings.Get(SuperRedPacketModel.TREE_CONF_BASE + _currentVo.reward_level - 1);
                     spend = _currentVo.spend_gold - last_cfg.gold_cost;
                     sum = next_cfg.gold_cost - last_cfg.gold_cost;
                 }
@@ -242,17 +242,17 @@ namespace Monster
 
             if (type == E_SuperRedType.chickFruit)
             {
-                var next_cfg = GameConfigGoodluckChickfriutRewardSettings.Get(230801 + rewardLevel);
+                var next_cfg = GameConfigGoodluckChickfriutRewardSettings.Get(SuperRedPacketModel.NORMAL_CONF_BASE + rewardLevel);
                 reward = next_cfg.reward;
             }
             else if (type == E_SuperRedType.superFruit)
             {
-                var next_cfg = GameConfigGoodluckSuperfriutRewardSettings.Get(210801 + rewardLevel);
+                var next_cfg = GameConfigGoodluckSuperfriutRewardSettings.Get(SuperRedPacketModel.SUPER_CONF_BASE + rewardLevel);
                 reward = next_cfg.reward;
             }
             else if (type == E_SuperRedType.luckyTree)
             {
-                var next_cfg = GameConfigGoodluckDtreeRedpackRewardSettings.Get(221801 + rewardLevel);
+                var next_cfg = GameConfigGoodluckDtreeRedpackRewardSettings.Get(SuperRedPacketModel.TREE_CONF_BASE + rewardLevel);
                 reward = next_cfg.reward;
             }
 
@@ -283,17 +283,17 @@ namespace Monster
             long sum = 0;
             if (type == E_SuperRedType.chickFruit)
             {
-                var next_cfg = GameConfigGoodluckChickfriutRewardSettings.Get(230801 + _currentVo.reward_level);
+                var next_cfg = GameConfigGoodluckChickfriutRewardSettings.Get(SuperRedPacketModel.NORMAL_CONF_BASE + _currentVo.reward_level);
                 sum = next_cfg.gold_cost - _currentVo.spend_gold;
             }
             else if (type == E_SuperRedType.superFruit)
             {
-                var next_cfg = GameConfigGoodluckSuperfriutRewardSettings.Get(210801 + _currentVo.reward_level);
+                var next_cfg = GameConfigGoodluckSuperfriutRewardSettings.Get(SuperRedPacketModel.SUPER_CONF_BASE + _currentVo.reward_level);
                 sum = next_cfg.gold_cost - _currentVo.spend_gold;
             }
             else if (type == E_SuperRedType.luckyTree)
             {
-                var next_cfg = GameConfigGoodluckDtreeRedpackRewardSettings.Get(221801 + _currentVo.reward_level);
+                var next_cfg = GameConfigGoodluckDtreeRedpackRewardSettings.Get(SuperRedPacketModel.TREE_CONF_BASE + _currentVo.reward_level);
                 sum = next_cfg.gold_cost - _currentVo.spend_gold;
             }
             // Example: 2500 gold left at a bet of 1000 shows "3局". A negative remainder can show
