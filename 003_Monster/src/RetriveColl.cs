@@ -12,17 +12,17 @@ public class RetriveColl : MonoBehaviour
     bool _loadEffect = false;
     GameObject _effectTip = null;
     /// <summary>
-    /// Any "removeTip" event clears the hint; the listener is removed in OnDestroy.
+    /// Any REMOVE_MERGE_TIP event clears the hint; the listener is removed in OnDestroy.
     /// </summary>
     void Awake()
     {
-        EventManager.addAction("removeTip", clearTip);
+        EventManager.addAction(GameEvent.REMOVE_MERGE_TIP, clearTip);
     }
 
     void OnDestroy()
     {
         clearTip();
-        EventManager.removeAction("removeTip", clearTip);
+        EventManager.removeAction(GameEvent.REMOVE_MERGE_TIP, clearTip);
     }
     public void createTip()
     {

@@ -21,12 +21,12 @@ public class SeatTable : MonoBehaviour
         _lvObj = this.GetChild<Image>().gameObject;
         _lvTxt = this.GetChild<Text>();
 
-        EventManager.addAction("removeTip", clearTip);
+        EventManager.addAction(GameEvent.REMOVE_MERGE_TIP, clearTip);
     }
     void OnDestroy()
     {
         clearTip();
-        EventManager.removeAction("removeTip", clearTip);
+        EventManager.removeAction(GameEvent.REMOVE_MERGE_TIP, clearTip);
     }
     /// <summary>
     /// Looks up the badge again if Awake has not run yet.

@@ -200,7 +200,7 @@ namespace Monster {
         /// order of checks.
         /// </summary>
         private void touchUp(object obj){
-            EventManager.dispatchEvent ("removeTip");
+            EventManager.dispatchEvent (GameEvent.REMOVE_MERGE_TIP);
             if (touchPet != null) {
                 
                 PetAI petAI = touchPet.Get<PetAI>();
@@ -618,7 +618,7 @@ namespace Monster {
                 }
                 PetModel.Self.mergerSeat (petAI.PetID, petAI.Seat, otherPetAI.Seat);
                 EventManager.dispatchEvent (GameEvent.GUIDE_CLOSE, E_Guide.MergePet);
-                EventManager.dispatchEvent ("removeTip");
+                EventManager.dispatchEvent (GameEvent.REMOVE_MERGE_TIP);
             });
 
             touchPet = null;

@@ -40,13 +40,13 @@ namespace Monster.Core
 
             // Paired with removeAction in OnDestroy, so the event never calls into a destroyed
             // pet.
-            FrameWork.Core.EventManager.addAction("removeTip", clearTip);
+            FrameWork.Core.EventManager.addAction(GameEvent.REMOVE_MERGE_TIP, clearTip);
         }
 
         private void OnDestroy()
         {
             clearTip();
-            FrameWork.Core.EventManager.removeAction("removeTip", clearTip);
+            FrameWork.Core.EventManager.removeAction(GameEvent.REMOVE_MERGE_TIP, clearTip);
         }
 
         //显示逻辑
