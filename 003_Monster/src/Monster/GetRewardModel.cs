@@ -14,7 +14,7 @@ namespace Monster
             onEvent(E_Cmd.getReward, getReward);		//兑换
             // When the red-packet success window is created, its text is filled with the WeChat
             // account name from system parameter 1.
-            onEvent((int)EventID.OPEN_UI_SUCCESS, (string uiName) =>
+            onEvent(EventID.OPEN_UI_SUCCESS, (string uiName) =>
             {
                 if (uiName == "ChargeRedSuccess")
                 {

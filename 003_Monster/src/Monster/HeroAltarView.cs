@@ -220,7 +220,7 @@ namespace Monster
                 }
                 // Notifies other modules of the selected hero every time, even when it did not
                 // change.
-                sendEvent((int)GameEvent.ACTIVE_TAB, E_Cmd.setHeroInfo, _currentHeroId);
+                sendEvent(GameEvent.ACTIVE_TAB, E_Cmd.setHeroInfo, _currentHeroId);
             }
         }
 
@@ -338,7 +338,7 @@ namespace Monster
                             // Parts are deducted from the local total at once, so the next tick's
                             // affordability check already sees the reduced amount.
                             Model<PlayerModel>.Self.Vo.Soul = BigInteger.eSubtraction(Model<PlayerModel>.Self.Vo.Soul, need);
-                            sendEvent((int)EventID.USER_INFO_UPDATE);
+                            sendEvent(EventID.USER_INFO_UPDATE);
 
                             //播放升级英雄音效
                             Singleton<AudioManager>.Self.playSound(E_SoundId.wujiangshengji);
@@ -421,8 +421,8 @@ namespace Monster
             onEvent(E_Cmd.inActHero, inActHero);
             onEvent(E_Cmd.refreshBag, initStoneNum);
             //界面元素
-            onEvent((int)GameEvent.TOUCH_LONG_PRESS, upProperty);
-            onEvent((int)GameEvent.TOUCH_LONG_UP, () =>
+            onEvent(GameEvent.TOUCH_LONG_PRESS, upProperty);
+            onEvent(GameEvent.TOUCH_LONG_UP, () =>
             {
                 _isLongPress = false;
                 if (_cmd == E_Cmd.upEquip)
@@ -464,7 +464,7 @@ namespace Monster
                 btninActHero.SetActive(true);
                 Singleton<UIManager>.Self.popTip("特工已满，无法上阵！");
             }
-            FrameWork.Core.EventManager.dispatchEvent((int)GameEvent.GUIDE_CLOSE, E_Guide.SummonHero);
+            FrameWork.Core.EventManager.dispatchEvent(GameEvent.GUIDE_CLOSE, E_Guide.SummonHero);
         }
 
         private void inActHero(int id)
@@ -1060,7 +1060,7 @@ namespace Monster
             Model<MonsterCommonModel>.Self.strongHero(_currentHeroId, lv);
 
             //弹出新手转职弹窗
-            FrameWork.Core.EventManager.dispatchEvent((int)GameEvent.GUIDE_CLOSE, E_Guide.UpHero);
+            FrameWork.Core.EventManager.dispatchEvent(GameEvent.GUIDE_CLOSE, E_Guide.UpHero);
             //播放升级英雄音效
             Singleton<AudioManager>.Self.playSound(E_SoundId.wujiangshengji);
             playUpHeroEffectByLv();

@@ -64,7 +64,7 @@ namespace Monster{
         /// </summary>
         void OnEnable()
         {
-            sendEvent((int)GameEvent.ACTIVE_TAB, E_Cmd.selectMission, Controller<JoyACtrl>.Self.MissionIndex);
+            sendEvent(GameEvent.ACTIVE_TAB, E_Cmd.selectMission, Controller<JoyACtrl>.Self.MissionIndex);
         }
 
         /// <summary>
@@ -132,7 +132,7 @@ namespace Monster{
 				initList();
             }
 			// Resends the selection so listeners refresh after the list is rebuilt.
-			sendEvent((int)GameEvent.ACTIVE_TAB,E_Cmd.selectMission,Controller<JoyACtrl>.Self.MissionIndex);
+			sendEvent(GameEvent.ACTIVE_TAB,E_Cmd.selectMission,Controller<JoyACtrl>.Self.MissionIndex);
         }
 	}
 }

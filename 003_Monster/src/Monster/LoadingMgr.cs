@@ -60,7 +60,7 @@ namespace Monster
             {
                 _black.SetActive(false);
             }
-            onEvent((int)EventID.OPEN_UI_SUCCESS, (string uiName) =>
+            onEvent(EventID.OPEN_UI_SUCCESS, (string uiName) =>
             {
                 if (uiName == "MainCity" || uiName == "WarField")
                 {
