@@ -31,7 +31,7 @@ namespace Monster
             // Recharge entry 300001 drives the button parameter, the price text and the reward
             // list; refreshBtn checks the same id.
             buyBtn.GetComponent<ClickEvent>().strParam = 300001.ToString();
-            GameConfigShopRechargeSetting conf = (GameConfigShopRechargeSetting)GameConfigShopRechargeSettings.Get(300001);
+            GameConfigShopRechargeSetting conf = GameConfigShopRechargeSettings.Get(300001);
             buyBtn.transform.Find("Text").Get<Text>().text = conf.money2 + "元购买";
             priceTxt.text = conf.money2.ToString();
             //物品列表信息显示
@@ -41,7 +41,7 @@ namespace Monster
             // its end throws.
             for (int i = 0; i < list.Count; i++)
             {
-                GameConfigItemBaseSetting itemConf = (GameConfigItemBaseSetting)GameConfigItemBaseSettings.Get((int)list[i][0]);
+                GameConfigItemBaseSetting itemConf = GameConfigItemBaseSettings.Get((int)list[i][0]);
                 string name = itemConf.name;//物品名称
                 long num = list[i][1];//物品数量
                 int fashion = itemConf.phase;//物品品阶

@@ -38,7 +38,7 @@ namespace Monster
             list = Functions.itemStr2IntList(conf.reward);
             for (int i = 0; i < list.Count; i++)
             {
-                GameConfigItemBaseSetting itemConf = (GameConfigItemBaseSetting)GameConfigItemBaseSettings.Get((int)list[i][0]);
+                GameConfigItemBaseSetting itemConf = GameConfigItemBaseSettings.Get((int)list[i][0]);
                 long num = list[i][1];//物品数量
 
                 Singleton<GameResManager>.Self.getItemByName(ItemList[i].transform.Find("icon").GetComponent<Image>(), itemConf.icon);//物品图标
