@@ -784,12 +784,12 @@ public class Battle : FrameWork.View
         {   
             if (baseAiData.skillConf.range == 1)
             {
-                aList = skillAttackEnemy(baseAiData.skill_weapon_level,hurt, baseAiData.isHero, baseAiData.runSkillPosition, true, (float)baseAiData.skillConf.distance, riticalRate, riticalVal, baseAiData.skill_effect_hit, baseAiData.skillHurtInc);
+                aList = skillAttackEnemy(baseAiData.skill_weapon_level,hurt, baseAiData.isHero, baseAiData.runSkillPosition, true, baseAiData.skillConf.distance, riticalRate, riticalVal, baseAiData.skill_effect_hit, baseAiData.skillHurtInc);
             }
             else
             {
                 float outDistance = 50;
-                aList = skillAttackEnemy(baseAiData.skill_weapon_level, hurt, baseAiData.isHero, baseAiData.runSkillPosition, false, (float)(outDistance), riticalRate, riticalVal, baseAiData.skill_effect_hit, baseAiData.skillHurtInc);
+                aList = skillAttackEnemy(baseAiData.skill_weapon_level, hurt, baseAiData.isHero, baseAiData.runSkillPosition, false, outDistance, riticalRate, riticalVal, baseAiData.skill_effect_hit, baseAiData.skillHurtInc);
             }
         }
 
