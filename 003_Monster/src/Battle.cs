@@ -774,7 +774,7 @@ public class Battle : FrameWork.View
         double hurt = baseAiData.AttackPowerSkill;
         double riticalRate = baseAiData.CrticalRate;
         double riticalVal = baseAiData.CrticalVal;
-        bool one = baseAiData.skillConf.range==1?true:false;
+        bool one = baseAiData.skillConf.range==1;
 
         List<Monster.Core.BaseFighterAI> aList = new List<Monster.Core.BaseFighterAI>();
 

@@ -33,7 +33,7 @@ namespace Monster
 			monster_data.speed = monster_config.speed;
 			monster_data.atkPower = monster_config.npc_atk;
 			monster_data.spend_gold = monster_config.gold;
-			monster_data.isGoldDrop = monster_config.is_gold_drop == 1 ? true : false;
+			monster_data.isGoldDrop = monster_config.is_gold_drop == 1;
 			monster_data.hp_bet = monster_config.hp_bet;
 
 			GameConfigStageCommonSetting bossSettings = GameConfigStageCommonSettings.Get(stage_level);
@@ -46,7 +46,7 @@ namespace Monster
 			}
             monster_data.hp_bar_height = monster_config.high;
             monster_data.atk_distance = monster_config.atk_distance;
-            monster_data.isFar = monster_config.atk_type == 2 ? true : false;
+            monster_data.isFar = monster_config.atk_type == 2;
             monster_data.skill_id = monster_config.skill;
             monster_data.speed = monster_config.speed;
             monster_data.monster_id = monster_id + string.Empty;

@@ -959,7 +959,7 @@ namespace Monster
             rVO.isFinish = isFinish;
             rVO.currCount = 1;
             rVO.needCount = 1;
-            rVO.isGetReward = isFinish ? true : false;
+            rVO.isGetReward = isFinish;
             return rVO;
         }
 

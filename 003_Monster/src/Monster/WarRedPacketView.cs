@@ -106,8 +106,8 @@ namespace Monster
                 // Remaining kills is the gold gap divided by gold per shot, rounded up. For
                 // example, a gap of 250 at level 100 gives 3.
                 redItem[i].transform.Find("tip").Get<Text>().text = currentNum >= nextGold ? "点击领取" : "再击杀" + Mathf.Ceil((nextGold - currentNum) / (float)maxKillMonserLv) + "可领";
-                redItem[i].transform.Find("effect").gameObject.SetActive(currentNum >= nextGold ? true : false);
-                redItem[i].Get<ClickEvent>().enabled = currentNum >= nextGold ? true : false;
+                redItem[i].transform.Find("effect").gameObject.SetActive(currentNum >= nextGold);
+                redItem[i].Get<ClickEvent>().enabled = currentNum >= nextGold;
             }
             if (FrameWork.Singleton<GuideMgr>.Self.CurGuide == E_Guide.GetRed)
             {

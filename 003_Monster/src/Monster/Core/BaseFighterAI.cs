@@ -633,7 +633,7 @@ namespace Monster.Core
 				// A crit is rolled only when the chance is above zero. A chance of 0.3 succeeds
 				// when the roll is 30 or less.
 				hightIncrRate = GameConfigConfigSettings.Get (26).value1 + hightIncrRate; 
-				isHight = ((Functions.random (0, 100) <= hightTrigRate * 100) ? true : false);
+				isHight = (Functions.random (0, 100) <= hightTrigRate * 100);
 			}
 			if (isHight) {
 				attack_power += attack_power * hightIncrRate;
