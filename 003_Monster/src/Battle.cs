@@ -774,7 +774,7 @@ public class Battle : FrameWork.View
         double hurt = baseAiData.AttackPowerSkill;
         double riticalRate = baseAiData.CrticalRate;
         double riticalVal = baseAiData.CrticalVal;
-        bool one = baseAiData.skillConf.range==1;
+        bool singleTarget = baseAiData.skillConf.range==1;
 
         List<Monster.Core.BaseFighterAI> aList = new List<Monster.Core.BaseFighterAI>();
 
@@ -802,22 +802,22 @@ public class Battle : FrameWork.View
             {
                 if (baseAiData.skillConf.goal==1)
                 {
-                    aList = searchSkillAccackTarget(baseAiData.runSkillPosition, (double)baseAiData.skillConf.distance, true, one);
+                    aList = searchSkillAccackTarget(baseAiData.runSkillPosition, (double)baseAiData.skillConf.distance, true, singleTarget);
                 }
                 else
                 {
-                    aList = searchSkillAccackTarget(baseAiData.runSkillPosition, (double)baseAiData.skillConf.distance, false, one);
+                    aList = searchSkillAccackTarget(baseAiData.runSkillPosition, (double)baseAiData.skillConf.distance, false, singleTarget);
                 }
             }
             else
             {
                 if (baseAiData.skillConf.goal==1)
                 {
-                    aList = searchSkillAccackTarget(baseAiData.runSkillPosition, (double)baseAiData.skillConf.distance, false, one);
+                    aList = searchSkillAccackTarget(baseAiData.runSkillPosition, (double)baseAiData.skillConf.distance, false, singleTarget);
                 }
                 else
                 {
-                    aList = searchSkillAccackTarget(baseAiData.runSkillPosition, (double)baseAiData.skillConf.distance, true, one);
+                    aList = searchSkillAccackTarget(baseAiData.runSkillPosition, (double)baseAiData.skillConf.distance, true, singleTarget);
                 }
             }
         }
