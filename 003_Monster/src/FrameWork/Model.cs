@@ -185,9 +185,8 @@ namespace FrameWork
                     var crts = typeof(T).GetConstructors(BindingFlags.Instance | 
                                                          BindingFlags.NonPublic |
                                                          BindingFlags.Public);
-                    const int zero = 0;
                     ConstructorInfo c =
-                        Array.Find(crts, info => info.GetParameters().Length == zero);
+                        Array.Find(crts, info => info.GetParameters().Length == 0);
                     if (c == null)
                     {
                         Debug.LogError(typeof(T).FullName);
