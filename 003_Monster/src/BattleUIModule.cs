@@ -524,9 +524,8 @@ public class BattleUIModule : View
         quickBuyBtnBg_soul_val.text = Functions.convertBigIntShortFormat(hasSoul);
     }
 
-    private void updateWeaponLevel(int whatFuckLevel)
+    private void updateWeaponLevel(int level)
     {
-        int level = whatFuckLevel;
         // Negative weapon levels are shown as 0.
         if (level <= 0)
         {

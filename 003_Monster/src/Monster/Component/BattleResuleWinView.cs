@@ -11,7 +11,7 @@ namespace Monster.Component
 	/// </summary>
 	public class BattleResuleWinView : View
 	{
-		private const Int32 BattleWinTimerEvent = -5;
+		private const Int32 BattleWinTimerEvent = EventID.PASS_ONE_SECOND;
 		private const Int32 BattleGoToNextLevelEvent = 60007;
 
 		[SerializeField]

@@ -12,7 +12,7 @@ namespace Monster.Component
 	/// </summary>
 	public class BattleSkillItem : MonoBehaviour
 	{
-		private const Int32 HeroDieEvent = -113000;
+		private const Int32 HeroDieEvent = GameEvent.HERO_DIE;
 
 		public Image cdProcess;
 		public Text cdText;  //文本信息
