@@ -22,5 +22,19 @@ namespace Monster.Tests
             Assert.True(rewards.Count >= 2);   // MonthCardView reads entry [1]
             Assert.All(rewards, r => Assert.NotNull(GameConfigItemBaseSettings.Get((int)r[0])));
         }
+
+        [Fact]
+        public void A_reload_listener_that_reads_its_table_during_the_first_load_finds_it_loaded()
+        {
+            FreshProgram.Run(ListenerReadsTheFirstLoad);
+        }
+
+        static void ListenerReadsTheFirstLoad()
+        {
+            GameConfigFriutBetSetting read = null;
+            GameConfigFriutBetSettings.OnReload = () => read = GameConfigFriutBetSettings.Get(1);
+            Assert.NotNull(GameConfigFriutBetSettings.Get(1));
+            Assert.Same(GameConfigFriutBetSettings.Get(1), read);
+        }
     }
 }

@@ -110,12 +110,12 @@ namespace AppSettings
                 }
             }
 
-            // Handlers run only after all rows are in, so they can read the whole table.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
             Log.Info($"Reload settings: {this.GetType()}, Row Count: {this.Count}, Reload Count: {ReloadCount}");
         }
 

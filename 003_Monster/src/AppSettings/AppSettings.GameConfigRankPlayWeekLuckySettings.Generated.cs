@@ -102,11 +102,11 @@ namespace AppSettings
                 }
             }
 
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
             Log.Info($"Reload settings: {this.GetType()}, Row Count: {this.Count}, Reload Count: {ReloadCount}");
         }
 

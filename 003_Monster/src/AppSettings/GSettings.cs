@@ -97,16 +97,11 @@ namespace AppSettings {
                 }
             }
 
-            // OnReload fires once per reload, after every path is read. It fires before
-            // ReloadCount is raised, so a handler running during the first load still sees
-            // ReloadCount as 0.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-
-            // A ReloadCount above zero marks the table as loaded, which stops GetInstance from
-            // loading it again.
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
 
@@ -282,12 +277,11 @@ namespace AppSettings {
                 }
             }
 
-            // The handler runs before ReloadCount is raised.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
 
@@ -444,12 +438,11 @@ namespace AppSettings {
                 }
             }
 
-            // The callback runs before ReloadCount is raised.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
 
@@ -604,11 +597,10 @@ namespace AppSettings {
                 }
             }
 
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
 
@@ -762,11 +754,10 @@ namespace AppSettings {
                 }
             }
 
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
 
@@ -920,11 +911,10 @@ namespace AppSettings {
                 }
             }
 
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
 
@@ -1079,11 +1069,10 @@ namespace AppSettings {
                 }
             }
 
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
 

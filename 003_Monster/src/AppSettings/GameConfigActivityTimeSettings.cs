@@ -98,12 +98,12 @@ namespace AppSettings
 				}
 			}
 
-			// Subscribers are called after every successful reload, including the first lazy load.
+			// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+			ReloadCount++;
 			if (OnReload != null)
 			{
 				OnReload();
 			}
-			ReloadCount++;
 			KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}
 

@@ -95,12 +95,12 @@ namespace AppSettings
 				}
 			}
 
+			// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+			ReloadCount++;
 			if (OnReload != null)
 			{
 				OnReload();
 			}
-			// The counter is only reached when every file loaded without an exception.
-			ReloadCount++;
 			KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}
 

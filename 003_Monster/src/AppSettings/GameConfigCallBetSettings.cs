@@ -93,13 +93,12 @@ namespace AppSettings
 				}
 			}
 
-			// OnReload is static and shared by every caller, so assigning it with = replaces other
-			// subscribers.
+			// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+			ReloadCount++;
 			if (OnReload != null)
 			{
 				OnReload();
 			}
-			ReloadCount++;
 			KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}
 

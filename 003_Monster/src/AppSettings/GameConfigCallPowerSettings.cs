@@ -115,12 +115,11 @@ namespace AppSettings
 				}
 			}
 
+			// reload count
+			ReloadCount++;
 			// notify all reload
 			if (OnReload != null)
 				OnReload();
-
-			// reload count
-			ReloadCount++;
 
 			KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}",
 				 this.GetType(), this.Count, ReloadCount);

@@ -112,12 +112,10 @@ namespace AppSettings
                 }
             }
 
-            // Handlers run before ReloadCount is raised. On the first load it is still 0 inside
-            // them.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", base.GetType(), Count, ReloadCount);
         }
 

@@ -109,11 +109,10 @@ namespace AppSettings
                 }
             }
 
-            // Called before ReloadCount changes, so handlers see 0 on the first load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", base.GetType(), Count, ReloadCount);
         }
 

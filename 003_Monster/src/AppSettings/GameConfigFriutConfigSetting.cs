@@ -84,9 +84,9 @@ namespace AppSettings
                     }
                 }
             }
-            // Listeners run before ReloadCount is incremented.
-            if (OnReload != null) OnReload();
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
             ++ReloadCount;
+            if (OnReload != null) OnReload();
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -107,14 +107,12 @@ namespace AppSettings
                 }
             }
     
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
-                // Listeners run before ReloadCount is incremented. During the first load they
-                // still see 0.
                 OnReload();
             }
-            
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
     

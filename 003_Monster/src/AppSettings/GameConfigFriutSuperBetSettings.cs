@@ -104,14 +104,12 @@ namespace AppSettings
                 }
             }
     
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
-                // Fires after every row is applied but before ReloadCount rises. A listener on the
-                // first load reads 0.
                 OnReload();
             }
-            
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
     

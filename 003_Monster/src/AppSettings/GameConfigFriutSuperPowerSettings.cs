@@ -104,14 +104,12 @@ namespace AppSettings
                 }
             }
     
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
-                // Listeners are called after the rows are applied and before the count is
-                // incremented.
                 OnReload();
             }
-            
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
     

@@ -102,13 +102,12 @@ namespace AppSettings
                 }
             }
     
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
-                // Subscribers run before ReloadCount increases. On the first load they observe 0.
                 OnReload();
             }
-            
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
     

@@ -102,14 +102,12 @@ namespace AppSettings
                 }
             }
     
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
-                // Invoked before ReloadCount is incremented, so the count a listener reads
-                // excludes the current load.
                 OnReload();
             }
-            
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
         }
     

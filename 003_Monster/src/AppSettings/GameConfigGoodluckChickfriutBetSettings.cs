@@ -99,11 +99,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Listeners run before ReloadCount is bumped, so a listener that calls GetInstance
-            // during the first load triggers another full load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
                 OnReload();
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -92,11 +92,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Listener call precedes the count increment, so ReloadCount is still 0 inside a
-            // first-load listener.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
                 OnReload();
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -81,12 +81,11 @@ namespace AppSettings {
                     }
                 }
             }
-            // Listeners run before ReloadCount rises, so during the very first load a listener
-            // calling GetInstance would start a second load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

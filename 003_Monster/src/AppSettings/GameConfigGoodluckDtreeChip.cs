@@ -80,11 +80,11 @@ namespace AppSettings {
                     }
                 }
             }
-            // Listeners fire after all rows are applied but before ReloadCount is incremented.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -77,11 +77,11 @@ namespace AppSettings {
                     }
                 }
             }
-            // Listeners run before ReloadCount is incremented.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

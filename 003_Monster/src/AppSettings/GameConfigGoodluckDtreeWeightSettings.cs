@@ -77,12 +77,11 @@ namespace AppSettings {
                     }
                 }
             }
-            // Callbacks fire before ReloadCount rises, so a first-load callback calling
-            // GetInstance would reload again.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null) {
                 OnReload();
             }
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -60,14 +60,12 @@ namespace AppSettings
                     }
                 }
             }
-            // This fires before ReloadCount is incremented. During the first load, a handler that
-            // calls GetInstance, Get or GetAll would start a second strict load and throw on the
-            // keys already read.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", new object[] { base.GetType(), this.Count, ReloadCount });
         }
 

@@ -58,13 +58,12 @@ namespace AppSettings
                     }
                 }
             }
-            // This fires while ReloadCount is still unchanged. On the first load, a handler
-            // calling GetInstance would re-enter the strict load and throw on duplicates.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", new object[] { base.GetType(), this.Count, ReloadCount });
         }
 

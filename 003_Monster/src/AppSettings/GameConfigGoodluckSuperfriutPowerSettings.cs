@@ -58,13 +58,12 @@ namespace AppSettings
                     }
                 }
             }
-            // This runs before ReloadCount is incremented. During the first load, a handler that
-            // reaches GetInstance triggers a second strict load and a duplicate-key exception.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", new object[] { base.GetType(), this.Count, ReloadCount });
         }
 

@@ -59,13 +59,12 @@ namespace AppSettings
                     }
                 }
             }
-            // This is called before ReloadCount is incremented. On the first load, a handler
-            // calling GetInstance re-enters the strict load and throws on already-read keys.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", new object[] { base.GetType(), this.Count, ReloadCount });
         }
 

@@ -112,13 +112,12 @@ namespace AppSettings
                 }
             }
 
-            // Listeners run before ReloadCount is incremented, so during the first load they still
-            // see ReloadCount as 0.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            GameConfigGoodluckSuperfriutSpecialSettings.ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-            GameConfigGoodluckSuperfriutSpecialSettings.ReloadCount += 1;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, GameConfigGoodluckSuperfriutSpecialSettings.ReloadCount);
         }
 

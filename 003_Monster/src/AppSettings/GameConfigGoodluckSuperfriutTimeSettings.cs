@@ -109,13 +109,12 @@ namespace AppSettings
                 }
             }
 
-            // OnReload fires before ReloadCount rises, so a handler calling GetInstance during the
-            // first load would start a second load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            GameConfigGoodluckSuperfriutTimeSettings.ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-            GameConfigGoodluckSuperfriutTimeSettings.ReloadCount += 1;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, GameConfigGoodluckSuperfriutTimeSettings.ReloadCount);
         }
 

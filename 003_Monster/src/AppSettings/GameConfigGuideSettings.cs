@@ -107,12 +107,12 @@ namespace AppSettings
                 }
             }
 
-            // Callbacks run before the counter increments.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            GameConfigGuideSettings.ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-            GameConfigGuideSettings.ReloadCount += 1;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, GameConfigGuideSettings.ReloadCount);
         }
 

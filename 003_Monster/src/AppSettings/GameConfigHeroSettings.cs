@@ -107,12 +107,12 @@ namespace AppSettings
                 }
             }
 
-            // OnReload is invoked before ReloadCount is incremented.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            GameConfigHeroSettings.ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-            GameConfigHeroSettings.ReloadCount += 1;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, GameConfigHeroSettings.ReloadCount);
         }
 

@@ -107,12 +107,12 @@ namespace AppSettings
                 }
             }
 
-            // Handlers run before the reload count is updated.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            GameConfigHonourCallBetSettings.ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-            GameConfigHonourCallBetSettings.ReloadCount += 1;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, GameConfigHonourCallBetSettings.ReloadCount);
         }
 

@@ -109,13 +109,12 @@ namespace AppSettings
 				}
 			}
 
-		    // OnReload runs before ReloadCount is raised, so a handler that calls GetInstance
-		    // during the first load starts the load again.
+		    // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+		    ReloadCount++;
 		    if (OnReload != null)
 		    {
                 OnReload.Invoke();
 		    }
-			ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}
 		

@@ -106,12 +106,12 @@ namespace AppSettings
                 }
             }
 
-            // Listeners fire before the counter is incremented.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            GameConfigHonourCallBossSettings.ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-            GameConfigHonourCallBossSettings.ReloadCount += 1;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, GameConfigHonourCallBossSettings.ReloadCount);
         }
 

@@ -107,13 +107,12 @@ namespace AppSettings
 				}
 			}
 
-		    // OnReload is static and shared across all reloads, so subscribers must be removed
-		    // explicitly.
+		    // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+		    ReloadCount++;
 		    if (OnReload != null)
 		    {
                 OnReload.Invoke();
 		    }
-			ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}
 		

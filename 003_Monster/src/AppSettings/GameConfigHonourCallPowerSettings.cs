@@ -106,12 +106,12 @@ namespace AppSettings
 				}
 			}
 
-		    // OnReload handlers run before the reload count and the log line are updated.
+		    // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+		    ReloadCount++;
 		    if (OnReload != null)
 		    {
                 OnReload.Invoke();
 		    }
-			ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}
 		

@@ -96,12 +96,12 @@ namespace AppSettings
                 }
             }
 
-            // OnReload fires after all rows are applied but before ReloadCount goes up.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
 
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, ReloadCount);
         }

@@ -95,12 +95,12 @@ namespace AppSettings
                 }
             }
 
-            // The callback runs after the table is updated, with ReloadCount not yet incremented.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
 
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, ReloadCount);
         }

@@ -96,13 +96,12 @@ namespace AppSettings
                 }
             }
 
-            // OnReload is raised once per call, after every path is processed, while ReloadCount
-            // still has its old value.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
 
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), this.Count, ReloadCount);
         }

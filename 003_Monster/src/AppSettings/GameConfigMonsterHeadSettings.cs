@@ -87,10 +87,9 @@ namespace AppSettings
                     }
                 }
             }
-            // This runs before ReloadCount rises. A handler that calls GetInstance during the
-            // first load starts another strict load, which throws on the first key.
-            if (OnReload != null) OnReload();
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
             ReloadCount++;
+            if (OnReload != null) OnReload();
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -103,11 +103,9 @@ namespace AppSettings
                     }
                 }
             }
-            // OnReload runs before ReloadCount is raised. During the first load, a handler that
-            // calls GetInstance or Get starts a second strict load, which meets every key again
-            // and throws.
-            if (OnReload != null) OnReload();
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
             ReloadCount++;
+            if (OnReload != null) OnReload();
             // Count is the whole dictionary, including rows kept from earlier loads, not just the
             // rows read this time.
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);

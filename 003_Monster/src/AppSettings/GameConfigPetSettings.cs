@@ -93,10 +93,9 @@ namespace AppSettings
                     }
                 }
             }
-            // OnReload fires before ReloadCount rises. A handler calling GetInstance during the
-            // first load starts a second strict load, which throws on the first key.
-            if (OnReload != null) OnReload();
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
             ReloadCount++;
+            if (OnReload != null) OnReload();
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -87,10 +87,9 @@ namespace AppSettings
                     }
                 }
             }
-            // This runs before ReloadCount rises. A handler calling GetInstance during the first
-            // load starts another strict load, which throws.
-            if (OnReload != null) OnReload();
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
             ReloadCount++;
+            if (OnReload != null) OnReload();
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

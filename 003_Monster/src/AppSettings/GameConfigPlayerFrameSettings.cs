@@ -123,13 +123,12 @@ namespace AppSettings
                     }
                 }
             }
-            // Handlers run before ReloadCount goes up. During the first load they still see a
-            // count of zero.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-            ReloadCount++;
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -139,15 +139,12 @@ namespace AppSettings
                 }
             } // end for each tab files
 
-            // Listeners run before ReloadCount is raised, so during the first load a handler that
-            // calls GetInstance starts a second load; on that nested load every key is already
-            // present and throws as a duplicate.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount += 1;
                 
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}",
                 this.GetType(),

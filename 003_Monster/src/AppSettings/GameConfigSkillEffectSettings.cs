@@ -128,14 +128,12 @@ namespace AppSettings
                 }
             } // end for each tab files
 
-            // Handlers run before the count is raised; calling GetInstance from one during the
-            // first load restarts loading.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount += 1;
                 
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}",
                 this.GetType(),

@@ -126,13 +126,12 @@ namespace AppSettings
                 }
             } // end for each tab files
 
-            // Listeners are called before the count is incremented.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount += 1;
                 
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}",
                 this.GetType(),

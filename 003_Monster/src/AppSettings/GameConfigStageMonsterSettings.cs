@@ -124,13 +124,12 @@ namespace AppSettings
                 }
             } // end for each tab files
 
-            // Handlers run before ReloadCount changes.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount += 1;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount += 1;
                 
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}",
                 this.GetType(),

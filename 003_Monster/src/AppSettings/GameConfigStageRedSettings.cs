@@ -89,14 +89,12 @@ namespace AppSettings
                 }
             }
 
-            // Listeners run before ReloadCount is raised; calling GetInstance from OnReload during
-            // the first load starts another full load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

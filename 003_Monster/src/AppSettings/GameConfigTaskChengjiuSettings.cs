@@ -87,14 +87,12 @@ namespace AppSettings
                 }
             }
 
-            // OnReload fires before ReloadCount is raised, so on the first load a handler calling
-            // GetInstance would load everything again.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

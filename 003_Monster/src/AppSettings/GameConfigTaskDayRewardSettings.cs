@@ -84,14 +84,12 @@ namespace AppSettings
                 }
             }
 
-            // Runs before ReloadCount increments; a GetInstance call here during the first load
-            // triggers a second load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

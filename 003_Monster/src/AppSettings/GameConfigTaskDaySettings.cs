@@ -88,14 +88,12 @@ namespace AppSettings
                 }
             }
 
-            // Handlers run before ReloadCount changes; during the first load a GetInstance call
-            // from a handler reloads everything.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

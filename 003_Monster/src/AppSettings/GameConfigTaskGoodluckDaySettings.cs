@@ -85,14 +85,12 @@ namespace AppSettings
                 }
             }
 
-            // Fires before ReloadCount is raised; GetInstance from a handler during the first load
-            // reloads again.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -84,14 +84,12 @@ namespace AppSettings
                 }
             }
 
-            // Runs before ReloadCount is raised; a handler calling GetInstance during the first
-            // load would start another load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if (OnReload != null)
             {
                 OnReload();
             }
-
-            ReloadCount++;
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

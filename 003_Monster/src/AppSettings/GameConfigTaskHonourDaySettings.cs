@@ -88,12 +88,10 @@ public class GameConfigTaskHonourDaySettings : KEngine.Modules.IReloadableSettin
 			}
 		}
 		
+		// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+		ReloadCount++;
 		if (OnReload != null)
 			OnReload();
-		
-		// ReloadCount rises only after OnReload returns; if a handler throws, the count stays at
-		// zero and the next GetInstance reloads again in strict mode.
-		ReloadCount++;
 		
 		KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
 	}

@@ -87,12 +87,10 @@ public class GameConfigTaskNewSettings : KEngine.Modules.IReloadableSettings
 			}
 		}
 		
+		// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+		ReloadCount++;
 		if (OnReload != null)
 			OnReload();
-		
-		// Counted after OnReload runs; an exception in a handler leaves ReloadCount at zero and
-		// the strict first load runs again next time.
-		ReloadCount++;
 		
 		KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
 	}

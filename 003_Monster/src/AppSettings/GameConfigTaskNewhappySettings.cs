@@ -84,12 +84,10 @@ public class GameConfigTaskNewhappySettings : KEngine.Modules.IReloadableSetting
 			}
 		}
 		
+		// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+		ReloadCount++;
 		if (OnReload != null)
 			OnReload();
-		
-		// Raised after OnReload; a handler exception keeps it at zero, so GetInstance loads
-		// strictly again.
-		ReloadCount++;
 		
 		KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
 	}

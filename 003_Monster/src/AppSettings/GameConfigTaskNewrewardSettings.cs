@@ -84,12 +84,10 @@ public class GameConfigTaskNewrewardSettings : KEngine.Modules.IReloadableSettin
 			}
 		}
 		
+		// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+		ReloadCount++;
 		if (OnReload != null)
 			OnReload();
-		
-		// Counted after OnReload; if a handler throws, the next GetInstance repeats the strict
-		// load.
-		ReloadCount++;
 		
 		KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
 	}

@@ -84,12 +84,10 @@ public class GameConfigTaskRechargeSettings : KEngine.Modules.IReloadableSetting
 			}
 		}
 		
+		// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+		ReloadCount++;
 		if (OnReload != null)
 			OnReload();
-		
-		// Incremented after OnReload; a throwing handler leaves it at zero and the strict load
-		// repeats.
-		ReloadCount++;
 		
 		KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", this.GetType(), Count, ReloadCount);
 	}

@@ -84,12 +84,10 @@ namespace AppSettings
 				}
 			}
 			
-			// Listeners run before ReloadCount rises, so during OnReload the count still shows the
-			// previous value.
+			// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+			ReloadCount++;
 			if (OnReload != null)
 				OnReload();
-
-            ReloadCount++;
 
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}

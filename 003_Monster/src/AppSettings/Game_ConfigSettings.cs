@@ -98,11 +98,10 @@ namespace AppSettings
                     }
                 }
 
+                // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+                ReloadCount++;
                 // notify
                 if (OnReload != null) { OnReload(); }
-                // OnReload runs before the count goes up. During the first load, a handler that
-                // calls GetInstance or Get still sees a count of 0 and starts the load again.
-                ReloadCount++;
                 KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 
             }
@@ -272,11 +271,10 @@ namespace AppSettings
                     }
                 }
 
+                // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+                ReloadCount++;
                 // notify
                 if (OnReload != null) { OnReload(); }
-                // OnReload fires before this increment, so a handler that reads the table during
-                // the first load triggers another load.
-                ReloadCount++;
                 KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 
             }
@@ -429,11 +427,10 @@ namespace AppSettings
                     }
                 }
 
+                // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+                ReloadCount++;
                 // notify
                 if (OnReload != null) { OnReload(); }
-                // Handlers run before this increment, so reading the table from OnReload on the
-                // first load starts another load.
-                ReloadCount++;
                 KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 
             }
@@ -606,11 +603,10 @@ namespace AppSettings
                     }
                 }
 
+                // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+                ReloadCount++;
                 // notify
                 if (OnReload != null) { OnReload(); }
-                // OnReload precedes this increment, so a handler that reads the table during the
-                // first load reloads it.
-                ReloadCount++;
                 KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 
             }
@@ -760,11 +756,10 @@ namespace AppSettings
                     }
                 }
 
+                // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+                ReloadCount++;
                 // notify
                 if (OnReload != null) { OnReload(); }
-                // Handlers run before the count rises, so reading the table from OnReload during
-                // the first load reloads it.
-                ReloadCount++;
                 KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 
             }
@@ -940,11 +935,10 @@ namespace AppSettings
                     }
                 }
 
+                // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+                ReloadCount++;
                 // notify
                 if (OnReload != null) { OnReload(); }
-                // OnReload fires before the increment. A handler that reads the table during the
-                // first load triggers another load.
-                ReloadCount++;
                 KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 
             }
@@ -1122,11 +1116,10 @@ namespace AppSettings
                     }
                 }
 
+                // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+                ReloadCount++;
                 // notify
                 if (OnReload != null) { OnReload(); }
-                // Handlers run before the count rises, so reading the table from OnReload during
-                // the first load reloads it.
-                ReloadCount++;
                 KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 
             }

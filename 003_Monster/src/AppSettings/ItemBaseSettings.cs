@@ -112,13 +112,12 @@ namespace AppSettings
 				}
 			}
 
-			// Handlers run before ReloadCount increases, so on the first load they still see
-			// ReloadCount as 0.
+			// The count rises before the listeners run, so a listener that reads the table finds it loaded.
+			ReloadCount++;
 			if (OnReload != null)
 			{
 				OnReload();
 			}
-			ReloadCount++;
 			KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
 		}
 

@@ -105,11 +105,9 @@ namespace AppSettings
                     }
                 }
             }
-            // Subscribers run before ReloadCount is incremented, so during the first load they
-            // still see ReloadCount == 0, and a GetInstance call from a handler would start a
-            // second strict load.
-            if (OnReload != null) OnReload();
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
             ReloadCount++;
+            if (OnReload != null) OnReload();
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -96,10 +96,9 @@ namespace AppSettings
                     }
                 }
             }
-            // Runs before the counter increments; a handler calling GetInstance during the first
-            // load would load again.
-            if (OnReload != null) OnReload();
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
             ReloadCount++;
+            if (OnReload != null) OnReload();
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -96,9 +96,9 @@ namespace AppSettings
                     }
                 }
             }
-            // OnReload runs before ReloadCount increments, so on the first load handlers see 0.
-            if (OnReload != null) OnReload();
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
             ReloadCount++;
+            if (OnReload != null) OnReload();
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 

@@ -104,12 +104,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Runs before ReloadCount is incremented, so on the first load a handler that calls
-            // GetInstance would start the load again.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if(OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }

@@ -104,12 +104,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Fires before the counter changes; during the first load ReloadCount is still 0
-            // inside handlers.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if(OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }

@@ -101,12 +101,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Called before ReloadCount++. A handler calling GetInstance during the first load
-            // would re-enter the load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if(OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }

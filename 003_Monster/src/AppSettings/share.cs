@@ -103,12 +103,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Runs before the count increases; in the first load handlers still observe
-            // ReloadCount as 0.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if(OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }

@@ -100,12 +100,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Invoked before ReloadCount++. Re-entering GetInstance here during the first load
-            // would load again.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if(OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }

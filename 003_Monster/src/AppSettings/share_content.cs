@@ -100,12 +100,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Fires before the counter is bumped; ReloadCount is still 0 for handlers on the first
-            // load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if(OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }

@@ -98,12 +98,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Runs before ReloadCount++, so a first-load handler calling GetInstance would trigger
-            // another load.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if(OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }

@@ -101,12 +101,10 @@ namespace AppSettings
                     }
                 }
             }
-            // Fires before the count increments. During the first load, calling GetInstance from a
-            // handler would reload again.
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
+            ReloadCount++;
             if(OnReload != null)
                 OnReload();
-
-            ReloadCount++;
             
             Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
