@@ -37,6 +37,9 @@ namespace GameServer
         /// <summary>The chat lines (update_talk_msg records), in order; each player gets the ones it has not seen.</summary>
         readonly List<Dictionary<string, string>> talks = new List<Dictionary<string, string>>();
 
+        /// <summary>Picks the invite wheel's prize; a test may seed it.</summary>
+        public Random SpreadRandom = new Random();
+
         /// <summary>The invite wheel's wins, newest last (user_name, reward).</summary>
         readonly List<Dictionary<string, string>> spreadLog = new List<Dictionary<string, string>>();
 
@@ -145,7 +148,7 @@ namespace GameServer
                     if (player.InvitesUnspent < 3) return Reply(ErrorConditionNotEnough, "three invites needed");
                     player.InvitesUnspent -= 3;
                     var prizes = Rows("share").First(r => r["key"] == "1")["reward2"].Split(';');
-                    string prize = prizes[random.Next(prizes.Length)];
+                    string prize = prizes[SpreadRandom.Next(prizes.Length)];
                     spreadLog.Add(new Dictionary<string, string> { ["user_name"] = user["user_name"], ["reward"] = prize });
                     return Granted(player, prize, 1, InviteStatus(player, prize), SpreadLog());
                 }

@@ -459,6 +459,7 @@ namespace Monster.Tests
             {
                 var me = server.Player(Game.Account);
                 foreach (string friend in new[] { "f1", "f2", "f3" }) server.Invite(me, server.Player(friend));
+                server.SpreadRandom = new System.Random(1);
                 GameObject city = Game.Login(server);
                 Game.Click(city, "generalizeBtn");
                 GameObject win = Game.Window("Generalize");
@@ -475,6 +476,10 @@ namespace Monster.Tests
                 Game.Click(win, "bg/table/actionBtn");
                 Game.Until(() => Text(win, "bg/inviteNum") == "0", "the wheel did not spin");
                 Assert.NotEqual("0", me.User["gold"]);
+                Game.Until(() => win.transform.Find("bg/table/light").gameObject.activeSelf, "the wheel did not stop");
+                int slot = Mathf.RoundToInt(win.transform.Find("bg/table/point").localEulerAngles.z / 45) % 8; // slot i stops at 45 * i
+                long won = Functions.itemStr2IntList(Model<GeneralizeStatuModel>.Self.Vo.rewardItem)[0][1];
+                Assert.Equal(Functions.convertRedPacketNum2RmbNumStr(won), Text(win, "bg/table/reward" + (slot + 1) + "/bg/num"));
                 Game.Until(() => Enumerable.Range(1, 3).Any(i => Text(win, "bg/names/name" + i + "/t1") == Game.Account), "the winner did not roll by");
 
                 Game.Click(win, "bg/shareFriendsBtn");

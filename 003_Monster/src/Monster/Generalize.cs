@@ -379,9 +379,9 @@ namespace Monster
             {
                 AppSettings.GameConfigShareSetting shareSetting = AppSettings.GameConfigShareSettings.Get(1);
 
-                // The slot index is fixed at 2, so the wheel always stops at 270 and the server
-                // result is not used for the target.
-                int curIdx = 2;
+                // The wheel stops on the slot of the server's prize: entry i of reward2 fills slot i.
+                long[] prize = Functions.itemStr2IntList(vo.rewardItem)[0];
+                int curIdx = Functions.itemStr2IntList(shareSetting.reward2).FindIndex(r => r[0] == prize[0] && r[1] == prize[1]);
                 // lastAngle holds the offset that undoes the previous stop, so each spin begins
                 // from the zero position. For example, a previous _angle of 270 gives lastAngle
                 // 90.
