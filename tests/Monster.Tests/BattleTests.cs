@@ -462,6 +462,16 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void A_skill_shot_s_heading_at_a_right_angle_or_a_negative_one_points_as_just_beside_it()
+        {
+            foreach (float angle in new[] { 0f, -90f, -180f, -270f })
+            {
+                Vector3 at = Functions.mathDirectForAngle(Vector3.zero, angle, 10), beside = Functions.mathDirectForAngle(Vector3.zero, angle + 0.01f, 10);
+                Assert.True(Vector3.Distance(at, beside) < 0.1f, angle + " points to " + at + ", just beside it to " + beside);
+            }
+        }
+
+        [Fact]
         public void A_hero_s_skill_seat_lights_when_ready_and_its_click_casts_the_skill_and_starts_its_cool_down()
         {
             FreshProgram.Run(HeroSkill);

@@ -148,17 +148,17 @@ namespace Monster {
 		//@return 计算后的最终坐标
 		public static Vector3 mathDirectForAngle (Vector3 origin, float angle, float length = 1, int zIndex = 2) {
 			Vector2 angleV2 = Vector2.zero;
-			angle = angle % 360f;
+			angle = (angle % 360f + 360f) % 360f;
 			if (angle % 90 == 0) {
 				switch ((int)angle) {
 				case 0:
-					angleV2 = new Vector2( length, 0);
+					angleV2 = new Vector2(- length, 0);
 					break;
 				case 90:
 					angleV2 = new Vector2( 0, length);
 					break;
 				case 180:
-					angleV2 = new Vector2(- length, 0);
+					angleV2 = new Vector2( length, 0);
 					break;
 				case 270:
 					angleV2 = new Vector2(0, - length);
