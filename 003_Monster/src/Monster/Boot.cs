@@ -178,10 +178,10 @@ namespace Monster
             Model<UserHonorFruitRewardModel>.Self.init<UserFruitRewardVo>("UPDATE_USER_HONOR_FRUIT_REWARD_DATA");  
 
             //荣耀捉捉乐下注数据
-            Model<UserLuckyFruitBetModel>.Self.init<UserFruitBetVo>("UPDATE_USER_HONOR_FRUIT_BET");
+            Model<UserHonorFruitBetModel>.Self.init<UserFruitBetVo>("UPDATE_USER_HONOR_FRUIT_BET");
 
             //荣耀捉捉乐领奖数据
-            Model<UserLuckyFruitBetRewardData>.Self.init<UserFruitBetRewardVo>("UPDATE_USER_HONOR_FRUIT_BET_REWARD_DATA");
+            Model<UserHonorFruitBetRewardData>.Self.init<UserFruitBetRewardVo>("UPDATE_USER_HONOR_FRUIT_BET_REWARD_DATA");
             //荣耀奖池红点
             Model<UserHonorFruitDataRedModel>.Self.init<UserHonorFruitDataRedVo>("UPDATE_User_Honor_Fruit_DataRed");  
 
@@ -240,7 +240,7 @@ namespace Monster
             Model<UserHonorGodNextRewardModel>.Self.init<UserGodNextRewardVo>("UPDATE_USER_HONOR_GOD_NextREWARD_RESULT");
 
             //荣耀赌神下注成功返回数据
-            Model<UserGodBetRewardDataModel>.Self.init<UserGodBetRewardDataVo>("update_user_honor_god_bet_reward_data");
+            Model<UserHonorGodBetRewardDataModel>.Self.init<UserGodBetRewardDataVo>("update_user_honor_god_bet_reward_data");
 
             //荣耀赌神红点
             Model<UserHonorGodDataRedModel>.Self.init<UserHonorGodDataRedVo>("UPDATE_User_Honor_God_DataRed");  

@@ -2,10 +2,7 @@ namespace Monster
 {
     using FrameWork;
     
-    /// <summary>
-    /// The generic argument is UserLuckyFruitBetModel. Only the Vo cast is given here.
-    /// </summary>
-    public class UserHonorFruitBetModel : Model<UserLuckyFruitBetModel>
+    public class UserHonorFruitBetModel : Model<UserHonorFruitBetModel>
     {
         public UserHonorFruitBetModel()
         {

@@ -3,10 +3,7 @@ namespace Monster
     using System.Collections.Generic;
     using FrameWork;
     
-    /// <summary>
-    /// The generic argument is UserLuckyFruitBetRewardData.
-    /// </summary>
-    public class UserHonorFruitBetRewardData : Model<UserLuckyFruitBetRewardData>
+    public class UserHonorFruitBetRewardData : Model<UserHonorFruitBetRewardData>
     {
         public UserHonorFruitBetRewardData()
         {

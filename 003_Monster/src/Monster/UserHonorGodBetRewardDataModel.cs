@@ -2,10 +2,7 @@ namespace Monster
 {
     using FrameWork;
     
-    /// <summary>
-    /// The generic argument is UserGodBetRewardDataModel.
-    /// </summary>
-    public class UserHonorGodBetRewardDataModel : Model<UserGodBetRewardDataModel>
+    public class UserHonorGodBetRewardDataModel : Model<UserHonorGodBetRewardDataModel>
     {
         public UserHonorGodBetRewardDataModel()
         {
