@@ -988,7 +988,7 @@ public class GoodLuckyFruitView : View
                     }
                     else
                     {
-                        viewIndex = rowIndex * 5 + colIndex;
+                        viewIndex = (2 - rowIndex) * 5 + colIndex;
                     }
                     fruitItemObj = createFruitItem(Model<GoodLuckyModel>.Self.Vo.before_result_view[viewIndex]);
                 }

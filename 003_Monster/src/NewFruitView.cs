@@ -198,9 +198,8 @@ public class NewFruitView : View
         }
 
         // The 15 result symbols arrive row by row, five per row: index = row * 5 + column. Even
-        // columns take indices 10, 5, 0 (bottom row first) and odd columns the same order; the
-        // bool flag passed with each push matches the even/odd direction used in reflushFruitItem,
-        // so both paths must agree.
+        // columns take indices 10, 5, 0 (bottom row first) and odd columns the same order, as
+        // reflushFruitItem does, so both paths must agree.
         fruitColList[0].pushItem(rewardResultCardList[10].GetComponent<FruitItem>(), true);
         fruitColList[0].pushItem(rewardResultCardList[5].GetComponent<FruitItem>(), true);
         fruitColList[0].pushItem(rewardResultCardList[0].GetComponent<FruitItem>(), true);
@@ -790,13 +789,14 @@ public class NewFruitView : View
                     if (colIndex % 2 == 0)
                     {
                         // Rebuilds the previous spin's grid from before_result_view, laid out five
-                        // per row. Even columns walk rows 2, 1, 0 so column 0 takes indices 10, 5,
-                        // 0; odd columns walk rows 0, 1, 2 so column 1 takes 1, 6, 11. Only the
-                        // first three pushes per column use it.
+                        // per row. pushItem stacks every column from the bottom, so each column
+                        // walks rows 2, 1, 0, as rewardViewToCardList does: column 0 takes indices
+                        // 10, 5, 0 and column 1 takes 11, 6, 1. Only the first three pushes per
+                        // column use it.
                         orgId = (2 - count) * 5 + colIndex;
                     }
                     else {
-                        orgId = count * 5 + colIndex;
+                        orgId = (2 - count) * 5 + colIndex;
                     }
                     GameObject fruitItem = createFruitItem(Model<UserFruitModel>.Self.Vo.before_result_view[orgId]);
                     Debug.LogError("##   " +orgId+"    : "+ Model<UserFruitModel>.Self.Vo.before_result_view[orgId]);

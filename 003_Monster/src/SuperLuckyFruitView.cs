@@ -802,14 +802,13 @@ public class SuperLuckyFruitView : FrameWork.View
                     var exchangeIndex = 0;
                     if (index % 2 == 0)
                     {
-                        // Even columns are filled from the bottom row up and odd columns from the
-                        // top row down, which matches the push order of the result cards. For
-                        // column 2, currentOrderIndex 0 gives (2 - 0) * 5 + 2 = 12, the bottom
-                        // cell, and for column 1 it gives 0 * 5 + 1 = 1, the top cell.
+                        // Every column is filled from the bottom row up, which matches the push
+                        // order of the result cards. For column 2, currentOrderIndex 0 gives
+                        // (2 - 0) * 5 + 2 = 12, the bottom cell, and for column 1 it gives 11.
                         exchangeIndex =  (2 - currentOrderIndex) * 5 + index;
                     }
                     else {
-                        exchangeIndex = currentOrderIndex * 5 + index;
+                        exchangeIndex = (2 - currentOrderIndex) * 5 + index;
                     }
 
                     var fruitId = Monster.SuperLuckyModel.Self.Vo.before_result_view[exchangeIndex];

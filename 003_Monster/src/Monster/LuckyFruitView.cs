@@ -848,14 +848,15 @@ namespace Monster
                         int index = 0;
                         if (j % 2 == 0)
                         {
-                            // Even columns take rows 2, 1, 0 and odd columns take rows 0, 1, 2.
-                            // For example, j = 0 uses indices 10, 5, 0, and j = 1 uses indices 1,
-                            // 6, 11. before_result_view needs all 15 entries.
+                            // pushItem stacks every column from the bottom, so each column takes
+                            // rows 2, 1, 0, as the result cards are pushed. For example, j = 0 uses
+                            // indices 10, 5, 0, and j = 1 uses indices 11, 6, 1.
+                            // before_result_view needs all 15 entries.
                             index = (2 - i) * 5 + j;
                         }
                         else
                         {
-                            index = i * 5 + j;
+                            index = (2 - i) * 5 + j;
                         }
                         GameObject item = createFruitItem(UserLuckyFruitModel.Self.Vo.before_result_view[index]);
                         fruitColList[j].pushItem(item.GetComponent<FruitItem>(), j % 2 == 0);
