@@ -54,7 +54,7 @@ namespace Monster
                             .SetNativeAdType(AdSlotType.Banner)
                             .SetAdCount(1)
                             .Build();
-            AdNative.LoadNativeAd(adSlot, new NativeAdListener(this));
+            AdNative.LoadNativeAd(adSlot, new NativeAdListener(this, AdSlotType.Banner));
         }
 
         public void LoadNativeIntersititialAd()
@@ -71,7 +71,7 @@ namespace Monster
                             .SetNativeAdType(AdSlotType.InteractionAd)
                             .SetAdCount(1)
                             .Build();
-            AdNative.LoadNativeAd(adSlot, new NativeAdListener(this));
+            AdNative.LoadNativeAd(adSlot, new NativeAdListener(this, AdSlotType.InteractionAd));
         }
 
         public void LoadRewardAd(string slotID, Action<bool> loadFailCb, Action successCb, Action failCb)
@@ -320,9 +320,11 @@ namespace Monster
         private sealed class NativeAdListener : INativeAdListener
         {
             AdsMgr mgr;
-            public NativeAdListener(AdsMgr mgr)
+            AdSlotType type;
+            public NativeAdListener(AdsMgr mgr, AdSlotType type)
             {
                 this.mgr = mgr;
+                this.type = type;
             }
             public void OnError(int code, string message)
             {
@@ -331,13 +333,15 @@ namespace Monster
             //广告加载成功的回调
             public void OnNativeAdLoad(AndroidJavaObject list, NativeAd ad)
             {
-                // An empty list leaves both fields unchanged. Otherwise item 0 goes into both
-                // fields, whichever slot type was requested.
+                // An empty list leaves both fields unchanged. Otherwise item 0 goes into the field
+                // of the slot type that was requested.
                 int size = list.Call<int>("size");
                 if (size > 0)
                 {
-                    mgr.mBannerAd = list.Call<AndroidJavaObject>("get", 0);
-                    mgr.mIntersititialAd = list.Call<AndroidJavaObject>("get", 0);
+                    if (type == AdSlotType.Banner)
+                        mgr.mBannerAd = list.Call<AndroidJavaObject>("get", 0);
+                    else
+                        mgr.mIntersititialAd = list.Call<AndroidJavaObject>("get", 0);
                 }
                 Debug.Log("OnNativeAdLoad");
             }
