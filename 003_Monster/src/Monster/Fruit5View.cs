@@ -120,9 +120,8 @@ namespace Monster
         //检查游戏开始的有效性
         bool checkPlay()
         {
-            // The VIP check reads GameConfigLuckyFriutBetSettings, while Start and
-            // showRewardEffect read GameConfigGoodluckSuperfriutBetSettings for the same line
-            // level.
+            // The VIP check and the cost read GameConfigGoodluckSuperfriutBetSettings, as Start and
+            // showRewardEffect do for the same line level.
             var vo = AppSettings.GameConfigGoodluckSuperfriutBetSettings.Get(Controller<Fruit5Ctrl>.Self.FruitLineLv);
             if (vo.vip_lvl > Model<PlayerModel>.Self.Vo.VipLv)
             {
