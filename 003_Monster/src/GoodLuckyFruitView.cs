@@ -981,15 +981,8 @@ public class GoodLuckyFruitView : View
                 //前三个水果沿用上一局的结果
                 if (fruitColList[colIndex].ItemList.Count < 3 && Model<GoodLuckyModel>.Self.Vo.before_result_view.Count > 0)
                 {
-                    int viewIndex;
-                    if (isEvenCol)
-                    {
-                        viewIndex = (2 - rowIndex) * 5 + colIndex;
-                    }
-                    else
-                    {
-                        viewIndex = (2 - rowIndex) * 5 + colIndex;
-                    }
+                    // pushItem stacks every column from the bottom, so each column takes rows 2, 1, 0.
+                    int viewIndex = (2 - rowIndex) * 5 + colIndex;
                     fruitItemObj = createFruitItem(Model<GoodLuckyModel>.Self.Vo.before_result_view[viewIndex]);
                 }
                 else

@@ -785,19 +785,12 @@ public class NewFruitView : View
                 // through.
                 if (fruitColList[colIndex].ItemList.Count < 3 && Model<UserFruitModel>.Self.Vo.before_result_view.Count > 0)
                 {
-                    int orgId = 0;
-                    if (colIndex % 2 == 0)
-                    {
-                        // Rebuilds the previous spin's grid from before_result_view, laid out five
-                        // per row. pushItem stacks every column from the bottom, so each column
-                        // walks rows 2, 1, 0, as rewardViewToCardList does: column 0 takes indices
-                        // 10, 5, 0 and column 1 takes 11, 6, 1. Only the first three pushes per
-                        // column use it.
-                        orgId = (2 - count) * 5 + colIndex;
-                    }
-                    else {
-                        orgId = (2 - count) * 5 + colIndex;
-                    }
+                    // Rebuilds the previous spin's grid from before_result_view, laid out five
+                    // per row. pushItem stacks every column from the bottom, so each column
+                    // walks rows 2, 1, 0, as rewardViewToCardList does: column 0 takes indices
+                    // 10, 5, 0 and column 1 takes 11, 6, 1. Only the first three pushes per
+                    // column use it.
+                    int orgId = (2 - count) * 5 + colIndex;
                     GameObject fruitItem = createFruitItem(Model<UserFruitModel>.Self.Vo.before_result_view[orgId]);
                     Debug.LogError("##   " +orgId+"    : "+ Model<UserFruitModel>.Self.Vo.before_result_view[orgId]);
                     fruitColList[colIndex].pushItem(fruitItem.GetComponent<FruitItem>(), (colIndex % 2 == 0));

@@ -799,17 +799,10 @@ public class SuperLuckyFruitView : FrameWork.View
                 // the shuffled power-setting ids.
                 if (this.fruitColList[index].ItemList.Count < 3 && Monster.SuperLuckyModel.Self.Vo.before_result_view.Count > 0)
                 {
-                    var exchangeIndex = 0;
-                    if (index % 2 == 0)
-                    {
-                        // Every column is filled from the bottom row up, which matches the push
-                        // order of the result cards. For column 2, currentOrderIndex 0 gives
-                        // (2 - 0) * 5 + 2 = 12, the bottom cell, and for column 1 it gives 11.
-                        exchangeIndex =  (2 - currentOrderIndex) * 5 + index;
-                    }
-                    else {
-                        exchangeIndex = (2 - currentOrderIndex) * 5 + index;
-                    }
+                    // Every column is filled from the bottom row up, which matches the push
+                    // order of the result cards. For column 2, currentOrderIndex 0 gives
+                    // (2 - 0) * 5 + 2 = 12, the bottom cell, and for column 1 it gives 11.
+                    var exchangeIndex = (2 - currentOrderIndex) * 5 + index;
 
                     var fruitId = Monster.SuperLuckyModel.Self.Vo.before_result_view[exchangeIndex];
                     var item = this.createFruitItem(fruitId);

@@ -845,19 +845,11 @@ namespace Monster
                     }
                     if (fruitColList[j].ItemList.Count < 3 && UserLuckyFruitModel.Self.Vo.before_result_view.Count > 0)
                     {
-                        int index = 0;
-                        if (j % 2 == 0)
-                        {
-                            // pushItem stacks every column from the bottom, so each column takes
-                            // rows 2, 1, 0, as the result cards are pushed. For example, j = 0 uses
-                            // indices 10, 5, 0, and j = 1 uses indices 11, 6, 1.
-                            // before_result_view needs all 15 entries.
-                            index = (2 - i) * 5 + j;
-                        }
-                        else
-                        {
-                            index = (2 - i) * 5 + j;
-                        }
+                        // pushItem stacks every column from the bottom, so each column takes
+                        // rows 2, 1, 0, as the result cards are pushed. For example, j = 0 uses
+                        // indices 10, 5, 0, and j = 1 uses indices 11, 6, 1.
+                        // before_result_view needs all 15 entries.
+                        int index = (2 - i) * 5 + j;
                         GameObject item = createFruitItem(UserLuckyFruitModel.Self.Vo.before_result_view[index]);
                         fruitColList[j].pushItem(item.GetComponent<FruitItem>(), j % 2 == 0);
                     }
