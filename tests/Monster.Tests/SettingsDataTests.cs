@@ -35,6 +35,10 @@ namespace Monster.Tests
             GameConfigFriutBetSettings.OnReload = () => read = GameConfigFriutBetSettings.Get(1);
             Assert.NotNull(GameConfigFriutBetSettings.Get(1));
             Assert.Same(GameConfigFriutBetSettings.Get(1), read);
+
+            GameConfigShopRechargeSetting card = null;
+            GameConfigShopRechargeSettings.OnReload = () => card = GameConfigShopRechargeSettings.Get(310001);
+            Assert.Same(GameConfigShopRechargeSettings.Get(310001), card);
         }
     }
 }

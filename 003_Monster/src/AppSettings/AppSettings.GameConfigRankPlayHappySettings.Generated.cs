@@ -25,8 +25,8 @@ namespace AppSettings
         /// </summary>
         public static int ReloadCount { get; private set; }
         /// <summary>
-        /// Runs after every successful reload, before ReloadCount goes up, so a handler still sees
-        /// the old count.
+        /// Runs after every successful reload, after ReloadCount goes up, so a handler sees the
+        /// new count.
         /// </summary>
         public static Action OnReload;
         /// <summary>

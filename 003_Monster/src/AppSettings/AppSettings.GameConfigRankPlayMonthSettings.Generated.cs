@@ -23,7 +23,7 @@ namespace AppSettings
         /// </summary>
         public static int ReloadCount { get; private set; }
         /// <summary>
-        /// Fired after all rows are applied and before ReloadCount goes up.
+        /// Fired after all rows are applied and after ReloadCount goes up.
         /// </summary>
         public static Action OnReload;
         /// <summary>

@@ -23,7 +23,7 @@ namespace AppSettings
         /// </summary>
         public static int ReloadCount { get; private set; }
         /// <summary>
-        /// Called once per completed reload, while ReloadCount still holds the previous value.
+        /// Called once per completed reload, after ReloadCount goes up.
         /// </summary>
         public static Action OnReload;
         /// <summary>

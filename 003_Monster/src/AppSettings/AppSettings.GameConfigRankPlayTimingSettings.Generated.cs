@@ -23,7 +23,7 @@ namespace AppSettings
         /// </summary>
         public static int ReloadCount { get; private set; }
         /// <summary>
-        /// Invoked after the rows are applied and before ReloadCount increments.
+        /// Invoked after the rows are applied and after ReloadCount increments.
         /// </summary>
         public static Action OnReload;
         /// <summary>

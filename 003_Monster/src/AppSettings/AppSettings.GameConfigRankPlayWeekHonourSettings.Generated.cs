@@ -23,7 +23,7 @@ namespace AppSettings
         /// </summary>
         public static int ReloadCount { get; private set; }
         /// <summary>
-        /// Fired once per completed reload, with ReloadCount not yet incremented.
+        /// Fired once per completed reload, with ReloadCount already incremented.
         /// </summary>
         public static Action OnReload;
         /// <summary>

@@ -23,7 +23,7 @@ namespace AppSettings
         /// </summary>
         public static int ReloadCount { get; private set; }
         /// <summary>
-        /// Runs after rows are applied and before the count goes up.
+        /// Runs after rows are applied and after the count goes up.
         /// </summary>
         public static Action OnReload;
         /// <summary>

@@ -23,7 +23,7 @@ namespace AppSettings
         /// </summary>
         public static int ReloadCount { get; private set; }
         /// <summary>
-        /// Runs after each reload, before ReloadCount increments.
+        /// Runs after each reload, after ReloadCount increments.
         /// </summary>
         public static Action OnReload;
         /// <summary>

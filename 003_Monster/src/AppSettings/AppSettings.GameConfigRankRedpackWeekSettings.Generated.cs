@@ -23,7 +23,7 @@ namespace AppSettings
         /// </summary>
         public static int ReloadCount { get; private set; }
         /// <summary>
-        /// Invoked after every reload, before ReloadCount is incremented.
+        /// Invoked after every reload, after ReloadCount is incremented.
         /// </summary>
         public static Action OnReload;
         /// <summary>

@@ -10,8 +10,8 @@ namespace AppSettings
 	public class GameConfigCallConfigSettings : KEngine.Modules.IReloadableSettings
 	{
 		/// <summary>
-		/// Invoked after the merge and before ReloadCount rises, so during the first load
-		/// ReloadCount is still 0 inside these handlers.
+		/// Invoked after the merge and after ReloadCount rises, so during the first load
+		/// ReloadCount is already 1 inside these handlers.
 		/// </summary>
 		public static System.Action OnReload = null;
 

@@ -10,7 +10,7 @@ namespace AppSettings
 	public class GameConfigCallWeightSettings : KEngine.Modules.IReloadableSettings
 	{
 		/// <summary>
-		/// Called after each completed merge. During the first load ReloadCount is still 0 at that
+		/// Called after each completed merge. During the first load ReloadCount is already 1 at that
 		/// point.
 		/// </summary>
 		public static System.Action OnReload = null;

@@ -94,9 +94,9 @@ namespace AppSettings {
 
             }
 
-            // Fires before ReloadCount is raised, so handlers see the old count.
-            OnReload?.Invoke();
+            // The count rises before the listeners run, so a listener that reads the table finds it loaded.
             ReloadCount++;
+            OnReload?.Invoke();
             KEngine.Log.Info("Reload settings: {0}, Row Count: {1}, Reload Count: {2}", GetType(), Count, ReloadCount);
         }
 
