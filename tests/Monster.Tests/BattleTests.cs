@@ -472,6 +472,12 @@ namespace Monster.Tests
         }
 
         [Fact]
+        public void Rounding_takes_a_negative_value_to_its_nearest_whole_as_it_does_a_positive_one()
+        {
+            Assert.Equal(new long[] { 3, -3, -2, -3 }, new[] { Functions.MathRound(2.7), Functions.MathRound(-2.7), Functions.MathRound(-2.2f), Functions.MathRound(-3L) });
+        }
+
+        [Fact]
         public void A_hero_s_skill_seat_lights_when_ready_and_its_click_casts_the_skill_and_starts_its_cool_down()
         {
             FreshProgram.Run(HeroSkill);

@@ -90,17 +90,17 @@ namespace Monster {
 		// .net 4.0 的 Math.Round 有bug， 请用这两个函数
 		public static long MathRound(long val)
 		{
-			return (long)(val + 0.5);
+			return (long)Math.Floor(val + 0.5);
 		}
 
 		public static long MathRound(float val)
 		{
-			return (long)(val + 0.5);
+			return (long)Math.Floor(val + 0.5);
 		}
 
 		public static long MathRound(double val)
 		{
-			return (long)(val + 0.5);
+			return (long)Math.Floor(val + 0.5);
 		}
 
 
