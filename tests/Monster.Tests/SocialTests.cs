@@ -142,10 +142,13 @@ namespace Monster.Tests
             using (var server = Game.Start())
             {
                 server.Player(Game.Account).User["gold"] = "150000";
+                server.Player(Game.Account).Heroes[20001] = new[] { 1, 1, 1, 1, 1 };
+                server.Player(Game.Account).TasksClaimed[2002] = "honor"; // its crit bonus counts in the power
                 GameObject city = Game.Login(server);
                 Game.Click(city, "playerInfoBtn");
                 GameObject info = Game.Window("PlayerInfo");
                 Assert.Equal(Game.Account, Text(info, "bg/name"));
+                Assert.Equal("42", Text(info, "bg/power"));
 
                 Game.Click(info, "bg/changeNameBtn");
                 info.transform.Find("bg/nameField").GetComponent<InputField>().text = "Hunter";

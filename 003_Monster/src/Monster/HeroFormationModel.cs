@@ -226,10 +226,9 @@ namespace Monster
                 // bonuses are left out here.
                 double basecirt = hightAtkRate + (hightAtkRate * Model<PlayerModel>.Self.Vo.ext_higtrg_rate / 100d);
                 double basecirtApow = hightAtkPower + (hightAtkPower * Model<PlayerModel>.Self.Vo.ext_highurt_rate / 100d);
-                // The crit terms are cast to long before they are added, which drops their
-                // fractions. With AttackPower 1495, basecirt 0.3 and basecirtApow 1.5, the result
-                // is 4 * 1495 * (1 + 0 + 1) = 11960.
-                long power = (long)4 * (long)AttackPower * (1 + (long)basecirt + (long)basecirtApow);
+                // The crit terms keep their fractions and the sum is cast to long. With AttackPower
+                // 1495, basecirt 0.3 and basecirtApow 1.5, the result is 4 * 1495 * 2.8 = 16744.
+                long power = (long)(4 * (long)AttackPower * (1 + basecirt + basecirtApow));
                 return power;
             }
         }
